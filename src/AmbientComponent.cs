@@ -1,0 +1,5 @@
+using Entitas;
+
+[Audio]
+public sealed class AmbientComponent : IComponent {
+}

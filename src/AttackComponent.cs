@@ -1,0 +1,4 @@
+using Entitas;
+
+[Combat]
+public sealed class AttackComponent : IComponent  {}

@@ -1,0 +1,8 @@
+using Entitas;
+using UnityEngine;
+
+
+[Audio]
+public class AudioSourceComponent : IComponent {
+    public AudioSource value;
+}

@@ -1,0 +1,18 @@
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+
+namespace CQ2.Code.BehaviourTree
+{
+    [TaskCategory("Cat Quest/Common")]
+    public class EntityIsAlive : Conditional
+    {
+        public SharedGameEntity entity;
+
+        public override TaskStatus OnUpdate()
+        {
+            GameEntity entity = this.entity.Value;
+
+            return !entity.isKilled ? TaskStatus.Success : TaskStatus.Failure;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+
+namespace CQ2.Code.BehaviourTree
+{
+	[TaskCategory("Cat Quest/Entity")]
+	public class GetFleeRadius : Action
+	{
+        public SharedGameEntity entity;
+        public SharedFloat storeIn;
+
+		/// <summary>
+		/// Copies the flee radius into a shared variable.
+		/// </summary>
+		public override TaskStatus OnUpdate()
+		{
+            GameEntity npc = entity.Value;            
+            storeIn.Value = npc.unit.data.fleeRadius;
+
+            return TaskStatus.Success;
+        }
+	}
+}

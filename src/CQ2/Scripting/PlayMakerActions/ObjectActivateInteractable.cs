@@ -1,0 +1,24 @@
+using HutongGames.PlayMaker;
+
+namespace CQ2.Scripting.PlayMakerActions
+{
+    /// <summary>
+    /// Only turns the interactable on; it adds no listeners.
+    /// </summary>
+    [ActionCategory("CatQuest")]
+    public class ObjectActivateInteractable : FsmStateAction
+    {
+        [RequiredField]
+        [ObjectType(typeof(Interactable))]
+        public FsmObject interactableObject;
+
+        Interactable interactable { get { return interactableObject.RawValue as Interactable; } }
+
+        public override void OnEnter()
+        {
+            interactable.Activate();
+            Finish();
+        }
+
+    }
+}

@@ -1,0 +1,16 @@
+using CatQuest.Data;
+using HutongGames.PlayMaker;
+using UnityEngine;
+
+namespace CQ2.Scripting.PlayMakerActions {
+    [ActionCategory ("CatQuest")]
+    public class SceneChangeScene : FsmStateAction {
+        public SceneData scene;
+        public CameraTransitionData transitionData;
+
+        public override void OnEnter () {
+            Contexts.sharedInstance.framework.CreateSceneCommand (SceneCommand.Change, scene, transitionData);
+            Finish ();
+        }
+    }
+}

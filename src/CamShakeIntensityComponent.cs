@@ -1,0 +1,6 @@
+using Entitas;
+
+[Combat]
+public class CamShakeIntensityComponent : IComponent {
+    public int level;
+}

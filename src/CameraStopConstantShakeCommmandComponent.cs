@@ -1,0 +1,6 @@
+using Entitas;
+
+[Framework]
+public class CameraStopConstantShakeCommmandComponent : IComponent {
+    public float duration;
+}

@@ -1,0 +1,15 @@
+using Rewired;
+using UnityEngine;
+
+public class CloseButton : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+
+    }
+
+}

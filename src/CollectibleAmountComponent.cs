@@ -1,0 +1,7 @@
+using Entitas;
+
+[Game]
+public class CollectibleAmountComponent : IComponent {
+
+    public int value;
+}

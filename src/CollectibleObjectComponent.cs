@@ -1,0 +1,7 @@
+using Entitas;
+
+[Game]
+public class CollectibleObjectComponent : IComponent {
+
+    public Collectible value;
+}

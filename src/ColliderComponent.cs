@@ -1,0 +1,7 @@
+using Entitas;
+using UnityEngine;
+
+[Combat]
+public class ColliderComponent : IComponent {
+    public Collider2D value;
+}

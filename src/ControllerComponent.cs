@@ -1,0 +1,8 @@
+using Entitas;
+
+/// <summary>
+/// Flag component with no data.
+/// </summary>
+[Game]
+public class ControllerComponent : IComponent {
+}

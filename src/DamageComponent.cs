@@ -1,0 +1,6 @@
+using Entitas;
+
+[Combat]
+public sealed class DamageComponent : IComponent {
+    public int value;
+}

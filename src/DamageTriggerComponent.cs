@@ -1,0 +1,10 @@
+using Entitas;
+
+[Game]
+public class DamageTriggerComponent : IComponent
+{
+    /// <summary>
+    /// Links a game entity to its damage trigger.
+    /// </summary>
+    public DamageTrigger value;
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class DespawnCommandComponent : IComponent {
+    public float duration;
+}

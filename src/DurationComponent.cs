@@ -1,0 +1,6 @@
+using Entitas;
+
+[Audio]
+public sealed class DurationComponent : IComponent {
+    public float value;
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Audio]
+public sealed class FadeDurationComponent : IComponent {
+    public float value;
+}

@@ -1,0 +1,7 @@
+using Entitas;
+using Entitas.CodeGeneration.Attributes;
+
+[Config, Unique]
+public sealed class GameConfigComponent : IComponent {
+    public GameConfigData value;
+}

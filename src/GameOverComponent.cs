@@ -1,0 +1,11 @@
+using Entitas;
+using Entitas.CodeGeneration.Attributes;
+
+/// <summary>
+/// Unique. Replacing the value notifies listeners on this entity.
+/// </summary>
+[GameState, Unique, Event(EventTarget.Self)]
+public class GameOverComponent : IComponent
+{
+    public bool value;
+}

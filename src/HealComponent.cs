@@ -1,0 +1,6 @@
+using Entitas;
+
+[Combat]
+public sealed class HealComponent : IComponent  {
+    public int value;
+}

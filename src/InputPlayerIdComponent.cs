@@ -1,0 +1,6 @@
+using Entitas;
+
+[Input]
+public sealed class InputPlayerIdComponent : IComponent {
+    public int value;
+}

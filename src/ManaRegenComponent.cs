@@ -1,0 +1,6 @@
+using Entitas;
+
+[Combat]
+public class ManaRegenComponent : IComponent  {
+    public int value;
+}

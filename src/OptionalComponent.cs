@@ -1,0 +1,11 @@
+using Entitas;
+using Entitas.CodeGeneration.Attributes;
+
+/// <summary>
+/// Flag marking a game entity as optional.
+/// </summary>
+[Game]
+public class OptionalComponent : IComponent
+{
+    
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class OwnerComponent : IComponent {
+    public GameEntity value;
+}

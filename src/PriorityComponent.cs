@@ -1,0 +1,8 @@
+using Entitas;
+
+
+[Audio]
+public class PriorityComponent : IComponent {
+
+    public int value;
+}

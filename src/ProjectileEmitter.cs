@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class ProjectileEmitter : MonoBehaviour
+{
+    public ProjectileEmitter()
+    {
+
+    }
+}

@@ -1,0 +1,10 @@
+using Entitas;
+
+/// <summary>
+/// Optional entity the projectile is aimed at.
+/// </summary>
+[Game]
+public class ProjectileTargetEntityComponent : IComponent
+{
+	public GameEntity value;
+}

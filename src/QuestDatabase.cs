@@ -1,0 +1,6 @@
+using CatQuest.Data;
+using CatQuest.ECS;
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "CatQuest/Data/Databases/Quests")]
+public class QuestDatabase : BaseDatabase<QuestDatabase, QuestID> {}

@@ -1,0 +1,4 @@
+using Entitas;
+
+[Audio]
+public sealed class SFXComponent : IComponent {}

@@ -1,0 +1,7 @@
+using Entitas;
+
+[Combat]
+public class SpellAreaCommandComponent : IComponent {
+
+    public bool enter;
+}

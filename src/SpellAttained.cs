@@ -1,0 +1,18 @@
+using CatQuest.Data;
+using Sirenix.OdinInspector;
+using UnityEngine;
+using AlneRex.Stats;
+using BansheeGz.BGDatabase;
+
+
+/// <summary>
+/// A learned spell and its level.
+/// </summary>
+[System.Serializable]
+public class SpellAttained
+{
+    public CatQuest.Data.SpellData data;
+    public int level;
+
+    public SpellAttained() { }
+}

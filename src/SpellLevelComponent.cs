@@ -1,0 +1,7 @@
+using Entitas;
+
+[Combat]
+public class SpellLevelComponent : IComponent {
+
+    public int value;
+}

@@ -1,0 +1,7 @@
+using Entitas;
+
+[Combat]
+public class SpellStatModifierComponent : IComponent {
+
+    public StatModifier modifier;
+}

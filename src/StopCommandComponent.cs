@@ -1,0 +1,4 @@
+using Entitas;
+
+[Audio]
+public class StopCommandComponent : IComponent { }

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Combat]
+public sealed class TargetComponent : IComponent {
+    public GameEntity value;
+}

@@ -1,0 +1,4 @@
+using Entitas;
+
+[Combat]
+public class TrapTerminateComponent : IComponent { }

@@ -1,0 +1,147 @@
+using System.Collections.Generic;
+using CatQuest.Data;
+using Entitas;
+using PlayerServices;
+using UnityEngine;
+
+/// <summary>
+/// Per-frame monster logic: threat decay, target choice, spell casts and roll timer.
+/// </summary>
+public class UpdateAIStateSystem : IExecuteSystem
+{
+    readonly FrameworkContext frameworkContext;
+    readonly GameContext gameContext;
+    GameStateContext gameStateContext;
+    readonly IGroup<GameEntity> group;
+
+    float elapsedTime;
+    /// <summary>
+    /// Threat drops by 1 per 0.5 second interval, for example 4 threat fades in about 2 seconds.
+    /// </summary>
+    int threatDecay = 1;
+    float threatDecayInterval = 0.5f;
+
+    /// <summary>
+    /// Reused every frame to avoid allocating a new list.
+    /// </summary>
+    List<GameEntity> targetablePlayers = new List<GameEntity>();
+
+    public UpdateAIStateSystem(Contexts contexts)
+    {
+        frameworkContext = contexts.framework;
+        gameContext = contexts.game;
+        gameStateContext = contexts.gameState;
+        group = contexts.game.GetGroup(GameMatcher.AllOf(GameMatcher.Monster, GameMatcher.Active, GameMatcher.InCombatMode));
+    }
+
+    public void Execute()
+    {
+        // A monster AI pause freezes threat, targets and timers alike.
+        if (gameStateContext.HasPauseFlag(PauseFlags.MonsterAI))
+            return;
+
+        // Assumes both player 0 and player 1 exist; both are read below without a null check.
+        var player1 = gameContext.GetEntityWithPlayerId(0);
+        var player2 = gameContext.GetEntityWithPlayerId(1);
+
+        var deltaTime = frameworkContext.timeService.value.deltaTime;
+
+        // check threat table
+        foreach (var e in group)
+        {
+            var _ = e.aIState;
+
+            // Every monster here must have a sensor entity, or this lookup returns nothing to
+            // read.
+            var sensor = Contexts.sharedInstance.combat.GetEntityWithSensor(e).sensor;
+
+            // The elapsed timer is shared by all monsters, so each decay step hits only the first
+            // monster handled after the interval passes.
+            if (elapsedTime > threatDecayInterval)
+            {
+                _.p1threat = Mathf.Max(_.p1threat - threatDecay, 0);
+                _.p2threat = Mathf.Max(_.p2threat - threatDecay, 0);
+                elapsedTime -= threatDecayInterval;
+            }
+
+            elapsedTime += deltaTime;
+
+            // A killed player's threat is reset to zero so it cannot keep a monster's attention.
+            _.p1threat = player1.isKilled ? 0 : _.p1threat;
+            _.p2threat = player2.isKilled ? 0 : _.p2threat;
+
+            // The higher-threat player is chosen only if sensed and not a companion this monster
+            // may not target; on equal threat the target is left as is.
+            if (_.p1threat > _.p2threat)
+            {
+                var isTargetable = sensor.targets.IndexOf(player1) >= 0;
+                var isNotTargetable = player1.isAIPlayer &&
+                                      Utils.HasUnitConstraint(e.unit.data.unitConstraints,
+                                          UnitConstraints.CannotTargetCompanion);
+                _.target = isTargetable && !isNotTargetable ? player1 : null;
+            }
+
+            if (_.p2threat > _.p1threat)
+            {
+                var isTargetable = sensor.targets.IndexOf(player2) >= 0;
+                var isNotTargetable = player2.isAIPlayer &&
+                                      Utils.HasUnitConstraint(e.unit.data.unitConstraints,
+                                          UnitConstraints.CannotTargetCompanion);
+                _.target = isTargetable && !isNotTargetable ? player2 : null;
+            }
+
+            // With no threat target, one sensed player that may be targeted is picked at random.
+            if (_.target == null && sensor.targets.Count > 0)
+            {
+                targetablePlayers.Clear();
+
+                foreach (var t in sensor.targets)
+                {
+                    var isNotTargetable = t.isAIPlayer &&
+                                          Utils.HasUnitConstraint(e.unit.data.unitConstraints,
+                                              UnitConstraints.CannotTargetCompanion);
+                    if(!isNotTargetable)
+                        targetablePlayers.Add(t);
+                }
+
+                if (targetablePlayers.Count > 0)
+                {
+                    _.target = targetablePlayers[Random.Range(0, targetablePlayers.Count)];
+                }
+            }
+
+            // Drops a target that is dead, gone, out of sensing or flagged as untargetable, even
+            // if just chosen.
+            if (_.target != null)
+            {
+                if (_.target.isKilled || _.target.isDespawned || 
+                    !sensor.targets.Contains(_.target) ||
+                    Utils.HasUnitFlag(_.target.unitFlags.value, UnitFlags.CannotBeTargeted))
+                {
+                    _.target = null;
+                }
+            }
+
+            // Timers tick down always but fire only with a target; castTimers needs at least as
+            // many entries as castSpells.
+            for (int i = 0; i < e.unit.data.castSpells.Count; i++)
+            {
+                _.castTimers[i] = Mathf.Max(_.castTimers[i] - deltaTime, 0f);
+                if (_.castTimers[i] <= 0f && _.target != null)
+                {
+                    var data = e.unit.data.castSpells[i];
+                    Contexts.sharedInstance.combat.CreateSpellCommand(e, data.spell, data.level);
+                    // After casting, the timer restarts at the spell's interval, so a 3 second
+                    // interval casts about every 3 seconds.
+                    _.castTimers[i] = data.interval;
+                }
+            }
+
+            // Always true for this group; the roll timer only counts down during combat.
+            if (e.isInCombatMode)
+            {
+                _.rollTimer = Mathf.Max(_.rollTimer - deltaTime, 0f);
+            }
+        }
+    }
+}

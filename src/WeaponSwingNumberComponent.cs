@@ -1,0 +1,6 @@
+using Entitas;
+
+[Combat]
+public sealed class WeaponSwingNumberComponent : IComponent {
+    public int value;
+}
