@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine.ScriptableObject (Unity engine): a data object outside any scene; made by
+// CreateInstance (or Instantiate), which sends it Awake and OnEnable as the engine does.
+using System;
+
+namespace UnityEngine
+{
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            EngineLoop.Created(so);
+            return so;
+        }
+    }
+}
