@@ -54,7 +54,7 @@ namespace UnityEngine
 
         static float Wrap(float angle)
         {
-            angle %= 360f;
+            angle = angle % 360f + 0f;
             if (angle < 0f) angle += 360f;
             return angle >= 360f ? 0f : angle;
         }
