@@ -26,7 +26,6 @@ namespace UnityEngine
     {
         public float length { get; set; } = 1f;
         public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
-        public bool legacy { get; set; }
     }
 
     public sealed class Animation : Behaviour
@@ -37,7 +36,6 @@ namespace UnityEngine
 
         public AnimationClip clip { get; set; }
         public AnimationCullingType cullingType { get; set; }
-        public bool playAutomatically { get; set; } = true;
 
         public bool isPlaying => playing != null && Time.time - startedAt < playing.length;
 
@@ -47,8 +45,6 @@ namespace UnityEngine
         }
 
         public void AddClip(AnimationClip clip, string newName) { clips[newName] = clip; }
-
-        public AnimationClip GetClip(string name) { return clips.TryGetValue(name, out AnimationClip c) ? c : null; }
 
         public bool Play() { return Play(PlayMode.StopSameLayer); }
 

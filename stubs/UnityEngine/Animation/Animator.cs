@@ -24,13 +24,11 @@ namespace UnityEngine
         public float length { get; internal set; }
         public float speed { get; internal set; }
         public float speedMultiplier { get; internal set; }
-        public bool IsName(string name) { return Animator.StringToHash(name) == shortNameHash; }
     }
 
     public struct AnimatorClipInfo
     {
         public AnimationClip clip { get; internal set; }
-        public float weight { get; internal set; }
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject
@@ -118,13 +116,8 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) { parameters[StringToHash(name)] = value; }
         public void SetBool(int id, bool value) { parameters[id] = value; }
-        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
-        public bool GetBool(int id) { return parameters.TryGetValue(id, out object v) && v is bool b && b; }
         public void SetFloat(string name, float value) { parameters[StringToHash(name)] = value; }
         public void SetFloat(int id, float value) { parameters[id] = value; }
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
-        public float GetFloat(int id) { return parameters.TryGetValue(id, out object v) && v is float f ? f : 0f; }
-        public void SetInteger(int id, int value) { parameters[id] = value; }
         public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
         public void SetTrigger(int id) { parameters[id] = true; }
         public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }

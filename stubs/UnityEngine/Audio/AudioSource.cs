@@ -16,7 +16,6 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public bool mute { get; set; }
         public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
 
         public float time
@@ -36,7 +35,6 @@ namespace UnityEngine
 
         public void Play() { startedAt = Time.time; }
         public void Stop() { startedAt = -1f; }
-        public void PlayOneShot(AudioClip clip) { }
     }
 
     public sealed class AudioListener : Behaviour

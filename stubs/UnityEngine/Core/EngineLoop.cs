@@ -214,6 +214,7 @@ namespace UnityEngine
                 active = c.m_GameObject.activeInHierarchy;
             }
             bool live = active && c.m_Awoken && (!(c is Behaviour b) || b.enabled);
+            if (mb != null && !active) mb.StopAllCoroutines();
             if (live == c.m_Live) return;
             c.m_Live = live;
             if (mb == null) return;
@@ -226,7 +227,6 @@ namespace UnityEngine
             {
                 Send(mb, "OnDisable");
             }
-            if (!active) mb.StopAllCoroutines();
         }
 
         internal static void RefreshTree(GameObject root)

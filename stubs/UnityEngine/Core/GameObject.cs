@@ -158,12 +158,5 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject go in EngineLoop.LiveGameObjects())
-                if (go.activeInHierarchy && go.tag == tag) return go;
-            return null;
-        }
     }
 }

@@ -19,8 +19,6 @@ namespace UnityEngine
             set { var c = this as Component; if (c != null) c.gameObject.name = value; else m_Name = value; }
         }
 
-        public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed; }
 
         public static bool operator ==(Object x, Object y)
@@ -40,7 +38,7 @@ namespace UnityEngine
             return other == null && m_Destroyed;
         }
 
-        public override int GetHashCode() { return GetInstanceID(); }
+        public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
         public override string ToString() { return (m_Destroyed ? "null" : name) + " (" + GetType().FullName + ")"; }
 
@@ -78,11 +76,6 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t = 0f)
         {
             if (!IsNull(obj)) EngineLoop.QueueDestroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (!IsNull(obj)) EngineLoop.DestroyNow(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)

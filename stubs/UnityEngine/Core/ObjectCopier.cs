@@ -121,39 +121,55 @@ namespace UnityEngine
             }
         }
 
+        static readonly object Skip = new object();
+
         static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth)
         {
             foreach (FieldInfo f in Fields(from.GetType()))
-                f.SetValue(to, CloneValue(f.GetValue(from), map, depth + 1));
+            {
+                object v = CloneValue(f.GetValue(from), f.FieldType, map, depth + 1);
+                if (v != Skip) f.SetValue(to, v);
+            }
         }
 
-        static object CloneValue(object value, Dictionary<Object, Object> map, int depth)
+        /// <summary>The copy of a serialized value; Skip for what the engine does not serialize (the copy keeps its own).</summary>
+        static object CloneValue(object value, Type declared, Dictionary<Object, Object> map, int depth)
         {
-            if (value == null) return null;
+            if (value == null) return typeof(Object).IsAssignableFrom(declared) || declared == typeof(string) ? null : Skip;
             if (value is Object o) return map.TryGetValue(o, out Object mapped) ? mapped : o;
             Type type = value.GetType();
-            if (type.IsPrimitive || type.IsEnum || value is string || value is Delegate || (type.IsValueType && IsEngineType(type)) || depth > 10)
+            if (type.IsPrimitive || type.IsEnum || value is string || (type.IsValueType && IsEngineType(type)))
                 return value;
-            if (value is Array array)
+            if (depth > 10) return Skip;
+            if (value is Array array && array.Rank == 1)
             {
-                var copy = Array.CreateInstance(type.GetElementType(), array.Length);
-                for (int i = 0; i < array.Length; i++) copy.SetValue(CloneValue(array.GetValue(i), map, depth + 1), i);
+                Type element = type.GetElementType();
+                var copy = Array.CreateInstance(element, array.Length);
+                for (int i = 0; i < array.Length; i++)
+                {
+                    object v = CloneValue(array.GetValue(i), element, map, depth + 1);
+                    if (v == Skip) return Skip;
+                    copy.SetValue(v, i);
+                }
                 return copy;
             }
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
+                Type element = type.GetGenericArguments()[0];
                 var copy = (IList)Activator.CreateInstance(type);
-                foreach (object item in (IList)value) copy.Add(CloneValue(item, map, depth + 1));
+                foreach (object item in (IList)value)
+                {
+                    object v = CloneValue(item, element, map, depth + 1);
+                    if (v == Skip) return Skip;
+                    copy.Add(v);
+                }
                 return copy;
             }
-            if (type.IsValueType || type.IsDefined(typeof(SerializableAttribute), false))
-            {
-                object copy = type.IsValueType ? value : CreateLike(type);
-                if (type.IsValueType) copy = RuntimeHelpers.GetObjectValue(value);
-                CopyFields(value, copy, map, depth);
-                return copy;
-            }
-            return value;
+            if (type.Assembly == typeof(object).Assembly || type.IsGenericType || !type.IsDefined(typeof(SerializableAttribute), false))
+                return Skip;
+            object clone = type.IsValueType ? RuntimeHelpers.GetObjectValue(value) : CreateLike(type);
+            CopyFields(value, clone, map, depth);
+            return clone;
         }
 
         static object CreateLike(Type type)

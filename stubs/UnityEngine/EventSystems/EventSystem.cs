@@ -19,10 +19,7 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        public BaseEventData(EventSystem eventSystem) { currentInputModule = eventSystem; }
-
-        internal EventSystem currentInputModule { get; }
-        public GameObject selectedObject => currentInputModule?.currentSelectedGameObject;
+        public BaseEventData(EventSystem eventSystem) { }
     }
 
     public class PointerEventData : BaseEventData
@@ -38,8 +35,6 @@ namespace UnityEngine.EventSystems
 
         public InputButton button { get; set; }
         public Vector2 position { get; set; }
-        public int pointerId { get; set; }
-        public int clickCount { get; set; }
     }
 
     public class EventSystem : UIBehaviour

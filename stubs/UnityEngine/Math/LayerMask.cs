@@ -33,11 +33,6 @@ namespace UnityEngine
             }
         }
 
-        public static string LayerToName(int layer)
-        {
-            lock (names) return layer >= 0 && layer < names.Count ? names[layer] ?? "" : "";
-        }
-
         public static int GetMask(params string[] layerNames)
         {
             int mask = 0;

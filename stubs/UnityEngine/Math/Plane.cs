@@ -25,8 +25,6 @@ namespace UnityEngine
 
         public void Set3Points(Vector3 a, Vector3 b, Vector3 c) { this = new Plane(a, b, c); }
 
-        public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(m_Normal, point) + m_Distance; }
-
         /// <summary>Distance along the ray to the plane; false (with the distance, or 0 when parallel) if it is behind or parallel.</summary>
         public bool Raycast(Ray ray, out float enter)
         {

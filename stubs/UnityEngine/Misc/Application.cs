@@ -42,8 +42,24 @@ namespace UnityEngine
         public static bool isPlaying => true;
         public static int targetFrameRate { get; set; } = -1;
 
-        /// <summary>Where the player's log goes: Player.log in the temp folder.</summary>
-        public static string consoleLogPath => System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Player.log");
+        static System.IO.StreamWriter logFile;
+
+        /// <summary>Where the player's log goes (Debug writes every message there too): a Player log in the temp folder, one per process.</summary>
+        public static string consoleLogPath { get; } =
+            System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Player-" + Environment.ProcessId + ".log");
+
+        internal static void WriteLog(string text)
+        {
+            lock (stackTraceTypes)
+            {
+                if (logFile == null)
+                {
+                    var stream = new System.IO.FileStream(consoleLogPath, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.ReadWrite | System.IO.FileShare.Delete);
+                    logFile = new System.IO.StreamWriter(stream) { AutoFlush = true };
+                }
+                logFile.WriteLine(text);
+            }
+        }
 
         public static void SetStackTraceLogType(LogType logType, StackTraceLogType stackTraceType) { stackTraceTypes[logType] = stackTraceType; }
         public static StackTraceLogType GetStackTraceLogType(LogType logType)

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Debug and LogType (Unity engine): logging writes to the console and raises
-// Application.logMessageReceived; drawing debug lines does nothing visible.
+// Stand-in for UnityEngine.Debug and LogType (Unity engine): logging writes to the console and the player
+// log (Application.consoleLogPath) and raises Application.logMessageReceived; debug lines draw nothing.
 using System;
 
 namespace UnityEngine
@@ -25,13 +25,13 @@ namespace UnityEngine
         public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
         public static void LogError(object message) { Write(LogType.Error, message); }
         public static void LogError(object message, Object context) { Write(LogType.Error, message); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
 
         public static void LogException(Exception exception)
         {
             string text = exception.GetType().Name + ": " + exception.Message;
             Console.Error.WriteLine(text);
             Console.Error.WriteLine(exception.StackTrace);
+            Application.WriteLog(text + "\n" + exception.StackTrace);
             Application.RaiseLog(text, exception.StackTrace ?? "", LogType.Exception);
         }
 
@@ -42,8 +42,10 @@ namespace UnityEngine
         static void Write(LogType type, object message)
         {
             string text = message == null ? "Null" : message.ToString();
-            if (type == LogType.Log) Console.Out.WriteLine(text);
-            else Console.Error.WriteLine((type == LogType.Warning ? "Warning: " : "Error: ") + text);
+            string line = type == LogType.Log ? text : (type == LogType.Warning ? "Warning: " : "Error: ") + text;
+            if (type == LogType.Log) Console.Out.WriteLine(line);
+            else Console.Error.WriteLine(line);
+            Application.WriteLog(line);
             Application.RaiseLog(text, type == LogType.Log ? "" : Environment.StackTrace, type);
         }
     }

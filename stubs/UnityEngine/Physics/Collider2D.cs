@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
-        public bool usedByComposite { get; set; }
 
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
 
@@ -68,18 +67,6 @@ namespace UnityEngine
             var world = new List<Vector2>();
             foreach (Vector2 p in points) world.Add(World(offset + p));
             return Shape2D.Poly(world.ToArray(), false);
-        }
-    }
-
-    public class PolygonCollider2D : Collider2D
-    {
-        public Vector2[] points { get; set; } = new Vector2[0];
-
-        internal override Shape2D WorldShape()
-        {
-            var world = new List<Vector2>();
-            foreach (Vector2 p in points) world.Add(World(offset + p));
-            return Shape2D.Poly(world.ToArray(), true);
         }
     }
 

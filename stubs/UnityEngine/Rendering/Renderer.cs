@@ -11,7 +11,6 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
         public int sortingLayerID { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
 
         /// <summary>Nothing is drawn, so it counts as seen while enabled on an active object.</summary>
         public bool isVisible => enabled && gameObject != null && gameObject.activeInHierarchy;
@@ -22,8 +21,6 @@ namespace UnityEngine
             get { return m_Material ?? (m_Material = new Material()); }
             set { m_Material = value; }
         }
-
-        public Material sharedMaterial { get { return m_Material; } set { m_Material = value; } }
     }
 
     public class SpriteRenderer : Renderer
@@ -31,21 +28,14 @@ namespace UnityEngine
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
         public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
 
     public class LineRenderer : Renderer
     {
-        Vector3[] m_Positions = new Vector3[2];
+        readonly Vector3[] m_Positions = new Vector3[2];
 
         public Color startColor { get; set; } = Color.white;
         public Color endColor { get; set; } = Color.white;
-
-        public int positionCount
-        {
-            get { return m_Positions.Length; }
-            set { System.Array.Resize(ref m_Positions, value); }
-        }
 
         public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
         public Vector3 GetPosition(int index) { return m_Positions[index]; }
@@ -57,7 +47,6 @@ namespace UnityEngine
 
         public Color startColor { get; set; } = Color.white;
         public Color endColor { get; set; } = Color.white;
-        public int positionCount => points.Count;
 
         public void Clear() { points.Clear(); }
     }

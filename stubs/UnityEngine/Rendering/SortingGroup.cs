@@ -5,6 +5,5 @@ namespace UnityEngine.Rendering
     {
         public int sortingOrder { get; set; }
         public int sortingLayerID { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
     }
 }

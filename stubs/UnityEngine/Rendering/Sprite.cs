@@ -39,10 +39,8 @@ namespace UnityEngine
 
         public int depth { get; set; }
         public RenderTextureFormat format { get; set; }
-        public bool IsCreated() { return created; }
-        public bool Create() { created = true; return true; }
-        public void Release() { created = false; }
-        bool created;
+        /// <summary>Frees the texture's memory; nothing is held here.</summary>
+        public void Release() { }
     }
 
     public sealed class Sprite : Object
@@ -69,6 +67,5 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
 
         public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
-        public Vector2 GetTextureOffset(string name) { return offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero; }
     }
 }

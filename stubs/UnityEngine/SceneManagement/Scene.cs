@@ -24,8 +24,6 @@ namespace UnityEngine.SceneManagement
         public bool isLoaded => Data?.isLoaded ?? false;
         public bool IsValid() { return Data != null; }
 
-        public int rootCount => GetRootGameObjects().Length;
-
         public GameObject[] GetRootGameObjects()
         {
             var roots = new List<GameObject>();

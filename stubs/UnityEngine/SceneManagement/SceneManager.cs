@@ -26,7 +26,6 @@ namespace UnityEngine.SceneManagement
         static SceneData dontDestroyOnLoad;
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
 
         static SceneManager() { Reset(); }
 
@@ -59,7 +58,6 @@ namespace UnityEngine.SceneManagement
             operations.Clear();
             dontDestroyOnLoad = null;
             sceneLoaded = null;
-            sceneUnloaded = null;
             var first = new SceneData { handle = nextHandle++, name = "Untitled", buildIndex = -1, isLoaded = true };
             scenes.Add(first);
             activeHandle = first.handle;
@@ -67,7 +65,6 @@ namespace UnityEngine.SceneManagement
 
         public static int sceneCount => scenes.Count;
 
-        public static Scene GetSceneAt(int index) { return new Scene(scenes[index].handle); }
         public static Scene GetActiveScene() { return new Scene(activeHandle); }
 
         public static bool SetActiveScene(Scene scene)
@@ -137,7 +134,6 @@ namespace UnityEngine.SceneManagement
             data.isLoaded = false;
             scenes.Remove(data);
             if (activeHandle == data.handle && scenes.Count > 0) activeHandle = scenes[0].handle;
-            sceneUnloaded?.Invoke(new Scene(data.handle));
         }
     }
 }
