@@ -42,8 +42,3 @@ namespace UnityEngine
         public static float volume { get; set; } = 1f;
     }
 }
-
-namespace UnityEngine.Audio
-{
-    public class AudioMixerGroup : Object { }
-}

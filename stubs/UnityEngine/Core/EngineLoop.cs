@@ -139,19 +139,20 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> LiveGameObjects() { return gameObjects.ToArray(); }
 
         /// <summary>Live objects of a type: components on active objects, then scriptable objects.</summary>
-        internal static IEnumerable<Object> FindLive(Type type)
+        internal static List<Object> FindLive(Type type)
         {
-            if (type == typeof(GameObject) || type == typeof(Object))
-                foreach (GameObject go in gameObjects.ToArray())
-                    if (go.activeInHierarchy) yield return go;
-            foreach (GameObject go in gameObjects.ToArray())
+            var found = new List<Object>();
+            bool wantObjects = type == typeof(GameObject) || type == typeof(Object);
+            foreach (GameObject go in gameObjects)
             {
                 if (!go.activeInHierarchy) continue;
-                foreach (Component c in go.m_Components.ToArray())
-                    if (type.IsInstanceOfType(c) && !c.m_Destroyed) yield return c;
+                if (wantObjects) found.Add(go);
+                foreach (Component c in go.m_Components)
+                    if (type.IsInstanceOfType(c) && !c.m_Destroyed) found.Add(c);
             }
-            foreach (ScriptableObject so in scriptables.ToArray())
-                if (type.IsInstanceOfType(so) && !so.m_Destroyed) yield return so;
+            foreach (ScriptableObject so in scriptables)
+                if (type.IsInstanceOfType(so) && !so.m_Destroyed) found.Add(so);
+            return found;
         }
 
         /// <summary>The object and all below it, parents before children.</summary>

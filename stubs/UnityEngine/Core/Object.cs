@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        [NonSerialized] string m_Name;
+        [NonSerialized] string m_Name = "";
         [NonSerialized] internal bool m_Destroyed;
 
         public HideFlags hideFlags { get; set; }
@@ -91,8 +91,8 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type)
         {
-            foreach (Object o in EngineLoop.FindLive(type)) return o;
-            return null;
+            List<Object> live = EngineLoop.FindLive(type);
+            return live.Count > 0 ? live[0] : null;
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
@@ -104,7 +104,7 @@ namespace UnityEngine
 
         public static Object[] FindObjectsOfType(Type type)
         {
-            return new List<Object>(EngineLoop.FindLive(type)).ToArray();
+            return EngineLoop.FindLive(type).ToArray();
         }
     }
 
