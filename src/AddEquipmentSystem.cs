@@ -55,7 +55,7 @@ public class AddEquipmentSystem : IInitializeSystem, ITearDownSystem
             Owner owner = stateContext.GetEquipmentOwner(equipment);
             // Unequipping before equipping re-applies the item, so its owner gets the merged
             // level.
-            if (owner != Owner.Unknown)
+            if (owner != Owner.None)
             {
                 stateContext.CreateUnequipItemCommand(owner, equipment.itemData.partType);
                 stateContext.CreateEquipItemCommand(equipment.itemData, owner, equipment.itemData.partType);

@@ -72,8 +72,8 @@ public class AddSpellSystem : IInitializeSystem, ITearDownSystem
 
     void UpdateMaxMana()
     {
-        UpdatePlayerMaxMana((int)PlayerIndex.Player1);
-        UpdatePlayerMaxMana((int)PlayerIndex.Player2);
+        UpdatePlayerMaxMana((int)PlayerId.Player1);
+        UpdatePlayerMaxMana((int)PlayerId.Player2);
     }
 
     void UpdatePlayerMaxMana(int playerId)

@@ -321,7 +321,7 @@ public class Bootstrap : MonoBehaviour
         }
 
         // Without an override, iOS and Android default to touch input and every other platform to
-        // keyboard and mouse.
+        // console input, which reads the keyboard and gamepads.
         if (forceInputSystemConfig)
         {
             configContext.SetDefaultInputSystemType(forceInputSystemType);
@@ -331,8 +331,8 @@ public class Bootstrap : MonoBehaviour
         {
             var platform = configContext.platform.value;
             var isMobile = platform == Platform.iOS || platform == Platform.Android;
-            configContext.SetDefaultInputSystemType(isMobile ? InputSystemType.TOUCH : InputSystemType.KEYBOARD_MOUSE);
-            inputContext.SetInputSystemType(isMobile ? InputSystemType.TOUCH : InputSystemType.KEYBOARD_MOUSE);
+            configContext.SetDefaultInputSystemType(isMobile ? InputSystemType.Touch : InputSystemType.Console);
+            inputContext.SetInputSystemType(isMobile ? InputSystemType.Touch : InputSystemType.Console);
         }
 
         if (forceCamera)
@@ -509,7 +509,7 @@ public class Bootstrap : MonoBehaviour
 
     private void Test_SwapInputSystem()
     {
-        InputSystemType type = Contexts.sharedInstance.input.inputSystemType.value == InputSystemType.TOUCH ? InputSystemType.KEYBOARD_MOUSE : InputSystemType.TOUCH;
+        InputSystemType type = Contexts.sharedInstance.input.inputSystemType.value == InputSystemType.Touch ? InputSystemType.Console : InputSystemType.Touch;
         Contexts.sharedInstance.input.ReplaceInputSystemType(type);
     }
 		

@@ -55,10 +55,10 @@ public class CameraBounds : MonoBehaviour
         if (Contexts.sharedInstance.gameState.isFlying)
             return;
 
-        var player = Contexts.sharedInstance.game.GetEntityWithPlayerId(PlayerId.PLAYER);
-        var companion = Contexts.sharedInstance.game.GetEntityWithPlayerId(PlayerId.COMPANION);
+        var player = Contexts.sharedInstance.game.GetEntityWithPlayerId(PlayerId.Player1);
+        var companion = Contexts.sharedInstance.game.GetEntityWithPlayerId(PlayerId.Player2);
 
-        if (Contexts.sharedInstance.gameState.hasGameMode && Contexts.sharedInstance.gameState.gameMode.value == GameModeType.Combat)
+        if (Contexts.sharedInstance.gameState.hasGameMode && Contexts.sharedInstance.gameState.gameMode.value == GameMode.SinglePlayer)
         {
             if (player != null && player.hasView && companion != null && companion.hasView)
             {

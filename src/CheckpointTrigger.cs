@@ -46,7 +46,7 @@ public class CheckpointTrigger : GameTrigger {
 		var shouldCreateNewTriggeringEntity = false;
 		// In single-player mode only player 0 can activate the checkpoint; in other modes any
 		// filtered entity can.
-		if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.Single) {
+		if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.SinglePlayer) {
 			shouldCreateNewTriggeringEntity = obj.isPlayerControlled && obj.playerId.value == 0;
 		} 
 		else {
@@ -74,7 +74,7 @@ public class CheckpointTrigger : GameTrigger {
 		var shouldRemoveTrigger = false;
 		// In single-player mode the trigger is removed once player 0 is gone, even if other
 		// entities remain inside.
-		if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.Single) {
+		if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.SinglePlayer) {
 			shouldRemoveTrigger = !triggeringEntities.Contains (Contexts.sharedInstance.game.GetEntityWithPlayerId (0));
 		} else {
 			shouldRemoveTrigger = triggeringEntities.Count == 0;

@@ -239,7 +239,7 @@ public class ChestTrigger : GameTrigger {
 			return;
 		}
 
-		if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.Single) {
+		if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.SinglePlayer) {
 			var isCorrectPlayer = obj.isPlayerControlled && obj.playerId.value == 0;
 			if (!isCorrectPlayer) {
 				return;
@@ -271,7 +271,7 @@ public class ChestTrigger : GameTrigger {
 		}
 
 		var shouldRemoveTrigger = false;
-		if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.Single) {
+		if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.SinglePlayer) {
 			shouldRemoveTrigger = !triggeringEntities.Contains (Contexts.sharedInstance.game.GetEntityWithPlayerId (0));
 		} else {
 			shouldRemoveTrigger = triggeringEntities.Count == 0;

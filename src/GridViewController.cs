@@ -620,9 +620,9 @@ public class GridViewController : InventorySubViewController, IEquippedItemsList
         {
             var cellViewController = gridCellViewControllers[selectionIndex];
             cellViewController.SetValues(p1SelectionIndex == selectionIndex, p2SelectionIndex == selectionIndex, cellViewController.itemOwner);
-            // The spell-mode highlight is only changed in Combat mode. The state comes from the
+            // The spell-mode highlight is only changed in single-player mode. The state comes from the
             // panel that GetCharacterViewController(0) returns.
-            if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.Combat)
+            if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.SinglePlayer)
             {
                 if (p1CharacterViewController.isActive || p2CharacterViewController.isActive)
                 {
@@ -669,7 +669,7 @@ public class GridViewController : InventorySubViewController, IEquippedItemsList
 
     private void Submit(int playerID)
     {
-        Contexts.sharedInstance.input.CreateInputAction(playerID, UIInputActions.A);
+        Contexts.sharedInstance.input.CreateInputAction(playerID, InputActionType.Submit);
     }
 
     private bool EquipmentFilter(Equipment equipment)

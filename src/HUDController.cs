@@ -102,7 +102,7 @@ public class HUDController : MonoBehaviour, IGameModeListener, IPlayerIdListener
         player1WorldPanel.RegisterPlayerListeners(cat);
 
         // In solo play the second hero's health feeds the AI bar, in co-op its own world panel.
-        if(mode == GameMode.OnePlayer)
+        if(mode == GameMode.SinglePlayer)
         {
             dog.AddHealthListener(aiHPBar);
         }
@@ -169,7 +169,7 @@ public class HUDController : MonoBehaviour, IGameModeListener, IPlayerIdListener
         // The entity not controlled by player 1 is the one moving between the AI bar and the
         // player 2 panel.
         GameEntity unregisterEntity = Contexts.sharedInstance.gameState.isPlayer1Cat ? dog : cat;
-        if(mode == GameMode.OnePlayer)
+        if(mode == GameMode.SinglePlayer)
         {
             player2WorldPanel.UnregisterPlayerListeners(unregisterEntity);
             unregisterEntity.AddHealthListener(aiHPBar);
@@ -186,7 +186,7 @@ public class HUDController : MonoBehaviour, IGameModeListener, IPlayerIdListener
 
     public void SetVisiblePlayerPanels()
     {
-        if (mode == GameMode.OnePlayer)
+        if (mode == GameMode.SinglePlayer)
         {
             playerAIFace.DOKill();
             playerAIFace.gameObject.SetActive(true);
@@ -235,7 +235,7 @@ public class HUDController : MonoBehaviour, IGameModeListener, IPlayerIdListener
 				player1WorldPanel.UnregisterPlayerListeners(cat);
 				player1WorldPanel.RegisterPlayerListeners(dog);
 
-                if (mode == GameMode.OnePlayer)
+                if (mode == GameMode.SinglePlayer)
                 {
                     dog.RemoveHealthListener(aiHPBar);
                     cat.AddHealthListener(aiHPBar);
@@ -251,7 +251,7 @@ public class HUDController : MonoBehaviour, IGameModeListener, IPlayerIdListener
 				player1WorldPanel.UnregisterPlayerListeners(dog);
 				player1WorldPanel.RegisterPlayerListeners(cat);
 
-                if (mode == GameMode.OnePlayer)
+                if (mode == GameMode.SinglePlayer)
                 {
                     cat.RemoveHealthListener(aiHPBar);
                     dog.AddHealthListener(aiHPBar);
@@ -307,7 +307,7 @@ public class HUDController : MonoBehaviour, IGameModeListener, IPlayerIdListener
             player2Face = player1Face;
         }
 
-        if (mode == GameMode.OnePlayer)
+        if (mode == GameMode.SinglePlayer)
         {
             // Solo shows the other hero's face on the AI portrait; co-op puts it on the player 2
             // panel.

@@ -47,7 +47,7 @@ public class Interactable : GameTrigger
         if (ignoreTrigger) return;
 
         bool shouldInteract = false;
-        if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.Single)
+        if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.SinglePlayer)
         {
             // In single mode only player 0 under player control can interact.
             shouldInteract = obj.isPlayerControlled && obj.playerId.value == 0;
@@ -85,7 +85,7 @@ public class Interactable : GameTrigger
         }
 
         bool shouldRemove = false;
-        if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.Single)
+        if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.SinglePlayer)
         {
             // In single mode the entity goes when player 0 leaves, even if others remain.
             shouldRemove = !triggeringEntities.Contains(Contexts.sharedInstance.game.GetEntityWithPlayerId(0));

@@ -558,7 +558,7 @@ public class InventoryViewControllerV2 : MonoBehaviour, IUIInputListener, IGameM
         leftEquipAnimationImage.sprite = spell.data.icon;
         var endPosition = leftCharacterViewController.equippedSpellSlotPosition;
         AnimateEquipImageToPosition(leftEquipAnimationImage, startPostion, endPosition);
-        if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.OnePlayer)
+        if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.SinglePlayer)
         {
             if (!leftCharacterViewController.isActive)
             {

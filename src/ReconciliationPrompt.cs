@@ -146,8 +146,8 @@ public class ReconciliationPrompt : BaseViewController, IUIInputListener
 
     void UpdateView()
     {
-        // Mouse and keyboard mode clears the selection to -1; other input keeps it within 0 to 1.
-        this.selectionIndex = Contexts.sharedInstance.input.inputSystemType.value ==  eInputSystemType.kMouseKeyboard ? -1 : Mathf.Clamp(value: this.selectionIndex, min: 0, max: 1);
+        // Touch (pointer) input clears the selection to -1; other input keeps it within 0 to 1.
+        this.selectionIndex = Contexts.sharedInstance.input.inputSystemType.value ==  InputSystemType.Touch ? -1 : Mathf.Clamp(value: this.selectionIndex, min: 0, max: 1);
 
         var loggedIn = Social.localUser.authenticated;
         this.gameCenterID.text = loggedIn ? Social.localUser.userName : LocalizationHelper.Translate("Script/UNKNOWN");

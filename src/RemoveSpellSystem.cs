@@ -55,7 +55,7 @@ public class RemoveSpellSystem : IInitializeSystem, ITearDownSystem
                     if (spellOwner != Owner.None)
                     {
                         // Cat is mapped to Player1 and dog to Player2 when looking up the slot.
-                        int slot = stateContext.GetSpellEquippedSlotIndex(spell, spellOwner == Owner.Cat ? PlayerCharacter.Player1 : PlayerCharacter.Player2);
+                        int slot = stateContext.GetSpellEquippedSlotIndex(spell, spellOwner == Owner.Cat ? PlayerCharacter.Cat : PlayerCharacter.Dog);
                         stateContext.CreateUnequipSpellCommand(spellOwner, slot);
                     }
                 }

@@ -206,9 +206,9 @@ public class SavedGameSlotSelectViewController : BaseViewController, IUIInputLis
 
     public void UpdateView()
     {
-        // A highlight exists only with a gamepad; any other input type sets -1 so no panel is
+        // A highlight exists only with console input; any other input type sets -1 so no panel is
         // marked. With 3 panels, an index of 5 clamps to 2.
-        selectionIndex = inputContext.inputSystemType.value == InputSystemType.Gamepad ? Mathf.Clamp(selectionIndex, 0, saveFileInfoPanels.Count - 1) : -1;
+        selectionIndex = inputContext.inputSystemType.value == InputSystemType.Console ? Mathf.Clamp(selectionIndex, 0, saveFileInfoPanels.Count - 1) : -1;
         for (int i = 0; i < savedGameSlotViews.Count; i++)
         {
             // Rewritten on every refresh so a language change shows in the slot labels.

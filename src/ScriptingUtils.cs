@@ -166,7 +166,7 @@ public class ScriptingUtils
         var equippedItems = gameState.equippedItems;
 
         // Any character other than CAT reads the dog's slots.
-        var spells = (character == PlayerCharacter.CAT) ? equippedItems.cat : equippedItems.dog;
+        var spells = (character == PlayerCharacter.Cat) ? equippedItems.cat : equippedItems.dog;
         // The part type's integer value indexes the per-character equipment array, so the enum
         // order must match the array layout.
         var item = spells[(int)equipmentPartType];
@@ -179,7 +179,7 @@ public class ScriptingUtils
         var gameState = Contexts.sharedInstance.gameState;
 
         var equippedSpells = gameState.equippedSpells;
-        var spells = (character == PlayerCharacter.CAT) ? equippedSpells.catSpells : equippedSpells.dogSpells;
+        var spells = (character == PlayerCharacter.Cat) ? equippedSpells.catSpells : equippedSpells.dogSpells;
 
         return spells;
     }

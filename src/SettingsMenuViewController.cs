@@ -689,8 +689,8 @@ public class SettingsMenuViewController : InventorySubViewController, IInputHand
             {
                 // Gives immediate feedback by rumbling both player slots when rumble is switched
                 // on.
-                VibrationController.Instance.MediumRumble(PlayerId.ONE);
-                VibrationController.Instance.MediumRumble(PlayerId.TWO);
+                VibrationController.Instance.MediumRumble(PlayerId.Player1);
+                VibrationController.Instance.MediumRumble(PlayerId.Player2);
             }
         });
     }

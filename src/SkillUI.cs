@@ -243,7 +243,7 @@ public class SkillUI : MonoBehaviour, IGameOverListener, IEnvironmentListener, I
             });
             switch (current)
             {
-                case InputSystemType.TouchScreen:
+                case InputSystemType.Touch:
                     TouchKit.addGestureRecognizer(touchRecognizer);
                     break;
             }
@@ -258,7 +258,7 @@ public class SkillUI : MonoBehaviour, IGameOverListener, IEnvironmentListener, I
             });
             switch (current)
             {
-                case InputSystemType.TouchScreen:
+                case InputSystemType.Touch:
                     TouchKit.removeGestureRecognizer(touchRecognizer);
                     break;
             }
@@ -422,7 +422,7 @@ public class SkillUI : MonoBehaviour, IGameOverListener, IEnvironmentListener, I
     void ISpellsAttainedListListener.OnSpellsAttainedList(GameStateEntity entity, List<SpellAttained> value)
     {
         // Only touchscreen input changes visibility here; other types leave it as it is.
-        if (Contexts.sharedInstance.input.inputSystemType.value == InputSystemType.TouchScreen)
+        if (Contexts.sharedInstance.input.inputSystemType.value == InputSystemType.Touch)
         {
             gameObject.SetActive(value.Count > 0);
         }
@@ -431,6 +431,6 @@ public class SkillUI : MonoBehaviour, IGameOverListener, IEnvironmentListener, I
     void IAnyInputSystemTypeListener.OnAnyInputSystemType(InputEntity entity, InputSystemType value)
     {
         // Visible only with touchscreen input and at least one spell.
-        gameObject.SetActive(value == InputSystemType.TouchScreen && Contexts.sharedInstance.gameState.spellsAttainedList.value.Count > 0);
+        gameObject.SetActive(value == InputSystemType.Touch && Contexts.sharedInstance.gameState.spellsAttainedList.value.Count > 0);
     }
 }

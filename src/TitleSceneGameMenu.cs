@@ -223,9 +223,9 @@ public class TitleSceneGameMenu : MonoBehaviour, IInputHandler
 
     public void UpdateView()
     {
-        // With mouse input nothing is highlighted (index -1); otherwise the index is clamped into
+        // With touch (pointer) input nothing is highlighted (index -1); otherwise the index is clamped into
         // the list, for example 9 becomes 4 with five items.
-        selectionIndex = inputContext.inputSystemType.value == InputSystemType.Mouse ? -1 :
+        selectionIndex = inputContext.inputSystemType.value == InputSystemType.Touch ? -1 :
                          Mathf.Clamp(selectionIndex, 0, menuItems.Count - 1);
         for (int i = 0; i < menuItems.Count; i++)
         {

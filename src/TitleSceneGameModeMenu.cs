@@ -161,9 +161,9 @@ public class TitleSceneGameModeMenu : MonoBehaviour, IInputHandler {
     }
 
     public void UpdateView () {
-        // In mouse mode the index is -1, so no item is highlighted until the pointer hovers one.
+        // With touch (pointer) input the index is -1, so no item is highlighted until the pointer hovers one.
         // Otherwise it is clamped to the current list, e.g. 2 becomes 1 once quit is removed.
-        selectionIndex = ( ( inputContext.inputSystemType.value == InputSystemType.Mouse ) ? -1 : Mathf.Clamp( selectionIndex, 0, menuItems.Count - 1 ) );
+        selectionIndex = ( ( inputContext.inputSystemType.value == InputSystemType.Touch ) ? -1 : Mathf.Clamp( selectionIndex, 0, menuItems.Count - 1 ) );
         for (int i = 0; i < menuItems.Count; ++i) {
             menuItems[i].SetSelected (selectionIndex == i);
             menuItems[i].UpdateView ();

@@ -541,7 +541,7 @@ public class TouchKitBridge : MonoBehaviour, IKilledListener, IInputStateListene
         skillUITouchRecognizer.enabled = false;
         cannotMoveRecognizer.enabled = false;
 
-        if (inputContext.inputSystemType.value != InputSystemType.Touchscreen)
+        if (inputContext.inputSystemType.value != InputSystemType.Touch)
             return;
 
         switch (inputState)

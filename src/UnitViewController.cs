@@ -137,8 +137,8 @@ public class UnitViewController : PoolableMonoBehaviour, IInCombatModeListener, 
         }
 
         if (entity.isNPC) {
-            GameEntity deejay = Contexts.sharedInstance.game.GetEntityWithPlayerId(CharacterIndexEnum.Deejay);
-            GameEntity naomi = Contexts.sharedInstance.game.GetEntityWithPlayerId(CharacterIndexEnum.Naomi);
+            GameEntity deejay = Contexts.sharedInstance.game.GetEntityWithPlayerId(PlayerId.Player1);
+            GameEntity naomi = Contexts.sharedInstance.game.GetEntityWithPlayerId(PlayerId.Player2);
             // Collision with both player characters is ignored only while the NPC moves, so
             // walking NPCs pass through players and standing ones block them. Both players must
             // exist or this throws.

@@ -417,7 +417,7 @@ public class UpgradeDetailViewController : MonoBehaviour
         {
             var owner = Contexts.sharedInstance.gameState.GetEquipmentOwner(selectedEquipment);
             // With no owner, the panel's player gets the rumble; otherwise the owning player does.
-            if (owner == Owner.Nobody) SingletonMonoBehaviour<VibrationController>.Instance.LightRumble(playerID);
+            if (owner == Owner.None) SingletonMonoBehaviour<VibrationController>.Instance.LightRumble(playerID);
             else SingletonMonoBehaviour<VibrationController>.Instance.LightRumble(owner);
             // The upgrade is issued before gold is deducted. No new gold check runs here; the
             // check happened before the confirmation panel opened.
@@ -444,7 +444,7 @@ public class UpgradeDetailViewController : MonoBehaviour
         if (confirmed)
         {
             var owner = Contexts.sharedInstance.gameState.GetSpellOwner(selectedSpell);
-            if (owner == Owner.Nobody) SingletonMonoBehaviour<VibrationController>.Instance.LightRumble(playerID);
+            if (owner == Owner.None) SingletonMonoBehaviour<VibrationController>.Instance.LightRumble(playerID);
             else SingletonMonoBehaviour<VibrationController>.Instance.LightRumble(owner);
             // Spells always gain exactly one level per upgrade.
             Contexts.sharedInstance.gameState.CreateAddSpellCommand(selectedSpell.data, 1);

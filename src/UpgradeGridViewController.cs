@@ -600,7 +600,7 @@ public class UpgradeGridViewController : MonoBehaviour
     {
         // Both players use the same action type, and the player id passed alongside tells them
         // apart.
-        Contexts.sharedInstance.input.CreateInputAction(playerID, InputActionType.P1UpgradeSubmit);
+        Contexts.sharedInstance.input.CreateInputAction(playerID, InputActionType.Submit);
     }
 
     void OnSortTabClick(int idx)
@@ -620,14 +620,14 @@ public class UpgradeGridViewController : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call toggles between two sort types: Melee and Distance for weapons, Head and Body
+    /// Each call toggles between two sort types: Melee and Ranged for weapons, Head and Body
     /// otherwise.
     /// </summary>
     void Sort()
     {
         if (tabType == TabType.Weapon)
         {
-            equipmentSortType = equipmentSortType == EquipmentSortType.Melee ? EquipmentSortType.Distance : EquipmentSortType.Melee;
+            equipmentSortType = equipmentSortType == EquipmentSortType.Melee ? EquipmentSortType.Ranged : EquipmentSortType.Melee;
         }
         else
         {

@@ -22,7 +22,7 @@ public class VibrationController : SingletonMonoBehaviour<VibrationController>
 	private int GetPlayerId(Owner owner)
 	{
 		int playerId = 0;
-		if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.Solo)
+		if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.SinglePlayer)
 		{
 			playerId = 0;
 		}
@@ -44,7 +44,7 @@ public class VibrationController : SingletonMonoBehaviour<VibrationController>
 	private int GetPlayerId(PlayerCharacter character)
 	{
 		int playerId = 0;
-		if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.Solo)
+		if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.SinglePlayer)
 		{
 			playerId = 0;
 		}

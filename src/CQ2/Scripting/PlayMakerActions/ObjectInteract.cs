@@ -184,7 +184,7 @@ namespace CQ2.Scripting.PlayMakerActions {
         public void OnGameMode (GameStateEntity entity, GameMode value) {
             DeactivateInteractable ();
             ActivateInteractable ();
-            if (value == GameMode.OnePlayer) {
+            if (value == GameMode.SinglePlayer) {
                 HideWaitingEmoji ();
             }
         }

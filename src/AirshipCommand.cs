@@ -1,0 +1,6 @@
+/// <summary>
+/// Commands for the airship.
+/// </summary>
+public enum AirshipCommand
+{
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether a title menu item can be chosen.
+/// </summary>
+public enum ButtonState
+{
+    Enabled,
+    Disabled,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Commands for the world grid.
+/// </summary>
+public enum CQ1GridCommand
+{
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Zoom direction of the camera.
+/// </summary>
+public enum CameraZoomCommand
+{
+    In,
+    Out,
+}

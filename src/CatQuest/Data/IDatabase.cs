@@ -1,0 +1,9 @@
+namespace CatQuest.Data
+{
+    /// <summary>
+    /// Marks a database asset.
+    /// </summary>
+    public interface IDatabase
+    {
+    }
+}

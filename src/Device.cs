@@ -1,0 +1,6 @@
+/// <summary>
+/// The device class the game runs on.
+/// </summary>
+public enum Device
+{
+}

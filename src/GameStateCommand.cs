@@ -1,0 +1,7 @@
+/// <summary>
+/// Commands for the game state.
+/// </summary>
+public enum GameStateCommand
+{
+    Reset,
+}

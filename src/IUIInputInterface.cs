@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a view that takes UI input.
+/// </summary>
+public interface IUIInputInterface
+{
+}

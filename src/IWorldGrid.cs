@@ -1,0 +1,6 @@
+/// <summary>
+/// A world grid that a grid layer belongs to.
+/// </summary>
+public interface IWorldGrid
+{
+}

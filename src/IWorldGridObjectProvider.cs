@@ -1,0 +1,6 @@
+/// <summary>
+/// Supplies the objects of a grid layer.
+/// </summary>
+public interface IWorldGridObjectProvider
+{
+}

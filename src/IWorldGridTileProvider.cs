@@ -1,0 +1,6 @@
+/// <summary>
+/// Supplies the tiles of a grid layer.
+/// </summary>
+public interface IWorldGridTileProvider
+{
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Commands for equipment and spells in the inventory.
+/// </summary>
+public enum InventoryCommand
+{
+    Add,
+    Remove,
+    UnequipItem,
+    UnequipSpell,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Commands for keys.
+/// </summary>
+public enum KeyCommand
+{
+}

@@ -1,0 +1,14 @@
+/// <summary>
+/// Monster families, as named by their unit data.
+/// </summary>
+public enum MonsterType
+{
+    Basic,
+    Flying,
+    Flying2,
+    Shooter,
+    Dragon,
+    Water,
+    Humanoid,
+    Aelius,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Commands for the pause state.
+/// </summary>
+public enum PauseCommand
+{
+    Pause,
+    Unpause,
+}

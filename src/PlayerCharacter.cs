@@ -1,0 +1,8 @@
+/// <summary>
+/// The two player characters.
+/// </summary>
+public enum PlayerCharacter
+{
+    Cat,
+    Dog,
+}

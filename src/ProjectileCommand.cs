@@ -1,0 +1,7 @@
+/// <summary>
+/// Commands for projectile entities.
+/// </summary>
+public enum ProjectileCommand
+{
+    Spawn,
+}

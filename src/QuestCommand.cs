@@ -1,0 +1,9 @@
+/// <summary>
+/// Commands for a quest.
+/// </summary>
+public enum QuestCommand
+{
+    Start,
+    Abandon,
+    Complete,
+}

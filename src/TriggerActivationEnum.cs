@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether a trigger fires on entering or leaving.
+/// </summary>
+public enum TriggerActivationEnum
+{
+    Enter,
+    Exit,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The look of a turret trap.
+/// </summary>
+public enum TurretTrapType
+{
+    Ruins,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The size of a world grid.
+/// </summary>
+public struct TypeGridSize
+{
+}

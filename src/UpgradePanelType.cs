@@ -1,0 +1,9 @@
+/// <summary>
+/// The shop an upgrade panel belongs to.
+/// </summary>
+public enum UpgradePanelType
+{
+    ArcaneUniversity,
+    Hottdoggo,
+    KitKat,
+}
