@@ -23,7 +23,7 @@ public class CameraZoomSystem : ReactiveSystem<GUIEntity> {
 
     protected override void Execute(List<GUIEntity> entities) {
         foreach (var entity in entities) {
-            if (entity.cameraZoomCommand.value == ProCamera2DEngine.ZoomDirection.In) {
+            if (entity.cameraZoomCommand.value == CameraZoomCommand.In) {
                 cameraService.ZoomIn();
             } else {
                 cameraService.ZoomOut();

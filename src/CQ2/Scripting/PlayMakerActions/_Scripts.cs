@@ -45,7 +45,7 @@ namespace CQ2.Scripting.PlayMakerActions
             Contexts.sharedInstance.framework.cameraService.value.SetPreset(preset);
             if (preset.autoFOV)
             {
-                CQ2.Utils.AutoFOV(preset);
+                Utils.AutoFOV(preset);
             }
 
             // The midpoint is recalculated first, so the snap uses current target positions.
@@ -90,7 +90,7 @@ namespace CQ2.Scripting.PlayMakerActions
                 Contexts.sharedInstance.framework.cameraService.value.SetPreset(cameraPreset);
                 if (cameraPreset.autoFOV)
                 {
-                    CQ2.Utils.AutoFOV(cameraPreset);
+                    Utils.AutoFOV(cameraPreset);
                 }
             }
 
