@@ -3,7 +3,6 @@
 /// </summary>
 public enum AchievementID
 {
-    CatventureBegins,
     Kinghood,
     DungeonMaster,
     FurriendOfThePeople,
@@ -11,5 +10,6 @@ public enum AchievementID
     ArcanePaws,
     FashionistaTails,
     TheLupusEmpire,
+    CatventureBegins,
     RoyalFur,
 }
