@@ -6,36 +6,32 @@ using UnityEngine;
 /// <summary>
 /// Empty components carry meaning only by being present on an entity.
 /// </summary>
-[WorldGrid]
+[DontGenerate(false)]
 public sealed class WorldGridActiveListenerComponent : IComponent
 {
+    public System.Collections.Generic.List<IWorldGridActiveListener> value;
 }
 
-[WorldGrid]
+[WorldGrid, Game]
 public sealed class ToBeDeactivatedComponent : IComponent
 {
-    public int recursiveValue;
 }
 
-[WorldGrid]
+[WorldGrid, Game]
 public sealed class ToBeActivatedComponent : IComponent
 {
-    public int recursiveValue;
 }
 
 [WorldGrid]
 public sealed class GridLayerComponent : IComponent
 {
-    public GameObject root;
-    public IWorldGrid worldGrid;
-    public IWorldGridTileProvider tileProvider;
-    public IWorldGridObjectProvider objectProvider;
+    public int value;
 }
 
 [WorldGrid]
 public sealed class WorldGridActivePositionComponent : IComponent
 {
-    public Vector3Int position;
+    public Vector3 value;
 }
 
 /// <summary>
@@ -45,8 +41,7 @@ public sealed class WorldGridActivePositionComponent : IComponent
 [WorldGrid]
 public sealed class CQ1GameEntityWrapperPoolComponent : IComponent
 {
-    public CQ1GameEntity parameterEntity;
-    public Vector3Int worldPosition;
+    public GameEntityWrapperPool value;
 }
 
 [WorldGrid]
@@ -58,7 +53,6 @@ public sealed class CQ1GridCommandComponent : IComponent
 [WorldGrid]
 public sealed class PushGridStateCommandComponent : IComponent
 {
-    public VO.StateChange stateChange;
 }
 
 [WorldGrid]
@@ -69,20 +63,5 @@ public sealed class PopGridStateCommandComponent : IComponent
 [WorldGrid]
 public sealed class CQ1GridComponent : IComponent
 {
-	public Transform root;
-	public string sceneName;
-    public WorldSectionData section;
-    public TypeGridSize size;
-	/// <summary>
-	/// These fields hold indices only; what each one selects is decided by the code that reads
-	/// them.
-	/// </summary>
-	public int FLOOR_BUFFER_INDEX;
-    public int WALL_BUFFER_INDEX;
-	public int PROP_INTERACTIVE_BUFFER_INDEX;
-    public int PROP_LOWER_BUFFER_INDEX;
-    public int PROP_UPPER_BUFFER_INDEX;
-	public int PROP_BACKGROUND_BUFFER_INDEX;
-	public int ACTION_TIMER_BUFFER_INDEX;
-	public bool pauseActionTimer;
+    public WorldGrid value;
 }

@@ -1,0 +1,6 @@
+public sealed class GameCleanupSystems : Feature {
+
+    public GameCleanupSystems(Contexts contexts) {
+        Add(new DestroyDestroyedGameSystem(contexts));
+    }
+}

@@ -1,0 +1,4 @@
+public interface IActiveEntity : Entitas.IEntity {
+
+    bool isActive { get; set; }
+}

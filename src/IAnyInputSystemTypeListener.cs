@@ -1,0 +1,3 @@
+public interface IAnyInputSystemTypeListener {
+    void OnAnyInputSystemType(InputEntity entity, InputSystemType value);
+}

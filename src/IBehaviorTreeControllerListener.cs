@@ -1,0 +1,3 @@
+public interface IBehaviorTreeControllerListener {
+    void OnBehaviorTreeController(GameEntity entity, BehaviorTreeController value);
+}

@@ -1,0 +1,4 @@
+public interface ICleanupEntity : Entitas.IEntity {
+
+    bool markedForCleanup { get; set; }
+}

@@ -1,0 +1,5 @@
+using CatQuest.Data;
+
+public interface ICurrentQuestListener {
+    void OnCurrentQuest(GameStateEntity entity, QuestID questID);
+}

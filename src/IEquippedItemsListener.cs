@@ -1,0 +1,5 @@
+using CatQuest.Data;
+
+public interface IEquippedItemsListener {
+    void OnEquippedItems(GameStateEntity entity, EquippedItem[] cat, EquippedItem[] dog);
+}

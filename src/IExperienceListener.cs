@@ -1,0 +1,3 @@
+public interface IExperienceListener {
+    void OnExperience(GameStateEntity entity, int value);
+}

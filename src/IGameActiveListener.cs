@@ -1,0 +1,3 @@
+public interface IGameActiveListener {
+    void OnActive(GameEntity entity);
+}

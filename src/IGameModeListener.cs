@@ -1,0 +1,5 @@
+using CatQuest.Data;
+
+public interface IGameModeListener {
+    void OnGameMode(GameStateEntity entity, GameMode value);
+}

@@ -1,0 +1,3 @@
+public interface IGameOverListener {
+    void OnGameOver(GameStateEntity entity, bool value);
+}

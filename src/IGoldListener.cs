@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+using CatQuest.Data;
+using UnityEngine;
+
+public interface IGoldListener {
+    void OnGold(GameStateEntity entity, int value);
+}

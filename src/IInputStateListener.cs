@@ -1,0 +1,3 @@
+public interface IInputStateListener {
+    void OnInputState(InputEntity entity, InputState value);
+}

@@ -1,0 +1,3 @@
+public interface ILastSpellUsedListener {
+    void OnLastSpellUsed(GameEntity entity, CombatEntity spellEntity);
+}

@@ -1,0 +1,3 @@
+public interface ILevelListener {
+    void OnLevel(GameStateEntity entity, int value);
+}

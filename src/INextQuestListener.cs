@@ -1,0 +1,5 @@
+using CatQuest.Data;
+
+public interface INextQuestListener {
+    void OnNextQuest(GameStateEntity entity, QuestID questID);
+}

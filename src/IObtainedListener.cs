@@ -1,0 +1,5 @@
+using CatQuest.Data;
+
+public interface IObtainedListener {
+    void OnObtained(GameStateEntity entity);
+}

@@ -1,0 +1,5 @@
+using CatQuest.Data;
+
+public interface IObtainedRemovedListener {
+    void OnObtainedRemoved(GameStateEntity entity);
+}

@@ -1,0 +1,3 @@
+public interface IPlayer1CatListener {
+    void OnPlayer1Cat(GameStateEntity entity);
+}

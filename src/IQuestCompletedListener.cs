@@ -1,0 +1,3 @@
+public interface IQuestCompletedListener {
+    void OnQuestCompleted(QuestEntity entity);
+}

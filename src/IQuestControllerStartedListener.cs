@@ -1,0 +1,3 @@
+public interface IQuestControllerStartedListener {
+    void OnQuestControllerStarted(QuestEntity entity);
+}

@@ -1,0 +1,3 @@
+public interface IQuestControllerStartedRemovedListener {
+    void OnQuestControllerStartedRemoved(QuestEntity entity);
+}

@@ -1,0 +1,3 @@
+public interface IRangedWeaponHPReductionListener {
+    void OnRangedWeaponHPReduction(GameEntity entity, float percentage);
+}

@@ -1,0 +1,3 @@
+public interface IRangedWeaponHPReductionRemovedListener {
+    void OnRangedWeaponHPReductionRemoved(GameEntity entity);
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+using CatQuest.Data;
+using UnityEngine;
+
+public interface IReviveCountListener {
+    void OnReviveCount(GameEntity entity, int value);
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+using CatQuest.Data;
+using UnityEngine;
+
+public interface IReviveCountRemovedListener {
+    void OnReviveCountRemoved(GameEntity entity);
+}

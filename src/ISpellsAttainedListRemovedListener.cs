@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+using CatQuest.Data;
+
+public interface ISpellsAttainedListRemovedListener {
+    void OnSpellsAttainedListRemoved(GameStateEntity entity);
+}

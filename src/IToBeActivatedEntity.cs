@@ -1,0 +1,7 @@
+using CatQuest.Data;
+using UnityEngine;
+
+public interface IToBeActivatedEntity : Entitas.IEntity {
+
+    bool isToBeActivated { get; set; }
+}

@@ -1,0 +1,3 @@
+public interface ITransitionEnterEndedListener {
+    void OnTransitionEnterEnded(FrameworkEntity entity);
+}

@@ -1,0 +1,3 @@
+public interface ITransitionEnterStartedListener {
+    void OnTransitionEnterStarted(FrameworkEntity entity);
+}

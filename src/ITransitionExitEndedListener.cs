@@ -1,0 +1,3 @@
+public interface ITransitionExitEndedListener {
+    void OnTransitionExitEnded(FrameworkEntity entity);
+}

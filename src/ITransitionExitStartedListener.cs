@@ -1,0 +1,3 @@
+public interface ITransitionExitStartedListener {
+    void OnTransitionExitStarted(FrameworkEntity entity);
+}

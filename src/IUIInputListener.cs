@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+using CatQuest.Data;
+using UnityEngine;
+
+public interface IUIInputListener {
+    void OnUIInput(GUIEntity entity, int playerID, UIInputActions action);
+}

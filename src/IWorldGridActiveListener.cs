@@ -1,0 +1,3 @@
+public interface IWorldGridActiveListener {
+    void OnActive(WorldGridEntity entity);
+}

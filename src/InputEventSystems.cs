@@ -1,0 +1,7 @@
+public sealed class InputEventSystems : Feature {
+
+    public InputEventSystems(Contexts contexts) {
+        Add(new AnyInputSystemTypeEventSystem(contexts));
+        Add(new InputStateEventSystem(contexts));
+    }
+}
