@@ -17,22 +17,22 @@ public sealed class GameStateContext : Entitas.Context<GameStateEntity> {
     public CheckpointComponent checkpoint { get { return checkpointEntity.checkpoint; } }
     public bool hasCheckpoint { get { return checkpointEntity != null; } }
 
-    public GameStateEntity SetCheckpoint(Vector3 p1position,  newP2position, bool newIsSaveStone) {
+    public GameStateEntity SetCheckpoint(Vector3 newP1position, Vector3 newP2position, bool newIsSaveStone) {
         if (hasCheckpoint) {
             throw new Entitas.EntitasException("Could not set Checkpoint!\n" + this + " already has an entity with CheckpointComponent!",
                 "You should check if the context already has a checkpointEntity before setting it or use context.ReplaceCheckpoint().");
         }
         var entity = CreateEntity();
-        entity.AddCheckpoint(newP2position, newIsSaveStone);
+        entity.AddCheckpoint(newP1position, newP2position, newIsSaveStone);
         return entity;
     }
 
-    public void ReplaceCheckpoint(Vector3 p1position,  newP2position, bool newIsSaveStone) {
+    public void ReplaceCheckpoint(Vector3 newP1position, Vector3 newP2position, bool newIsSaveStone) {
         var entity = checkpointEntity;
         if (entity == null) {
-            entity = SetCheckpoint(newP2position, newIsSaveStone);
+            entity = SetCheckpoint(newP1position, newP2position, newIsSaveStone);
         } else {
-            entity.ReplaceCheckpoint(newP2position, newIsSaveStone);
+            entity.ReplaceCheckpoint(newP1position, newP2position, newIsSaveStone);
         }
     }
 

@@ -7,11 +7,11 @@ public sealed class QuestContext : Entitas.Context<QuestEntity> {
     public QuestContext() : base(QuestComponentsLookup.TotalComponents, 0, new Entitas.ContextInfo("Quest", QuestComponentsLookup.componentNames, QuestComponentsLookup.componentTypes), (entity) => new Entitas.UnsafeAERC(), () => new QuestEntity()) {
     }
 
-    public QuestEntity mainQuestEntity { get { return GetGroup(QuestMatcher.MainQuest).GetSingleEntity(); } }
+    public QuestEntity finalQuestCompletedEntity { get { return GetGroup(QuestMatcher.FinalQuestCompleted).GetSingleEntity(); } }
     public bool isFinalQuestCompleted {
-        get { return mainQuestEntity != null; }
+        get { return finalQuestCompletedEntity != null; }
         set {
-            var entity = mainQuestEntity;
+            var entity = finalQuestCompletedEntity;
             if (value != (entity != null)) {
                 if (value) {
                     CreateEntity().isFinalQuestCompleted = true;
