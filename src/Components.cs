@@ -45,12 +45,6 @@ public sealed class CQ1GameEntityWrapperPoolComponent : IComponent
 }
 
 [WorldGrid]
-public sealed class CQ1GridCommandComponent : IComponent
-{
-    public VO.Input input;
-}
-
-[WorldGrid]
 public sealed class PushGridStateCommandComponent : IComponent
 {
 }

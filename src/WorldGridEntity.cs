@@ -46,17 +46,17 @@ public sealed class WorldGridEntity : Entitas.Entity, IActiveEntity, IToBeActiva
     public CQ1GridCommandComponent cQ1GridCommand { get { return (CQ1GridCommandComponent)GetComponent(WorldGridComponentsLookup.CQ1GridCommand); } }
     public bool hasCQ1GridCommand { get { return HasComponent(WorldGridComponentsLookup.CQ1GridCommand); } }
 
-    public void AddCQ1GridCommand(VO.Input newInput) {
+    public void AddCQ1GridCommand(CQ1GridCommand newValue) {
         var index = WorldGridComponentsLookup.CQ1GridCommand;
         var component = (CQ1GridCommandComponent)CreateComponent(index, typeof(CQ1GridCommandComponent));
-        component.input = newInput;
+        component.value = newValue;
         AddComponent(index, component);
     }
 
-    public void ReplaceCQ1GridCommand(VO.Input newInput) {
+    public void ReplaceCQ1GridCommand(CQ1GridCommand newValue) {
         var index = WorldGridComponentsLookup.CQ1GridCommand;
         var component = (CQ1GridCommandComponent)CreateComponent(index, typeof(CQ1GridCommandComponent));
-        component.input = newInput;
+        component.value = newValue;
         ReplaceComponent(index, component);
     }
 
