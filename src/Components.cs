@@ -4,7 +4,7 @@ using CatQuest.Data;
 using UnityEngine;
 
 /// <summary>
-/// Empty components carry meaning only by being present on an entity.
+/// Subscribers to a world grid entity becoming active.
 /// </summary>
 [DontGenerate(false)]
 public sealed class WorldGridActiveListenerComponent : IComponent
