@@ -1,4 +1,3 @@
-using PlayerServices;
 
 /// <summary>
 /// Order matters: hits flag monsters into combat before enter and exit reactions and state updates

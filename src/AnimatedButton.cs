@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 using Rewired;
-using Rewired.UI.ControlMapper;
 using TMPro;
 
 /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using DG.Tweening.Plugins;
-using DG.Tweening.Plugins.Options;
 using Sirenix.OdinInspector;
 
 [RequireComponent(typeof(UIButtonViewController))]

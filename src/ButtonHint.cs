@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Rewired;
-using Rewired.UI.ControlMapper;
 using DG.Tweening;
 
 /// <summary>

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Gardaro.Audio;
 using Gardaro.Framework.FileSystem;
-using Gardaro.Framework.Pattern;
 using Gardaro.Localization;
 using Gardaro.NativePlugins;
 using Rewired;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PlayerServices;
 using System.Collections.Generic;
 
 /// <summary>

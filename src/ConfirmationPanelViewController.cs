@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using TMPro;
-using CatQuest.VisualEffects;
-using MoreMountains.Tools;
 using Sigtrap.Relays;
 using Gardaro.Localization;
 using CatQuest.Data;

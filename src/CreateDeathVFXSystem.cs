@@ -1,7 +1,6 @@
 using Entitas;
 using System.Collections.Generic;
 using UnityEngine;
-using CQ2Core;
 
 public sealed class CreateDeathVFXSystem: ReactiveSystem<GameEntity>{
     private ConfigContext configContext;

@@ -1,7 +1,6 @@
 using Entitas;
 using System.Collections.Generic;
 using CatQuest.Data;
-using CQ2Core;
 using UnityEngine;
 
 public class CreateHitVFXSystem: ReactiveSystem<CombatEntity>{

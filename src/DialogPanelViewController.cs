@@ -2,7 +2,6 @@ using System;
 using CatQuest.Data;
 using DG.Tweening;
 using Gardaro.Localization;
-using Rewired.UI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -3,7 +3,6 @@ using UnityEngine;
 using CatQuest;
 using CatQuest.Data;
 using Entitas;
-using Engine.Utility;
 using DG.Tweening;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using CatQuest.Data;
 using Sirenix.OdinInspector;
 using UnityEngine;
-using AlneRex.Stats;
 
 
 /// <summary>

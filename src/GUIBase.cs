@@ -7,8 +7,6 @@ using DG.Tweening;
 using Com.LuisPedroFonseca.ProCamera2D;
 using CatQuest;
 using CatQuest.Data;
-using AlneRex.Stats;
-using AlneRex.SoundEditor;
 using Sirenix.OdinInspector;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using CatQuest.Data;
 using UnityEngine;
-using Gardaro.Framework.Input;
 using Gardaro.Framework.FileSystem;
 using System;
 

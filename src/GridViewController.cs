@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CatQuest.Data;
-using Rewired.Integration.UnityUI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

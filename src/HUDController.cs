@@ -7,8 +7,6 @@ using Entitas.Unity;
 using Rewired;
 using UnityEngine.EventSystems;
 using Sirenix.OdinInspector;
-using Balancing;
-using Hellmade.Sound;
 
 /// <summary>
 /// Player id 0 is the on-screen character; the cat and dog entities stay fixed while their ids

@@ -1,4 +1,3 @@
-using Screens;
 using UnityEngine;
 using CatQuest.Data;
 

@@ -2,10 +2,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Entitas;
 using Rewired;
-using Controller;
 using System.Collections;
 using UnityEngine.Events;
-using Gardaro.Platforms.Ubisoft.UPlay;
 using Gardaro.Platforms.Steam;
 
 public class Loader : MonoBehaviour

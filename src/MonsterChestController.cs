@@ -1,5 +1,4 @@
 using System;
-using CatQuest.Common;
 using CatQuest.Data;
 using Sirenix.OdinInspector;
 using UnityEngine;

@@ -6,10 +6,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 using CatQuest.Data;
 using Com.LuisPedroFonseca.ProCamera2D;
-using CatQuest.VFX;
 using System.Linq;
-using Gardaro.UI;
-using CatQuest.Skills;
 using Sirenix.OdinInspector;
 
 /// <summary>

@@ -1,7 +1,5 @@
 using Entitas;
 using UnityEngine;
-using CatQuest.General;
-using CatQuest.Utilities;
 
 public class PhysicsMoverSystem : IInitializeSystem, IExecuteSystem
 {

@@ -1,5 +1,4 @@
 using Entitas;
-using CatQuest.Utilities;
 
 /// <summary>
 /// Order matters: simulation toggling, then movement, then projectile systems.

@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Rewired;
-using Gardaro.Platforms.Ubisoft.UPlay;
 using Gardaro.Platforms.Steam;
-using Gardaro.Platforms.MicrosoftStore;
 using System.Collections;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System;
 using CatQuest.Data;
 using UnityEngine;
 using Sirenix.OdinInspector;
-using CatQuest.Utilities;
 
 /// <summary>
 /// Designer-set launch data shared by reference between the command and the spawned projectile.

@@ -1,7 +1,5 @@
 using Entitas;
-using CatQuest.General;
 using CatQuest.Data;
-using CatQuest.Utilities;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using CatQuest.Data;
 using DG.Tweening;
 using CQ2.Scripting.PlayMakerActions;
 using HutongGames.PlayMaker;
-using HutongGames.PlayMaker.Actions;
 using Sirenix.OdinInspector;
 using System;
 using System.Collections.Generic;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using Entitas.CodeGeneration.Attributes;
-using Gardaro.Audio;
-using Gardaro.Framework.Pattern;
 using Gardaro.Localization;
 using Gardaro.NativePlugins;
 using Rewired;

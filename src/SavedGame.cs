@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using CatQuest.Data;
 using Gardaro.Framework.FileSystem;
 using System;
-using Gardaro.Framework.EventManagement;
-using CatQuest.Events;
-using Framework.Events;
 using System.IO;
-using CQ2Core;
 
 [System.Serializable]
 public class SavedGame {

@@ -1,12 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using CatQuest.Data;
-using CatQuest.Inventory;
-using CatQuest.Events;
 using System.Linq;
 using Gardaro.Framework.FileSystem;
-using Gardaro.Framework.EventManagement;
-using Framework.Events;
 
 public static class SavedGameHelper {
 

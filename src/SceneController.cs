@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using CatQuest.Data;
 using DG.Tweening;
-using DG.Tweening.Core.Enums;
-using DG.Tweening.Plugins.Options;
 using Entitas;
 using Sirenix.OdinInspector;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using Gardaro.Localization;
-using Rewired.UI.ControlMapper;
 using Sigtrap.Relays;
 using Sirenix.OdinInspector;
 using TMPro;

@@ -1,5 +1,4 @@
 using System.IO;
-using Gardaro.Framework.FileSystem.Serialization;
 
 public static class SerializationUtils
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CQ.Demos.Sonar;
 using CQ2;
 using DG.Tweening;
 using Sigtrap.Relays;

@@ -1,8 +1,6 @@
 using CatQuest.Data;
 using Sirenix.OdinInspector;
 using UnityEngine;
-using AlneRex.Stats;
-using BansheeGz.BGDatabase;
 
 
 /// <summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Sirenix.OdinInspector;
 using Gardaro.Core;
-using PolyNav;
 #if UNITY_EDITOR
 using CatQuest.Editor;
 using UnityEditor;

@@ -1,4 +1,3 @@
-using CatQuest.Common;
 using CatQuest.Data;
 using Sirenix.OdinInspector;
 using UnityEngine;

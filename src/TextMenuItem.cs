@@ -1,6 +1,5 @@
 using DG.Tweening;
 using Rewired;
-using Rewired.UI.ControlMapper;
 using Sigtrap.Relays;
 using TMPro;
 using UnityEngine;

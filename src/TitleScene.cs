@@ -4,7 +4,6 @@ using TMPro;
 using DG.Tweening;
 using Rewired;
 using CatQuest.Data;
-using Framework;
 using Gardaro.Localization;
 
 /// <summary>

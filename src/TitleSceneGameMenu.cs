@@ -7,8 +7,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Framework;
-using Gardaro.Audio;
 
 /// <summary>
 /// Main title menu: builds the item list per platform and save state, routes navigation input, and

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using Gardaro.Localization;
 using Rewired;
-using Rewired.UI.ControlMapper;
 using Sigtrap.Relays;
 using Sirenix.OdinInspector;
 using TMPro;

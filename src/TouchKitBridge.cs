@@ -6,7 +6,6 @@ using DG.Tweening;
 using Entitas;
 using Entitas.Unity;
 using UnityEngine;
-using CatQuest.Characters;
 using Sirenix.OdinInspector;
 
 /// <summary>

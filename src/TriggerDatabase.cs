@@ -1,5 +1,4 @@
 using CatQuest.Data;
-using CatQuest.ECS;
 using UnityEngine;
 
 [CreateAssetMenu(menuName = "CatQuest/Data/Databases/Triggers")]

@@ -2,7 +2,6 @@ using UnityEngine;
 using CatQuest;
 using CatQuest.Data;
 using Entitas;
-using Engine.Utility;
 
 /// <summary>
 /// Clears one gear slot on an UnequipItem command, then reskins and republishes gear.

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using CatQuest.Data;
 using Entitas;
-using PlayerServices;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using Entitas;
 using UnityEngine;
-using CatQuest.Data.Quest;
 
 /// <summary>
 /// Runs every frame: blocks interaction while sensed, detects game over, and keeps the AI and

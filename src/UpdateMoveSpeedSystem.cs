@@ -1,6 +1,5 @@
 using Entitas;
 using UnityEngine;
-using CQ2Core;
 
 public sealed class UpdateMoveSpeedSystem : IExecuteSystem {
     private readonly IGroup<GameEntity> movers;

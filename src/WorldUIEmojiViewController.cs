@@ -1,9 +1,7 @@
 using System;
 using Com.LuisPedroFonseca.ProCamera2D;
 using Entitas;
-using Gardaro.Audio;
 using Gardaro.Core;
-using Gardaro.Utility;
 using Sigtrap.Relays;
 using UnityEngine;
 using UnityEngine.Rendering;

@@ -2,8 +2,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using Gardaro.Core;
-using Gardaro.Utility;
-using Gardaro.Audio;
 using Com.LuisPedroFonseca.ProCamera2D;
 using TMPro;
 using I2.Loc;

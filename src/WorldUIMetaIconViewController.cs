@@ -1,5 +1,4 @@
 using Gardaro.Core;
-using Gardaro.Utility;
 using UnityEngine;
 
 /// <summary>

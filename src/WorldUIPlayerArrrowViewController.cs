@@ -2,7 +2,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using Gardaro.Core;
-using Gardaro.Utility;
 
 /// <summary>
 /// Arrow marking player one or two; the sprite is chosen from playerId.

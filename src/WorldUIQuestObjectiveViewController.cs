@@ -2,11 +2,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using Gardaro.Core;
-using Gardaro.Audio;
-using Gardaro.Utility;
-using MoreMountains.NiceVibrations;
 using Rewired;
-using Frictionless;
 
 /// <summary>
 /// Marker whose sorting group is forced onto the world layer once, at creation.

@@ -1,8 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using Gardaro.Core;
-using Gardaro.Audio;
-using Gardaro.Utility;
 using Com.LuisPedroFonseca.ProCamera2D;
 
 /// <summary>

@@ -1,8 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
-using Gardaro.Audio;
 using Gardaro.Core;
-using Gardaro.Utility;
 
 [RequireComponent(typeof(Animation))]
 public class WorldUIReviveCircleViewController : PoolableMonoBehaviour

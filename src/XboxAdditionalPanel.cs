@@ -1,6 +1,5 @@
 using TMPro;
 using UnityEngine;
-using UIStack;
 
 /// <summary>
 /// This class controls Options panel graphics and clicks at additional screens for Xbox One

@@ -1,11 +1,9 @@
 using System;
 using UnityEngine;
-using Definition.Data;
 using UnityEngine.UI;
 using Gardaro.NativePlugins;
 using DG.Tweening;
 using TMPro;
-using DG.Tweening.Plugins.Options;
 
 /// <summary>
 /// Serialized references are assigned in the inspector. The class holds prompt state: two

@@ -1,4 +1,3 @@
-using CatQuest.Attributes;
 using UnityEngine;
 
 namespace CatQuest.Data {

@@ -1,5 +1,4 @@
 namespace CatQuest.Data {
-        using LogSystem;
         using Sirenix.OdinInspector;
         using UnityEngine;
         using UnityEngine.Serialization;

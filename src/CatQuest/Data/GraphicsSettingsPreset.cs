@@ -1,5 +1,4 @@
 namespace CatQuest.Data {
-        using CatQuest.ECS;
         using Entitas;
         using Entitas.CodeGeneration.Attributes;
         using Sirenix.OdinInspector;

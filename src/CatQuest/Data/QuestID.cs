@@ -1,5 +1,4 @@
 namespace CatQuest.Data {
-        using CatQuest.ECS;
         using Sirenix.OdinInspector;
         using UnityEngine;
 

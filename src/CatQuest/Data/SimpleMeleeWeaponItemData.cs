@@ -1,6 +1,4 @@
 namespace CatQuest.Data {
-        using ECS;
-        using LogSystem;
         using Sirenix.OdinInspector;
         using UnityEngine;
 

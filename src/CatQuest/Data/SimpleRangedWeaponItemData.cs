@@ -1,5 +1,4 @@
 namespace CatQuest.Data {
-        using ECS;
         using Sirenix.OdinInspector;
         using UnityEngine;
 

@@ -1,5 +1,4 @@
 namespace CatQuest.Data {
-        using CatQuest.ECS;
         using Sirenix.OdinInspector;
         using System.Collections.Generic;
         using UnityEngine;

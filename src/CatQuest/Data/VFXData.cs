@@ -1,6 +1,5 @@
 using UnityEngine;
 using Sirenix.OdinInspector;
-using CatQuest.VFX;
 
 namespace CatQuest.Data
 {

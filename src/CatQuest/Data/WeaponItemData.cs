@@ -1,4 +1,3 @@
-using CatQuest.ECS;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.Serialization;

@@ -1,8 +1,6 @@
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
-using CatQuest.Components;
 using CatQuest.Data;
-using CatQuest.Debug;
 using Entitas.Unity;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using HutongGames.PlayMaker;
-using CatQuest.Constants;
 using CatQuest.Data;
 
 namespace CQ2.Scripting.PlayMakerActions

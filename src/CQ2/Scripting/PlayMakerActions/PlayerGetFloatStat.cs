@@ -1,4 +1,3 @@
-using CQ2.Framework;
 using HutongGames.PlayMaker;
 using Entitas;
 using UnityEngine;

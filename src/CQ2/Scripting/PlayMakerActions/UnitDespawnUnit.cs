@@ -1,4 +1,3 @@
-using CatQuest.Common;
 using DG.Tweening;
 using HutongGames.PlayMaker;
 

@@ -1,6 +1,4 @@
 using BehaviorDesigner.Runtime;
-using CatQuest.Common;
-using CatQuest.Controller;
 using HutongGames.PlayMaker;
 using System;
 using UnityEngine;

@@ -1,6 +1,3 @@
-using CatQuest.Animation;
-using CatQuest.Common;
-using CatQuest.Controller;
 using DG.Tweening;
 using HutongGames.PlayMaker;
 using UnityEngine;

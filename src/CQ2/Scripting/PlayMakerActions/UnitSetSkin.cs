@@ -1,4 +1,3 @@
-using CatQuest.Controller;
 using HutongGames.PlayMaker;
 
 using UnityEngine;

@@ -1,5 +1,3 @@
-using CatQuest.Common;
-using CatQuest.Controller;
 using DG.Tweening;
 using HutongGames.PlayMaker;
 

@@ -6,7 +6,6 @@ using Entitas;
 using Random = UnityEngine.Random;
 using UnityEngine;
 using HutongGames.PlayMaker;
-using HutongGames.PlayMaker.Actions;
 using Sigtrap.Relays;
 
 using Gardaro.Core;
