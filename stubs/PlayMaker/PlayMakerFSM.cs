@@ -1,0 +1,31 @@
+// Stand-in for PlayMakerFSM (PlayMaker, runtime for state machines made in its editor): the
+// component that runs one state machine on a game object.
+using HutongGames.PlayMaker;
+using UnityEngine;
+
+public class PlayMakerFSM : MonoBehaviour
+{
+    readonly Fsm fsm = new Fsm();
+
+    public Fsm Fsm
+    {
+        get
+        {
+            if (fsm.GameObject == null) fsm.GameObject = gameObject;
+            return fsm;
+        }
+    }
+
+    public FsmVariables FsmVariables { get { return Fsm.Variables; } }
+
+    public void SetState(string stateName)
+    {
+        Fsm.SetState(stateName);
+    }
+
+    /// <summary>Sends the named event to the machine.</summary>
+    public void SendEvent(string eventName)
+    {
+        Fsm.Event(FsmEvent.GetFsmEvent(eventName));
+    }
+}
