@@ -1,5 +1,7 @@
 // Stand-in for PlayMakerFSM (PlayMaker, runtime for state machines made in its editor): the
-// component that runs one state machine on a game object.
+// component that runs one state machine on a game object: enabling it starts the machine (again
+// from the start state when RestartOnEnable is set), and each frame updates it unless the
+// machine is updated by hand (ManualUpdate).
 using HutongGames.PlayMaker;
 using UnityEngine;
 
@@ -21,6 +23,17 @@ public class PlayMakerFSM : MonoBehaviour
     public void SetState(string stateName)
     {
         Fsm.SetState(stateName);
+    }
+
+    void OnEnable()
+    {
+        if (Fsm.RestartOnEnable) Fsm.Stop();
+        Fsm.Start();
+    }
+
+    void Update()
+    {
+        if (!Fsm.ManualUpdate) Fsm.Update();
     }
 
     /// <summary>Sends the named event to the machine.</summary>
