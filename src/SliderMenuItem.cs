@@ -1,4 +1,5 @@
 using DG.Tweening;
+using Gardaro.Localization;
 using Rewired.UI.ControlMapper;
 using Sigtrap.Relays;
 using TMPro;

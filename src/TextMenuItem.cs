@@ -1,4 +1,5 @@
 using DG.Tweening;
+using Gardaro.Localization;
 using Rewired;
 using Rewired.UI.ControlMapper;
 using Sigtrap.Relays;
