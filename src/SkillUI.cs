@@ -242,7 +242,7 @@ public class SkillUI : MonoBehaviour, IGameOverListener, IEnvironmentListener, I
             });
             switch (current)
             {
-                case InputSystemType.TouchScreen:
+                case InputSystemType.Touch:
                     TouchKit.addGestureRecognizer(touchRecognizer);
                     break;
             }
@@ -257,7 +257,7 @@ public class SkillUI : MonoBehaviour, IGameOverListener, IEnvironmentListener, I
             });
             switch (current)
             {
-                case InputSystemType.TouchScreen:
+                case InputSystemType.Touch:
                     TouchKit.removeGestureRecognizer(touchRecognizer);
                     break;
             }
@@ -421,7 +421,7 @@ public class SkillUI : MonoBehaviour, IGameOverListener, IEnvironmentListener, I
     void ISpellsAttainedListListener.OnSpellsAttainedList(GameStateEntity entity, List<SpellAttained> value)
     {
         // Only touchscreen input changes visibility here; other types leave it as it is.
-        if (Contexts.sharedInstance.input.inputSystemType.value == InputSystemType.TouchScreen)
+        if (Contexts.sharedInstance.input.inputSystemType.value == InputSystemType.Touch)
         {
             gameObject.SetActive(value.Count > 0);
         }
@@ -430,6 +430,6 @@ public class SkillUI : MonoBehaviour, IGameOverListener, IEnvironmentListener, I
     void IAnyInputSystemTypeListener.OnAnyInputSystemType(InputEntity entity, InputSystemType value)
     {
         // Visible only with touchscreen input and at least one spell.
-        gameObject.SetActive(value == InputSystemType.TouchScreen && Contexts.sharedInstance.gameState.spellsAttainedList.value.Count > 0);
+        gameObject.SetActive(value == InputSystemType.Touch && Contexts.sharedInstance.gameState.spellsAttainedList.value.Count > 0);
     }
 }
