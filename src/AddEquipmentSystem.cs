@@ -40,7 +40,7 @@ public class AddEquipmentSystem : IInitializeSystem, ITearDownSystem
         if (equipment == null)
         {
             stateContext.equipmentList.value.Add(new Equipment(e.equipmentItemData.value, e.inventoryLevel.value));
-            AchievementSystem.checkAchievement(AchievementID.FashionistaTails);
+            AchievementSystem.checkAchievement.Invoke(AchievementID.FashionistaTails);
         }
         else
         {

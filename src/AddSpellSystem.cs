@@ -56,7 +56,7 @@ public class AddSpellSystem : IInitializeSystem, ITearDownSystem
             // event.
             stateContext.ReplaceSpellsAttainedList(stateContext.spellsAttainedList.value);
 
-            AchievementSystem.checkAchievement(AchievementID.ArcanePaws);
+            AchievementSystem.checkAchievement.Invoke(AchievementID.ArcanePaws);
         }
         else
         {

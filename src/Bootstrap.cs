@@ -155,7 +155,7 @@ public class Bootstrap : MonoBehaviour
             // Only reached when bootstrapMode is false, so the service is always initialized with
             // false. The loaded scene is taken to be assumeScene.
             sceneManagementService.Initialize(bootstrapMode);
-			Contexts.sharedInstance.framework.CreateSceneCommand(SceneCommand.Bootstrap, assumeScene);
+			Contexts.sharedInstance.framework.CreateSceneCommand(SceneCommand.Bootstrap, assumeScene, null);
         }
     }
 
@@ -494,7 +494,7 @@ public class Bootstrap : MonoBehaviour
     {
         foreach (EquipmentItemData eq in EquipmentDatabase.Instance.entries)
         {
-            Contexts.sharedInstance.gameState.CreateAddEquipmentCommand(eq);
+            Contexts.sharedInstance.gameState.CreateAddEquipmentCommand(eq, 1);
         }
 
         foreach (SpellData sp in SpellDatabase.Instance.entries)
@@ -502,7 +502,7 @@ public class Bootstrap : MonoBehaviour
             // Only player spells are granted.
             if (sp.isPlayerSpell)
             {
-                Contexts.sharedInstance.gameState.CreateAddSpellCommand(sp);
+                Contexts.sharedInstance.gameState.CreateAddSpellCommand(sp, 1);
             }
         }
     }

@@ -118,6 +118,6 @@ public class CatnapViewSystem : IExecuteSystem
     void WakePlayer(GameEntity e) {
         e.unitViewController.value.SetAnimatorState(Constants.AnimatorHash.WakeState);
         e.RemoveCatnapCommand();
-        e.unitFlags.value = e.unitFlags.value.UnsetUnitFlag(UnitFlags.DieAnimStarted | UnitFlags.DieAnimEnded);
+        e.unitFlags.value = Utils.UnsetUnitFlag(e.unitFlags.value, UnitFlags.DieAnimStarted | UnitFlags.DieAnimEnded);
     }
 }

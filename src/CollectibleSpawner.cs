@@ -22,7 +22,7 @@ public class CollectibleSpawner : MonoBehaviour
 
 	public void Spawn()
 	{
-		GameObject prefab = (type == Collectible.CollectibleType.Gold) ? Contexts.sharedInstance.config.gameConfig.value.prefabs.gold : Contexts.sharedInstance.config.gameConfig.value.prefabs.exp;
+		GameObject prefab = (type == Collectible.CollectibleType.GOLD) ? Contexts.sharedInstance.config.gameConfig.value.prefabs.gold : Contexts.sharedInstance.config.gameConfig.value.prefabs.exp;
 
 		if (!collected)
 		{

@@ -181,7 +181,7 @@ public class ConfirmationPanelViewController : BasePanelViewController {
 
     void buttonHints_UpdateView() {
         foreach (var hint in buttonHints) {
-            hint.UpdateView(listeningPlayerID, usePick: true);
+            hint.UpdateView(listeningPlayerID, true);
         }
     }
 

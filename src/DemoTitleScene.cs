@@ -120,7 +120,7 @@ public class DemoTitleScene : MonoBehaviour
         isInAttractMode = true;
 
         // BGM止める
-        audioContext.StopBGM(fadeTime: 0.5f);
+        audioContext.StopBGM(fadeDuration: 0.5f);
 
         // デモ動画再生
         videoPlayer.enabled = true;

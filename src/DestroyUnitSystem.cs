@@ -31,7 +31,7 @@ public sealed class DestroyUnitSystem : IExecuteSystem
                     Contexts.sharedInstance.audio.CreateSFX(e.unit.data.onGetKilledSFX);
                 }
                 if(!e.unitFlags.value.HasUnitFlag(UnitFlags.CannotSpawnDrops)) {
-                    e.unit.data.SpawnDrops(e.unitLevel.value, e.position.value);
+                    ScriptingUtils.SpawnDrops(e.unit.data, e.unitLevel.value, e.position.value);
                 }
 
                 // remove AI or else it'll cause problems in deactivating

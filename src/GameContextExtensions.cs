@@ -260,7 +260,7 @@ public static class GameContextExtensions
             }
             else
             {
-                EquippedItem wpn = owner.playerCharacter.value.GetEquippedItemOnCharacter(EquipmentPartType.Weapon);
+                EquippedItem wpn = ScriptingUtils.GetEquippedItemOnCharacter(owner.playerCharacter.value, EquipmentPartType.Weapon);
                 damageMul = wpn.equipment.itemData.projectileDamageMultiplier;
             }
             // Damage is magic times the multiplier, rounded: magic 15 times 1.5 is 22.5, which

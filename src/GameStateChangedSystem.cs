@@ -43,6 +43,6 @@ public class GameStateChangedSystem : ReactiveSystem<GameStateEntity>
 
     private void CheckAchievement(AchievementID achievementID)
     {
-        AchievementSystem.checkAchievement(achievementID);
+        AchievementSystem.checkAchievement.Invoke(achievementID);
     }
 }

@@ -171,7 +171,7 @@ public class GameTrigger : MonoBehaviour, IObtainedListener, IObtainedRemovedLis
     /// </summary>
     private void CheckIfTriggerIsUnlocked()
     {
-        bool isUnlocked = this.IsTriggerUnlocked();
+        bool isUnlocked = ScriptingUtils.IsTriggerUnlocked(this);
         if(isUnlocked)
         {
             if (lockedQuestObject != null) { lockedQuestObject.Hide(); }

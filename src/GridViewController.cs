@@ -669,7 +669,7 @@ public class GridViewController : InventorySubViewController, IEquippedItemsList
 
     private void Submit(int playerID)
     {
-        Contexts.sharedInstance.input.CreateInputAction(playerID, UIInputActions.A);
+        Contexts.sharedInstance.input.CreateInputAction(playerID, InputActionType.Submit);
     }
 
     private bool EquipmentFilter(Equipment equipment)

@@ -44,7 +44,7 @@ public class IntroCutscene: MonoBehaviour, ITransitionEnterEndedListener
             // Animationの最後まで行ってしまった場合はSkipしたことにして終了する。
             if (!ended)
             {
-                Contexts.sharedInstance.audio.StopBGM(fadeTime: 0.5F);
+                Contexts.sharedInstance.audio.StopBGM(fadeDuration: 0.5F);
                 End();
             }
         };
@@ -132,7 +132,7 @@ public class IntroCutscene: MonoBehaviour, ITransitionEnterEndedListener
     void Skip()
     {
         // Skip fades the BGM itself. The natural end in the OnCutsceneEnd handler also fades it.
-        Contexts.sharedInstance.audio.StopBGM(fadeTime: 0.5F);
+        Contexts.sharedInstance.audio.StopBGM(fadeDuration: 0.5F);
         Contexts.sharedInstance.audio.CreateSFX(Contexts.sharedInstance.config.gameConfig.value.sounds.skip);
 
         End();

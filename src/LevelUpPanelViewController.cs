@@ -34,7 +34,7 @@ public class LevelUpPanelViewController : BasePanelViewController
 			{
 				// The title fade is delayed 3 seconds, the same interval after which Hide is
 				// called.
-				UIUtils.FadeInCanvasGroup(titleCanvasGroup, delay: 3f);
+				UIUtils.FadeInCanvasGroup(titleCanvasGroup, delaySeconds: 3f);
 			})
 		.AppendInterval(3.0f)
 		.AppendCallback(

@@ -107,7 +107,7 @@ public sealed class LevelUpSystem : IInitializeSystem, ITearDownSystem
             gameStateContext.ReplaceLevel(level);
             gameStateContext.ReplaceExperience(exp);
             gameStateContext.SavePlayerProgress();
-            AchievementSystem.checkAchievement(AchievementID.Kinghood);
+            AchievementSystem.checkAchievement.Invoke(AchievementID.Kinghood);
         }
     }
 }

@@ -44,7 +44,7 @@ public class MainOverworld : MonoBehaviour, ISpawnedListener
             if (isNewGame)
             {
                 // Save checkpoint locations
-                gameStateContext.ReplaceCheckpoint(p1SpawnPoint.position, p2SpawnPoint.position, isNew: true);
+                gameStateContext.ReplaceCheckpoint(p1SpawnPoint.position, p2SpawnPoint.position, true);
                 SavedGameHelper.SavePlayerProgressOnly(gameStateContext);
             }
         }
@@ -78,7 +78,7 @@ public class MainOverworld : MonoBehaviour, ISpawnedListener
 		// Each player fires OnSpawned, so the pan tween is started once per player.
 		cat.AddSpawnedListener(this);
 		dog.AddSpawnedListener(this);
-        Contexts.sharedInstance.gameState.ReplaceEnvironment(gameStateContext.checkpoint.p1position.GetEnvironment(gameStateContext.checkpoint.p2position, SceneType.Overworld));
+        Contexts.sharedInstance.gameState.ReplaceEnvironment(ScriptingUtils.GetEnvironment(gameStateContext.checkpoint.p1position, gameStateContext.checkpoint.p2position, SceneType.Overworld));
     }
 
     void ISpawnedListener.OnSpawned(GameEntity entity)

@@ -105,7 +105,7 @@ public class MetaIcons : MonoBehaviour, ICurrentQuestListener
             PortalID portalID = portalTrigger.portalID;
             bool isObtained = Contexts.sharedInstance.gameState.GetEntityWithPortalID(portalID).isObtained;
 
-            SceneType destinationSceneType = portalTrigger.destinationScene.sceneName.GetSceneTypeFromName();
+            SceneType destinationSceneType = ScriptingUtils.GetSceneTypeFromName(portalTrigger.destinationScene.sceneName);
             // An unvisited Kingsmarker portal gets a New icon; visited ones get none.
             bool IsUnenteredKingsmarker = destinationSceneType == SceneType.Kingsmarker && !isObtained;
 
@@ -204,8 +204,8 @@ public class MetaIcons : MonoBehaviour, ICurrentQuestListener
             WorldUIMetaIconViewController viewController = kvp.Value;
 
             bool isStartedQuest = Contexts.sharedInstance.gameState.currentQuest.questID != null;
-            bool isQuestUnlocked = questID.IsUnlocked();
-            bool isQuestCompleted = questID.IsCompleted();
+            bool isQuestUnlocked = QuestHelper.IsUnlocked(questID);
+            bool isQuestCompleted = QuestHelper.IsCompleted(questID);
 
             // Any started quest hides every quest-giver icon; otherwise an icon shows when its
             // quest is unlocked and not completed.

@@ -39,7 +39,7 @@ public class PhysicsMoverSystem : IInitializeSystem, IExecuteSystem
 
 			// Make sure we stop moving when we can't.
 			if (
-				e.unit.data.unitConstraints.HasUnitConstraint(UnitConstraints.CannotMove) ||
+				Utils.HasUnitConstraint(e.unit.data.unitConstraints, UnitConstraints.CannotMove) ||
 				e.unitFlags.value.HasUnitFlag(UnitFlags.CannotMoveOnItsOwn)
 			)
 			{

@@ -92,7 +92,7 @@ public class ProcessProjectileAttackSystem : ReactiveSystem<GameEntity>
                 source.facing.value = launchDirection;
             }
 
-            if (firingPattern.type == ProjectileFiringPattern.PatternType.Single)
+            if (firingPattern.type == ProjectileFiringPattern.PatternType.Direct)
             {
                 var targetPosition = launchPosition + launchDirection * attackRange;
 

@@ -33,7 +33,7 @@ public class PrologueCutscene : MonoBehaviour, ITransitionEnterEndedListener
 
         cutsceneAnimationEventHandler.OnStopBGM += () =>
         {
-            Contexts.sharedInstance.audio.StopBGM(fadeTime: 0.5F);
+            Contexts.sharedInstance.audio.StopBGM(fadeDuration: 0.5F);
         };
 
         Contexts.sharedInstance.framework.sceneTransitionEntity.AddTransitionEnterEndedListener(this);

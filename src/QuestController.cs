@@ -105,7 +105,7 @@ public class QuestController : MonoBehaviour {
 
             if (lastPlayedBGM != null) {
                 // The BGM is created with a value of 10, passed as given.
-                var bgmEntity = Contexts.sharedInstance.audio.CreateBGM(lastPlayedBGM, 10);
+                Contexts.sharedInstance.audio.CreateBGM(lastPlayedBGM, 10);
             }
         }
     }

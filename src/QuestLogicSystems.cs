@@ -84,13 +84,13 @@ public class ProcessQuestCommandSystem : ReactiveSystem<QuestEntity> {
                             Debug.Log("[GA_DEBUG]: Main Quest Complete: " + e.questID.value.title);
                             bool isCompletingPrologue = e.questID.value.name.Equals("MainQuest_001", System.StringComparison.Ordinal);
                             if (isCompletingPrologue) {
-                                AchievementSystem.checkAchievement(AchievementID.CatventureBegins);
+                                AchievementSystem.checkAchievement.Invoke(AchievementID.CatventureBegins);
                             }
-                            AchievementSystem.checkAchievement(AchievementID.PawsTogether);
+                            AchievementSystem.checkAchievement.Invoke(AchievementID.PawsTogether);
                         }
                         if (id.isSideQuest) {
                             Debug.Log("[GA_DEBUG]: Side Quest Complete: " + e.questID.value.title);
-                            AchievementSystem.checkAchievement(AchievementID.FurriendOfThePeople);
+                            AchievementSystem.checkAchievement.Invoke(AchievementID.FurriendOfThePeople);
                         }
                         // Experience and gold are added before the save so the save includes them.
                         contexts.gameState.ReplaceExperience(contexts.gameState.experience.value + id.exp);

@@ -117,7 +117,7 @@ public sealed class ResolveAttackSystem : IExecuteSystem
         {
             var character = source.playerCharacter.value;
             
-            var weapon = character.GetEquippedItemOnCharacter(EquipmentPartType.Weapon);
+            var weapon = ScriptingUtils.GetEquippedItemOnCharacter(character, EquipmentPartType.Weapon);
 
             if (weapon.equipment != null)
             {

@@ -430,13 +430,13 @@ public class SceneController : MonoBehaviour, ITransitionEnterStartedListener, I
 
         if(on)
         {
-            p1Entity.unitFlags.value = p1Entity.unitFlags.value.SetUnitFlag(UnitFlags.CannotTakeDamage);
-            p2Entity.unitFlags.value = p2Entity.unitFlags.value.SetUnitFlag(UnitFlags.CannotTakeDamage);
+            p1Entity.unitFlags.value = Utils.SetUnitFlag(p1Entity.unitFlags.value, UnitFlags.CannotTakeDamage);
+            p2Entity.unitFlags.value = Utils.SetUnitFlag(p2Entity.unitFlags.value, UnitFlags.CannotTakeDamage);
         }
         else
         {
-            p1Entity.unitFlags.value = p1Entity.unitFlags.value.UnsetUnitFlag(UnitFlags.CannotTakeDamage);
-            p2Entity.unitFlags.value = p2Entity.unitFlags.value.UnsetUnitFlag(UnitFlags.CannotTakeDamage);
+            p1Entity.unitFlags.value = Utils.UnsetUnitFlag(p1Entity.unitFlags.value, UnitFlags.CannotTakeDamage);
+            p2Entity.unitFlags.value = Utils.UnsetUnitFlag(p2Entity.unitFlags.value, UnitFlags.CannotTakeDamage);
         }
     }
 
@@ -450,11 +450,11 @@ public class SceneController : MonoBehaviour, ITransitionEnterStartedListener, I
 
         if(on)
         {
-            p2Entity.unitFlags.value = p2Entity.unitFlags.value.SetUnitFlag(UnitFlags.CannotMove);
+            p2Entity.unitFlags.value = Utils.SetUnitFlag(p2Entity.unitFlags.value, UnitFlags.CannotMove);
         }
         else
         {
-            p2Entity.unitFlags.value = p2Entity.unitFlags.value.UnsetUnitFlag(UnitFlags.CannotMove);
+            p2Entity.unitFlags.value = Utils.UnsetUnitFlag(p2Entity.unitFlags.value, UnitFlags.CannotMove);
         }
     }
 

@@ -105,7 +105,7 @@ public class SceneManagementServiceSystem : IInitializeSystem
             scene = prevScene;
             prevScene = null;
 
-            sceneManagementService.PopScene();
+            sceneManagementService.PopScene(null);
             // Grid state is popped together with the scene, as it is in the Push and Pop paths, so
             // the two stacks stay in step.
             Contexts.sharedInstance.worldGrid.CreatePopGridStateCommand();
@@ -119,7 +119,7 @@ public class SceneManagementServiceSystem : IInitializeSystem
         // Clears the progress and flags left over from the previous transition before this one
         // starts.
         ResetSceneTransitionProgress();
-        cameraService.TransitionExit(transition, OnTransitionExitEnded, takeScreenShot: true);
+        cameraService.TransitionExit(transition, OnTransitionExitEnded, withLoadingAnimation: true);
         // Set after the call. If the service fires the callback synchronously, the ended flag is
         // already true by then.
         Contexts.sharedInstance.framework.sceneTransitionEntity.isTransitionExitStarted = true;

@@ -129,7 +129,7 @@ public class SettingsMenuViewController : InventorySubViewController, IInputHand
     {
         LocalizationHelper.OnLanguageChanged -= OnLanguageChanged;
         SavedSettings savedSettings = Contexts.sharedInstance.framework.savedSettings.value;
-        // Leaving the page saves settings without the disk flag that ApplyChanges passes.
+        // Leaving the page saves settings without the window flag that ApplyChanges passes.
         savedSettings.Save();
     }
 
@@ -239,8 +239,8 @@ public class SettingsMenuViewController : InventorySubViewController, IInputHand
             if (platform == Platform.Switch)
             {
                 var type = GameStateContextExtensions.IsTwoPlayerMode(Contexts.sharedInstance.gameState)
-                    ? ControllerSupportApplet.ControllerSupportType.TWOPLAYERS
-                    : ControllerSupportApplet.ControllerSupportType.ONEPLAYER;
+                    ? ControllerSupportApplet.ControllerSupportType.TWO_PLAYERS
+                    : ControllerSupportApplet.ControllerSupportType.SINGLE_PLAYER;
                 ControllerSupportApplet.Instance.ShowApplet(type);
 
             }
@@ -269,12 +269,12 @@ public class SettingsMenuViewController : InventorySubViewController, IInputHand
                     {
                         // Input state is pushed before the warning and popped in its callback, so
                         // the menu does not take input while the warning is open.
-                        Contexts.sharedInstance.input.CreateInputStateCommand(InputStateCommand.Push);
+                        Contexts.sharedInstance.input.CreateInputStateCommand(InputStateCommand.Push, InputState.None);
                         ControllerManager.Instance.ShowControllerWarning(LocalizationHelper.GetControllerWarning(), () =>
                         {
                             Contexts.sharedInstance.gameState.ReplaceGameMode(GameMode.SinglePlayer);
                             UpdateView();
-                            Contexts.sharedInstance.input.CreateInputStateCommand(InputStateCommand.Pop);
+                            Contexts.sharedInstance.input.CreateInputStateCommand(InputStateCommand.Pop, InputState.None);
                         });
                         return;
                     }
@@ -284,7 +284,7 @@ public class SettingsMenuViewController : InventorySubViewController, IInputHand
                     bool isFirstConnect = currentGameMode == GameMode.SinglePlayer && IsCoopEnabled();
                     if (isFirstConnect)
                     {
-                        Contexts.sharedInstance.input.CreateInputStateCommand(InputStateCommand.Push);
+                        Contexts.sharedInstance.input.CreateInputStateCommand(InputStateCommand.Push, InputState.None);
 
                         // コントローラーのアサインを行うとコントローラーのキーコンフィグが初期化されてしまうので退避
                         // アサイン失敗時にコントローラーのキーコンフィグを復元する
@@ -309,7 +309,7 @@ public class SettingsMenuViewController : InventorySubViewController, IInputHand
                                 player.isPlaying = true;
                                 // Every path through this callback pops the input state pushed
                                 // above, so the push and the pop stay balanced.
-                                Contexts.sharedInstance.input.CreateInputStateCommand(InputStateCommand.Pop);
+                                Contexts.sharedInstance.input.CreateInputStateCommand(InputStateCommand.Pop, InputState.None);
                                 Contexts.sharedInstance.input.inputState.value = InputState.UI;
                                 Contexts.sharedInstance.gUI.gUIBase.value.ToggleInventory(InventoryTabType.Map);
                             }
@@ -319,7 +319,7 @@ public class SettingsMenuViewController : InventorySubViewController, IInputHand
                                 player.isPlaying = false;
                                 Contexts.sharedInstance.gameState.ReplaceGameMode(GameMode.SinglePlayer);
                                 Contexts.sharedInstance.input.ReplaceInputSystemType(currentInputSystemType);
-                                Contexts.sharedInstance.input.CreateInputStateCommand(InputStateCommand.Pop);
+                                Contexts.sharedInstance.input.CreateInputStateCommand(InputStateCommand.Pop, InputState.None);
                             }
 
                             UpdateView();
@@ -543,7 +543,7 @@ public class SettingsMenuViewController : InventorySubViewController, IInputHand
     private void ApplyChanges()
     {
         var savedSettings = Contexts.sharedInstance.framework.savedSettings.value;
-        savedSettings.Save(saveToDisk : true);
+        savedSettings.Save(saveWindowSettings : true);
         savedSettings.ApplySettings();
 
         Contexts.sharedInstance.audio.CreateSFX(SingletonScriptableObject<InventoryConfig>.Instance.buttonSFX);
@@ -582,7 +582,7 @@ public class SettingsMenuViewController : InventorySubViewController, IInputHand
                .AppendCallback(() =>
                {
                    gui.ToggleInventory(InventoryTabType.Map);
-                   Contexts.sharedInstance.input.CreateInputStateCommand(InputStateCommand.Push);
+                   Contexts.sharedInstance.input.CreateInputStateCommand(InputStateCommand.Push, InputState.None);
                    Contexts.sharedInstance.gameState.CreatePauseCommand(PauseFlags.Half);
                })
                .Append(blackMaskImage.DOFade(endValue: 1f, duration: 0.5f))

@@ -1,7 +1,6 @@
 using CatQuest.Data;
 using Sirenix.OdinInspector;
 using UnityEngine;
-using Utils = Privoro.Utils;
 /// <summary>
 /// Maps a UnitSkinData_Dragon asset onto the dragon rig's renderers, one renderer per sprite field,
 /// including the "Back" variants used when the unit faces away.

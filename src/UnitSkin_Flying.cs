@@ -1,7 +1,6 @@
 using CatQuest.Data;
 using Sirenix.OdinInspector;
 using UnityEngine;
-using Utils = Privoro.Utils;
 /// <summary>
 /// Maps a UnitSkinData_Flying asset onto a winged rig with four segments per wing for each side and
 /// facing.

@@ -1,7 +1,6 @@
 using CatQuest.Data;
 using Sirenix.OdinInspector;
 using UnityEngine;
-using Utils = Privoro.Utils;
 /// <summary>
 /// Maps a UnitSkinData_Humanoid asset onto the humanoid rig's head, limbs, hair, ears, headgear and
 /// weapon renderers.

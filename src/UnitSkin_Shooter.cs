@@ -1,7 +1,6 @@
 using CatQuest.Data;
 using Sirenix.OdinInspector;
 using UnityEngine;
-using Utils = Privoro.Utils;
 /// <summary>
 /// Maps a UnitSkinData_Shooter asset onto glow layers and the shadow.
 /// </summary>

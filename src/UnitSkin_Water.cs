@@ -1,7 +1,6 @@
 using CatQuest.Data;
 using Sirenix.OdinInspector;
 using UnityEngine;
-using Utils = Privoro.Utils;
 /// <summary>
 /// Maps a UnitSkinData_Water asset onto split top/bottom body halves for each facing, plus two
 /// ripple renderers.

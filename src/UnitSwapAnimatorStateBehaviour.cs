@@ -1,5 +1,4 @@
 using UnityEngine;
-using Utils = Privoro.Utils;
 /// <summary>
 /// Locks the unit for the length of a swap animation state and releases it on exit.
 /// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Utils = Privoro.Utils;
 /// <summary>
 /// Locks a unit during its wake-up animation and keeps it untargetable until the animation ends.
 /// </summary>

@@ -6,7 +6,7 @@ public static class Utils {
     /// <summary>
     /// True only if every bit in flags is set in mask; an empty flags value always returns true.
     /// </summary>
-    public static bool HasUnitFlag(UnitFlags mask, UnitFlags flags) {
+    public static bool HasUnitFlag(this UnitFlags mask, UnitFlags flags) {
         return (mask & flags) == flags;
     }
 
@@ -26,11 +26,11 @@ public static class Utils {
         return (mask & flags) == flags;
     }
 
-    public static GameStateFlags SetGameStateFlag(GameStateFlags mask, GameStateFlags flags) {
+    public static GameStateFlags SetGameStateFlag(this GameStateFlags mask, GameStateFlags flags) {
         return mask | flags;
     }
 
-    public static GameStateFlags UnsetGameStateFlag(GameStateFlags mask, GameStateFlags flags) {
+    public static GameStateFlags UnsetGameStateFlag(this GameStateFlags mask, GameStateFlags flags) {
         return mask & ~flags;
     }
 
@@ -185,7 +185,7 @@ public static class Utils {
 
     #region Spell
 
-    public static bool HasUnitTypeFilter(UnitTypes mask, UnitTypes flags) {
+    public static bool HasUnitTypeFilter(this UnitTypes mask, UnitTypes flags) {
         return (mask & flags) == flags;
     }
 

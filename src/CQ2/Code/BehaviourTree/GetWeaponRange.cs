@@ -27,7 +27,7 @@ namespace CQ2.Code.BehaviourTree
             }
             else
             {
-                var equippedItem = npc.playerCharacter.value.GetEquippedItemOnCharacter(EquipmentPartType.Weapon);
+                var equippedItem = ScriptingUtils.GetEquippedItemOnCharacter(npc.playerCharacter.value, EquipmentPartType.Weapon);
                 // With no weapon both values stay as they were.
                 if(equippedItem.equipment != null)
                 {

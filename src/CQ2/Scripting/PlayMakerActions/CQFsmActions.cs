@@ -462,7 +462,7 @@ namespace CQ2.Scripting.PlayMakerActions
         public override void OnEnter()
         {
             QuestController controller = Fsm.GameObject.GetComponent<QuestController>();
-            Contexts.sharedInstance.gUI.gUIBase.value.ShowQuestTitle(LocalizationHelper.GetQuestTitle(controller.questID));
+            Contexts.sharedInstance.gUI.gUIBase.value.ShowQuestTitle(LocalizationHelper.GetQuestTitle(controller.questID), controller.questID.isMainQuest);
             Finish();
         }
     }

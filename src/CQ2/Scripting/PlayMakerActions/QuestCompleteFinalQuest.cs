@@ -11,7 +11,7 @@ namespace CQ2.Scripting.PlayMakerActions {
 
         public override void OnEnter () {
             Contexts.sharedInstance.quest.isFinalQuestCompleted = true;
-            AchievementSystem.checkAchievement (achievementID);
+            AchievementSystem.checkAchievement.Invoke(achievementID);
             Finish ();
         }
     }
