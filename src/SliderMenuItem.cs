@@ -1,4 +1,5 @@
 using DG.Tweening;
+using Gardaro.Localization;
 using Sigtrap.Relays;
 using TMPro;
 using UnityEngine;
