@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using TMPro;
-using CatQuest.VisualEffects;
-using MoreMountains.Tools;
 using Sigtrap.Relays;
 using Gardaro.Localization;
 using CatQuest.Data;
@@ -181,7 +179,7 @@ public class ConfirmationPanelViewController : BasePanelViewController {
 
     void buttonHints_UpdateView() {
         foreach (var hint in buttonHints) {
-            hint.UpdateView(listeningPlayerID, usePick: true);
+            hint.UpdateView(listeningPlayerID, true);
         }
     }
 

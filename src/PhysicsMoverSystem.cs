@@ -1,7 +1,5 @@
 using Entitas;
 using UnityEngine;
-using CatQuest.General;
-using CatQuest.Utilities;
 
 public class PhysicsMoverSystem : IInitializeSystem, IExecuteSystem
 {
@@ -39,7 +37,7 @@ public class PhysicsMoverSystem : IInitializeSystem, IExecuteSystem
 
 			// Make sure we stop moving when we can't.
 			if (
-				e.unit.data.unitConstraints.HasUnitConstraint(UnitConstraints.CannotMove) ||
+				Utils.HasUnitConstraint(e.unit.data.unitConstraints, UnitConstraints.CannotMove) ||
 				e.unitFlags.value.HasUnitFlag(UnitFlags.CannotMoveOnItsOwn)
 			)
 			{

@@ -2,7 +2,6 @@ using CatQuest.Data;
 using DG.Tweening;
 using CQ2.Scripting.PlayMakerActions;
 using HutongGames.PlayMaker;
-using HutongGames.PlayMaker.Actions;
 using Sirenix.OdinInspector;
 using System;
 using System.Collections.Generic;
@@ -105,7 +104,7 @@ public class QuestController : MonoBehaviour {
 
             if (lastPlayedBGM != null) {
                 // The BGM is created with a value of 10, passed as given.
-                var bgmEntity = Contexts.sharedInstance.audio.CreateBGM(lastPlayedBGM, 10);
+                Contexts.sharedInstance.audio.CreateBGM(lastPlayedBGM, 10);
             }
         }
     }

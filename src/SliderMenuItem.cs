@@ -1,5 +1,5 @@
 using DG.Tweening;
-using Rewired.UI.ControlMapper;
+using Gardaro.Localization;
 using Sigtrap.Relays;
 using TMPro;
 using UnityEngine;

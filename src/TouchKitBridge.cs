@@ -6,7 +6,6 @@ using DG.Tweening;
 using Entitas;
 using Entitas.Unity;
 using UnityEngine;
-using CatQuest.Characters;
 using Sirenix.OdinInspector;
 
 /// <summary>
@@ -541,7 +540,7 @@ public class TouchKitBridge : MonoBehaviour, IKilledListener, IInputStateListene
         skillUITouchRecognizer.enabled = false;
         cannotMoveRecognizer.enabled = false;
 
-        if (inputContext.inputSystemType.value != InputSystemType.Touchscreen)
+        if (inputContext.inputSystemType.value != InputSystemType.Touch)
             return;
 
         switch (inputState)

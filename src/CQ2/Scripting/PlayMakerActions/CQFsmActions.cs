@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using HutongGames.PlayMaker;
-using CatQuest.Constants;
 using CatQuest.Data;
 
 namespace CQ2.Scripting.PlayMakerActions
@@ -462,7 +461,7 @@ namespace CQ2.Scripting.PlayMakerActions
         public override void OnEnter()
         {
             QuestController controller = Fsm.GameObject.GetComponent<QuestController>();
-            Contexts.sharedInstance.gUI.gUIBase.value.ShowQuestTitle(LocalizationHelper.GetQuestTitle(controller.questID));
+            Contexts.sharedInstance.gUI.gUIBase.value.ShowQuestTitle(LocalizationHelper.GetQuestTitle(controller.questID), controller.questID.isMainQuest);
             Finish();
         }
     }

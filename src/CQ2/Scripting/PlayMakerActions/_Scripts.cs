@@ -6,7 +6,6 @@ using Entitas;
 using Random = UnityEngine.Random;
 using UnityEngine;
 using HutongGames.PlayMaker;
-using HutongGames.PlayMaker.Actions;
 using Sigtrap.Relays;
 
 using Gardaro.Core;
@@ -45,7 +44,7 @@ namespace CQ2.Scripting.PlayMakerActions
             Contexts.sharedInstance.framework.cameraService.value.SetPreset(preset);
             if (preset.autoFOV)
             {
-                CQ2.Utils.AutoFOV(preset);
+                Utils.AutoFOV(preset);
             }
 
             // The midpoint is recalculated first, so the snap uses current target positions.
@@ -90,7 +89,7 @@ namespace CQ2.Scripting.PlayMakerActions
                 Contexts.sharedInstance.framework.cameraService.value.SetPreset(cameraPreset);
                 if (cameraPreset.autoFOV)
                 {
-                    CQ2.Utils.AutoFOV(cameraPreset);
+                    Utils.AutoFOV(cameraPreset);
                 }
             }
 
