@@ -22,11 +22,13 @@ namespace UnityEngine
             return c;
         }
 
-        public Coroutine StartCoroutine(string methodName)
+        /// <summary>Starts the coroutine method of that name (any visibility), given the value if it takes one.</summary>
+        public Coroutine StartCoroutine(string methodName, object value = null)
         {
-            MethodInfo m = EngineLoop.FindMessage(GetType(), methodName, 0);
+            int argCount = value == null ? 0 : 1;
+            MethodInfo m = EngineLoop.FindMessage(GetType(), methodName, argCount);
             if (m == null) throw new MissingMethodException(GetType().Name, methodName);
-            var routine = (IEnumerator)m.Invoke(this, null);
+            var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
             Coroutine c = StartCoroutine(routine);
             if (c != null) c.methodName = methodName;
             return c;

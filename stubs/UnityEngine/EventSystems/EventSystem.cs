@@ -1,6 +1,10 @@
 // Stand-in for UnityEngine.EventSystems (Unity engine): the UI event system (EventSystem.current, the
-// selected object, which it tells through ISelectHandler / IDeselectHandler), the event data and the
-// handler interfaces. Pointer events are sent by whoever plays the engine's part.
+// selected object, which it tells through ISelectHandler / IDeselectHandler, and the UI raycast: which
+// raycast-target graphics lie under a screen point), the event data and the handler interfaces.
+// Pointer events are sent by whoever plays the engine's part.
+using System.Collections.Generic;
+using UnityEngine.UI;
+
 namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler { }
@@ -37,6 +41,13 @@ namespace UnityEngine.EventSystems
         public Vector2 position { get; set; }
     }
 
+    public struct RaycastResult
+    {
+        public GameObject gameObject { get; set; }
+        public Vector2 screenPosition { get; set; }
+        public int index { get; set; }
+    }
+
     public class EventSystem : UIBehaviour
     {
         GameObject selected;
@@ -53,6 +64,44 @@ namespace UnityEngine.EventSystems
         }
 
         public GameObject currentSelectedGameObject => selected;
+
+        /// <summary>The raycast-target graphics on enabled canvases under the pointer's screen position, in the order found.</summary>
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+        {
+            foreach (Object o in EngineLoop.FindLive(typeof(Graphic)))
+            {
+                var g = (Graphic)o;
+                if (!g.enabled || !g.raycastTarget || g.rectTransform == null || !Reachable(g)) continue;
+                if (!Covers(g, eventData.position)) continue;
+                raycastResults.Add(new RaycastResult { gameObject = g.gameObject, screenPosition = eventData.position, index = raycastResults.Count });
+            }
+        }
+
+        static bool Reachable(Graphic g)
+        {
+            Canvas canvas = g.GetComponentInParent<Canvas>();
+            if (canvas == null || !canvas.enabled) return false;
+            foreach (CanvasGroup group in g.GetComponentsInParent<CanvasGroup>())
+                if (group.enabled && !group.blocksRaycasts) return false;
+            return true;
+        }
+
+        /// <summary>Whether the graphic's rect, placed on screen (through the canvas camera if it has one), holds the point.</summary>
+        static bool Covers(Graphic g, Vector2 screen)
+        {
+            RectTransform rt = g.rectTransform;
+            Rect r = rt.rect;
+            Camera cam = g.GetComponentInParent<Canvas>().worldCamera;
+            float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
+            foreach (Vector2 corner in new[] { r.min, r.max, new Vector2(r.xMin, r.yMax), new Vector2(r.xMax, r.yMin) })
+            {
+                Vector3 p = rt.TransformPoint(corner);
+                if (cam != null) p = cam.WorldToScreenPoint(p);
+                minX = Mathf.Min(minX, p.x); maxX = Mathf.Max(maxX, p.x);
+                minY = Mathf.Min(minY, p.y); maxY = Mathf.Max(maxY, p.y);
+            }
+            return screen.x >= minX && screen.x <= maxX && screen.y >= minY && screen.y <= maxY;
+        }
 
         public void SetSelectedGameObject(GameObject selected)
         {
