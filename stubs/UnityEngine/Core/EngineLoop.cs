@@ -17,7 +17,7 @@ namespace UnityEngine
         static readonly List<ScriptableObject> scriptables = new List<ScriptableObject>();
         static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
         static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
-        static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> messages = new Dictionary<(Type, string, int), MethodInfo>();
         static float fixedAccumulator;
 
         /// <summary>True once Quit has run (Application.Quit calls it): the start program stops its loop.</summary>
@@ -170,7 +170,7 @@ namespace UnityEngine
 
         internal static Component AddComponent(GameObject go, Type type)
         {
-            if (type == typeof(Transform)) return go.transform;
+            if (type == typeof(Transform) || (type == typeof(RectTransform) && go.transform is RectTransform)) return go.transform;
             if (type.IsAbstract || !typeof(Component).IsAssignableFrom(type))
             {
                 Debug.LogError("AddComponent: cannot add " + type.Name);
@@ -342,7 +342,7 @@ namespace UnityEngine
         /// <summary>The method of that name the engine would call (any visibility, on the type or a base), with argCount parameters or none.</summary>
         internal static MethodInfo FindMessage(Type type, string name, int argCount)
         {
-            string key = type.AssemblyQualifiedName + ":" + name + ":" + argCount;
+            var key = (type, name, argCount);
             lock (messages)
             {
                 if (messages.TryGetValue(key, out MethodInfo found)) return found;

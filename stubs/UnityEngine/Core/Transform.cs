@@ -119,9 +119,11 @@ namespace UnityEngine
             if (parent != null && parent.IsChildOf(this)) throw new InvalidOperationException("Can't parent a transform to its own child");
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
-            if (m_Parent != null) m_Parent.m_Children.Remove(this);
-            else if (parent != null) m_GameObject.m_Scene = parent.root.m_GameObject.m_Scene;
-            if (parent == null && m_Parent != null) m_GameObject.m_Scene = m_Parent.root.m_GameObject.m_Scene;
+            if (m_Parent != null)
+            {
+                m_Parent.m_Children.Remove(this);
+                if (parent == null) m_GameObject.m_Scene = m_Parent.root.m_GameObject.m_Scene;
+            }
             m_Parent = parent;
             if (parent != null) parent.m_Children.Add(this);
             if (worldPositionStays)

@@ -5,6 +5,7 @@ using System;
 
 namespace UnityEngine
 {
+    [RequireComponent(typeof(RectTransform))]
     public sealed class Canvas : Behaviour
     {
         public int sortingOrder { get; set; }
