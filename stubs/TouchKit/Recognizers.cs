@@ -46,6 +46,13 @@ public abstract class TKAbstractGestureRecognizer
         return count > 0 ? new Vector2(x / count, y / count) : new Vector2(0f, 0f);
     }
 
+    /// <summary>Drops the touches being tracked and waits for a new gesture.</summary>
+    public void reset()
+    {
+        _trackingTouches.Clear();
+        state = TKGestureRecognizerState.Possible;
+    }
+
     internal abstract void fireRecognizedEvent();
 
     /// <summary>Whether the recognizer takes the new touches.</summary>
