@@ -11,10 +11,7 @@ namespace UnityEngine
         public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
     }
 
-    public class AnimatorOverrideController : RuntimeAnimatorController
-    {
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-    }
+    public class AnimatorOverrideController : RuntimeAnimatorController { }
 
     public struct AnimatorStateInfo
     {
