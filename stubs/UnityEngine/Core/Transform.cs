@@ -60,15 +60,17 @@ namespace UnityEngine
             this.rotation = rotation;
         }
 
-        public void Rotate(Vector3 eulers) { Rotate(eulers.x, eulers.y, eulers.z); }
+        /// <summary>Rotates by angle degrees about an axis of its own (Space.Self).</summary>
+        public void Rotate(Vector3 axis, float angle)
+        {
+            m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
+        }
 
         /// <summary>Rotates about its own axes (Space.Self).</summary>
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
             m_LocalRotation = m_LocalRotation * Quaternion.Euler(xAngle, yAngle, zAngle);
         }
-
-        public void Translate(Vector3 translation) { position += rotation * translation; }
 
         public Transform parent
         {
