@@ -339,7 +339,13 @@ namespace UnityEngine
                 if (c.Ready(phase)) c.Advance();
         }
 
-        /// <summary>The method of that name the engine would call (any visibility, on the type or a base), with argCount parameters or none.</summary>
+        /// <summary>The engine's own types (UnityEngine.* in this assembly), whose methods are not messages; the other stand-ins' are.</summary>
+        internal static bool IsEngineType(Type t)
+        {
+            return t.Assembly == typeof(EngineLoop).Assembly && t.Namespace != null && (t.Namespace == "UnityEngine" || t.Namespace.StartsWith("UnityEngine."));
+        }
+
+        /// <summary>The method of that name the engine would call (any visibility, on the type or a base below the engine's own), with argCount parameters or none.</summary>
         internal static MethodInfo FindMessage(Type type, string name, int argCount)
         {
             var key = (type, name, argCount);
@@ -347,7 +353,7 @@ namespace UnityEngine
             {
                 if (messages.TryGetValue(key, out MethodInfo found)) return found;
                 const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-                for (Type t = type; t != null && found == null && t.Assembly != typeof(EngineLoop).Assembly; t = t.BaseType)
+                for (Type t = type; t != null && found == null && !IsEngineType(t); t = t.BaseType)
                 {
                     MethodInfo none = null;
                     foreach (MethodInfo m in t.GetMethods(flags))

@@ -99,7 +99,7 @@ namespace UnityEngine
             return copy;
         }
 
-        static bool IsEngineType(Type t) { return t.Assembly == typeof(Object).Assembly; }
+        static bool IsEngineType(Type t) { return EngineLoop.IsEngineType(t); }
 
         /// <summary>The fields the engine would serialize: all of its own types' fields, else public or [SerializeField], not [NonSerialized], readonly or static.</summary>
         static FieldInfo[] Fields(Type type)
