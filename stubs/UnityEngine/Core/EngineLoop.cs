@@ -77,7 +77,7 @@ namespace UnityEngine
             Application.RaiseQuitting();
         }
 
-        /// <summary>Destroys every object (without messages) and clears scenes, time, PlayerPrefs, input and the engine's events.</summary>
+        /// <summary>Destroys every object (without messages) and clears scenes, time, PlayerPrefs, input, registered Resources and the engine's events.</summary>
         public static void Reset()
         {
             foreach (GameObject go in gameObjects)
@@ -104,6 +104,7 @@ namespace UnityEngine
             Input.Clear();
             Application.Reset();
             Physics2D.Reset();
+            Resources.Clear();
         }
 
         // ---- input state that Input answers from ----

@@ -11,6 +11,8 @@ namespace UnityEngine
         /// <summary>Puts an asset under a path, for the start program or a test to play the part of the project's Resources folders.</summary>
         public static void Register(string path, Object asset) { assets[path] = asset; }
 
+        internal static void Clear() { assets.Clear(); }
+
         public static T Load<T>(string path) where T : Object
         {
             return assets.TryGetValue(path, out Object o) ? o as T : null;
