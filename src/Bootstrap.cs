@@ -155,7 +155,7 @@ public class Bootstrap : MonoBehaviour
             // Only reached when bootstrapMode is false, so the service is always initialized with
             // false. The loaded scene is taken to be assumeScene.
             sceneManagementService.Initialize(bootstrapMode);
-			Contexts.sharedInstance.framework.CreateSceneCommand(SceneCommand.Bootstrap, assumeScene);
+			Contexts.sharedInstance.framework.CreateSceneCommand(SceneCommand.Bootstrap, assumeScene, null);
         }
     }
 
@@ -321,7 +321,7 @@ public class Bootstrap : MonoBehaviour
         }
 
         // Without an override, iOS and Android default to touch input and every other platform to
-        // keyboard and mouse.
+        // console input, which reads the keyboard and gamepads.
         if (forceInputSystemConfig)
         {
             configContext.SetDefaultInputSystemType(forceInputSystemType);
@@ -331,8 +331,8 @@ public class Bootstrap : MonoBehaviour
         {
             var platform = configContext.platform.value;
             var isMobile = platform == Platform.iOS || platform == Platform.Android;
-            configContext.SetDefaultInputSystemType(isMobile ? InputSystemType.TOUCH : InputSystemType.KEYBOARD_MOUSE);
-            inputContext.SetInputSystemType(isMobile ? InputSystemType.TOUCH : InputSystemType.KEYBOARD_MOUSE);
+            configContext.SetDefaultInputSystemType(isMobile ? InputSystemType.Touch : InputSystemType.Console);
+            inputContext.SetInputSystemType(isMobile ? InputSystemType.Touch : InputSystemType.Console);
         }
 
         if (forceCamera)
@@ -494,7 +494,7 @@ public class Bootstrap : MonoBehaviour
     {
         foreach (EquipmentItemData eq in EquipmentDatabase.Instance.entries)
         {
-            Contexts.sharedInstance.gameState.CreateAddEquipmentCommand(eq);
+            Contexts.sharedInstance.gameState.CreateAddEquipmentCommand(eq, 1);
         }
 
         foreach (SpellData sp in SpellDatabase.Instance.entries)
@@ -502,14 +502,14 @@ public class Bootstrap : MonoBehaviour
             // Only player spells are granted.
             if (sp.isPlayerSpell)
             {
-                Contexts.sharedInstance.gameState.CreateAddSpellCommand(sp);
+                Contexts.sharedInstance.gameState.CreateAddSpellCommand(sp, 1);
             }
         }
     }
 
     private void Test_SwapInputSystem()
     {
-        InputSystemType type = Contexts.sharedInstance.input.inputSystemType.value == InputSystemType.TOUCH ? InputSystemType.KEYBOARD_MOUSE : InputSystemType.TOUCH;
+        InputSystemType type = Contexts.sharedInstance.input.inputSystemType.value == InputSystemType.Touch ? InputSystemType.Console : InputSystemType.Touch;
         Contexts.sharedInstance.input.ReplaceInputSystemType(type);
     }
 		
