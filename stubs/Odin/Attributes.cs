@@ -75,6 +75,7 @@ namespace Sirenix.OdinInspector
     {
     }
 
+    [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public class HideIfAttribute : Attribute
     {
         public string MemberName;
@@ -227,6 +228,7 @@ namespace Sirenix.OdinInspector
     {
     }
 
+    [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public class ShowIfAttribute : Attribute
     {
         public string MemberName;
