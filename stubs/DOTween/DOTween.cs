@@ -1,6 +1,7 @@
 // Stands in for DOTween (DG.Tweening): the DOTween entry points, the getter/setter delegates of
 // DG.Tweening.Core, and the tween manager with the hidden component that advances every tween
 // once a frame on the engine's clock.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening.Core;
@@ -86,13 +87,24 @@ namespace DG.Tweening.Core
 
         /// <summary>
         /// Advances the playing tweens of one update type; tweens made during this pass start on
-        /// the next one.
+        /// the next one. A tween whose target was destroyed is killed, and one that throws is
+        /// logged and killed, so the others go on.
         /// </summary>
         internal static void Update(UpdateType updateType, float deltaTime, float unscaledDeltaTime)
         {
             foreach (var tween in tweens.ToArray()) {
-                if (tween.active && tween.playing && tween.updateType == updateType) {
-                    tween.Goto(tween.elapsed + (tween.isIndependentUpdate ? unscaledDeltaTime : deltaTime));
+                if (!tween.active || !tween.playing || tween.updateType != updateType) {
+                    continue;
+                }
+                try {
+                    if (tween.target is UnityEngine.Object unityTarget && unityTarget == null) {
+                        tween.DoKill();
+                    } else {
+                        tween.Goto(tween.elapsed + (tween.isIndependentUpdate ? unscaledDeltaTime : deltaTime));
+                    }
+                } catch (Exception e) {
+                    Debug.LogException(e);
+                    tween.DoKill();
                 }
             }
         }

@@ -210,8 +210,10 @@ namespace DG.Tweening
             DoInsert(lastAppendAt, tween);
         }
 
+        /// <summary>A pause at the end; a Join after it starts with the pause.</summary>
         internal void DoAppendInterval(float interval)
         {
+            lastAppendAt = duration;
             duration += interval;
         }
 

@@ -77,7 +77,7 @@ namespace DG.Tweening
             return s;
         }
 
-        /// <summary>Adds the tween at the start of the last appended one, to run beside it.</summary>
+        /// <summary>Adds the tween at the start of the last appended tween or interval, to run beside it.</summary>
         public static Sequence Join(this Sequence s, Tween t)
         {
             s.DoJoin(t);
