@@ -48,7 +48,7 @@ namespace I2.Loc
         }
     }
 
-    /// <summary>The project's global source, kept in Resources under LocalizationManager.GlobalSourceName.</summary>
+    /// <summary>The project's global source, kept in Resources as "I2Languages".</summary>
     public class LanguageSourceAsset : ScriptableObject
     {
         public LanguageSourceData mSource = new LanguageSourceData();

@@ -10,7 +10,7 @@ namespace I2.Loc
     public static class LocalizationManager
     {
         /// <summary>The name of the project's global source asset in Resources.</summary>
-        public const string GlobalSourceName = "I2Languages";
+        private const string GlobalSourceName = "I2Languages";
 
         // Codes of the languages written right to left.
         private static readonly HashSet<string> rightToLeftCodes = new HashSet<string> { "ar", "he", "fa", "ur", "ps", "yi", "dv", "ku" };
