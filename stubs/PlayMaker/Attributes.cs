@@ -19,6 +19,13 @@ namespace HutongGames.PlayMaker
         public TooltipAttribute(string text) { }
     }
 
+    /// <summary>The editor hides the field while the named bool method of the action answers true.</summary>
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideIfAttribute : Attribute
+    {
+        public HideIfAttribute(string test) { }
+    }
+
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RequiredFieldAttribute : Attribute
     {
