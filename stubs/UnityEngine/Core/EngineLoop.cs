@@ -17,7 +17,7 @@ namespace UnityEngine
         static readonly List<ScriptableObject> scriptables = new List<ScriptableObject>();
         static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
         static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
-        static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> messages = new Dictionary<(Type, string, int), MethodInfo>();
         static float fixedAccumulator;
 
         /// <summary>True once Quit has run (Application.Quit calls it): the start program stops its loop.</summary>
@@ -139,19 +139,20 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> LiveGameObjects() { return gameObjects.ToArray(); }
 
         /// <summary>Live objects of a type: components on active objects, then scriptable objects.</summary>
-        internal static IEnumerable<Object> FindLive(Type type)
+        internal static List<Object> FindLive(Type type)
         {
-            if (type == typeof(GameObject) || type == typeof(Object))
-                foreach (GameObject go in gameObjects.ToArray())
-                    if (go.activeInHierarchy) yield return go;
-            foreach (GameObject go in gameObjects.ToArray())
+            var found = new List<Object>();
+            bool wantObjects = type == typeof(GameObject) || type == typeof(Object);
+            foreach (GameObject go in gameObjects)
             {
                 if (!go.activeInHierarchy) continue;
-                foreach (Component c in go.m_Components.ToArray())
-                    if (type.IsInstanceOfType(c) && !c.m_Destroyed) yield return c;
+                if (wantObjects) found.Add(go);
+                foreach (Component c in go.m_Components)
+                    if (type.IsInstanceOfType(c) && !c.m_Destroyed) found.Add(c);
             }
-            foreach (ScriptableObject so in scriptables.ToArray())
-                if (type.IsInstanceOfType(so) && !so.m_Destroyed) yield return so;
+            foreach (ScriptableObject so in scriptables)
+                if (type.IsInstanceOfType(so) && !so.m_Destroyed) found.Add(so);
+            return found;
         }
 
         /// <summary>The object and all below it, parents before children.</summary>
@@ -169,7 +170,7 @@ namespace UnityEngine
 
         internal static Component AddComponent(GameObject go, Type type)
         {
-            if (type == typeof(Transform)) return go.transform;
+            if (type == typeof(Transform) || (type == typeof(RectTransform) && go.transform is RectTransform)) return go.transform;
             if (type.IsAbstract || !typeof(Component).IsAssignableFrom(type))
             {
                 Debug.LogError("AddComponent: cannot add " + type.Name);
@@ -214,6 +215,7 @@ namespace UnityEngine
                 active = c.m_GameObject.activeInHierarchy;
             }
             bool live = active && c.m_Awoken && (!(c is Behaviour b) || b.enabled);
+            if (mb != null && !active) mb.StopAllCoroutines();
             if (live == c.m_Live) return;
             c.m_Live = live;
             if (mb == null) return;
@@ -226,7 +228,6 @@ namespace UnityEngine
             {
                 Send(mb, "OnDisable");
             }
-            if (!active) mb.StopAllCoroutines();
         }
 
         internal static void RefreshTree(GameObject root)
@@ -341,7 +342,7 @@ namespace UnityEngine
         /// <summary>The method of that name the engine would call (any visibility, on the type or a base), with argCount parameters or none.</summary>
         internal static MethodInfo FindMessage(Type type, string name, int argCount)
         {
-            string key = type.AssemblyQualifiedName + ":" + name + ":" + argCount;
+            var key = (type, name, argCount);
             lock (messages)
             {
                 if (messages.TryGetValue(key, out MethodInfo found)) return found;

@@ -52,9 +52,6 @@ namespace UnityEngine
             return new Vector3(Div(p.x, m_LocalScale.x), Div(p.y, m_LocalScale.y), Div(p.z, m_LocalScale.z));
         }
 
-        public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-        public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
-
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
         public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
@@ -63,15 +60,17 @@ namespace UnityEngine
             this.rotation = rotation;
         }
 
-        public void Rotate(Vector3 eulers) { Rotate(eulers.x, eulers.y, eulers.z); }
+        /// <summary>Rotates by angle degrees about an axis of its own (Space.Self).</summary>
+        public void Rotate(Vector3 axis, float angle)
+        {
+            m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
+        }
 
         /// <summary>Rotates about its own axes (Space.Self).</summary>
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
             m_LocalRotation = m_LocalRotation * Quaternion.Euler(xAngle, yAngle, zAngle);
         }
-
-        public void Translate(Vector3 translation) { position += rotation * translation; }
 
         public Transform parent
         {
@@ -92,18 +91,6 @@ namespace UnityEngine
         public int childCount => m_Children.Count;
 
         public Transform GetChild(int index) { return m_Children[index]; }
-
-        public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this); }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (m_Parent == null) return;
-            m_Parent.m_Children.Remove(this);
-            m_Parent.m_Children.Insert(Mathf.Clamp(index, 0, m_Parent.m_Children.Count), this);
-        }
-
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
         public Transform Find(string n)
         {
@@ -134,9 +121,11 @@ namespace UnityEngine
             if (parent != null && parent.IsChildOf(this)) throw new InvalidOperationException("Can't parent a transform to its own child");
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
-            if (m_Parent != null) m_Parent.m_Children.Remove(this);
-            else if (parent != null) m_GameObject.m_Scene = parent.root.m_GameObject.m_Scene;
-            if (parent == null && m_Parent != null) m_GameObject.m_Scene = m_Parent.root.m_GameObject.m_Scene;
+            if (m_Parent != null)
+            {
+                m_Parent.m_Children.Remove(this);
+                if (parent == null) m_GameObject.m_Scene = m_Parent.root.m_GameObject.m_Scene;
+            }
             m_Parent = parent;
             if (parent != null) parent.m_Children.Add(this);
             if (worldPositionStays)
@@ -147,11 +136,6 @@ namespace UnityEngine
                 m_LocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
             }
             EngineLoop.RefreshTree(m_GameObject);
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform c in m_Children.ToArray()) c.SetParent(null, true);
         }
 
         /// <summary>Takes the place of another transform of the same object (AddComponent of a RectTransform).</summary>
