@@ -82,7 +82,7 @@ namespace Entitas
             return entity;
         }
 
-        public TEntity[] GetEntities()
+        TEntity[] GetEntities()
         {
             if (_entitiesCache == null)
             {
