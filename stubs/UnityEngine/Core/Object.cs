@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        [NonSerialized] string m_Name;
+        [NonSerialized] string m_Name = "";
         [NonSerialized] internal bool m_Destroyed;
 
         public HideFlags hideFlags { get; set; }
@@ -18,8 +18,6 @@ namespace UnityEngine
             get { var c = this as Component; return c != null ? c.gameObject?.name : m_Name; }
             set { var c = this as Component; if (c != null) c.gameObject.name = value; else m_Name = value; }
         }
-
-        public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed; }
 
@@ -40,7 +38,7 @@ namespace UnityEngine
             return other == null && m_Destroyed;
         }
 
-        public override int GetHashCode() { return GetInstanceID(); }
+        public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
         public override string ToString() { return (m_Destroyed ? "null" : name) + " (" + GetType().FullName + ")"; }
 
@@ -80,11 +78,6 @@ namespace UnityEngine
             if (!IsNull(obj)) EngineLoop.QueueDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (!IsNull(obj)) EngineLoop.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -98,8 +91,8 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type)
         {
-            foreach (Object o in EngineLoop.FindLive(type)) return o;
-            return null;
+            List<Object> live = EngineLoop.FindLive(type);
+            return live.Count > 0 ? live[0] : null;
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
@@ -111,7 +104,7 @@ namespace UnityEngine
 
         public static Object[] FindObjectsOfType(Type type)
         {
-            return new List<Object>(EngineLoop.FindLive(type)).ToArray();
+            return EngineLoop.FindLive(type).ToArray();
         }
     }
 
