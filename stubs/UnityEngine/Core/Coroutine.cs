@@ -38,6 +38,8 @@ namespace UnityEngine
 
         internal enum Phase { Fixed, Update, EndOfFrame }
 
+        internal bool WaitsOnCoroutine => waitingFor is Coroutine;
+
         /// <summary>Whether what it waits for is over in this phase of the frame.</summary>
         internal bool Ready(Phase phase)
         {

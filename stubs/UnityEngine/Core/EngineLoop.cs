@@ -334,10 +334,20 @@ namespace UnityEngine
                 if (mb.m_Started && mb.m_Live && !mb.m_Destroyed) Send(mb, message);
         }
 
+        /// <summary>Resumes what is due; one that waited on a coroutine that ended in this pass goes on in the same frame.</summary>
         static void ResumeCoroutines(Coroutine.Phase phase)
         {
-            foreach (Coroutine c in Coroutine.Running.ToArray())
-                if (c.Ready(phase)) c.Advance();
+            bool ended = true;
+            for (int pass = 0; ended && pass < 8; pass++)
+            {
+                ended = false;
+                foreach (Coroutine c in Coroutine.Running.ToArray())
+                {
+                    if ((pass > 0 && !c.WaitsOnCoroutine) || !c.Ready(phase)) continue;
+                    c.Advance();
+                    ended |= c.done;
+                }
+            }
         }
 
         /// <summary>The engine's own types (UnityEngine.* in this assembly), whose methods are not messages; the other stand-ins' are.</summary>
