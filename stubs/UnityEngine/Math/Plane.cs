@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Plane, Ray and Ray2D (Unity engine): a plane, rays and ray casts against the plane.
+// Stand-in for UnityEngine.Plane and Ray (Unity engine): a plane, a ray, and where the ray meets the plane.
 using System;
 
 namespace UnityEngine
