@@ -77,7 +77,7 @@ namespace UnityEngine
             Application.RaiseQuitting();
         }
 
-        /// <summary>Destroys every object (without messages) and clears scenes, time, PlayerPrefs, input, registered Resources and the engine's events.</summary>
+        /// <summary>Destroys every object (without messages) and clears scenes, time, PlayerPrefs, input, registered Resources, the screen and cursor settings and the engine's events.</summary>
         public static void Reset()
         {
             foreach (GameObject go in gameObjects)
@@ -105,6 +105,7 @@ namespace UnityEngine
             Application.Reset();
             Physics2D.Reset();
             Resources.Clear();
+            Screen.Reset();
         }
 
         // ---- input state that Input answers from ----

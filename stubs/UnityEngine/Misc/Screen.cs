@@ -28,6 +28,13 @@ namespace UnityEngine
             new Resolution { width = 1920, height = 1080, refreshRate = 60 }
         };
 
+        internal static void Reset()
+        {
+            SetResolution(1920, 1080, true);
+            Cursor.visible = true;
+            Cursor.lockState = CursorLockMode.None;
+        }
+
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             Screen.width = width;
