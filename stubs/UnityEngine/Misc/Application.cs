@@ -39,7 +39,6 @@ namespace UnityEngine
 
         public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
         public static bool isEditor => false;
-        public static bool isPlaying => true;
         public static int targetFrameRate { get; set; } = -1;
 
         static System.IO.StreamWriter logFile;
