@@ -86,17 +86,20 @@ namespace UnityEngine.EventSystems
             return true;
         }
 
-        /// <summary>Whether the graphic's rect, placed on screen (through the canvas camera if it has one), holds the point.</summary>
+        /// <summary>Whether the graphic's rect, placed on screen, holds the point: through the canvas camera if it
+        /// has one, else as an overlay canvas that fills the screen, its pivot at the screen's centre.</summary>
         static bool Covers(Graphic g, Vector2 screen)
         {
             RectTransform rt = g.rectTransform;
             Rect r = rt.rect;
-            Camera cam = g.GetComponentInParent<Canvas>().worldCamera;
+            Canvas canvas = g.GetComponentInParent<Canvas>();
+            Camera cam = canvas.worldCamera;
             float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
             foreach (Vector2 corner in new[] { r.min, r.max, new Vector2(r.xMin, r.yMax), new Vector2(r.xMax, r.yMin) })
             {
                 Vector3 p = rt.TransformPoint(corner);
                 if (cam != null) p = cam.WorldToScreenPoint(p);
+                else p = canvas.transform.InverseTransformPoint(p) + new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
                 minX = Mathf.Min(minX, p.x); maxX = Mathf.Max(maxX, p.x);
                 minY = Mathf.Min(minY, p.y); maxY = Mathf.Max(maxY, p.y);
             }
