@@ -41,6 +41,15 @@ public class LanguageSelectViewController : MonoBehaviour
 		canvasGroup.DOKill();
 		// Unscaled time, so the fade plays whatever the time scale.
 		canvasGroup.DOFade(1f, 0.25f).SetUpdate(true);
+
+		// The current language's button starts selected, so submit (Return) confirms it.
+		foreach (var languageButton in languageButtons)
+		{
+			if (languageButton.language == I2.Loc.LocalizationManager.CurrentLanguage)
+			{
+				languageButton.button.Select();
+			}
+		}
 	}
 
 	public void Hide()
