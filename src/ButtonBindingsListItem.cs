@@ -4,6 +4,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
+using Rewired;
 
 /// <summary>
 /// One row in the button-remap list. It can be a normal action, a separator (action starting with

@@ -33,7 +33,7 @@ public class MasterPanelViewController : MonoBehaviour, IUIInputInterface, ILeve
 	/// faded back out.
 	/// </summary>
 	private bool isGameOverSequence = false;
-	private InputState preStackInputState = null;
+	private InputState? preStackInputState = null;
 	private Sequence gameOverSequence;
 	private static TweenCallback mv;
 	private PointerEventData clickEventData = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left};

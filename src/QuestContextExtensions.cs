@@ -51,7 +51,7 @@ public static class QuestContextExtensions
     public static QuestEntity CreateQuestUnit(this QuestContext context, string fsmVariableName, QuestID questID, GameEntity entity)
     {
         var unitEntity = context.CreateEntity();
-        unitEntity.AddQuestUnit(fsmVariableName, questID, entity);
+        unitEntity.AddQuestUnit(questID, fsmVariableName, entity);
         return unitEntity;
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using CatQuest.Data;
 using System.Linq;
 using Gardaro.Framework.FileSystem;
+using System;
 
 public static class SavedGameHelper {
 

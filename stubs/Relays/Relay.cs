@@ -95,4 +95,14 @@ namespace Sigtrap.Relays
             }
         }
     }
+
+    public class Relay<T, U, V, W> : RelayBase<Action<T, U, V, W>>
+    {
+        public void Dispatch(T a, U b, V c, W d)
+        {
+            foreach (var listener in TakeListeners()) {
+                listener(a, b, c, d);
+            }
+        }
+    }
 }
