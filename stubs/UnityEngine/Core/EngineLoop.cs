@@ -44,7 +44,6 @@ namespace UnityEngine
             while (Time.fixedDeltaTime > 0f && fixedAccumulator >= Time.fixedDeltaTime)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
-                Time.fixedTime += Time.fixedDeltaTime;
                 Time.inFixedStep = true;
                 try
                 {
@@ -95,7 +94,7 @@ namespace UnityEngine
             fixedAccumulator = 0f;
             HasQuit = false;
             Time.frameCount = 0;
-            Time.time = Time.unscaledTime = Time.realtimeSinceStartup = Time.fixedTime = 0f;
+            Time.time = Time.unscaledTime = Time.realtimeSinceStartup = 0f;
             Time.deltaTime = Time.unscaledDeltaTime = 0f;
             Time.timeScale = 1f;
             Time.fixedDeltaTime = 0.02f;
