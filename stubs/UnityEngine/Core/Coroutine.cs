@@ -38,6 +38,8 @@ namespace UnityEngine
 
         internal enum Phase { Fixed, Update, EndOfFrame }
 
+        internal bool WaitsOnCoroutine => waitingFor is Coroutine;
+
         /// <summary>Whether what it waits for is over in this phase of the frame.</summary>
         internal bool Ready(Phase phase)
         {
@@ -110,12 +112,5 @@ namespace UnityEngine
         readonly Func<bool> predicate;
         public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
         public override bool keepWaiting => !predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
     }
 }
