@@ -2,7 +2,7 @@ using Entitas;
 using UnityEngine;
 
 /// <summary>
-/// Spawned, despawned and revived are one-frame signals, cleared in cleanup.
+/// Spawned, despawned, revived and hit are one-frame signals, cleared in cleanup.
 /// </summary>
 public class ClearUnitFlagsSystem : ICleanupSystem
 {
@@ -20,6 +20,7 @@ public class ClearUnitFlagsSystem : ICleanupSystem
             e.isSpawned = false;
             e.isDespawned = false;
             e.isRevived = false;
+            e.isHit = false;
         }
     }
 }

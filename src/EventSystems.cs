@@ -10,5 +10,7 @@ public class EventSystems : Feature
         Add(new GameEventSystems(contexts));
         Add(new GameStateEventSystems(contexts));
         Add(new QuestEventSystems(contexts));
+        Add(new CombatEventSystems(contexts));
+        Add(new WorldGridEventSystems(contexts));
 	}
 }

@@ -1,0 +1,60 @@
+using Entitas;
+using UnityEngine;
+
+/// <summary>
+/// Runs per-frame view logic on every active unit: the model follows the body, faces the way the
+/// unit faces, and its animator parameters follow the unit's movement, commands and hits. Active
+/// units always have a model attached; killed units keep only the position sync, since their death
+/// animation resets the rolling and hit parameters.
+/// </summary>
+public class UpdateUnitViewControllerSystem : IExecuteSystem
+{
+    readonly IGroup<GameEntity> group;
+
+    public UpdateUnitViewControllerSystem(Contexts contexts)
+    {
+        group = contexts.game.GetGroup(GameMatcher.AllOf(GameMatcher.UnitViewController, GameMatcher.Active));
+    }
+
+    public void Execute()
+    {
+        foreach (var e in group)
+        {
+            UnitViewController vc = e.unitViewController.value;
+            vc.Execute();
+
+            if (e.isKilled)
+            {
+                continue;
+            }
+
+            // With no horizontal facing the last side is kept. The art faces left, so a unit
+            // facing right is flipped on x.
+            Vector2 facing = e.facing.value;
+            if (!Mathf.Approximately(facing.x, 0f))
+            {
+                e.wasFacingRight = facing.x > 0f;
+            }
+            Vector3 scale = vc.model.transform.localScale;
+            scale.x = Mathf.Abs(scale.x) * (e.wasFacingRight ? -1f : 1f);
+            vc.model.transform.localScale = scale;
+
+            UnitFlags flags = e.unitFlags.value;
+            vc.SetAnimatorBool(Constants.AnimatorHash.IsRunningParam, e.isMoving);
+            vc.SetAnimatorBool(Constants.AnimatorHash.IsFacingBackParam, facing.y > 0f);
+            // Commands are held for their lifetime, so a press just before an animation ends still
+            // starts the next attack or roll; the roll state consumes its command.
+            vc.SetAnimatorBool(Constants.AnimatorHash.IsAttackingParam, e.hasAttackCommand && !flags.HasUnitFlag(UnitFlags.CannotAttack));
+            vc.SetAnimatorBool(Constants.AnimatorHash.IsRollingParam, e.hasRollCommand && !flags.HasUnitFlag(UnitFlags.CannotRoll));
+            vc.SetAnimatorFloat(Constants.AnimatorHash.AttackSpeedMultiplierParam,
+                Formula.GetAttackSpeedMultiplier(e.stats.attackSpeed.Value, e.stats.increasedAttackSpeed.Value));
+            vc.SetAnimatorFloat(Constants.AnimatorHash.MoveSpeedMultiplierParam, Formula.GetMoveSpeedMultiplier(e.stats.moveSpeed));
+            vc.SetAnimatorBool(Constants.AnimatorHash.IsOnWaterParam, e.hasWaterWalkingStatMod);
+
+            if (e.isHit)
+            {
+                vc.SetAnimatorTrigger(Constants.AnimatorHash.HitTrigger);
+            }
+        }
+    }
+}
