@@ -118,7 +118,10 @@ public class UnitySceneManagementService : MonoBehaviour, ISceneManagementServic
         scenesToUnload.Clear();
 
         // deactivate current scene
-        this.DeactivateScene(this.stack.Peek());
+        if (this.stack.Count > 0)
+        {
+            this.DeactivateScene(this.stack.Peek());
+        }
 
         while (this.stack.Count > 0)
         {

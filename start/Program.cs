@@ -1,0 +1,230 @@
+// The start: plays the Unity engine's part for Bootstrap, and no more. It builds what the scene that
+// holds Bootstrap would hold (scenes are editor assets and are not in src/): the main camera, the
+// Bootstrap object with the services it is given, the prefabs it instantiates and the assets it
+// reads, with the plainest values the code needs and blank art. Then it runs frames through the
+// engine stand-in (UnityEngine.EngineLoop) until the first scene is loaded and active, a few more,
+// and quits as the engine does. The engine log (Debug.Log) goes to the console.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using BehaviorDesigner.Runtime;
+using CatQuest.Data;
+using Com.LuisPedroFonseca.ProCamera2D;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
+
+static class Program
+{
+    const int MaxFrames = 3000;
+
+    static int Main()
+    {
+        // ---- the assets Bootstrap reads ----
+        var graphics = Asset<GraphicsSettingsPreset>("ConsoleGraphicsSettings");
+        var cameraPreset = Asset<CameraPreset>("ConsoleCameraPreset");
+        cameraPreset.fieldOfView = 30;
+        var config = Asset<GameConfigData>("GameConfig");
+        config.graphicsSettings.console = config.graphicsSettings.mobile = config.graphicsSettings.tvOS = config.graphicsSettings.Switch = graphics;
+        config.cameraPresets.Console = config.cameraPresets.SmallMobileDevice = config.cameraPresets.LargeMobileDevice = cameraPreset;
+        config.cameraPresets.iPhoneX = config.cameraPresets.NXHandheld = config.cameraPresets.NXDocked = cameraPreset;
+        config.panelSystemData = Asset<PanelSystemData>("PanelSystemData");
+        config.panelSystemData.loadingIconExpansionDuration = 0.5f;
+        config.panelSystemData.loadingIconUpScale = 1.2f;
+
+        var firstScene = Asset<SceneData>("TitleSceneData");
+        firstScene.sceneName = "Title";
+        var transition = Asset<CameraTransitionData>("FadeTransition");
+        transition.color = Color.black;
+        transition.duration = 0.5f;
+
+        // ---- the prefabs: kept under an inactive holder, so they are copied but never run ----
+        var prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        UnityEngine.Object.DontDestroyOnLoad(prefabs);
+        var rewiredInputManager = Child(prefabs, "Rewired Input Manager");
+        var guiBase = GUIBasePrefab(prefabs);
+        var behaviorTreeController = Component<BehaviorTreeController>(Child(prefabs, "BehaviorTreeController"));
+        Set(behaviorTreeController, "bt", behaviorTreeController.GetComponent<BehaviorTree>());
+        config.behaviorTreeControllerPrefab = behaviorTreeController.gameObject;
+        config.playerBehaviour = Asset<ExternalBehaviorTree>("PlayerBehaviour");
+        config.companionBehaviour = Asset<ExternalBehaviorTree>("CompanionBehaviour");
+        config.npcMoverBehaviour = Asset<ExternalBehaviorTree>("NPCMoverBehaviour");
+        config.monsterBehaviour = Asset<ExternalBehaviorTree>("MonsterBehaviour");
+
+        // ---- the scene: the main camera ----
+        var cameraObject = new GameObject("Main Camera");
+        cameraObject.tag = "MainCamera";
+        cameraObject.SetActive(false);
+        cameraObject.AddComponent<Camera>();
+        cameraObject.AddComponent<ProCamera2D>();
+        cameraObject.AddComponent<ProCamera2DShake>();
+        cameraObject.AddComponent<ScreenOverlay>();
+
+        // ---- the scene: Bootstrap and the services it is given, built inactive, then woken ----
+        var root = new GameObject("Bootstrap");
+        root.SetActive(false);
+        var bootstrap = Component<Bootstrap>(root);
+        bootstrap.bootstrapMode = true;
+        bootstrap.firstScene = firstScene;
+        bootstrap.transition = transition;
+        bootstrap.config = config;
+        bootstrap.guiBasePrefab = guiBase;
+        Set(bootstrap, "rewiredInputManagerPrefab", rewiredInputManager);
+        bootstrap.sceneManagementService = Component<UnitySceneManagementService>(Child(root, "SceneManagementService"));
+        bootstrap.cameraService = CameraService(Child(root, "CameraService"));
+        bootstrap.particleSystemService = Component<ParticleSystemService>(Child(root, "ParticleSystemService"));
+        Component<UnityGameObjectPoolService>(Child(root, "GameObjectPoolService"));
+        var touchInput = new GameObject("TouchKitBridge");
+        touchInput.SetActive(false);
+        bootstrap.touchKitBridge = TouchKitBridge(touchInput);
+        var worldUI = new GameObject("WorldUI");
+        worldUI.SetActive(false);
+        bootstrap.worldUIViewController = Component<WorldUIViewController>(worldUI);
+
+        // Loading the scene: every object wakes (Awake, OnEnable), the camera, the touch bridge and
+        // the world UI before Bootstrap, whose Awake uses them; Start comes with the first frame.
+        cameraObject.SetActive(true);
+        touchInput.SetActive(true);
+        worldUI.SetActive(true);
+        root.SetActive(true);
+        var framework = Contexts.sharedInstance.framework;
+        Console.WriteLine("start: Bootstrap awake; the framework systems registered " + framework.sceneManagementService.value.GetType().Name
+            + ", " + framework.cameraService.value.GetType().Name + " and " + framework.gameObjectPoolService.value.GetType().Name);
+
+        string shown = "";
+        while (!(SceneManager.GetActiveScene().name == firstScene.sceneName && framework.sceneTransitionEntity.isTransitionEnterEnded))
+        {
+            if (EngineLoop.HasQuit || Time.frameCount >= MaxFrames)
+            {
+                Console.Error.WriteLine("start: the first scene '" + firstScene.sceneName + "' was not shown in " + Time.frameCount + " frames");
+                return 1;
+            }
+            EngineLoop.Frame();
+            string now = TransitionState(framework.sceneTransitionEntity);
+            if (now != shown) Console.WriteLine("start: frame " + Time.frameCount + ": SceneManagementServiceSystem's transition " + (shown = now) + "; active scene '" + SceneManager.GetActiveScene().name + "'");
+        }
+        EngineLoop.Run(10);
+        Console.WriteLine("start: frame " + Time.frameCount + ": quitting");
+        EngineLoop.Quit();
+        Console.WriteLine("start: quit (Bootstrap.IsQuitting " + Bootstrap.IsQuitting + "); OnApplicationQuit tore the framework systems down");
+        return 0;
+    }
+
+    static string TransitionState(FrameworkEntity t)
+    {
+        return t.isTransitionEnterEnded ? "enter ended" : t.isTransitionEnterStarted ? "enter started"
+            : t.isTransitionExitEnded ? "exit ended" : t.isTransitionExitStarted ? "exit started" : "idle";
+    }
+
+    // ---- what the scene and prefabs hold ----
+
+    static PC2DCameraService CameraService(GameObject go)
+    {
+        var service = Component<PC2DCameraService>(go);
+        var canvas = Child(go, "TransitionCanvas");
+        canvas.AddComponent<Canvas>();
+        service.transitionCanvas = canvas.AddComponent<CanvasGroup>();
+        service.transitionImage = Component<Image>(Child(canvas, "TransitionImage"));
+        service.loadingIcon = Component<Image>(Child(canvas, "LoadingIcon"));
+        service.backgroundImage = Component<Image>(Child(go, "Background"));
+        service.foregroundImage = Component<Image>(Child(go, "Foreground"));
+        Set(service, "waterMask", Component<Image>(Child(go, "WaterMask")));
+        return service;
+    }
+
+    static TouchKitBridge TouchKitBridge(GameObject go)
+    {
+        var bridge = Component<TouchKitBridge>(go);
+        bridge.moveTransform = Child(go, "Move").transform;
+        bridge.moveMarkerTransform = Child(go, "MoveMarker").transform;
+        bridge.moveMarkerSprite = bridge.moveMarkerTransform.gameObject.AddComponent<SpriteRenderer>();
+        bridge.targetMarkerTransform = Child(go, "TargetMarker").transform;
+        bridge.targetMarkerSprite = bridge.targetMarkerTransform.gameObject.AddComponent<SpriteRenderer>();
+        bridge.line1 = Child(go, "Line1").AddComponent<LineRenderer>();
+        bridge.line2 = Child(go, "Line2").AddComponent<LineRenderer>();
+        return bridge;
+    }
+
+    static GameObject GUIBasePrefab(GameObject holder)
+    {
+        var go = Child(holder, "GUIBase");
+        var gui = Component<GUIBase>(go);
+        var guiCamera = Child(go, "GUICamera").AddComponent<Camera>();
+        Set(gui, "camera", guiCamera);
+        gui.mainCanvas = Child(go, "MainCanvas").AddComponent<Canvas>();
+        gui.questArrowAnchor = Child(go, "QuestArrowAnchor").transform;
+        gui.questArrowAnchor.gameObject.AddComponent<CanvasGroup>();
+        gui.worldButtonAnchor = Child(go, "WorldButtonAnchor").transform;
+        gui.worldButtonAnchor.gameObject.AddComponent<CanvasGroup>();
+
+        var hud = Component<HUDController>(Child(go, "HUD"));
+        hud.canvasGroup = hud.gameObject.AddComponent<CanvasGroup>();
+        hud.inventoryButton = Component<Button>(Child(hud.gameObject, "InventoryButton"));
+        var hint = Component<ButtonHint>(Child(hud.inventoryButton.gameObject, "ButtonHint"));
+        Set(hint, "pcHint", Component<ButtonHintPC>(Child(hint.gameObject, "PC")));
+        Set(hint, "gamepadHint", Component<ButtonHintGamepad>(Child(hint.gameObject, "Gamepad")));
+        var skillUI = Component<SkillUI>(Child(hud.gameObject, "SkillUI"));
+        Set(skillUI, "overlayCanvas", Child(skillUI.gameObject, "Overlay").AddComponent<CanvasGroup>());
+        Set(skillUI, "backgroundCanvas", Child(skillUI.gameObject, "Background").AddComponent<CanvasGroup>());
+        Set(skillUI, "innerCircle", Component<Image>(Child(skillUI.gameObject, "InnerCircle")));
+        Set(skillUI, "timerCircle", Component<Image>(Child(skillUI.gameObject, "TimerCircle")));
+        hud.skillUI = skillUI;
+        gui.hUDController = hud;
+        return go;
+    }
+
+    // ---- the engine's part: objects, components, assets as its deserializer leaves them ----
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    static T Component<T>(GameObject go) where T : Component
+    {
+        return Deserialized(go.AddComponent<T>());
+    }
+
+    static T Asset<T>(string name) where T : ScriptableObject
+    {
+        var asset = Deserialized(ScriptableObject.CreateInstance<T>());
+        asset.name = name;
+        return asset;
+    }
+
+    static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    /// <summary>
+    /// As the engine's deserializer leaves an object: its serialized strings, arrays, lists and
+    /// [Serializable] classes are never null (references to engine objects stay null until set).
+    /// </summary>
+    static T Deserialized<T>(T target, int depth = 0)
+    {
+        if (depth > 7) return target;
+        for (Type t = target.GetType(); t != null && t.Assembly != typeof(UnityEngine.Object).Assembly && t != typeof(object); t = t.BaseType)
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || (!f.IsPublic && !f.IsDefined(typeof(SerializeField)))) continue;
+                if (f.GetValue(target) != null) continue;
+                Type ft = f.FieldType;
+                object value = null;
+                if (ft == typeof(string)) value = "";
+                else if (ft.IsArray) value = Array.CreateInstance(ft.GetElementType(), 0);
+                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
+                else if (ft.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(ft) && ft.IsDefined(typeof(SerializableAttribute), false)
+                         && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+                    value = Deserialized(Activator.CreateInstance(ft), depth + 1);
+                if (value != null) f.SetValue(target, value);
+            }
+        }
+        return target;
+    }
+}
