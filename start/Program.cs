@@ -35,6 +35,7 @@ static class Program
 
         var firstScene = Asset<SceneData>("TitleSceneData");
         firstScene.sceneName = "Title";
+        config.scenes.title = firstScene;
         var transition = Asset<CameraTransitionData>("FadeTransition");
         transition.color = Color.black;
         transition.duration = 0.5f;
