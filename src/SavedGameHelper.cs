@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using CatQuest.Data;
 using System.Linq;
 using Gardaro.Framework.FileSystem;
-using System;
 
 public static class SavedGameHelper {
 
