@@ -2,9 +2,11 @@ using System.Collections.Generic;
 using Entitas;
 
 /// <summary>
-/// Lays a killed player down and stands a revived one up. The death animation sets DieAnimEnded,
-/// after which PlayerReviveSystem counts the revive and UpdateGameStateSystem ends the game once
-/// both players are down.
+/// Lays a killed player down and stands a revived one up, through the Die and Wake triggers that
+/// ResetGameStateSystem clears. PlayDeathAnimation is the monsters' death: it turns the hitbox off
+/// for good and plays the monster death sound. The die state sets DieAnimEnded, after which
+/// PlayerReviveSystem counts the revive and UpdateGameStateSystem ends the game once both players
+/// are down.
 /// </summary>
 public sealed class PlayerKilledSystem : ReactiveSystem<GameEntity>
 {
@@ -28,16 +30,10 @@ public sealed class PlayerKilledSystem : ReactiveSystem<GameEntity>
     {
         foreach (var e in entities)
         {
-            if (e.isKilled)
-            {
-                e.unitViewController.value.PlayDeathAnimation();
-            }
-            else
-            {
-                // Revived is cleared at cleanup, so a player collected by it is told apart by no
-                // longer being killed.
-                e.unitViewController.value.SetAnimatorState(Constants.AnimatorHash.WakeState);
-            }
+            // Revived is cleared at cleanup, so a player collected by it is told apart by no
+            // longer being killed.
+            int trigger = e.isKilled ? Constants.AnimatorHash.DieTrigger : Constants.AnimatorHash.WakeTrigger;
+            e.unitViewController.value.SetAnimatorTrigger(trigger);
         }
     }
 }

@@ -4,8 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Runs per-frame view logic on every active unit: the model follows the body, faces the way the
 /// unit faces, and its animator parameters follow the unit's movement, commands and hits. Active
-/// units always have a model attached; killed units keep only the position sync, since their death
-/// animation resets the rolling and hit parameters.
+/// units always have a model attached. Killed units keep only the position sync: their death
+/// animation owns the animator until they are revived.
 /// </summary>
 public class UpdateUnitViewControllerSystem : IExecuteSystem
 {
