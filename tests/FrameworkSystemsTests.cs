@@ -15,6 +15,8 @@ public class FrameworkSystemsTests
     {
         Contexts.sharedInstance = null;
         EngineLoop.Reset();
+        // On the stand-in's platform (WindowsPlayer) Bootstrap picks StandaloneFileSystem, which
+        // roots its folder in the home directory: the test gives it a temporary one.
         string home = Environment.GetEnvironmentVariable("HOME");
         string tempHome = Path.Combine(Path.GetTempPath(), "FrameworkSystemsTests-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("HOME", tempHome);
