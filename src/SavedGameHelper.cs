@@ -1,9 +1,9 @@
 using UnityEngine;
+using System;
 using System.Collections.Generic;
 using CatQuest.Data;
 using System.Linq;
 using Gardaro.Framework.FileSystem;
-using System;
 
 public static class SavedGameHelper {
 
