@@ -114,7 +114,7 @@ namespace DG.Tweening.Core
     /// The hidden object, made by the tween manager on first use and kept across scene loads, that
     /// advances the tweens each frame: Normal ones after Update, Late ones at the end of the frame,
     /// Fixed ones at each fixed step. Its coroutines do it, as the engine resumes coroutines in
-    /// those phases (it sends no Update message to a component of its own assembly).
+    /// those phases.
     /// </summary>
     internal sealed class DOTweenComponent : MonoBehaviour
     {
