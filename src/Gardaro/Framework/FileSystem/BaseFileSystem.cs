@@ -27,7 +27,7 @@ namespace Gardaro.Framework.FileSystem
 
         public virtual bool Initialize(string rootDirName)
         {
-            var path = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            var path = Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
 
             rootDirPath = Path.Combine(path, rootDirName);
             Directory.CreateDirectory(rootDirPath);

@@ -40,8 +40,9 @@ namespace Gardaro.Framework.FileSystem
         public bool Initialize(string rootDirName)
         {
             var path = string.Empty;
-            // The root sits under the user's Personal folder, and is created there if absent.
-            path = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            // The root sits under the user's Personal folder, and both are created if absent (without
+            // Create, a missing Personal folder, such as a Linux home with no Documents, gives "").
+            path = Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
 
             _rootDirPath = Path.Combine(path, rootDirName);
             Directory.CreateDirectory(_rootDirPath);
