@@ -16,7 +16,7 @@ namespace Gardaro.Core
         private const float AvoidanceStepDegrees = 30f;
 
         private static readonly Collider2D[] colliders = new Collider2D[MaxResults];
-        private static readonly RaycastHit2D[] hits = new RaycastHit2D[1];
+        private static readonly RaycastHit2D[] hits = new RaycastHit2D[8];
 
         /// <summary>
         /// The colliders on the layers of layerMask that overlap the circle; the first count
@@ -69,9 +69,22 @@ namespace Gardaro.Core
             return direction;
         }
 
+        /// <summary>
+        /// Colliders the circle already overlaps at its start (the unit's own among them) are
+        /// not in the way.
+        /// </summary>
         private static bool IsClear(Vector3 position, Vector3 direction, float radius, float distance, int layerMask)
         {
-            return Physics2D.CircleCastNonAlloc(position, radius, direction, hits, distance, layerMask) == 0;
+            int count = Physics2D.CircleCastNonAlloc(position, radius, direction, hits, distance, layerMask);
+            for (int i = 0; i < count; i++)
+            {
+                if (hits[i].distance > 0f)
+                {
+                    return false;
+                }
+            }
+
+            return true;
         }
 
         /// <summary>
