@@ -1,0 +1,267 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using BehaviorDesigner.Runtime;
+using CatQuest.Data;
+using Com.LuisPedroFonseca.ProCamera2D;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
+
+/// <summary>
+/// The engine's and the editor's part for the boot and title jobs: the Bootstrap object as its scene
+/// holds it (after start/Program.cs), the content of the scenes that the game loads by name (built
+/// when the engine loads them), a temporary HOME for settings and saves, and frames.
+/// </summary>
+internal sealed class BootFixture : IDisposable
+{
+    readonly string previousHome;
+    public readonly string Home;
+    /// <summary>What each scene holds, by name: built into the scene as the engine loads it.</summary>
+    public readonly Dictionary<string, Action> SceneContent = new Dictionary<string, Action>();
+    public readonly GameConfigData Config;
+    public readonly CameraTransitionData Transition;
+
+    public BootFixture()
+    {
+        Contexts.sharedInstance = null;
+        EngineLoop.Reset();
+        SavedGameHelper.localSavedGames = new List<SavedGame> { null, null, null };
+        previousHome = Environment.GetEnvironmentVariable("HOME");
+        Home = Path.Combine(Path.GetTempPath(), "BootFixture-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("HOME", Home);
+        SceneManager.sceneLoaded += OnSceneLoaded;
+
+        Resources.Register("InventoryConfig", Deserialized(ScriptableObject.CreateInstance<InventoryConfig>()));
+        var graphics = Asset<GraphicsSettingsPreset>("ConsoleGraphicsSettings");
+        var cameraPreset = Asset<CameraPreset>("ConsoleCameraPreset");
+        Config = Asset<GameConfigData>("GameConfig");
+        Config.graphicsSettings.console = graphics;
+        Config.cameraPresets.Console = cameraPreset;
+        Config.panelSystemData = Asset<PanelSystemData>("PanelSystemData");
+        Transition = Asset<CameraTransitionData>("FadeTransition");
+        Transition.duration = 0.25f;
+    }
+
+    public static SceneData Scene(string name)
+    {
+        var scene = Asset<SceneData>(name + "SceneData");
+        scene.sceneName = name;
+        return scene;
+    }
+
+    /// <summary>The Bootstrap object with its services, built asleep: activating it wakes it.</summary>
+    public GameObject BootstrapObject(bool bootstrapMode, SceneData scene)
+    {
+        var prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        UnityEngine.Object.DontDestroyOnLoad(prefabs);
+        var guiBase = GUIBasePrefab(prefabs);
+        var behaviorTreeController = Child(prefabs, "BehaviorTreeController").AddComponent<BehaviorTreeController>();
+        Set(behaviorTreeController, "bt", behaviorTreeController.GetComponent<BehaviorTree>());
+        Config.behaviorTreeControllerPrefab = behaviorTreeController.gameObject;
+        Config.playerBehaviour = Asset<ExternalBehaviorTree>("PlayerBehaviour");
+        Config.companionBehaviour = Asset<ExternalBehaviorTree>("CompanionBehaviour");
+        Config.npcMoverBehaviour = Asset<ExternalBehaviorTree>("NPCMoverBehaviour");
+        Config.monsterBehaviour = Asset<ExternalBehaviorTree>("MonsterBehaviour");
+
+        var cameraObject = new GameObject("Main Camera");
+        cameraObject.tag = "MainCamera";
+        cameraObject.AddComponent<Camera>();
+        cameraObject.AddComponent<ProCamera2D>();
+        cameraObject.AddComponent<ProCamera2DShake>();
+        cameraObject.AddComponent<ScreenOverlay>();
+
+        var root = new GameObject("Bootstrap");
+        root.SetActive(false);
+        var bootstrap = root.AddComponent<Bootstrap>();
+        bootstrap.bootstrapMode = bootstrapMode;
+        bootstrap.firstScene = bootstrap.assumeScene = scene;
+        bootstrap.transition = Transition;
+        bootstrap.config = Config;
+        bootstrap.guiBasePrefab = guiBase;
+        Set(bootstrap, "rewiredInputManagerPrefab", Child(prefabs, "Rewired Input Manager"));
+        bootstrap.sceneManagementService = Child(root, "SceneManagementService").AddComponent<UnitySceneManagementService>();
+        bootstrap.cameraService = CameraService(Child(root, "CameraService"));
+        bootstrap.particleSystemService = Child(root, "ParticleSystemService").AddComponent<ParticleSystemService>();
+        Deserialized(Child(root, "GameObjectPoolService").AddComponent<UnityGameObjectPoolService>());
+        // The touch bridge and the world UI wake before Bootstrap, whose Awake uses them.
+        var touchInput = Child(null, "TouchKitBridge");
+        touchInput.SetActive(false);
+        bootstrap.touchKitBridge = TouchKitBridge(touchInput);
+        var worldUI = Child(null, "WorldUI");
+        worldUI.SetActive(false);
+        bootstrap.worldUIViewController = Wired(worldUI.AddComponent<WorldUIViewController>());
+        touchInput.SetActive(true);
+        worldUI.SetActive(true);
+        return root;
+    }
+
+    /// <summary>Runs frames until the condition holds; false if it did not within the frames.</summary>
+    public static bool RunUntil(Func<bool> condition, int maxFrames = 600)
+    {
+        for (int i = 0; i < maxFrames; i++)
+        {
+            if (condition()) return true;
+            EngineLoop.Frame();
+        }
+        return condition();
+    }
+
+    /// <summary>The scene change is over: the named scene is active and the camera has faded in.</summary>
+    public static bool Shown(string sceneName)
+    {
+        var framework = Contexts.sharedInstance.framework;
+        return SceneManager.GetActiveScene().name == sceneName && framework.hasSceneTransition
+            && framework.sceneTransitionEntity.isTransitionEnterEnded;
+    }
+
+    void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        if (!SceneContent.TryGetValue(scene.name, out Action build)) return;
+        Scene active = SceneManager.GetActiveScene();
+        SceneManager.SetActiveScene(scene);
+        build();
+        SceneManager.SetActiveScene(active);
+    }
+
+    public void Dispose()
+    {
+        EngineLoop.Reset();
+        Contexts.sharedInstance = null;
+        Environment.SetEnvironmentVariable("HOME", previousHome);
+        if (Directory.Exists(Home)) Directory.Delete(Home, true);
+    }
+
+    static PC2DCameraService CameraService(GameObject go)
+    {
+        var service = go.AddComponent<PC2DCameraService>();
+        var canvas = Child(go, "TransitionCanvas");
+        canvas.AddComponent<Canvas>();
+        service.transitionCanvas = canvas.AddComponent<CanvasGroup>();
+        service.transitionImage = Child(canvas, "TransitionImage").AddComponent<Image>();
+        service.loadingIcon = Child(canvas, "LoadingIcon").AddComponent<Image>();
+        service.backgroundImage = Child(go, "Background").AddComponent<Image>();
+        service.foregroundImage = Child(go, "Foreground").AddComponent<Image>();
+        Set(service, "waterMask", Child(go, "WaterMask").AddComponent<Image>());
+        return Deserialized(service);
+    }
+
+    static TouchKitBridge TouchKitBridge(GameObject go)
+    {
+        var bridge = go.AddComponent<TouchKitBridge>();
+        bridge.moveTransform = Child(go, "Move").transform;
+        bridge.moveMarkerTransform = Child(go, "MoveMarker").transform;
+        bridge.moveMarkerSprite = bridge.moveMarkerTransform.gameObject.AddComponent<SpriteRenderer>();
+        bridge.targetMarkerTransform = Child(go, "TargetMarker").transform;
+        bridge.targetMarkerSprite = bridge.targetMarkerTransform.gameObject.AddComponent<SpriteRenderer>();
+        bridge.line1 = Child(go, "Line1").AddComponent<LineRenderer>();
+        bridge.line2 = Child(go, "Line2").AddComponent<LineRenderer>();
+        return Deserialized(bridge);
+    }
+
+    /// <summary>The GUI base prefab with what its Awake reads (after start/Program.cs).</summary>
+    static GameObject GUIBasePrefab(GameObject holder)
+    {
+        var go = Child(holder, "GUIBase");
+        var gui = go.AddComponent<GUIBase>();
+        Set(gui, "camera", Child(go, "GUICamera").AddComponent<Camera>());
+        gui.mainCanvas = Child(go, "MainCanvas").AddComponent<Canvas>();
+        gui.questArrowAnchor = Child(go, "QuestArrowAnchor").transform;
+        gui.questArrowAnchor.gameObject.AddComponent<CanvasGroup>();
+        gui.worldButtonAnchor = Child(go, "WorldButtonAnchor").transform;
+        gui.worldButtonAnchor.gameObject.AddComponent<CanvasGroup>();
+        var hud = Deserialized(Child(go, "HUD").AddComponent<HUDController>());
+        hud.canvasGroup = hud.gameObject.AddComponent<CanvasGroup>();
+        hud.inventoryButton = Child(hud.gameObject, "InventoryButton").AddComponent<Button>();
+        var hint = Child(hud.inventoryButton.gameObject, "ButtonHint").AddComponent<ButtonHint>();
+        Set(hint, "pcHint", Deserialized(Child(hint.gameObject, "PC").AddComponent<ButtonHintPC>()));
+        Set(hint, "gamepadHint", Deserialized(Child(hint.gameObject, "Gamepad").AddComponent<ButtonHintGamepad>()));
+        var skillUI = Child(hud.gameObject, "SkillUI").AddComponent<SkillUI>();
+        Set(skillUI, "overlayCanvas", Child(skillUI.gameObject, "Overlay").AddComponent<CanvasGroup>());
+        Set(skillUI, "backgroundCanvas", Child(skillUI.gameObject, "Background").AddComponent<CanvasGroup>());
+        Set(skillUI, "innerCircle", Child(skillUI.gameObject, "InnerCircle").AddComponent<Image>());
+        Set(skillUI, "timerCircle", Child(skillUI.gameObject, "TimerCircle").AddComponent<Image>());
+        hud.skillUI = skillUI;
+        gui.hUDController = hud;
+        return go;
+    }
+
+    // ---- objects as the editor leaves them ----
+
+    public static GameObject Child(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.AddComponent<RectTransform>();
+        if (parent != null) go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    /// <summary>
+    /// A component as a prefab holds it: its serialized values set (Deserialized), and each
+    /// reference to a component or object that is still unset given a child object of its own,
+    /// wired the same way, as the editor links them. Build it under an asleep parent.
+    /// </summary>
+    public static T Wired<T>(T component, int depth = 0) where T : Component
+    {
+        Deserialized(component);
+        if (depth > 6) return component;
+        for (Type t = component.GetType(); t != null && t.Assembly != typeof(UnityEngine.Object).Assembly; t = t.BaseType)
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || (!f.IsPublic && !f.IsDefined(typeof(SerializeField)))) continue;
+                if (f.GetValue(component) as UnityEngine.Object != null) continue;
+                Type ft = f.FieldType;
+                if (ft == typeof(GameObject))
+                    f.SetValue(component, Child(component.gameObject, f.Name));
+                else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && ft != typeof(Transform))
+                    f.SetValue(component, Wired(Child(component.gameObject, f.Name).AddComponent(ft), depth + 1));
+                else if (typeof(ScriptableObject).IsAssignableFrom(ft) && !ft.IsAbstract && !ft.IsGenericTypeDefinition)
+                    f.SetValue(component, Deserialized(ScriptableObject.CreateInstance(ft)));
+            }
+        }
+        return component;
+    }
+
+    public static T Asset<T>(string name) where T : ScriptableObject
+    {
+        var asset = Deserialized(ScriptableObject.CreateInstance<T>());
+        asset.name = name;
+        return asset;
+    }
+
+    public static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    /// <summary>
+    /// As the engine's deserializer leaves an object: its serialized strings, arrays, lists and
+    /// [Serializable] classes are never null (references to engine objects stay null until set).
+    /// </summary>
+    public static T Deserialized<T>(T target, int depth = 0)
+    {
+        if (depth > 7) return target;
+        for (Type t = target.GetType(); t != null && t.Assembly != typeof(UnityEngine.Object).Assembly && t != typeof(object); t = t.BaseType)
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || (!f.IsPublic && !f.IsDefined(typeof(SerializeField)))) continue;
+                if (f.GetValue(target) != null) continue;
+                Type ft = f.FieldType;
+                object value = null;
+                if (ft == typeof(string)) value = "";
+                else if (ft.IsArray) value = Array.CreateInstance(ft.GetElementType(), 0);
+                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
+                else if (ft.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(ft) && ft.IsDefined(typeof(SerializableAttribute), false)
+                         && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+                    value = Deserialized(Activator.CreateInstance(ft), depth + 1);
+                if (value != null) f.SetValue(target, value);
+            }
+        }
+        return target;
+    }
+}
