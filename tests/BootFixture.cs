@@ -24,6 +24,22 @@ internal sealed class BootFixture : IDisposable
     public readonly GameConfigData Config;
     public readonly CameraTransitionData Transition;
 
+    /// <summary>The localization source (the editor's I2Languages asset): three languages, and the terms the title jobs format.</summary>
+    public readonly I2.Loc.LanguageSourceData Languages = new I2.Loc.LanguageSourceData
+    {
+        mLanguages =
+        {
+            new I2.Loc.LanguageData { Name = "English", Code = "en" },
+            new I2.Loc.LanguageData { Name = "Japanese", Code = "ja" },
+            new I2.Loc.LanguageData { Name = "Arabic", Code = "ar" },
+        },
+        mTerms =
+        {
+            new I2.Loc.TermData { Term = "Script/SAVEDGAME_SLOT_FORMAT", Languages = new[] { "Slot {0}", "スロット{0}", "{0} فتحة" } },
+            new I2.Loc.TermData { Term = "Script/TITLE_NEWGAME", Languages = new[] { "New Game", "ニューゲーム", "لعبة جديدة" } },
+        },
+    };
+
     public BootFixture()
     {
         Contexts.sharedInstance = null;
@@ -34,7 +50,8 @@ internal sealed class BootFixture : IDisposable
         Environment.SetEnvironmentVariable("HOME", Home);
         SceneManager.sceneLoaded += OnSceneLoaded;
 
-        Resources.Register("InventoryConfig", Deserialized(ScriptableObject.CreateInstance<InventoryConfig>()));
+        I2.Loc.LocalizationManager.Sources.Add(Languages);
+        Resources.Register("InventoryConfig", Deserialized(ScriptableObject.CreateInstance<InventoryConfig>(), assets: true));
         var graphics = Asset<GraphicsSettingsPreset>("ConsoleGraphicsSettings");
         var cameraPreset = Asset<CameraPreset>("ConsoleCameraPreset");
         Config = Asset<GameConfigData>("GameConfig");
@@ -87,6 +104,8 @@ internal sealed class BootFixture : IDisposable
         bootstrap.cameraService = CameraService(Child(root, "CameraService"));
         bootstrap.particleSystemService = Child(root, "ParticleSystemService").AddComponent<ParticleSystemService>();
         Deserialized(Child(root, "GameObjectPoolService").AddComponent<UnityGameObjectPoolService>());
+        // The controller manager with its prompt (a scene object the singleton finds).
+        Wired(Child(root, "ControllerManager").AddComponent<ControllerManager>());
         // The touch bridge and the world UI wake before Bootstrap, whose Awake uses them.
         var touchInput = Child(null, "TouchKitBridge");
         touchInput.SetActive(false);
@@ -97,6 +116,53 @@ internal sealed class BootFixture : IDisposable
         touchInput.SetActive(true);
         worldUI.SetActive(true);
         return root;
+    }
+
+    /// <summary>The title scene's objects, once it is loaded (AddTitleScene).</summary>
+    public TitleScene Title;
+    public readonly SceneData Overworld = Scene("Overworld");
+    public readonly SceneData Intro = Scene("Intro");
+
+    /// <summary>
+    /// What the Title scene holds: TitleScene, its menu (mode menu, game menu, the slot select
+    /// with its three slots) and the rest of what they reference.
+    /// </summary>
+    public void AddTitleScene()
+    {
+        SceneContent["Title"] = () =>
+        {
+            var root = Child(null, "Title");
+            root.SetActive(false);
+            var title = root.AddComponent<TitleScene>();
+            Set(title, "sceneData", Overworld);
+            Set(title, "transitionData", Transition);
+            Set(title, "introSceneData", Intro);
+            Set(title, "introTransitionData", Transition);
+            var menu = Child(root, "Menu").AddComponent<TitleSceneMenuViewController>();
+            var gameMenu = Child(menu.gameObject, "GameMenu").AddComponent<TitleSceneGameMenu>();
+            var slotSelect = Child(gameMenu.gameObject, "SlotSelect").AddComponent<SavedGameSlotSelectViewController>();
+            var slots = new List<SaveFileInfoPanel_SavedGame>();
+            for (int i = 0; i < 3; i++)
+                slots.Add(Wired(Child(slotSelect.gameObject, "Slot" + i).AddComponent<SaveFileInfoPanel_SavedGame>()));
+            Set(slotSelect, "savedGameSlotViews", slots);
+            Set(gameMenu, "savedGameSlotSelect", Wired(slotSelect));
+            Set(menu, "gameMenu", Wired(gameMenu));
+            Set(title, "menu", Wired(menu));
+            Title = Wired(title);
+            root.SetActive(true);
+        };
+    }
+
+    /// <summary>A button press as the console input scheme records it from Rewired (player 0).</summary>
+    public static void Press(PlayerAction action)
+    {
+        Contexts.sharedInstance.input.CreateInputAction(0, (int)action);
+        EngineLoop.Frame();
+    }
+
+    public static T Get<T>(object target, string field)
+    {
+        return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
     }
 
     /// <summary>Runs frames until the condition holds; false if it did not within the frames.</summary>
@@ -129,6 +195,7 @@ internal sealed class BootFixture : IDisposable
 
     public void Dispose()
     {
+        I2.Loc.LocalizationManager.Sources.Remove(Languages);
         EngineLoop.Reset();
         Contexts.sharedInstance = null;
         Environment.SetEnvironmentVariable("HOME", previousHome);
@@ -217,7 +284,9 @@ internal sealed class BootFixture : IDisposable
                 Type ft = f.FieldType;
                 if (ft == typeof(GameObject))
                     f.SetValue(component, Child(component.gameObject, f.Name));
-                else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && ft != typeof(Transform))
+                else if (ft == typeof(Transform) || ft == typeof(RectTransform))
+                    f.SetValue(component, Child(component.gameObject, f.Name).transform);
+                else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract)
                     f.SetValue(component, Wired(Child(component.gameObject, f.Name).AddComponent(ft), depth + 1));
                 else if (typeof(ScriptableObject).IsAssignableFrom(ft) && !ft.IsAbstract && !ft.IsGenericTypeDefinition)
                     f.SetValue(component, Deserialized(ScriptableObject.CreateInstance(ft)));
@@ -240,9 +309,10 @@ internal sealed class BootFixture : IDisposable
 
     /// <summary>
     /// As the engine's deserializer leaves an object: its serialized strings, arrays, lists and
-    /// [Serializable] classes are never null (references to engine objects stay null until set).
+    /// [Serializable] classes are never null (references to engine objects stay null until set;
+    /// with assets, references to assets such as sounds are given blank ones).
     /// </summary>
-    public static T Deserialized<T>(T target, int depth = 0)
+    public static T Deserialized<T>(T target, int depth = 0, bool assets = false)
     {
         if (depth > 7) return target;
         for (Type t = target.GetType(); t != null && t.Assembly != typeof(UnityEngine.Object).Assembly && t != typeof(object); t = t.BaseType)
@@ -258,7 +328,9 @@ internal sealed class BootFixture : IDisposable
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
                 else if (ft.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(ft) && ft.IsDefined(typeof(SerializableAttribute), false)
                          && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
-                    value = Deserialized(Activator.CreateInstance(ft), depth + 1);
+                    value = Deserialized(Activator.CreateInstance(ft), depth + 1, assets);
+                else if (assets && typeof(ScriptableObject).IsAssignableFrom(ft) && !ft.IsAbstract)
+                    value = Deserialized(ScriptableObject.CreateInstance(ft), depth + 1);
                 if (value != null) f.SetValue(target, value);
             }
         }
