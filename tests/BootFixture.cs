@@ -49,8 +49,11 @@ internal sealed class BootFixture : IDisposable
         Home = Path.Combine(Path.GetTempPath(), "BootFixture-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("HOME", Home);
         SceneManager.sceneLoaded += OnSceneLoaded;
+        Exceptions.Clear();
+        Application.logMessageReceived += RecordException;
 
         I2.Loc.LocalizationManager.Sources.Add(Languages);
+        I2.Loc.LocalizationManager.CurrentLanguage = "English";
         Resources.Register("InventoryConfig", Deserialized(ScriptableObject.CreateInstance<InventoryConfig>(), assets: true));
         var graphics = Asset<GraphicsSettingsPreset>("ConsoleGraphicsSettings");
         var cameraPreset = Asset<CameraPreset>("ConsoleCameraPreset");
@@ -157,7 +160,7 @@ internal sealed class BootFixture : IDisposable
     public static void Press(PlayerAction action)
     {
         Contexts.sharedInstance.input.CreateInputAction(0, (int)action);
-        EngineLoop.Frame();
+        Frame();
     }
 
     public static T Get<T>(object target, string field)
@@ -171,9 +174,29 @@ internal sealed class BootFixture : IDisposable
         for (int i = 0; i < maxFrames; i++)
         {
             if (condition()) return true;
-            EngineLoop.Frame();
+            Frame();
         }
         return condition();
+    }
+
+    /// <summary>
+    /// One frame. Bootstrap's handler for logged exceptions writes a crash log and ends the
+    /// process, the test host with it: once Bootstrap is awake the handler is taken off, and the
+    /// exceptions are kept in Exceptions instead.
+    /// </summary>
+    public static void Frame()
+    {
+        var bootstrap = UnityEngine.Object.FindObjectOfType<Bootstrap>();
+        if (bootstrap != null)
+            Application.logMessageReceived -= (Application.LogCallback)Delegate.CreateDelegate(typeof(Application.LogCallback), bootstrap, "Application_LogMessageReceived");
+        EngineLoop.Frame();
+    }
+
+    public static readonly List<string> Exceptions = new List<string>();
+
+    static void RecordException(string condition, string stackTrace, LogType type)
+    {
+        if (type == LogType.Exception) Exceptions.Add(condition + "\n" + stackTrace);
     }
 
     /// <summary>The scene change is over: the named scene is active and the camera has faded in.</summary>

@@ -43,6 +43,7 @@ public class BootTests
         Assert.False(SceneManager.GetSceneByName("Untitled").IsValid());
         // The splash took its time: fade in, hold, fade out, then the scene change.
         Assert.InRange(Time.time, 4f, 10f);
+        Assert.Empty(BootFixture.Exceptions);
     }
 
     [Fact]
@@ -51,13 +52,14 @@ public class BootTests
         using var boot = new BootFixture();
         var fileSystem = new StandaloneFileSystem(new CQ2Serializer());
         fileSystem.Initialize(Constants.Paths.BasePath);
-        fileSystem.Serialize(Constants.Paths.SavedSettings, new SavedSettings { language = "French" });
+        fileSystem.Serialize(Constants.Paths.SavedSettings, new SavedSettings { language = "Japanese" });
         GameObject pre = PreBootstrapScene(boot);
 
         pre.SetActive(true);
 
         Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Title")));
-        Assert.Equal("French", Contexts.sharedInstance.framework.savedSettings.value.language);
-        Assert.Equal("French", I2.Loc.LocalizationManager.CurrentLanguage);
+        Assert.Equal("Japanese", Contexts.sharedInstance.framework.savedSettings.value.language);
+        Assert.Equal("Japanese", I2.Loc.LocalizationManager.CurrentLanguage);
+        Assert.Empty(BootFixture.Exceptions);
     }
 }

@@ -42,5 +42,6 @@ public class LanguageSelectTests
         // Only the first choice counts: a later click changes nothing.
         buttons["Arabic"].onClick.Invoke();
         Assert.Equal("Japanese", I2.Loc.LocalizationManager.CurrentLanguage);
+        Assert.Empty(BootFixture.Exceptions);
     }
 }

@@ -17,7 +17,7 @@ public class TitleScreenTests
 
         // A click (or touch) anywhere; the canvas animation then reaches its event.
         EngineLoop.SetMouseButton(0, true);
-        EngineLoop.Frame();
+        BootFixture.Frame();
         EngineLoop.SetMouseButton(0, false);
         Assert.True(modeMenu.interactable);
         EngineLoop.Send(BootFixture.Get<TitleSceneCanvasAnimator>(boot.Title, "canvasAnimator").gameObject, "AnimationEvent_OnMenuBecameVisible");
@@ -31,5 +31,6 @@ public class TitleScreenTests
         // With no saved game, Continue and Load are not offered.
         Assert.False(BootFixture.Get<TitleSceneMenuItemView>(gameMenu, "continueMenuItem").gameObject.activeSelf);
         Assert.True(BootFixture.Get<TitleSceneMenuItemView>(gameMenu, "newGameMenuItem").gameObject.activeSelf);
+        Assert.Empty(BootFixture.Exceptions);
     }
 }
