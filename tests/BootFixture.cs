@@ -57,12 +57,21 @@ internal sealed class BootFixture : IDisposable
         Resources.Register("InventoryConfig", Deserialized(ScriptableObject.CreateInstance<InventoryConfig>(), assets: true));
         var graphics = Asset<GraphicsSettingsPreset>("ConsoleGraphicsSettings");
         var cameraPreset = Asset<CameraPreset>("ConsoleCameraPreset");
-        Config = Asset<GameConfigData>("GameConfig");
+        // The game config with every asset it names (sounds, presets and the like) given, blank.
+        Config = Deserialized(ScriptableObject.CreateInstance<GameConfigData>(), assets: true);
         Config.graphicsSettings.console = graphics;
         Config.cameraPresets.Console = cameraPreset;
         Config.panelSystemData = Asset<PanelSystemData>("PanelSystemData");
+        // The databases in the Resources folders, empty.
+        foreach (ScriptableObject database in new ScriptableObject[] {
+            ScriptableObject.CreateInstance<KeyDatabase>(), ScriptableObject.CreateInstance<PortalIDDatabase>(),
+            ScriptableObject.CreateInstance<TriggerDatabase>(), ScriptableObject.CreateInstance<QuestDatabase>(),
+            ScriptableObject.CreateInstance<SpellDatabase>(), ScriptableObject.CreateInstance<EquipmentDatabase>() })
+            Resources.Register(database.GetType().Name, Deserialized(database));
         Transition = Asset<CameraTransitionData>("FadeTransition");
         Transition.duration = 0.25f;
+        Overworld = Scene("Overworld");
+        Intro = Scene("Intro");
     }
 
     public static SceneData Scene(string name)
@@ -123,8 +132,8 @@ internal sealed class BootFixture : IDisposable
 
     /// <summary>The title scene's objects, once it is loaded (AddTitleScene).</summary>
     public TitleScene Title;
-    public readonly SceneData Overworld = Scene("Overworld");
-    public readonly SceneData Intro = Scene("Intro");
+    public readonly SceneData Overworld;
+    public readonly SceneData Intro;
 
     /// <summary>
     /// What the Title scene holds: TitleScene, its menu (mode menu, game menu, the slot select
@@ -154,6 +163,16 @@ internal sealed class BootFixture : IDisposable
             Title = Wired(title);
             root.SetActive(true);
         };
+    }
+
+    /// <summary>From the shown title: any button, the menu's animation event, then Solo: the game menu is up.</summary>
+    public void OpenGameMenu()
+    {
+        EngineLoop.SetMouseButton(0, true);
+        Frame();
+        EngineLoop.SetMouseButton(0, false);
+        EngineLoop.Send(Get<TitleSceneCanvasAnimator>(Title, "canvasAnimator").gameObject, "AnimationEvent_OnMenuBecameVisible");
+        Press(PlayerAction.Select);
     }
 
     /// <summary>A button press as the console input scheme records it from Rewired (player 0).</summary>
