@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using BehaviorDesigner.Runtime;
 using CatQuest.Data;
+using Gardaro.Framework.FileSystem;
 using Com.LuisPedroFonseca.ProCamera2D;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -36,6 +37,7 @@ internal sealed class BootFixture : IDisposable
         mTerms =
         {
             new I2.Loc.TermData { Term = "Script/SAVEDGAME_SLOT_FORMAT", Languages = new[] { "Slot {0}", "スロット{0}", "{0} فتحة" } },
+            new I2.Loc.TermData { Term = "Script/LEVEL_FORMAT", Languages = new[] { "Level {0}", "レベル{0}", "{0} المستوى" } },
             new I2.Loc.TermData { Term = "Script/TITLE_NEWGAME", Languages = new[] { "New Game", "ニューゲーム", "لعبة جديدة" } },
         },
     };
@@ -180,6 +182,21 @@ internal sealed class BootFixture : IDisposable
     {
         Contexts.sharedInstance.input.CreateInputAction(0, (int)action);
         Frame();
+    }
+
+    /// <summary>A UI action as the console input scheme hands it to the GUI (a release of Up is Down).</summary>
+    public static void UIInput(UIInputActions action)
+    {
+        Contexts.sharedInstance.gUI.gUIBaseEntity.ReplaceUIInput(0, action);
+        Frame();
+    }
+
+    /// <summary>A saved game on the desktop file system, as an earlier run left it (before Bootstrap wakes).</summary>
+    public static void SaveOnDisk(SavedGame savedGame)
+    {
+        var fileSystem = new StandaloneFileSystem(new CQ2Serializer());
+        fileSystem.Initialize(Constants.Paths.BasePath);
+        fileSystem.Serialize(savedGame.path, savedGame);
     }
 
     public static T Get<T>(object target, string field)
