@@ -255,6 +255,8 @@ internal sealed class BootFixture : IDisposable
     public void Dispose()
     {
         I2.Loc.LocalizationManager.Sources.Remove(Languages);
+        // Listeners of the language change that their scenes left behind (SetLanguage never unsubscribes).
+        typeof(LocalizationHelper).GetField("OnLanguageChanged", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         EngineLoop.Reset();
         Contexts.sharedInstance = null;
         Environment.SetEnvironmentVariable("HOME", previousHome);

@@ -44,4 +44,36 @@ public class LanguageSelectTests
         Assert.Equal("Japanese", I2.Loc.LocalizationManager.CurrentLanguage);
         Assert.Empty(BootFixture.Exceptions);
     }
+
+    [Fact]
+    public void SetLanguageAppliesTheSavedLanguageThenFollowsAChangeWithEachFontsFallback()
+    {
+        using var boot = new BootFixture();
+        var japaneseFont = BootFixture.Asset<TMPro.TMP_FontAsset>("NotoSansJP SDF");
+        var arabicFont = BootFixture.Asset<TMPro.TMP_FontAsset>("NotoSansArabic SDF");
+        boot.Languages.Assets.AddRange(new Object[] { japaneseFont, arabicFont });
+        foreach (string font in new[] { "Asset/ChelaOne-Regular SDF", "Asset/GermaniaOne-Regular SDF", "Asset/Constantine SDF" })
+            boot.Languages.mTerms.Add(new I2.Loc.TermData { Term = font, Languages = new[] { "", "NotoSansJP SDF", "NotoSansArabic SDF" } });
+        Contexts.sharedInstance.framework.SetSavedSettings(new SavedSettings { language = "Japanese" });
+        var go = BootFixture.Child(null, "SetLanguage");
+        go.SetActive(false);
+        var setLanguage = go.AddComponent<SetLanguage>();
+        var fonts = new[] { "chelaFontAsset", "germaniaFontAsset", "constantineFontAsset" };
+        foreach (string field in fonts)
+            BootFixture.Set(setLanguage, field, BootFixture.Asset<TMPro.TMP_FontAsset>(field));
+        go.SetActive(true);
+
+        BootFixture.Frame();
+
+        Assert.Equal("Japanese", I2.Loc.LocalizationManager.CurrentLanguage);
+        foreach (string field in fonts)
+            Assert.Same(japaneseFont, BootFixture.Get<TMPro.TMP_FontAsset>(setLanguage, field).fallbackFontAssets[0]);
+
+        LocalizationHelper.SetLanguage("Arabic");
+
+        Assert.True(LocalizationHelper.IsRightToLeft);
+        foreach (string field in fonts)
+            Assert.Same(arabicFont, BootFixture.Get<TMPro.TMP_FontAsset>(setLanguage, field).fallbackFontAssets[0]);
+        Assert.Empty(BootFixture.Exceptions);
+    }
 }
