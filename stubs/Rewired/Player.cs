@@ -1,6 +1,7 @@
 // Stand-in for Rewired's Player (Rewired input manager): one player's buttons, axes, input
-// event delegates, controllers and controller maps, as src calls them. Nothing is ever pressed or
-// moved, so buttons answer false, axes zero and the event delegates are kept but never called.
+// event delegates, controllers and controller maps, as src calls them. Nothing is pressed or
+// moved unless a test sets it (SetAxis, SetButton: the device state that Rewired's update reads),
+// so buttons answer false and axes zero; SetButton calls the event delegates for its action.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,6 +11,7 @@ namespace Rewired
     public sealed class Player
     {
         readonly List<InputEventDelegate> inputEventDelegates = new List<InputEventDelegate>();
+        readonly Dictionary<int, float> axes = new Dictionary<int, float>();
 
         public readonly ControllerHelper controllers;
 
@@ -30,8 +32,22 @@ namespace Rewired
         public bool GetNegativeButtonDown(int actionId) { return false; }
         public bool GetNegativeButtonUp(int actionId) { return false; }
         public bool GetAnyButtonDown() { return false; }
-        public float GetAxis(int actionId) { return 0f; }
-        public Vector2 GetAxis2D(int xAxisActionId, int yAxisActionId) { return new Vector2(0f, 0f); }
+        public float GetAxis(int actionId) { return axes.TryGetValue(actionId, out float value) ? value : 0f; }
+        public Vector2 GetAxis2D(int xAxisActionId, int yAxisActionId) { return new Vector2(GetAxis(xAxisActionId), GetAxis(yAxisActionId)); }
+
+        /// <summary>Moves the action's axis to the value (the device state a test sets).</summary>
+        public void SetAxis(int actionId, float value) { axes[actionId] = value; }
+
+        /// <summary>Presses or releases the action's button: the ButtonJustPressed or ButtonJustReleased delegates for it (or for any action) are called, as Rewired's update does.</summary>
+        public void SetButton(int actionId, bool pressed)
+        {
+            var eventType = pressed ? InputActionEventType.ButtonJustPressed : InputActionEventType.ButtonJustReleased;
+            var data = new InputActionEventData(id, actionId, eventType);
+            foreach (InputEventDelegate d in inputEventDelegates.ToArray())
+            {
+                if (d.eventType == eventType && (d.actionId == -1 || d.actionId == actionId)) d.callback(data);
+            }
+        }
 
         /// <summary>The devices currently contributing to the action: none.</summary>
         public IList<InputActionSourceData> GetCurrentInputSources(int actionId)
