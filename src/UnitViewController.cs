@@ -331,11 +331,9 @@ public class UnitViewController : PoolableMonoBehaviour, IInCombatModeListener, 
             .SetLoops(2, LoopType.Yoyo);
     }
 
-    /// <summary>
-    /// Only the out handler is added here; the swap in handler is never added in this file.
-    /// </summary>
     public void SwapTeleport() {
         model.animationEventHandler.OnTeleportOutEnd += AnimationEventHandler_OnSwapTeleportOutEnd;
+        model.animationEventHandler.OnTeleportInEnd += AnimationEventHandler_OnSwapTeleportInEnd;
         model.SetAnimatorState(Constants.AnimatorHash.SwapState);
     }
     public void Teleport(Vector3 position) {
@@ -365,10 +363,12 @@ public class UnitViewController : PoolableMonoBehaviour, IInCombatModeListener, 
 
     private void AnimationEventHandler_OnSwapTeleportOutEnd() {
         entity.unitFlags.value |= UnitFlags.CanSwapTeleport;
+        model.animationEventHandler.OnTeleportOutEnd -= AnimationEventHandler_OnSwapTeleportOutEnd;
     }
 
     private void AnimationEventHandler_OnSwapTeleportInEnd() {
         entity.unitFlags.value &= ~UnitFlags.CanSwapTeleport;
+        model.animationEventHandler.OnTeleportInEnd -= AnimationEventHandler_OnSwapTeleportInEnd;
     }
 
     #endregion Monobehaviour Effects
