@@ -158,7 +158,7 @@ namespace Rewired
                 }
             }
 
-            void Remove(Controller controller)
+            internal void Remove(Controller controller)
             {
                 switch (controller.type)
                 {

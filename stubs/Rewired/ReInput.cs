@@ -1,7 +1,8 @@
 // Stand-in for Rewired's ReInput (Rewired input manager): the players, controllers, mapping,
 // user data store and time helpers that src calls. It answers from a device state in which a
-// keyboard and a mouse exist, no joystick is connected and nothing is pressed; the input
-// configuration made in the Rewired editor (actions, categories, layouts, default maps) is absent.
+// keyboard and a mouse exist, no joystick is connected (unless a test connects one) and nothing
+// is pressed; the input configuration made in the Rewired editor (actions, categories, layouts,
+// default maps) is absent.
 using System;
 using System.Collections.Generic;
 using Rewired.Interfaces;
@@ -28,9 +29,28 @@ namespace Rewired
 
         public static bool isReady { get { return true; } }
 
-        // No device is ever connected or disconnected, so these are never raised.
+        // Raised only when a test plugs a joystick in or out (ConnectJoystick, DisconnectJoystick).
         public static event Action<ControllerStatusChangedEventArgs> ControllerConnectedEvent;
         public static event Action<ControllerStatusChangedEventArgs> ControllerDisconnectedEvent;
+
+        /// <summary>Plugs a joystick in (the device state a test sets): it joins the joysticks, assigned to no one, and the connected event is raised.</summary>
+        public static Joystick ConnectJoystick(string name)
+        {
+            int id = 0;
+            foreach (Joystick j in joysticks) id = Math.Max(id, j.id + 1);
+            var joystick = new Joystick(id, name, Guid.Empty, Guid.NewGuid(), 0);
+            joysticks.Add(joystick);
+            ControllerConnectedEvent?.Invoke(new ControllerStatusChangedEventArgs(name, id, ControllerType.Joystick, joystick));
+            return joystick;
+        }
+
+        /// <summary>Unplugs the joystick: the disconnected event is raised, then it leaves the joysticks and every player.</summary>
+        public static void DisconnectJoystick(Joystick joystick)
+        {
+            ControllerDisconnectedEvent?.Invoke(new ControllerStatusChangedEventArgs(joystick.name, joystick.id, ControllerType.Joystick, joystick));
+            joysticks.Remove(joystick);
+            foreach (Player p in AllPlayersList()) p.controllers.Remove(joystick);
+        }
 
         static IEnumerable<Player> AllPlayersList()
         {
