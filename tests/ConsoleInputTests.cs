@@ -72,6 +72,49 @@ public class ConsoleInputTests
         }
     }
 
+    [Fact]
+    public void SwitchingTheInputTypeSwapsTheSchemeTheDevicesAndTheCursor()
+    {
+        Contexts.sharedInstance = null;
+        EngineLoop.Reset();
+        var contexts = Contexts.sharedInstance;
+        contexts.input.SetInputSystemType(InputSystemType.Console);
+        SetTouchKitBridgeAndGUIBase(contexts);
+        var input = new InputSystems(contexts);
+        input.Initialize();
+        try
+        {
+            input.Execute();
+            Assert.Same(contexts.input.inputSystem.console, contexts.input.activeInputSystem.value);
+            Assert.True(ReInput.controllers.Keyboard.enabled);
+            Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
+            Assert.False(Cursor.visible);
+
+            // The settings' input type toggle (SettingsMenuViewController) picks touch.
+            contexts.input.ReplaceInputSystemType(InputSystemType.Touch);
+            input.Execute();
+            Assert.Same(contexts.input.inputSystem.touch, contexts.input.activeInputSystem.value);
+            Assert.False(ReInput.controllers.Keyboard.enabled);
+            Assert.False(ReInput.controllers.Mouse.enabled);
+            Assert.True(contexts.input.cursor.enabled);
+            Assert.Equal(CursorLockMode.None, Cursor.lockState);
+            Assert.True(Cursor.visible);
+
+            // And back to the controller.
+            contexts.input.ReplaceInputSystemType(InputSystemType.Console);
+            input.Execute();
+            Assert.Same(contexts.input.inputSystem.console, contexts.input.activeInputSystem.value);
+            Assert.True(ReInput.controllers.Keyboard.enabled && ReInput.controllers.Mouse.enabled);
+            Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
+            Assert.False(Cursor.visible);
+        }
+        finally
+        {
+            input.TearDown();
+            ReInput.controllers.Keyboard.enabled = ReInput.controllers.Mouse.enabled = true;
+        }
+    }
+
     // What Bootstrap hands the input context and the GUI context before the framework systems
     // start: the touch bridge and the skill ring that the console scheme's start tears down.
     internal static void SetTouchKitBridgeAndGUIBase(Contexts contexts)
