@@ -6,7 +6,7 @@ public class SwapPlayerTests
 {
     // A hero as the spawn leaves it: a view with a body, its view controller and the model the
     // controller took from the pool (the animator and its event handler).
-    static GameEntity Hero(Contexts contexts, int playerId, Vector3 position, Vector2 facing, out GameObject model)
+    internal static GameEntity Hero(Contexts contexts, int playerId, Vector3 position, Vector2 facing, out GameObject model)
     {
         var e = contexts.game.CreateEntity();
         e.AddPlayerId(playerId);
@@ -23,6 +23,7 @@ public class SwapPlayerTests
         unit.animator = model.AddComponent<Animator>();
         unit.animationEventHandler = model.AddComponent<UnitAnimationEventHandler>();
         unit.tinter = model.AddComponent<SpriteRendererTinter>();
+        typeof(SpriteRendererTinter).GetField("renderers", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(unit.tinter, new SpriteRenderer[0]);
         typeof(UnitViewController).GetProperty("model").SetValue(controller, unit);
         typeof(UnitViewController).GetProperty("entity").SetValue(controller, e);
         e.AddUnitViewController(controller);

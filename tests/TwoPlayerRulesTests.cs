@@ -1,3 +1,4 @@
+using CatQuest.Data;
 using UnityEngine;
 using Xunit;
 
@@ -76,5 +77,60 @@ public class TwoPlayerRulesTests
         contexts.gameState.ReplaceGameMode(GameMode.TwoPlayer);
         hit(10);
         Assert.Equal(84, monster.health.value);
+    }
+
+    [Fact]
+    public void ADownedPlayerIsRevivedByThePartnerStayingAliveOutOfCombat()
+    {
+        Contexts.sharedInstance = null;
+        EngineLoop.Reset();
+        var contexts = Contexts.sharedInstance;
+        var time = new UnityTimeService();
+        contexts.framework.SetTimeService(time);
+        var config = ScriptableObject.CreateInstance<GameConfigData>();
+        config.colors = new GameConfigData.Colors { revivingState = ScriptableObject.CreateInstance<ColorData>() };
+        config.reviveCountInterval = 1f;
+        config.outOfCombatReviveRate = 50;
+        config.reviveCountRequired = 100;
+        config.outOfCombatReviveHealthPercentage = 0.3f;
+        config.closeFriendReviveDistance = 2f;
+        contexts.config.SetGameConfig(config);
+
+        // The partners far apart, out of combat; the cat (95 health) is down.
+        var cat = SwapPlayerTests.Hero(contexts, 0, Vector3.zero, Vector2.down, out _);
+        var dog = SwapPlayerTests.Hero(contexts, 1, new Vector3(10f, 0f, 0f), Vector2.down, out _);
+        cat.AddPosition(Vector3.zero);
+        dog.AddPosition(new Vector3(10f, 0f, 0f));
+        cat.AddStats(new IntStat(95), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0),
+            new FloatStat(0f), new FloatStat(0f), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0),
+            new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0),
+            new IntStat(0), new IntStat(0), new IntStat(0), ElementalType.Neutral);
+        cat.AddHealth(0);
+        cat.isKilled = true;
+        var revive = new PlayerReviveSystem(contexts);
+        System.Action second = () =>
+        {
+            EngineLoop.Frame(1f);
+            time.Execute();
+            revive.Execute();
+        };
+
+        // Nothing counts while the death animation plays.
+        second();
+        Assert.False(cat.hasReviveCount);
+        cat.unitFlags.value |= UnitFlags.DieAnimEnded;
+
+        // 50 a second of the 100 needed: up after two seconds, at 30% health and briefly
+        // untouchable.
+        second();
+        Assert.Equal(50, cat.reviveCount.value);
+        Assert.True(cat.isKilled);
+        second();
+        Assert.False(cat.isKilled);
+        Assert.True(cat.isRevived);
+        Assert.Equal(28, cat.health.value);
+        Assert.True(cat.unitFlags.value.HasUnitFlag(UnitFlags.CannotTakeDamage));
+        Assert.False(cat.unitFlags.value.HasUnitFlag(UnitFlags.DieAnimEnded));
+        Assert.False(cat.hasReviveCount);
     }
 }
