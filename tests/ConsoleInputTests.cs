@@ -73,6 +73,37 @@ public class ConsoleInputTests
     }
 
     [Fact]
+    public void WithNoHeroOnScreenPressesDriveTheMenusOneAFrame()
+    {
+        Contexts.sharedInstance = null;
+        EngineLoop.Reset();
+        var contexts = Contexts.sharedInstance;
+        contexts.input.SetInputSystemType(InputSystemType.Console);
+        SetTouchKitBridgeAndGUIBase(contexts);
+        contexts.gameState.ReplaceGameMode(GameMode.SinglePlayer);
+        var input = new InputSystems(contexts);
+        input.Initialize();
+        Player rewiredPlayer = ReInput.players.GetPlayer(0);
+        try
+        {
+            // On the title screen: Select then Back in one frame; the menu sees one per frame, as
+            // from the system player.
+            rewiredPlayer.SetButton((int)PlayerAction.Select, true);
+            rewiredPlayer.SetButton((int)PlayerAction.Back, true);
+            input.Execute();
+            var gui = contexts.gUI.gUIBaseEntity;
+            Assert.Equal((9999999, UIInputActions.Submit), (gui.uIInput.playerID, gui.uIInput.action));
+            input.Execute();
+            Assert.Equal(UIInputActions.Cancel, gui.uIInput.action);
+            Assert.Empty(contexts.input.GetEntities(InputMatcher.InputAction));
+        }
+        finally
+        {
+            input.TearDown();
+        }
+    }
+
+    [Fact]
     public void SwitchingTheInputTypeSwapsTheSchemeTheDevicesAndTheCursor()
     {
         Contexts.sharedInstance = null;
