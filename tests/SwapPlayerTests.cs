@@ -1,4 +1,5 @@
 using System.Reflection;
+using BehaviorDesigner.Runtime;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +42,10 @@ public class SwapPlayerTests
         contexts.gameState.isPlayer1Cat = true;
         var cat = Hero(contexts, 0, new Vector3(1f, 2f, 0f), Vector2.right, out GameObject catModel);
         var dog = Hero(contexts, 1, new Vector3(-3f, 0f, 0f), Vector2.down, out GameObject dogModel);
+        var config = ScriptableObject.CreateInstance<GameConfigData>();
+        config.companionBehaviour = ScriptableObject.CreateInstance<ExternalBehaviorTree>();
+        contexts.config.SetGameConfig(config);
+        var companionControl = new SetCompanionBehaviorControllerSystem(contexts);
         dog.isAIPlayer = true;
         var system = new SwapPlayerSystem(contexts);
 
@@ -64,6 +69,10 @@ public class SwapPlayerTests
             Assert.Same(player, contexts.game.GetEntityWithPlayerId(1));
             Assert.True(player.isAIPlayer);
             Assert.False(companion.isAIPlayer);
+            // The companion tree goes with the AI to the hero who was played.
+            companionControl.Execute();
+            Assert.Same(config.companionBehaviour, player.aIBehavior.externalBehavior);
+            Assert.False(companion.hasAIBehavior);
             Assert.Equal(swap == 0 ? new Vector3(-3f, 0f, 0f) : new Vector3(1f, 2f, 0f), cat.view.transform.position);
             Assert.Equal(swap == 0 ? Vector2.down : Vector2.right, cat.facing.value);
             Assert.Equal(swap == 1, contexts.gameState.isPlayer1Cat);
