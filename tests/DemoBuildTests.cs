@@ -1,0 +1,55 @@
+using System.Linq;
+using System.Reflection;
+using CatQuest.Data;
+using UnityEngine;
+using Xunit;
+
+public class DemoBuildTests
+{
+    static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    [Fact]
+    public void CompletingTheDemosQuestStopsThePlayerThenChangesToTheDemoEndSceneTwoSecondsLater()
+    {
+        Contexts.sharedInstance = null;
+        EngineLoop.Reset();
+        var contexts = Contexts.sharedInstance;
+        var targetQuest = ScriptableObject.CreateInstance<QuestID>();
+        var questEntity = contexts.quest.CreateEntity();
+        questEntity.AddQuestID(targetQuest);
+        var questEvents = new QuestEventSystems(contexts);
+
+        // The demo scene's script, as the scene holds it.
+        var demo = new GameObject("Demo");
+        demo.SetActive(false);
+        var script = demo.AddComponent<DemoScript>();
+        var demoEnd = ScriptableObject.CreateInstance<SceneData>();
+        Set(script, "targetQuestId", targetQuest);
+        Set(script, "demoEndSceneData", demoEnd);
+        demo.SetActive(true);
+        EngineLoop.Frame();
+
+        // What the quest logic does when the quest completes; the event systems tell the listeners.
+        questEntity.isQuestCompleted = true;
+        questEvents.Execute();
+
+        Assert.Equal(InputState.None, contexts.input.GetEntities(InputMatcher.InputStateCommand).Single().inputStateCommand.state);
+        Assert.Equal(PauseFlags.Half, contexts.gameState.GetEntities(GameStateMatcher.PauseCommand).Single().pauseCommand.flags);
+        Assert.Empty(contexts.framework.GetEntities(FrameworkMatcher.SceneCommand));
+
+        for (int i = 0; i < 7; i++)
+        {
+            EngineLoop.Frame(0.25f);
+        }
+        Assert.Empty(contexts.framework.GetEntities(FrameworkMatcher.SceneCommand));
+
+        EngineLoop.Frame(0.25f);
+        EngineLoop.Frame(0.25f);
+        var change = contexts.framework.GetEntities(FrameworkMatcher.SceneCommand).Single().sceneCommand;
+        Assert.Equal((SceneCommand.Change, demoEnd), (change.sceneCommand, change.sceneData));
+        Assert.Single(contexts.audio.GetEntities(AudioMatcher.AllOf(AudioMatcher.BGM, AudioMatcher.StopCommand)));
+    }
+}
