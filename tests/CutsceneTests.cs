@@ -42,4 +42,58 @@ public class CutsceneTests
         var change = contexts.framework.GetEntities(FrameworkMatcher.SceneCommand).Single().sceneCommand;
         Assert.Equal((SceneCommand.Change, title), (change.sceneCommand, change.sceneData));
     }
+
+    [Fact]
+    public void TheIntroSkipsOnASecondPressOnceTheHintHasFadedIn()
+    {
+        Contexts.sharedInstance = null;
+        EngineLoop.Reset();
+        var contexts = Contexts.sharedInstance;
+        var config = ScriptableObject.CreateInstance<GameConfigData>();
+        config.sounds = new GameConfigData.Sounds { skip = ScriptableObject.CreateInstance<SoundData>() };
+        contexts.config.SetGameConfig(config);
+        contexts.input.SetInputSystemType(InputSystemType.Touch);
+        contexts.framework.SetSceneTransition(0f);
+        var transitionEvents = new TransitionEnterEndedEventSystem(contexts);
+
+        var intro = new GameObject("Intro");
+        intro.SetActive(false);
+        var cutscene = intro.AddComponent<IntroCutscene>();
+        var overworld = ScriptableObject.CreateInstance<SceneData>();
+        var touchHint = new GameObject("TouchHint").AddComponent<CanvasGroup>();
+        Set(cutscene, "bgm", ScriptableObject.CreateInstance<SoundData>());
+        Set(cutscene, "overworldSceneData", overworld);
+        Set(cutscene, "cutsceneAnimationEventHandler", intro.AddComponent<CutsceneAnimationEventHandler>());
+        Set(cutscene, "consoleSkipHint", new GameObject("ConsoleHint").AddComponent<CanvasGroup>());
+        Set(cutscene, "touchSkipHint", touchHint);
+        intro.SetActive(true);
+
+        void Press()
+        {
+            EngineLoop.SetMouseButton(0, true);
+            EngineLoop.Frame(0.1f);
+            EngineLoop.SetMouseButton(0, false);
+            EngineLoop.Frame(0.1f);
+        }
+
+        // Presses during the scene's fade-in are not taken.
+        Press();
+        Assert.Equal(0f, touchHint.alpha);
+        contexts.framework.sceneTransitionEntity.isTransitionEnterEnded = true;
+        transitionEvents.Execute();
+
+        // The first press only shows the hint.
+        Press();
+        for (int i = 0; i < 3; i++)
+        {
+            EngineLoop.Frame(0.1f);
+        }
+        Assert.Equal(1f, touchHint.alpha);
+        Assert.Empty(contexts.framework.GetEntities(FrameworkMatcher.SceneCommand));
+
+        Press();
+        var change = contexts.framework.GetEntities(FrameworkMatcher.SceneCommand).Single().sceneCommand;
+        Assert.Equal((SceneCommand.Change, overworld), (change.sceneCommand, change.sceneData));
+        Assert.Single(contexts.audio.GetEntities(AudioMatcher.AllOf(AudioMatcher.BGM, AudioMatcher.StopCommand)));
+    }
 }
