@@ -2,6 +2,8 @@ using System.Linq;
 using System.Reflection;
 using CatQuest.Data;
 using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Video;
 using Xunit;
 
 public class DemoBuildTests
@@ -51,5 +53,49 @@ public class DemoBuildTests
         var change = contexts.framework.GetEntities(FrameworkMatcher.SceneCommand).Single().sceneCommand;
         Assert.Equal((SceneCommand.Change, demoEnd), (change.sceneCommand, change.sceneData));
         Assert.Single(contexts.audio.GetEntities(AudioMatcher.AllOf(AudioMatcher.BGM, AudioMatcher.StopCommand)));
+    }
+
+    [Fact]
+    public void TheKioskTitlePlaysItsVideoAfterIdlingAndReturnsToTheTitleOnAnyInput()
+    {
+        Contexts.sharedInstance = null;
+        EngineLoop.Reset();
+        var contexts = Contexts.sharedInstance;
+        var title = new GameObject("DemoTitle");
+        title.SetActive(false);
+        var scene = title.AddComponent<DemoTitleScene>();
+        var video = title.AddComponent<VideoPlayer>();
+        var menu = new GameObject("Menu").AddComponent<DemoMenuViewController>();
+        Set(menu, "onePlayer", new GameObject("1P").AddComponent<TitleSceneMenuItemView>());
+        Set(menu, "twoPlayer", new GameObject("2P").AddComponent<TitleSceneMenuItemView>());
+        Set(scene, "titleBGM", ScriptableObject.CreateInstance<SoundData>());
+        Set(scene, "touchPanel", title.AddComponent<Image>());
+        Set(scene, "animator", title.AddComponent<Animator>());
+        Set(scene, "demoMenu", menu);
+        Set(scene, "videoPlayer", video);
+        Set(scene, "enableAttractMode", true);
+        Set(scene, "timeToEnterAttractMode", 3f);
+        title.SetActive(true);
+
+        InputState[] InputStates() => contexts.input.GetEntities(InputMatcher.InputStateCommand).Select(e => e.inputStateCommand.state).OrderBy(x => x).ToArray();
+        InputState[] Sorted(params InputState[] states) => states.OrderBy(x => x).ToArray();
+        int Tunes() => contexts.audio.GetEntities(AudioMatcher.AllOf(AudioMatcher.BGM, AudioMatcher.Sound)).Count(e => !e.isStopCommand);
+        Assert.Equal(1, Tunes());
+
+        for (int i = 0; i < 6; i++)
+        {
+            EngineLoop.Frame(0.5f);
+        }
+        Assert.False(video.isPlaying);
+        EngineLoop.Frame(0.5f);
+        Assert.True(video.isPlaying);
+        Assert.Equal(Sorted(InputState.UI, InputState.None), InputStates());
+        Assert.Single(contexts.audio.GetEntities(AudioMatcher.AllOf(AudioMatcher.BGM, AudioMatcher.StopCommand)));
+
+        EngineLoop.SetAxis("Horizontal", 1f);
+        EngineLoop.Frame(0.5f);
+        Assert.False(video.isPlaying);
+        Assert.Equal(Sorted(InputState.UI, InputState.None, InputState.UI), InputStates());
+        Assert.Equal(2, Tunes());
     }
 }
