@@ -63,8 +63,6 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        public GameObject currentSelectedGameObject => selected;
-
         /// <summary>The raycast-target graphics on enabled canvases under the pointer's screen position, in the order found.</summary>
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {

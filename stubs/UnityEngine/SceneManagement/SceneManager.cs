@@ -63,8 +63,6 @@ namespace UnityEngine.SceneManagement
             activeHandle = first.handle;
         }
 
-        public static int sceneCount => scenes.Count;
-
         public static Scene GetActiveScene() { return new Scene(activeHandle); }
 
         public static bool SetActiveScene(Scene scene)
