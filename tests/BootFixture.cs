@@ -255,8 +255,12 @@ internal sealed class BootFixture : IDisposable
     public void Dispose()
     {
         I2.Loc.LocalizationManager.Sources.Remove(Languages);
+        typeof(I2.Loc.LocalizationManager).GetField("mCurrentLanguage", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         // Listeners of the language change that their scenes left behind (SetLanguage never unsubscribes).
         typeof(LocalizationHelper).GetField("OnLanguageChanged", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        // The controller manager never unsubscribes from Rewired's device events (it lives as long as the game).
+        foreach (string e in new[] { "ControllerConnectedEvent", "ControllerDisconnectedEvent" })
+            typeof(Rewired.ReInput).GetField(e, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         EngineLoop.Reset();
         Contexts.sharedInstance = null;
         Environment.SetEnvironmentVariable("HOME", previousHome);
