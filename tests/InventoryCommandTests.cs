@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using CatQuest.Data;
+using CQ2.Scripting.PlayMakerActions;
+using HutongGames.PlayMaker;
+using UnityEngine;
+using Xunit;
+
+public class InventoryCommandTests
+{
+    // What the game has before GameStateSystems initialize: the config, the databases (empty, as
+    // no asset is here), no saved game on disk, and the two local players GameSystems creates.
+    internal static Contexts NewGame(int heroMana)
+    {
+        Contexts.sharedInstance = null;
+        EngineLoop.Reset();
+        var contexts = Contexts.sharedInstance;
+        contexts.config.SetGameConfig(ScriptableObject.CreateInstance<GameConfigData>());
+        contexts.framework.SetFeatures(Features.Localization);
+        contexts.framework.SetSavedSettings(new SavedSettings());
+        Database<EquipmentDatabase>();
+        Database<SpellDatabase>();
+        Database<TriggerDatabase>();
+        Database<PortalIDDatabase>();
+        Database<KeyDatabase>();
+        Database<QuestDatabase>();
+        var unit = ScriptableObject.CreateInstance<UnitData>();
+        unit.health = 100;
+        unit.mana = heroMana;
+        for (int id = 0; id < 2; id++)
+        {
+            var hero = contexts.game.CreateNPC(unit, Vector3.zero, Vector2.down);
+            hero.AddPlayerId(id);
+            hero.AddMana(heroMana);
+        }
+        return contexts;
+    }
+
+    internal static T Database<T>() where T : ScriptableObject, IDatabase
+    {
+        var database = ScriptableObject.CreateInstance<T>();
+        typeof(T).GetField("entries").SetValue(database, Activator.CreateInstance(typeof(T).GetField("entries").FieldType));
+        Resources.Register(typeof(T).Name, database);
+        return database;
+    }
+
+    // A PlayMaker action entered as its machine's state would enter it, on the given object.
+    internal static void Enter(FsmStateAction action, GameObject owner)
+    {
+        var fsm = (owner.GetComponent<PlayMakerFSM>() ?? owner.AddComponent<PlayMakerFSM>()).Fsm;
+        action.Init(new FsmState(fsm, "State", new[] { action }));
+        action.OnEnter();
+    }
+
+    [Fact]
+    public void ASpellLearnedByTheAddSpellActionIsEquippedRaisesMaxManaLevelsUpOnADuplicateAndIsUnequippedThenForgotten()
+    {
+        var contexts = NewGame(heroMana: 10);
+        var systems = new GameStateSystems(contexts);
+        systems.Initialize();
+        var state = contexts.gameState;
+        var fireball = ScriptableObject.CreateInstance<SpellData>();
+        fireball.maxManaIncrease = 5;
+
+        // A scripted reward: learn the spell and put it in the dog's first slot.
+        Enter(new GameStateAddSpell { spellDataObject = new FsmObject { Value = fireball }, autoEquip = new FsmBool { Value = true }, character = Owner.Dog, level = new FsmInt { Value = 1 } },
+            new GameObject("Reward"));
+
+        SpellAttained learned = Assert.Single(state.spellsAttainedList.value);
+        Assert.Same(fireball, learned.data);
+        Assert.Equal(1, learned.level);
+        Assert.Same(learned, state.equippedSpells.dogSpells[0]);
+        Assert.Null(state.equippedSpells.catSpells[0]);
+        var dog = contexts.game.GetEntityWithPlayerId(1);
+        Assert.Equal((15, 15), (dog.stats.mana.Value, dog.mana.value));
+
+        // The same spell again (an upgrade) adds its levels to the one owned.
+        state.CreateAddSpellCommand(fireball, 2);
+        Assert.Equal(3, Assert.Single(state.spellsAttainedList.value).level);
+
+        // The inventory moves it to the cat's last slot and clears the dog's.
+        state.CreateUnequipSpellCommand(Owner.Dog, 0);
+        state.CreateEquipSpellCommand(fireball, Owner.Cat, 3);
+        Assert.Null(state.equippedSpells.dogSpells[0]);
+        Assert.Same(learned, state.equippedSpells.catSpells[3]);
+        Assert.Equal(Owner.Cat, state.GetSpellOwner(learned));
+
+        // Removing all its levels forgets it and empties the slot it held.
+        state.CreateRemoveSpellCommand(fireball, 3);
+        Assert.Empty(state.spellsAttainedList.value);
+        Assert.Null(state.equippedSpells.catSpells[3]);
+
+        systems.TearDown();
+    }
+}
