@@ -1,13 +1,15 @@
 // Stand-in for PlayMakerFSM (PlayMaker, runtime for state machines made in its editor): the
-// component that runs one state machine on a game object: enabling it starts the machine (again
-// from the start state when RestartOnEnable is set), and each frame updates it unless the
-// machine is updated by hand (ManualUpdate).
+// component that runs one state machine on a game object: its Start starts the machine, so one
+// disabled in Awake stays off until enabled; enabling it later starts it again (from the start
+// state when RestartOnEnable is set), and each frame updates it unless the machine is updated by
+// hand (ManualUpdate).
 using HutongGames.PlayMaker;
 using UnityEngine;
 
 public class PlayMakerFSM : MonoBehaviour
 {
     readonly Fsm fsm = new Fsm();
+    bool started;
 
     public Fsm Fsm
     {
@@ -25,8 +27,15 @@ public class PlayMakerFSM : MonoBehaviour
         Fsm.SetState(stateName);
     }
 
+    void Start()
+    {
+        started = true;
+        Fsm.Start();
+    }
+
     void OnEnable()
     {
+        if (!started) return;
         if (Fsm.RestartOnEnable) Fsm.Stop();
         Fsm.Start();
     }
