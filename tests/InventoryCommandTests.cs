@@ -16,7 +16,12 @@ public class InventoryCommandTests
         Contexts.sharedInstance = null;
         EngineLoop.Reset();
         var contexts = Contexts.sharedInstance;
-        contexts.config.SetGameConfig(ScriptableObject.CreateInstance<GameConfigData>());
+        var config = ScriptableObject.CreateInstance<GameConfigData>();
+        // Its serialized groups, as the engine's deserializer leaves them (never null).
+        config.sounds = new GameConfigData.Sounds();
+        config.cameraTransitions = new GameConfigData.CameraTransitions();
+        config.prefabs = new GameConfigData.Prefabs();
+        contexts.config.SetGameConfig(config);
         contexts.framework.SetFeatures(Features.Localization);
         contexts.framework.SetSavedSettings(new SavedSettings());
         Database<EquipmentDatabase>();
@@ -30,9 +35,13 @@ public class InventoryCommandTests
         unit.mana = heroMana;
         for (int id = 0; id < 2; id++)
         {
+            // CreateNPC gives the unit its stats from the data; the heroes are not NPCs.
             var hero = contexts.game.CreateNPC(unit, Vector3.zero, Vector2.down);
+            hero.isNPC = false;
+            hero.isPlayerControlled = true;
             hero.AddPlayerId(id);
             hero.AddMana(heroMana);
+            hero.AddUnitFlags(UnitFlags.None);
         }
         return contexts;
     }
