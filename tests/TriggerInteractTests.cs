@@ -71,4 +71,93 @@ public class TriggerInteractTests
         Assert.True(contexts.game.GetEntityWithTrigger(stone) == null || contexts.game.GetEntityWithTrigger(stone).isDestroyed);
         systems.TearDown();
     }
+
+    // The cave chest prefab: its view, animator, sorting group and skin, under an inactive holder.
+    static GameObject ChestPrefab()
+    {
+        var holder = new GameObject("Prefabs");
+        holder.SetActive(false);
+        var prefab = new GameObject("CaveChest");
+        prefab.transform.SetParent(holder.transform);
+        var view = prefab.AddComponent<ChestViewController>();
+        Set(view, "animator", prefab.AddComponent<Animator>());
+        Set(view, "sortingGroup", prefab.AddComponent<SortingGroup>());
+        var skin = prefab.AddComponent<SkinnedChest>();
+        skin.top = prefab.AddComponent<SpriteRenderer>();
+        var bottom = new GameObject("Bottom");
+        bottom.transform.SetParent(prefab.transform);
+        skin.bottom = bottom.AddComponent<SpriteRenderer>();
+        Set(view, "skin", skin);
+        return prefab;
+    }
+
+    [Fact]
+    public void ALockedChestOpensOnlyOnceItsKeyIsGivenThenDropsItsGoldAndExpAndIsSavedAsCollected()
+    {
+        var contexts = InventoryCommandTests.NewGame(heroMana: 10);
+        var chestID = ScriptableObject.CreateInstance<TriggerID>();
+        chestID.name = "Chest_Cave1";
+        InventoryCommandTests.Database<TriggerDatabase>().entries.Add(chestID);
+        var key = ScriptableObject.CreateInstance<KeyID>();
+        key.name = "CaveKey";
+        InventoryCommandTests.Database<KeyDatabase>().entries.Add(key);
+        var config = contexts.config.gameConfig.value;
+        config.prefabs.caveChest = ChestPrefab();
+        var pool = new GameObject("Pools").AddComponent<UnityGameObjectPoolService>();
+        pool.poolDatas = new List<UnityGameObjectPoolService.PoolData>
+        {
+            new UnityGameObjectPoolService.PoolData { prefab = config.prefabs.caveChest, initialSize = 1 }
+        };
+        pool.Initialize();
+        pool.InitializePools();
+        contexts.framework.SetGameObjectPoolService(pool);
+        var systems = new GameStateSystems(contexts);
+        systems.Initialize();
+        var triggerEntered = new TriggerEnteredSystem(contexts);
+        var cat = contexts.game.GetEntityWithPlayerId(0);
+
+        // A wooden chest behind a key, with 30 gold in 3 orbs and 20 exp in 2; the scene spawns it.
+        var chest = Trigger<ChestTrigger>("Chest", active: false);
+        chest.triggerID = chestID;
+        chest.requiredKey = key;
+        chest.transform.position = new Vector3(4f, 1f, 0f);
+        Set(chest, "chestboxChestSkin", ScriptableObject.CreateInstance<ChestSkinData>());
+        Set(chest, "goldAmount", 30);
+        Set(chest, "numberOfGoldOrbs", 3);
+        Set(chest, "expAmount", 20);
+        Set(chest, "numberOfExpOrbs", 2);
+        chest.SpawnChest();
+        EngineLoop.Frame();
+        var view = Object.FindObjectOfType<ChestViewController>();
+        Assert.Equal(new Vector3(4f, 1f, 0f), view.position);
+
+        EngineLoop.Send(chest.gameObject, "OnTriggerEnter2D", HeroBody(cat));
+        cat.AddInteractCommand(0.2f);
+        triggerEntered.Execute();
+        Assert.False(contexts.gameState.GetEntityWithChestID(chestID).isObtained);
+
+        // A scripted reward hands over the key; the same press now opens the chest.
+        InventoryCommandTests.Enter(new GameStateAddKey { keyIDObject = new HutongGames.PlayMaker.FsmObject { Value = key } }, new GameObject("Script"));
+        Assert.True(contexts.gameState.PlayerHasKey(key));
+        triggerEntered.Execute();
+        Assert.True(contexts.gameState.GetEntityWithChestID(chestID).isObtained);
+        Assert.Contains(chestID, contexts.gameState.savedGame.value.chestsCollected);
+        Assert.Contains(key, contexts.gameState.savedGame.value.keysObtained);
+        Assert.False(cat.hasInteractCommand);
+        Assert.Empty(contexts.game.GetEntities(GameMatcher.Trigger));
+
+        // The open clip's event spills the orbs at the chest.
+        EngineLoop.Send(view.gameObject, "AnimationEvent_OnChestOpened");
+        var drops = contexts.game.GetEntities(GameMatcher.CollectibleAmount);
+        Assert.Equal(5, drops.Length);
+        int gold = 0, exp = 0;
+        foreach (var drop in drops)
+        {
+            Assert.Equal(new Vector3(4f, 1f, 0f), drop.position.value);
+            if (drop.isCollectibleGold) gold += drop.collectibleAmount.value;
+            if (drop.isCollectibleExp) exp += drop.collectibleAmount.value;
+        }
+        Assert.Equal((30, 20), (gold, exp));
+        systems.TearDown();
+    }
 }
