@@ -160,4 +160,57 @@ public class TriggerInteractTests
         Assert.Equal((30, 20), (gold, exp));
         systems.TearDown();
     }
+
+    [Fact]
+    public void AnEntryPortalPushesItsDungeonAndItsExitPortalPopsBackToWhereTheHeroesCameIn()
+    {
+        var contexts = InventoryCommandTests.NewGame(heroMana: 10);
+        var overworldDoor = ScriptableObject.CreateInstance<PortalID>();
+        var caveDoor = ScriptableObject.CreateInstance<PortalID>();
+        var portals = InventoryCommandTests.Database<PortalIDDatabase>();
+        portals.entries.Add(overworldDoor);
+        portals.entries.Add(caveDoor);
+        var systems = new GameStateSystems(contexts);
+        systems.Initialize();
+        var triggerEntered = new TriggerEnteredSystem(contexts);
+        var cat = contexts.game.GetEntityWithPlayerId(0);
+        var cave = ScriptableObject.CreateInstance<SceneData>();
+        cave.sceneName = "Cave_01";
+
+        var entry = Trigger<PortalTrigger>("CaveEntrance");
+        entry.portalID = overworldDoor;
+        entry.destinationPortalID = caveDoor;
+        entry.destinationScene = cave;
+        EngineLoop.Frame();
+        EngineLoop.Send(entry.gameObject, "OnTriggerEnter2D", HeroBody(cat));
+        cat.AddInteractCommand(0.2f);
+        triggerEntered.Execute();
+
+        var state = contexts.gameState;
+        Assert.Same(overworldDoor, state.entryPortal.portalID);
+        Assert.Same(caveDoor, state.exitPortal.portalID);
+        var push = Assert.Single(contexts.framework.GetEntities(FrameworkMatcher.SceneCommand));
+        Assert.Equal((SceneCommand.Push, cave), (push.sceneCommand.sceneCommand, push.sceneCommand.sceneData));
+        Assert.True(state.GetEntityWithPortalID(overworldDoor).isObtained);
+        Assert.True(state.GetEntityWithPortalID(caveDoor).isObtained);
+        Assert.Equal(2, state.savedGame.value.portalsUsed.Count);
+        Assert.Empty(contexts.game.GetEntities(GameMatcher.Trigger));
+        push.Destroy();
+
+        // In the cave, the way out leads back through the portal the heroes came in by.
+        var exit = Trigger<PortalTrigger>("CaveExit");
+        exit.isExitPortal = true;
+        exit.useEntryPortalForExit = true;
+        exit.portalID = caveDoor;
+        EngineLoop.Frame();
+        EngineLoop.Send(exit.gameObject, "OnTriggerEnter2D", HeroBody(cat));
+        cat.AddInteractCommand(0.2f);
+        triggerEntered.Execute();
+
+        Assert.False(state.hasEntryPortal);
+        Assert.Same(overworldDoor, state.exitPortal.portalID);
+        var pop = Assert.Single(contexts.framework.GetEntities(FrameworkMatcher.SceneCommand));
+        Assert.Equal(SceneCommand.Pop, pop.sceneCommand.sceneCommand);
+        systems.TearDown();
+    }
 }
