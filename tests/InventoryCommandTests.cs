@@ -42,6 +42,7 @@ public class InventoryCommandTests
             hero.AddPlayerId(id);
             hero.AddMana(heroMana);
             hero.AddUnitFlags(UnitFlags.None);
+            hero.AddHealth(unit.health);
         }
         return contexts;
     }
@@ -100,6 +101,73 @@ public class InventoryCommandTests
         Assert.Empty(state.spellsAttainedList.value);
         Assert.Null(state.equippedSpells.catSpells[3]);
 
+        systems.TearDown();
+    }
+
+    // A hero's view as its prefab has it: the unit view with its humanoid model, every part a
+    // sprite renderer.
+    static UnitSkin_Humanoid HeroView(GameEntity hero)
+    {
+        var view = new GameObject("Hero").AddComponent<UnitViewController>();
+        var model = new GameObject("Model").AddComponent<Unit>();
+        var skin = model.gameObject.AddComponent<UnitSkin_Humanoid>();
+        foreach (var field in typeof(UnitSkin_Humanoid).GetFields())
+        {
+            if (field.FieldType == typeof(SpriteRenderer))
+            {
+                field.SetValue(skin, new GameObject(field.Name).AddComponent<SpriteRenderer>());
+            }
+        }
+        model.skin = skin;
+        typeof(UnitViewController).GetProperty("model").SetValue(view, model);
+        hero.AddUnitViewController(view);
+        return skin;
+    }
+
+    [Fact]
+    public void AHelmetFromARewardRaisesTheStatsAndDressesTheHeroWhoWearsItAndMovesToTheOtherHero()
+    {
+        var contexts = NewGame(heroMana: 10);
+        var config = contexts.config.gameConfig.value;
+        config.spellEquipTester = new GameConfigData.SpellEquipmentTester
+        {
+            catNakedSkin = ScriptableObject.CreateInstance<UnitSkinData_Humanoid>(),
+            dogNakedSkin = ScriptableObject.CreateInstance<UnitSkinData_Humanoid>()
+        };
+        var systems = new GameStateSystems(contexts);
+        systems.Initialize();
+        var state = contexts.gameState;
+        var cat = contexts.game.GetEntityWithPlayerId(0);
+        var dog = contexts.game.GetEntityWithPlayerId(1);
+        var catSkin = HeroView(cat);
+        var dogSkin = HeroView(dog);
+        var helmet = ScriptableObject.CreateInstance<EquipmentItemData>();
+        helmet.partType = EquipmentPartType.Head;
+        helmet.health = 20;
+        helmet.defence = 5;
+        helmet.skinData = ScriptableObject.CreateInstance<EquipmentSkinData>();
+        helmet.skinData.headgearFront = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
+
+        Enter(new GameStateAddItem { itemDataObject = new FsmObject { Value = helmet }, level = new FsmInt { Value = 1 } }, new GameObject("Chest"));
+        Equipment owned = Assert.Single(state.equipmentList.value);
+
+        // The inventory puts it on the cat: its stats rise and its head shows the helmet.
+        state.CreateEquipItemCommand(helmet, Owner.Cat, EquipmentPartType.Head);
+        Assert.Equal(Owner.Cat, state.GetEquipmentOwner(owned));
+        Assert.Equal((120, 5, 100), (cat.stats.health.Value, cat.stats.defence.Value, cat.health.value));
+        Assert.Same(helmet.skinData.headgearFront, catSkin.headgearFront.sprite);
+
+        // The dog takes it: it comes off the cat, with its stats.
+        state.CreateEquipItemCommand(helmet, Owner.Dog, EquipmentPartType.Head);
+        Assert.Equal(Owner.Dog, state.GetEquipmentOwner(owned));
+        Assert.Equal((100, 0), (cat.stats.health.Value, cat.stats.defence.Value));
+        Assert.Equal((120, 5), (dog.stats.health.Value, dog.stats.defence.Value));
+        Assert.Null(catSkin.headgearFront.sprite);
+        Assert.Same(helmet.skinData.headgearFront, dogSkin.headgearFront.sprite);
+
+        state.CreateUnequipItemCommand(Owner.Dog, EquipmentPartType.Head);
+        Assert.Equal(Owner.None, state.GetEquipmentOwner(owned));
+        Assert.Equal((100, 0), (dog.stats.health.Value, dog.stats.defence.Value));
         systems.TearDown();
     }
 }
