@@ -24,6 +24,21 @@ public class TriggerInteractTests
         return mover.AddComponent<CircleCollider2D>();
     }
 
+    // The hero's model as its prefab has it: the animator and the tinter, on the unit view.
+    static Unit HeroModel(GameEntity hero)
+    {
+        var view = new GameObject("HeroView").AddComponent<UnitViewController>();
+        var model = new GameObject("Model").AddComponent<Unit>();
+        model.entity = hero;
+        model.animator = model.gameObject.AddComponent<Animator>();
+        model.tinter = model.gameObject.AddComponent<SpriteRendererTinter>();
+        Set(model.tinter, "renderers", new SpriteRenderer[0]);
+        typeof(UnitViewController).GetProperty("model").SetValue(view, model);
+        hero.AddUnitViewController(view);
+        hero.AddFacing(Vector2.right);
+        return model;
+    }
+
     static T Trigger<T>(string name, bool active = true) where T : GameTrigger
     {
         var go = new GameObject(name);
@@ -41,6 +56,12 @@ public class TriggerInteractTests
         var triggerEntered = new TriggerEnteredSystem(contexts);
         var cat = contexts.game.GetEntityWithPlayerId(0);
         var dog = contexts.game.GetEntityWithPlayerId(1);
+
+        var catModel = HeroModel(cat);
+        var dogModel = HeroModel(dog);
+        cat.ReplaceHealth(10);
+        var catnap = new CatnapViewSystem(contexts);
+        contexts.config.gameConfig.value.colors = new GameConfigData.Colors { catnapHealFlash = ScriptableObject.CreateInstance<ColorData>() };
 
         var stone = Trigger<CheckpointTrigger>("SaveStone");
         stone.p1SpawnPoint = new GameObject("P1").transform;
@@ -69,6 +90,27 @@ public class TriggerInteractTests
         Assert.True(cat.hasCatnapCommand);
         Assert.True(dog.hasCatnapCommand);
         Assert.True(contexts.game.GetEntityWithTrigger(stone) == null || contexts.game.GetEntityWithTrigger(stone).isDestroyed);
+
+        // The catnap lays both down; when both die-state clips have played to the end (the
+        // engine runs the state's behaviour), they heal in full and wake.
+        catnap.Execute();
+        Assert.Equal(10, cat.health.value);
+        foreach (var model in new[] { catModel, dogModel })
+        {
+            Assert.Equal(Constants.AnimatorHash.DieState, model.animator.GetCurrentAnimatorStateInfo(0).shortNameHash);
+            var dieState = ScriptableObject.CreateInstance<UnitDieAnimatorStateBehaviour>();
+            dieState.OnStateEnter(model.animator, model.animator.GetCurrentAnimatorStateInfo(0), 0);
+            catnap.Execute();
+            // Nobody wakes while one is still lying down.
+            Assert.True(cat.hasCatnapCommand && dog.hasCatnapCommand);
+            model.animator.Update(1f);
+            dieState.OnStateUpdate(model.animator, model.animator.GetCurrentAnimatorStateInfo(0), 0);
+        }
+        catnap.Execute();
+        Assert.Equal((100, 100), (cat.health.value, dog.health.value));
+        Assert.False(cat.hasCatnapCommand || dog.hasCatnapCommand);
+        Assert.Equal(Constants.AnimatorHash.WakeState, catModel.animator.GetCurrentAnimatorStateInfo(0).shortNameHash);
+        Assert.False(cat.unitFlags.value.HasUnitFlag(UnitFlags.DieAnimEnded));
         systems.TearDown();
     }
 
