@@ -17,8 +17,8 @@ public class MonsterSpawnAndAITests
 {
     /// <summary>
     /// A scene running the game systems, as Bootstrap and MainOverworld leave it: the config, the
-    /// services, the two players, and the logic systems with the camera systems after them (the
-    /// world grid follows the camera). Frame runs the engine's frame, then FixedUpdate and Update.
+    /// services, the two players, and the logic systems with the camera systems (the world grid
+    /// follows the camera) and the event systems after them. Frame runs the engine's frame, then FixedUpdate and Update.
     /// </summary>
     sealed class World : IDisposable
     {
@@ -39,6 +39,7 @@ public class MonsterSpawnAndAITests
             config = Deserialized(ScriptableObject.CreateInstance<GameConfigData>());
             config.weaponSettings.logicalMeleeWeapon = ScriptableObject.CreateInstance<SimpleMeleeWeaponItemData>();
             config.weaponSettings.logicalRangedWeapon = ScriptableObject.CreateInstance<SimpleRangedWeaponItemData>();
+            config.normalWeaponAttackRange = 1f;
             var grid = ScriptableObject.CreateInstance<WorldGridPreset>();
             grid.rows = 10;
             grid.columns = 10;
@@ -101,6 +102,7 @@ public class MonsterSpawnAndAITests
                 .Add(new GameStateSystems(contexts))
                 .Add(new LogicSystems(contexts))
                 .Add(new CameraSystems(contexts))
+                .Add(new EventSystems(contexts))
                 .Add(new GameCleanupSystems(contexts))
                 .Add(new CombatCleanupSystems(contexts))
                 .Add(new GameStateCleanupSystems(contexts))
@@ -128,6 +130,8 @@ public class MonsterSpawnAndAITests
             data.magic = 1;
             data.moveSpeed = 1f;
             data.sensorRadius = 5f;
+            data.aggroRadius = 3f;
+            data.hitboxSize = 0.5f;
             data.prefab = unitPrefab;
             return data;
         }
@@ -270,5 +274,58 @@ public class MonsterSpawnAndAITests
             Assert.True(spawnerEntity.isActive);
             Assert.Equal(2, Monsters(world).Length);
         }
+    }
+
+    [Fact]
+    public void AMonsterSensesAndTargetsTheHeroThatHitsItAndDropsItWhenItLeaves()
+    {
+        using (var world = new World())
+        {
+            GameEntity player = world.Player(0, new Vector3(35f, 35f, 0f));
+            world.Player(1, new Vector3(34f, 35f, 0f));
+            GameEntity monster = world.contexts.game.CreateMonster(world.Data(100), 1, new Vector3(35.8f, 35f, 0f), Vector2.left, 0f);
+            world.Frames(3);
+            Assert.True(monster.isActive);
+            Assert.False(monster.isInCombatMode);
+            UnitViewController view = monster.unitViewController.value;
+            Collider2D playerHitbox = player.unitViewController.value.hitbox;
+
+            // The engine's trigger messages: the player walks into the aggro radius, then into
+            // the combat sensor that the combat-mode event switches on.
+            EngineLoop.Send(Trigger(view, "AggroSensor"), "OnTriggerEnter2D", playerHitbox);
+            Assert.True(monster.isInCombatMode);
+            world.Frame();
+            Assert.True(view.combatSensor.enabled);
+            EngineLoop.Send(view.combatSensor.gameObject, "OnTriggerEnter2D", playerHitbox);
+            Assert.Contains(player, view.combatSensor.targets);
+
+            // The player's swing hits the monster: threat goes to player 1, who becomes the target,
+            // and is in combat while the monster senses it.
+            world.contexts.combat.CreateAttack(player, 1);
+            world.Frames(2);
+            Assert.Equal(2, monster.aIState.p1threat);
+            Assert.Same(player, monster.aIState.target);
+            Assert.True(player.isInCombatMode);
+
+            // What the monster's tree asks: its target, and whether it is in reach.
+            var getTarget = new CQ2.Code.BehaviourTree.EntityGetAIStateTarget { entity = monster, targetEntity = new SharedGameEntity() };
+            Assert.Equal(BehaviorDesigner.Runtime.Tasks.TaskStatus.Success, getTarget.OnUpdate());
+            var inReach = new CQ2.Code.BehaviourTree.EntityIsTargetWithinDistance { entity = monster, targetEntity = getTarget.targetEntity, distance = 2f };
+            Assert.Same(player, getTarget.targetEntity.Value);
+            Assert.Equal(BehaviorDesigner.Runtime.Tasks.TaskStatus.Success, inReach.OnUpdate());
+
+            // The player leaves the sensor: the monster leaves combat and drops its target, and
+            // with nothing sensing it the player leaves combat too.
+            EngineLoop.Send(view.combatSensor.gameObject, "OnTriggerExit2D", playerHitbox);
+            world.Frames(2);
+            Assert.False(monster.isInCombatMode);
+            Assert.Null(monster.aIState.target);
+            Assert.False(player.isInCombatMode);
+        }
+    }
+
+    static GameObject Trigger(UnitViewController view, string name)
+    {
+        return view.transform.Find(name).gameObject;
     }
 }
