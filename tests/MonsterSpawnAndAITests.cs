@@ -1,13 +1,5 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using CatQuest.Data;
-using Com.LuisPedroFonseca.ProCamera2D;
-using Gardaro.Framework.FileSystem;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -15,219 +7,7 @@ using Xunit;
 /// </summary>
 public class MonsterSpawnAndAITests
 {
-    /// <summary>
-    /// A scene running the game systems, as Bootstrap and MainOverworld leave it: the config, the
-    /// services, the two players, and the logic systems with the camera systems (the world grid
-    /// follows the camera) and the event systems after them. Frame runs the engine's frame, then FixedUpdate and Update.
-    /// </summary>
-    sealed class World : IDisposable
-    {
-        public readonly Contexts contexts;
-        public readonly GameConfigData config;
-        readonly Entitas.Systems fixedUpdate, update;
-        readonly string home;
-        readonly GameObject unitPrefab;
-
-        public World()
-        {
-            Contexts.sharedInstance = null;
-            EngineLoop.Reset();
-            home = Environment.GetEnvironmentVariable("HOME");
-            Environment.SetEnvironmentVariable("HOME", Path.Combine(Path.GetTempPath(), "MonsterSpawnAndAITests-" + Guid.NewGuid().ToString("N")));
-            contexts = Contexts.sharedInstance;
-
-            config = Deserialized(ScriptableObject.CreateInstance<GameConfigData>());
-            config.weaponSettings.logicalMeleeWeapon = ScriptableObject.CreateInstance<SimpleMeleeWeaponItemData>();
-            config.weaponSettings.logicalRangedWeapon = ScriptableObject.CreateInstance<SimpleRangedWeaponItemData>();
-            config.normalWeaponAttackRange = 1f;
-            var grid = ScriptableObject.CreateInstance<WorldGridPreset>();
-            grid.rows = 10;
-            grid.columns = 10;
-            grid.cellWidth = 10f;
-            grid.cellHeight = 10f;
-            config.worldGridPresets.mobileWorldGridPreset = grid;
-            var prefabs = new GameObject("Prefabs");
-            prefabs.SetActive(false);
-            config.prefabs.unitViewController = UnitViewControllerPrefab(prefabs);
-            unitPrefab = Child(prefabs, "MonsterBasic");
-            var unit = unitPrefab.AddComponent<Unit>();
-            unit.container = Child(unitPrefab, "Container");
-            unit.containerTransform = unit.container.transform;
-            unit.animator = unit.container.AddComponent<Animator>();
-            unit.skin = unitPrefab.AddComponent<UnitSkin>();
-            unit.bodyRenderers = new[] { unit.container.AddComponent<SpriteRenderer>() };
-            unit.tinter = unitPrefab.AddComponent<SpriteRendererTinter>();
-            Set(unit.tinter, "renderers", unit.bodyRenderers);
-            unit.animationEventHandler = unit.container.AddComponent<UnitAnimationEventHandler>();
-            contexts.config.SetGameConfig(config);
-            // No saved game is read, and the databases the game state starts from are empty.
-            contexts.framework.SetFeatures((Features)0);
-            Resources.Register("KeyDatabase", Deserialized(ScriptableObject.CreateInstance<KeyDatabase>()));
-            Resources.Register("TriggerDatabase", Deserialized(ScriptableObject.CreateInstance<TriggerDatabase>()));
-            Resources.Register("PortalIDDatabase", Deserialized(ScriptableObject.CreateInstance<PortalIDDatabase>()));
-            Resources.Register("QuestDatabase", Deserialized(ScriptableObject.CreateInstance<QuestDatabase>()));
-            contexts.config.SetCameraPreset(ScriptableObject.CreateInstance<CameraPreset>());
-
-            var camera = new GameObject("Main Camera");
-            camera.tag = "MainCamera";
-            camera.SetActive(false);
-            camera.AddComponent<Camera>();
-            camera.AddComponent<ProCamera2D>();
-            camera.AddComponent<ProCamera2DShake>();
-            var cameraService = camera.AddComponent<PC2DCameraService>();
-            cameraService.transitionCanvas = Child(camera, "Transition").AddComponent<CanvasGroup>();
-            Set(cameraService, "waterMask", Child(camera, "WaterMask").AddComponent<Image>());
-            camera.SetActive(true);
-            var pool = new GameObject("Pool").AddComponent<UnityGameObjectPoolService>();
-            pool.poolDatas = new List<UnityGameObjectPoolService.PoolData>
-            {
-                new UnityGameObjectPoolService.PoolData { prefab = config.prefabs.unitViewController, initialSize = 2 },
-                new UnityGameObjectPoolService.PoolData { prefab = unitPrefab, initialSize = 2 },
-            };
-            var fileSystem = new StandaloneFileSystem(new CQ2Serializer());
-            fileSystem.Initialize(Constants.Paths.BasePath);
-            new ServiceRegistrationSystems(contexts, new Services
-            {
-                scene = new GameObject("Scene").AddComponent<UnitySceneManagementService>(),
-                camera = cameraService,
-                particleSystems = new GameObject("Particles").AddComponent<ParticleSystemService>(),
-                time = new UnityTimeService(),
-                gameObject = pool,
-                fileSystem = fileSystem
-            }).Initialize();
-            pool.InitializePools();
-
-            fixedUpdate = new FixedUpdateSystems(contexts);
-            update = new Entitas.Systems()
-                .Add(new GameStateSystems(contexts))
-                .Add(new LogicSystems(contexts))
-                .Add(new CameraSystems(contexts))
-                .Add(new EventSystems(contexts))
-                .Add(new GameCleanupSystems(contexts))
-                .Add(new CombatCleanupSystems(contexts))
-                .Add(new GameStateCleanupSystems(contexts))
-                .Add(new MultiCleanupSystem(contexts));
-            fixedUpdate.ActivateReactiveSystems();
-            update.ActivateReactiveSystems();
-            for (int id = 0; id < 2; id++)
-            {
-                var player = contexts.game.CreateEntity();
-                player.AddPlayerId(id);
-                player.AddCompanionAIState(null, 0, 0f, 0, 0f);
-                player.isPlayerControlled = true;
-                player.isAIPlayer = id == 1;
-            }
-            fixedUpdate.Initialize();
-            update.Initialize();
-        }
-
-        public UnitData Data(int health)
-        {
-            var data = Deserialized(ScriptableObject.CreateInstance<UnitData>());
-            data.health = health;
-            data.mana = 10;
-            data.attack = 1;
-            data.magic = 1;
-            data.moveSpeed = 1f;
-            data.sensorRadius = 5f;
-            data.aggroRadius = 3f;
-            data.hitboxSize = 0.5f;
-            data.prefab = unitPrefab;
-            return data;
-        }
-
-        /// <summary>As MainOverworld.Start: the player entity gets its unit and a spawn command.</summary>
-        public GameEntity Player(int id, Vector3 position)
-        {
-            GameEntity e = contexts.game.GetEntityWithPlayerId(id);
-            e.AddUnit(Data(50));
-            e.AddPlayerCharacter(id == 0 ? PlayerCharacter.Cat : PlayerCharacter.Dog);
-            e.isMovable = true;
-            e.AddSpawnCommand(1, position, Vector2.right, 0f);
-            return e;
-        }
-
-        public void Frame()
-        {
-            EngineLoop.Frame();
-            fixedUpdate.Execute();
-            fixedUpdate.Cleanup();
-            update.Execute();
-            update.Cleanup();
-        }
-
-        public void Frames(int n)
-        {
-            for (int i = 0; i < n; i++) Frame();
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("HOME", home);
-        }
-
-        static GameObject UnitViewControllerPrefab(GameObject holder)
-        {
-            var go = Child(holder, "UnitViewController");
-            var view = go.AddComponent<UnitViewController>();
-            view.transform = go.transform;
-            view.rb = go.AddComponent<Rigidbody2D>();
-            view.rbCollider = go.AddComponent<CircleCollider2D>();
-            view.hitbox = Child(go, "Hitbox").AddComponent<CircleCollider2D>();
-            var clickboxContainer = Child(go, "Clickbox");
-            Set(view, "clickboxContainer", clickboxContainer.transform);
-            view.clickbox = clickboxContainer.AddComponent<SphereCollider>();
-            view.collectorBox = Child(go, "Collector").AddComponent<CircleCollider2D>();
-            var combatSensor = Child(go, "CombatSensor");
-            combatSensor.AddComponent<CircleCollider2D>();
-            view.combatSensor = combatSensor.AddComponent<CombatSensor>();
-            view.combatSensor.trigger = combatSensor.AddComponent<GameTrigger>();
-            var aggroSensor = Child(go, "AggroSensor");
-            aggroSensor.AddComponent<CircleCollider2D>();
-            var aggro = aggroSensor.AddComponent<AggroSensor>();
-            Set(aggro, "trigger", aggroSensor.AddComponent<GameTrigger>());
-            Set(view, "aggroSensor", aggro);
-            return go;
-        }
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-    }
-
-    /// <summary>What loading a serialized asset does: serializable fields left null get their defaults.</summary>
-    static T Deserialized<T>(T target, int depth = 0)
-    {
-        if (depth > 7) return target;
-        for (Type t = target.GetType(); t != null && t.Assembly != typeof(UnityEngine.Object).Assembly && t != typeof(object); t = t.BaseType)
-        {
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || (!f.IsPublic && !f.IsDefined(typeof(SerializeField)))) continue;
-                if (f.GetValue(target) != null) continue;
-                Type ft = f.FieldType;
-                object value = null;
-                if (ft == typeof(string)) value = "";
-                else if (ft.IsArray) value = Array.CreateInstance(ft.GetElementType(), 0);
-                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
-                else if (ft.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(ft) && ft.IsDefined(typeof(SerializableAttribute), false)
-                         && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
-                    value = Deserialized(Activator.CreateInstance(ft), depth + 1);
-                if (value != null) f.SetValue(target, value);
-            }
-        }
-        return target;
-    }
-
-    GameEntity[] Monsters(World world)
+    GameEntity[] Monsters(Overworld world)
     {
         return world.contexts.game.GetEntities(GameMatcher.Monster).Where(m => !m.isDespawned).ToArray();
     }
@@ -235,7 +15,7 @@ public class MonsterSpawnAndAITests
     [Fact]
     public void ASpawnerSpawnsItsMonstersWhenTheCameraComesNearAndDespawnsThemWhenItLeaves()
     {
-        using (var world = new World())
+        using (var world = new Overworld())
         {
             GameEntity player = world.Player(0, new Vector3(35f, 35f, 0f));
             GameEntity companion = world.Player(1, new Vector3(36f, 35f, 0f));
@@ -279,7 +59,7 @@ public class MonsterSpawnAndAITests
     [Fact]
     public void AMonsterSensesAndTargetsTheHeroThatHitsItAndDropsItWhenItLeaves()
     {
-        using (var world = new World())
+        using (var world = new Overworld())
         {
             GameEntity player = world.Player(0, new Vector3(35f, 35f, 0f));
             world.Player(1, new Vector3(34f, 35f, 0f));
