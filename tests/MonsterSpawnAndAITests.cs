@@ -1,4 +1,6 @@
 using System.Linq;
+using CatQuest.Data;
+using Entitas.Unity;
 using UnityEngine;
 using Xunit;
 
@@ -101,6 +103,38 @@ public class MonsterSpawnAndAITests
             Assert.False(monster.isInCombatMode);
             Assert.Null(monster.aIState.target);
             Assert.False(player.isInCombatMode);
+        }
+    }
+
+    [Fact]
+    public void TheCompanionAndEachMonsterRunAPooledTreeBoundToThemUntilTheyLeave()
+    {
+        using (var world = new Overworld())
+        {
+            world.Player(0, new Vector3(35f, 35f, 0f));
+            GameEntity companion = world.Player(1, new Vector3(34f, 35f, 0f));
+            UnitData data = world.Data(100);
+            data.name = "Slime";
+            GameEntity monster = world.contexts.game.CreateMonster(data, 1, new Vector3(38f, 35f, 0f), Vector2.left, 0f);
+            world.Frames(3);
+
+            Assert.False(world.contexts.game.GetEntityWithPlayerId(0).hasBehaviorTreeController);
+            BehaviorTreeController companionTree = companion.behaviorTreeController.value;
+            Assert.Same(world.config.companionBehaviour, companion.aIBehavior.externalBehavior);
+            Assert.Same(companion, companionTree.gameObject.GetEntityLink().entity);
+            BehaviorTreeController monsterTree = monster.behaviorTreeController.value;
+            Assert.Same(world.config.monsterBehaviour, monster.aIBehavior.externalBehavior);
+            Assert.Same(monster, monsterTree.gameObject.GetEntityLink().entity);
+            Assert.Equal("Slime", monsterTree.gameObject.name);
+            Assert.True(monsterTree.isInUse && companionTree.isInUse);
+
+            // In two-player mode a second human takes the companion over; the monster is despawned.
+            world.contexts.gameState.ReplaceGameMode(GameMode.TwoPlayer);
+            monster.ReplaceDespawnCommand(0f);
+            world.Frames(2);
+            Assert.False(companion.hasBehaviorTreeController || monster.hasBehaviorTreeController);
+            Assert.False(companionTree.isInUse || monsterTree.isInUse);
+            Assert.Null(monsterTree.gameObject.GetEntityLink().entity);
         }
     }
 

@@ -11,7 +11,8 @@ using UnityEngine.UI;
 /// <summary>
 /// A scene running the game systems, as Bootstrap and MainOverworld leave it: the config, the
 /// services, the two players, and the logic systems, then of the view systems those that need no
-/// GUI (the camera, which the world grid follows, and the hit effects), then the event systems.
+/// GUI (the camera, which the world grid follows, and the hit effects), the AI's behaviour-tree
+/// controllers, then the event systems.
 /// Frame runs the engine's frame, then FixedUpdate and Update as Bootstrap does.
 /// </summary>
 sealed class Overworld : IDisposable
@@ -58,6 +59,14 @@ sealed class Overworld : IDisposable
         var vfx = config.hitVFXData.prefab.AddComponent<VFX>();
         vfx.animator = vfx.gameObject.AddComponent<Animator>();
         vfx.rotateToCamera = new GameObject[0];
+        // The behaviour trees are editor-made assets: here each is an empty tree of its own.
+        config.behaviorTreeControllerPrefab = Child(prefabs, "BehaviorTreeController");
+        var tree = config.behaviorTreeControllerPrefab.AddComponent<BehaviorDesigner.Runtime.BehaviorTree>();
+        Set(config.behaviorTreeControllerPrefab.AddComponent<BehaviorTreeController>(), "bt", tree);
+        config.playerBehaviour = ScriptableObject.CreateInstance<BehaviorDesigner.Runtime.ExternalBehaviorTree>();
+        config.companionBehaviour = ScriptableObject.CreateInstance<BehaviorDesigner.Runtime.ExternalBehaviorTree>();
+        config.npcMoverBehaviour = ScriptableObject.CreateInstance<BehaviorDesigner.Runtime.ExternalBehaviorTree>();
+        config.monsterBehaviour = ScriptableObject.CreateInstance<BehaviorDesigner.Runtime.ExternalBehaviorTree>();
         config.damageTextAnimation = ScriptableObject.CreateInstance<DamageTextAnimation>();
         config.damageTextAnimation.duration = 0.5f;
         config.damageTakenTextAnimation = ScriptableObject.CreateInstance<DamageTakenTextAnimation>();
@@ -67,6 +76,7 @@ sealed class Overworld : IDisposable
         text.textMesh = text.gameObject.AddComponent<TMPro.TextMeshPro>();
         text.endMesh = Child(text.gameObject, "End").AddComponent<TMPro.TextMeshPro>();
         contexts.config.SetGameConfig(config);
+        contexts.input.SetInputSystemType(InputSystemType.Console);
         // No saved game is read, and the databases the game state starts from are empty.
         contexts.framework.SetFeatures((Features)0);
         Resources.Register("KeyDatabase", Deserialized(ScriptableObject.CreateInstance<KeyDatabase>()));
@@ -114,6 +124,7 @@ sealed class Overworld : IDisposable
             .Add(new CreateHitVFXSystem(contexts))
             .Add(new VFXSystem(contexts))
             .Add(new CombatTextSystem(contexts))
+            .Add(new AIViewLogicSystems(contexts))
             .Add(new EventSystems(contexts))
             .Add(new GameCleanupSystems(contexts))
             .Add(new CombatCleanupSystems(contexts))
