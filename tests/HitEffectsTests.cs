@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The view side of a hit as the view systems show it: a pooled hit effect at the target and a
-/// floating damage number, each going back to its pool when its animation ends.
+/// The view side of a hit as the view and event systems show it: a pooled hit effect at the
+/// target, a floating damage number, and the HUD's health bar.
 /// </summary>
 public class HitEffectsTests
 {
@@ -36,5 +36,47 @@ public class HitEffectsTests
             world.Frames(60);
             Assert.False(text.gameObject.activeSelf);
         }
+    }
+
+    [Fact]
+    public void APlayersHealthBarFollowsTheDamageHeTakesAndShowsItNegated()
+    {
+        using (var world = new Overworld())
+        {
+            GameEntity player = world.Player(0, new Vector3(35f, 35f, 0f));
+            world.Player(1, new Vector3(34f, 35f, 0f));
+            world.Frames(2);
+
+            // The HUD's panel for player 1, as the prefab has it: bars on a canvas.
+            var panelObject = new GameObject("Player1Panel");
+            panelObject.AddComponent<Canvas>();
+            var panel = panelObject.AddComponent<PlayerWorldPanel>();
+            panel.hpFill = Bar(panelObject, "HP");
+            panel.manaFill = Bar(panelObject, "Mana");
+            panel.RegisterPlayerListeners(player);
+
+            // The first change snaps the bar; later ones fill over a few frames.
+            world.contexts.combat.CreateDamage(player, 10);
+            world.Frame();
+            Assert.Equal(0.8f, panel.hpFill.foregroundBar.fillAmount, 3);
+            CombatTextBehaviour text = Object.FindObjectsOfType<CombatTextBehaviour>().Single(t => t.gameObject.activeSelf);
+            Assert.Equal("-10", text.textMesh.text);
+            world.contexts.combat.CreateDamage(player, 10);
+            world.Frame();
+            Assert.True(panel.hpFill.foregroundBar.fillAmount > 0.6f);
+            world.Frames(30);
+            Assert.Equal(0.6f, panel.hpFill.foregroundBar.fillAmount, 3);
+        }
+    }
+
+    static FillBar Bar(GameObject panel, string name)
+    {
+        var go = Overworld.Child(panel, name);
+        go.SetActive(false);
+        var bar = go.AddComponent<FillBar>();
+        bar.foregroundBar = go.AddComponent<UnityEngine.UI.Image>();
+        Overworld.Set(bar, "barBaseRectTransform", go.AddComponent<RectTransform>());
+        go.SetActive(true);
+        return bar;
     }
 }
