@@ -7,8 +7,8 @@ using Xunit;
 
 /// <summary>
 /// The camera job as the view systems run it: the preset is applied, players become follow
-/// targets, the single-player mode sets their influence, and a GUI zoom command moves the camera
-/// out to the map view and back.
+/// targets, the game mode sets their influence, a GUI zoom command moves the camera out to the map
+/// view and back, and a scripted move carries the camera and the world grid with it.
 /// </summary>
 public class CameraSystemsTests
 {
@@ -98,5 +98,44 @@ public class CameraSystemsTests
         Assert.Equal(service.zoomedInPositionZ, camera.localPosition.z, 2);
         Assert.Equal(8f, camera.localPosition.y, 2);
         Assert.Equal(340f, (camera.localEulerAngles.x + 360f) % 360f, 1);
+    }
+
+    [Fact]
+    public void AScriptedLookAtHalfPausesAndCarriesTheCameraAndTheWorldGridToItsTarget()
+    {
+        using (var world = new Overworld())
+        {
+            world.Player(0, new Vector3(35f, 35f, 0f));
+            world.Player(1, new Vector3(34f, 35f, 0f));
+            var gui = new GameObject("GUI");
+            gui.SetActive(false);
+            world.contexts.gUI.SetGUIBase(gui.AddComponent<GUIBase>());
+            var spawner = new GameObject("Spawner").AddComponent<UnitSpawner>();
+            spawner.transform.position = new Vector3(75f, 75f, 0f);
+            spawner.unit = world.Data(10);
+            spawner.level = 1;
+            spawner.count = 1;
+            world.Frames(3);
+            GameEntity spawnerEntity = world.contexts.game.GetEntityWithSpawner(spawner);
+            Assert.False(spawnerEntity.isActive);
+
+            // What a PlayMaker graph runs: look at a far-off target over one second.
+            var lookAt = new CQ2.Scripting.PlayMakerActions.CameraLookAt();
+            lookAt.Reset();
+            lookAt.moveToDuration = 1f;
+            lookAt.targetTransform = new HutongGames.PlayMaker.FsmObject { Value = spawner.transform };
+            lookAt.OnEnter();
+            world.Frame();
+            Assert.True(world.contexts.gameState.HasPauseFlag(PauseFlags.MonsterAI));
+            Assert.False(ProCamera2D.Instance.enabled);
+
+            world.Frames(70);
+            Transform camera = ProCamera2D.Instance.GameCamera.transform;
+            Assert.Equal(new Vector3(75f, 75f, -3.5f), camera.position);
+            Assert.False(world.contexts.gameState.HasPauseFlag(PauseFlags.MonsterAI));
+            // The grid streams around where the camera looks, not around the players.
+            Assert.True(spawnerEntity.isActive);
+            Assert.Single(world.contexts.game.GetEntities(GameMatcher.Monster));
+        }
     }
 }
