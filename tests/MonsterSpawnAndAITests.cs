@@ -59,6 +59,39 @@ public class MonsterSpawnAndAITests
     }
 
     [Fact]
+    public void PushingAGridStateForADungeonClearsTheWorldsSpawnersAndPoppingItRestoresThem()
+    {
+        using (var world = new Overworld())
+        {
+            world.Player(0, new Vector3(35f, 35f, 0f));
+            world.Player(1, new Vector3(36f, 35f, 0f));
+            var spawner = new GameObject("Spawner").AddComponent<UnitSpawner>();
+            spawner.transform.position = new Vector3(35f, 45f, 0f);
+            spawner.unit = world.Data(10);
+            spawner.level = 1;
+            spawner.count = 2;
+            world.Frames(3);
+            GameEntity spawnerEntity = world.contexts.game.GetEntityWithSpawner(spawner);
+            Assert.Equal(2, Monsters(world).Length);
+
+            // A pushed scene (a dungeon) takes the world's grid elements off the grid.
+            world.contexts.worldGrid.CreatePushGridStateCommand();
+            world.Frames(2);
+            Assert.Equal(1, world.contexts.worldGrid.gridLayer.value);
+            Assert.False(spawnerEntity.isActive || spawnerEntity.isGridElement);
+            Assert.Empty(Monsters(world));
+
+            // Popping it puts them back, and the spawner fills up again.
+            world.contexts.worldGrid.CreatePopGridStateCommand();
+            world.Frames(3);
+            Assert.Equal(0, world.contexts.worldGrid.gridLayer.value);
+            Assert.True(spawnerEntity.isActive && spawnerEntity.isGridElement);
+            Assert.False(spawnerEntity.hasGridState);
+            Assert.Equal(2, Monsters(world).Length);
+        }
+    }
+
+    [Fact]
     public void AMonsterSensesAndTargetsTheHeroThatHitsItAndDropsItWhenItLeaves()
     {
         using (var world = new Overworld())
