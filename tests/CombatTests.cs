@@ -1,0 +1,363 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using CatQuest.Data;
+using Com.LuisPedroFonseca.ProCamera2D;
+using Gardaro.Core;
+using Gardaro.Framework.FileSystem;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class CombatTests
+{
+    /// <summary>
+    /// What a scene running the game systems holds, as Bootstrap and MainOverworld leave it: the
+    /// config, the camera and pool services, GameSystems started, and units spawned through their
+    /// spawn command. Frame runs the engine's frame, then FixedUpdate and Update as Bootstrap does.
+    /// </summary>
+    sealed class World : IDisposable
+    {
+        public readonly Contexts contexts;
+        public readonly GameConfigData config;
+        readonly Entitas.Systems fixedUpdate, update;
+        readonly string home;
+
+        public World()
+        {
+            Contexts.sharedInstance = null;
+            EngineLoop.Reset();
+            home = Environment.GetEnvironmentVariable("HOME");
+            Environment.SetEnvironmentVariable("HOME", Path.Combine(Path.GetTempPath(), "CombatTests-" + Guid.NewGuid().ToString("N")));
+            contexts = Contexts.sharedInstance;
+
+            config = Deserialized(ScriptableObject.CreateInstance<GameConfigData>());
+            config.weaponSettings.logicalMeleeWeapon = ScriptableObject.CreateInstance<SimpleMeleeWeaponItemData>();
+            config.weaponSettings.logicalRangedWeapon = ScriptableObject.CreateInstance<SimpleRangedWeaponItemData>();
+            config.normalWeaponAttackRange = 1f;
+            config.normalWeaponChargeRange = 2f;
+            config.criticalDamageMultiplier = 1.5f;
+            config.coopHealthModifier = 1.5f;
+            config.normalHitStopFrames = 3;
+            config.criticalHitStopFrames = 6;
+
+            var grid = ScriptableObject.CreateInstance<WorldGridPreset>();
+            grid.rows = grid.columns = 3;
+            grid.cellWidth = grid.cellHeight = 20f;
+            config.worldGridPresets.mobileWorldGridPreset = grid;
+
+            var prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            config.prefabs.unitViewController = UnitViewControllerPrefab(prefabs);
+            unitPrefab = UnitPrefab(prefabs);
+            config.prefabs.combatText = CombatTextPrefab(prefabs);
+            config.healTextAnimation = ScriptableObject.CreateInstance<DamageTextAnimation>();
+            config.colors.normalHealFlash = ScriptableObject.CreateInstance<ColorData>();
+            config.colors.revivingState = ScriptableObject.CreateInstance<ColorData>();
+            contexts.config.SetGameConfig(config);
+            contexts.framework.SetFeatures((Features)0);
+            // The databases the game-state and quest systems read, empty.
+            Resources.Register("KeyDatabase", Deserialized(ScriptableObject.CreateInstance<KeyDatabase>()));
+            Resources.Register("TriggerDatabase", Deserialized(ScriptableObject.CreateInstance<TriggerDatabase>()));
+            Resources.Register("PortalIDDatabase", Deserialized(ScriptableObject.CreateInstance<PortalIDDatabase>()));
+            Resources.Register("QuestDatabase", Deserialized(ScriptableObject.CreateInstance<QuestDatabase>()));
+
+            var camera = new GameObject("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            camera.AddComponent<ProCamera2D>();
+            camera.AddComponent<ProCamera2DShake>();
+            var pool = new GameObject("Pool").AddComponent<UnityGameObjectPoolService>();
+            pool.poolDatas = new List<UnityGameObjectPoolService.PoolData>
+            {
+                new UnityGameObjectPoolService.PoolData { prefab = config.prefabs.unitViewController, initialSize = 2 },
+                new UnityGameObjectPoolService.PoolData { prefab = unitPrefab, initialSize = 2 },
+                new UnityGameObjectPoolService.PoolData { prefab = config.prefabs.combatText, initialSize = 1 },
+            };
+            var fileSystem = new StandaloneFileSystem(new CQ2Serializer());
+            fileSystem.Initialize(Constants.Paths.BasePath);
+            new ServiceRegistrationSystems(contexts, new Services
+            {
+                scene = new GameObject("Scene").AddComponent<UnitySceneManagementService>(),
+                camera = CameraService(),
+                particleSystems = new GameObject("Particles").AddComponent<ParticleSystemService>(),
+                time = new UnityTimeService(),
+                gameObject = pool,
+                fileSystem = fileSystem
+            }).Initialize();
+            // As MainOverworld.Awake, before the game systems start.
+            pool.InitializePools();
+
+            // UpdateSystems' features less the view, view-logic and event ones (they need the GUI,
+            // the camera rig and the editor-made behaviour trees), started as GameSystems.Initialize
+            // starts them: reactive systems on, the two local players, then Initialize.
+            fixedUpdate = new FixedUpdateSystems(contexts);
+            update = new Entitas.Systems()
+                .Add(new GameStateSystems(contexts))
+                .Add(new LogicSystems(contexts))
+                .Add(new GameCleanupSystems(contexts))
+                .Add(new CombatCleanupSystems(contexts))
+                .Add(new GameStateCleanupSystems(contexts))
+                .Add(new MultiCleanupSystem(contexts));
+            fixedUpdate.ActivateReactiveSystems();
+            update.ActivateReactiveSystems();
+            for (int id = 0; id < 2; id++)
+            {
+                var player = contexts.game.CreateEntity();
+                player.AddPlayerId(id);
+                player.AddCompanionAIState(null, 0, 0f, 0, 0f);
+                player.isPlayerControlled = true;
+            }
+            fixedUpdate.Initialize();
+            update.Initialize();
+        }
+
+        readonly GameObject unitPrefab;
+
+        public UnitData Data(int health, int attack)
+        {
+            var data = Deserialized(ScriptableObject.CreateInstance<UnitData>());
+            data.health = health;
+            data.mana = 10;
+            data.attack = attack;
+            data.magic = 1;
+            data.moveSpeed = 1f;
+            data.hitboxSize = 0.5f;
+            data.moverSize = 0.25f;
+            data.attackRange = 1f;
+            data.prefab = unitPrefab;
+            return data;
+        }
+
+        /// <summary>As MainOverworld.Start: the player entity gets its unit and a spawn command.</summary>
+        public GameEntity Player(int id, UnitData data, Vector3 position)
+        {
+            GameEntity e = contexts.game.GetEntityWithPlayerId(id);
+            e.AddUnit(data);
+            e.AddPlayerCharacter(id == 0 ? PlayerCharacter.Cat : PlayerCharacter.Dog);
+            e.isMovable = true;
+            e.AddSpawnCommand(1, position, Vector2.right, 0f);
+            return e;
+        }
+
+        public GameEntity Monster(UnitData data, Vector3 position)
+        {
+            return contexts.game.CreateMonster(data, 1, position, Vector2.left, 0f);
+        }
+
+        /// <summary>
+        /// The engine's part for the die state of the editor-made animator: it enters, its clip
+        /// plays to the end, and its behaviour is told.
+        /// </summary>
+        public static void PlayDieState(GameEntity unit)
+        {
+            Animator animator = unit.unitViewController.value.model.animator;
+            var die = animator.GetBehaviour<UnitDieAnimatorStateBehaviour>();
+            animator.Play("Die");
+            die.OnStateEnter(animator, animator.GetCurrentAnimatorStateInfo(0), 0);
+            animator.Update(1f);
+            die.OnStateUpdate(animator, animator.GetCurrentAnimatorStateInfo(0), 0);
+        }
+
+        public void Frame()
+        {
+            EngineLoop.Frame();
+            // Bootstrap runs the framework systems, the time service's among them, before the game's.
+            contexts.framework.timeService.value.Execute();
+            fixedUpdate.Execute();
+            fixedUpdate.Cleanup();
+            update.Execute();
+            update.Cleanup();
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("HOME", home);
+        }
+
+        GameObject UnitViewControllerPrefab(GameObject holder)
+        {
+            var go = Child(holder, "UnitViewController");
+            var view = go.AddComponent<UnitViewController>();
+            view.transform = go.transform;
+            view.rb = go.AddComponent<Rigidbody2D>();
+            view.rbCollider = go.AddComponent<CircleCollider2D>();
+            view.hitbox = Child(go, "Hitbox").AddComponent<CircleCollider2D>();
+            var clickboxContainer = Child(go, "Clickbox");
+            Set(view, "clickboxContainer", clickboxContainer.transform);
+            view.clickbox = clickboxContainer.AddComponent<SphereCollider>();
+            view.collectorBox = Child(go, "Collector").AddComponent<CircleCollider2D>();
+            var combatSensor = Child(go, "CombatSensor");
+            combatSensor.AddComponent<CircleCollider2D>();
+            view.combatSensor = combatSensor.AddComponent<CombatSensor>();
+            view.combatSensor.trigger = combatSensor.AddComponent<GameTrigger>();
+            var aggroSensor = Child(go, "AggroSensor");
+            aggroSensor.AddComponent<CircleCollider2D>();
+            var aggro = aggroSensor.AddComponent<AggroSensor>();
+            Set(aggro, "trigger", aggroSensor.AddComponent<GameTrigger>());
+            Set(view, "aggroSensor", aggro);
+            return go;
+        }
+
+        GameObject UnitPrefab(GameObject holder)
+        {
+            var go = Child(holder, "Unit");
+            var unit = go.AddComponent<Unit>();
+            unit.container = Child(go, "Container");
+            unit.containerTransform = unit.container.transform;
+            unit.animator = unit.container.AddComponent<Animator>();
+            unit.skin = go.AddComponent<UnitSkin>();
+            unit.bodyRenderers = new[] { unit.container.AddComponent<SpriteRenderer>() };
+            unit.tinter = go.AddComponent<SpriteRendererTinter>();
+            Set(unit.tinter, "renderers", unit.bodyRenderers);
+            unit.animationEventHandler = unit.container.AddComponent<UnitAnimationEventHandler>();
+            return go;
+        }
+
+        static GameObject CombatTextPrefab(GameObject holder)
+        {
+            var go = Child(holder, "CombatText");
+            var text = go.AddComponent<CombatTextBehaviour>();
+            text.transform = go.transform;
+            text.textMesh = go.AddComponent<TMPro.TextMeshPro>();
+            text.endMesh = Child(go, "End").AddComponent<TMPro.TextMeshPro>();
+            return go;
+        }
+
+        static PC2DCameraService CameraService()
+        {
+            var go = new GameObject("CameraService");
+            go.SetActive(false);
+            var service = go.AddComponent<PC2DCameraService>();
+            service.transitionCanvas = Child(go, "Transition").AddComponent<CanvasGroup>();
+            service.transitionImage = service.transitionCanvas.gameObject.AddComponent<Image>();
+            service.loadingIcon = Child(go, "Loading").AddComponent<Image>();
+            Set(service, "waterMask", Child(go, "WaterMask").AddComponent<Image>());
+            go.SetActive(true);
+            return service;
+        }
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    /// <summary>
+    /// As the engine's deserializer leaves an asset: its strings, arrays, lists and [Serializable]
+    /// classes are never null (references to engine objects stay null until set).
+    /// </summary>
+    static T Deserialized<T>(T target, int depth = 0)
+    {
+        if (depth > 7) return target;
+        for (Type t = target.GetType(); t != null && t.Assembly != typeof(UnityEngine.Object).Assembly && t != typeof(object); t = t.BaseType)
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || (!f.IsPublic && !f.IsDefined(typeof(SerializeField)))) continue;
+                if (f.GetValue(target) != null) continue;
+                Type ft = f.FieldType;
+                object value = null;
+                if (ft == typeof(string)) value = "";
+                else if (ft.IsArray) value = Array.CreateInstance(ft.GetElementType(), 0);
+                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
+                else if (ft.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(ft) && ft.IsDefined(typeof(SerializableAttribute), false)
+                         && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+                    value = Deserialized(Activator.CreateInstance(ft), depth + 1);
+                if (value != null) f.SetValue(target, value);
+            }
+        }
+        return target;
+    }
+
+    [Fact]
+    public void AThirdSwingThatCritsDamagesPushesAndStopsTheMonsterAndFeedsTheCat()
+    {
+        using (var world = new World())
+        {
+            world.config.criticalHitChance = 1f;
+            var cat = world.Player(0, world.Data(20, 5), Vector3.zero);
+            world.Player(1, world.Data(20, 5), new Vector3(-5f, 0f, 0f));
+            var monster = world.Monster(world.Data(30, 2), new Vector3(0.8f, 0f, 0f));
+            world.Frame();
+            cat.ReplaceMana(0);
+            cat.ReplaceHealth(10);
+            cat.passiveStats.lifeSteal.baseValue = 50;
+
+            // The attack clip's event, as the engine sends it to the model's event handler.
+            EngineLoop.Send(cat.unitViewController.value.model.animationEventHandler.gameObject, "OnWeaponSwing", 3);
+            world.Frame();
+
+            // Attack 5, a crit at 1.5: 7. Half of it comes back to the cat (3), and the swing
+            // regenerates one mana.
+            Assert.Equal(23, monster.health.value);
+            Assert.Equal(13, cat.health.value);
+            Assert.Equal(1, cat.mana.value);
+            Assert.Equal(6, cat.hitStop.remainingFrames);
+            Assert.Equal(6, monster.hitStop.remainingFrames);
+            Assert.Equal(Vector2.right, monster.knockback.direction);
+
+            // The knockback tween moves the monster's body 0.4 away from the cat, then ends.
+            for (int i = 0; i < 10; i++)
+                world.Frame();
+            Assert.Equal(1.2f, monster.position.value.x, 3);
+            Assert.False(monster.hasKnockback);
+            Assert.Empty(world.contexts.combat.GetEntities(CombatMatcher.AttackHit));
+        }
+    }
+
+    [Fact]
+    public void AKilledPartnerIsRevivedOutOfCombatAndBothDownIsGameOver()
+    {
+        using (var world = new World())
+        {
+            world.config.reviveCountInterval = 0.1f;
+            world.config.reviveCountRequired = 2;
+            world.config.outOfCombatReviveRate = 1;
+            world.config.outOfCombatReviveHealthPercentage = 0.5f;
+            world.config.reviveInvulDuration = 1f;
+            var cat = world.Player(0, world.Data(20, 5), Vector3.zero);
+            var dog = world.Player(1, world.Data(20, 5), new Vector3(-5f, 0f, 0f));
+            var monster = world.Monster(world.Data(30, 2), new Vector3(5f, 0f, 0f));
+            world.Frame();
+            monster.ReplaceHealth(4);
+
+            world.contexts.combat.CreateDamage(monster, dog, 25);
+            world.Frame();
+            Assert.Equal(0, dog.health.value);
+            Assert.True(dog.isKilled);
+
+            // Once the die clip has ended, the cat (out of combat) revives the dog at half health,
+            // and the dog cannot take damage for a second.
+            World.PlayDieState(dog);
+            for (int i = 0; i < 20 && dog.isKilled; i++)
+                world.Frame();
+            Assert.False(dog.isKilled);
+            Assert.Equal(10, dog.health.value);
+            Assert.True(Utils.HasUnitFlag(dog.unitFlags.value, UnitFlags.CannotTakeDamage));
+            for (int i = 0; i < 90; i++)
+                world.Frame();
+            Assert.False(Utils.HasUnitFlag(dog.unitFlags.value, UnitFlags.CannotTakeDamage));
+
+            // Both down: game over once both die clips end; input stops and the monsters heal.
+            world.contexts.combat.CreateDamage(monster, dog, 25);
+            world.contexts.combat.CreateDamage(monster, cat, 25);
+            world.Frame();
+            World.PlayDieState(dog);
+            World.PlayDieState(cat);
+            world.Frame();
+            Assert.True(world.contexts.gameState.gameOver.value);
+            Assert.Equal(30, monster.health.value);
+            // (The input systems are the framework's and do not run here, so the commands stay.)
+            Assert.Contains(world.contexts.input.GetEntities(InputMatcher.InputStateCommand), c => c.inputStateCommand.state == InputState.None);
+        }
+    }
+}
