@@ -52,6 +52,7 @@ public class CombatTests
             config.prefabs.unitViewController = UnitViewControllerPrefab(prefabs);
             unitPrefab = UnitPrefab(prefabs);
             config.prefabs.combatText = CombatTextPrefab(prefabs);
+            config.prefabs.spikeTrap = SpikeTrapPrefab(prefabs);
             config.healTextAnimation = ScriptableObject.CreateInstance<DamageTextAnimation>();
             config.colors.normalHealFlash = ScriptableObject.CreateInstance<ColorData>();
             config.colors.revivingState = ScriptableObject.CreateInstance<ColorData>();
@@ -74,6 +75,7 @@ public class CombatTests
                 new UnityGameObjectPoolService.PoolData { prefab = config.prefabs.unitViewController, initialSize = 2 },
                 new UnityGameObjectPoolService.PoolData { prefab = unitPrefab, initialSize = 2 },
                 new UnityGameObjectPoolService.PoolData { prefab = config.prefabs.combatText, initialSize = 1 },
+                new UnityGameObjectPoolService.PoolData { prefab = config.prefabs.spikeTrap, initialSize = 1 },
             };
             var fileSystem = new StandaloneFileSystem(new CQ2Serializer());
             fileSystem.Initialize(Constants.Paths.BasePath);
@@ -225,6 +227,19 @@ public class CombatTests
             return go;
         }
 
+        static GameObject SpikeTrapPrefab(GameObject holder)
+        {
+            var go = Child(holder, "SpikeTrap");
+            var trap = go.AddComponent<SpikeTrapBehaviour>();
+            Set(trap, "collider", go.AddComponent<CircleCollider2D>());
+            Set(trap, "rendererVisibility", go.AddComponent<RendererVisibility>());
+            Set(trap, "animation", go.AddComponent<Animation>());
+            Set(trap, "trap", Child(go, "Trap").AddComponent<SpriteRenderer>());
+            Set(trap, "spikes", new SpriteRenderer[0]);
+            Set(trap, "spikePositions", new Transform[0]);
+            return go;
+        }
+
         static PC2DCameraService CameraService()
         {
             var go = new GameObject("CameraService");
@@ -358,6 +373,82 @@ public class CombatTests
             Assert.Equal(30, monster.health.value);
             // (The input systems are the framework's and do not run here, so the commands stay.)
             Assert.Contains(world.contexts.input.GetEntities(InputMatcher.InputStateCommand), c => c.inputStateCommand.state == InputState.None);
+        }
+    }
+
+    [Fact]
+    public void ADamageZoneHurtsThePlayerInsideOncePerIntervalUntilHeLeaves()
+    {
+        using (var world = new World())
+        {
+            var cat = world.Player(0, world.Data(20, 5), Vector3.zero);
+            world.Player(1, world.Data(20, 5), new Vector3(-5f, 0f, 0f));
+            world.Frame();
+
+            var zone = new GameObject("DamageZone");
+            zone.AddComponent<CircleCollider2D>();
+            var trigger = zone.AddComponent<DamageTrigger>();
+            Set(trigger, "percentageDamage", 0.1f);
+            Set(trigger, "damageInterval", 0.5f);
+            Collider2D hitbox = cat.unitViewController.value.hitbox;
+
+            EngineLoop.Send(zone, "OnTriggerEnter2D", hitbox);
+            world.Frame();
+            Assert.Equal(18, cat.health.value);
+            for (int i = 0; i < 20; i++)
+                world.Frame();
+            Assert.Equal(18, cat.health.value);
+            for (int i = 0; i < 20; i++)
+                world.Frame();
+            Assert.Equal(16, cat.health.value);
+
+            EngineLoop.Send(zone, "OnTriggerExit2D", hitbox);
+            for (int i = 0; i < 60; i++)
+                world.Frame();
+            Assert.Equal(16, cat.health.value);
+            Assert.Empty(world.contexts.game.GetEntities(GameMatcher.DamageTrigger));
+        }
+    }
+
+    [Fact]
+    public void ASpikeTrapSpawnedForItsSpawnerRisesAtATouchAndSpikesThePlayerOnIt()
+    {
+        using (var world = new World())
+        {
+            world.config.globalSpikeTrapSettings.percentageDamageToPlayer = 0.25f;
+            var cat = world.Player(0, world.Data(20, 5), Vector3.zero);
+            world.Player(1, world.Data(20, 5), new Vector3(-5f, 0f, 0f));
+            world.Frame();
+            // The input systems (the framework's) leave the world state once the game is playing.
+            world.contexts.input.ReplaceInputState(InputState.World);
+
+            // As SceneController.OnEnable does for each spawner in the scene.
+            var spawner = new GameObject("SpikeTrapSpawner").AddComponent<SpikeTrapSpawner>();
+            spawner.transform.position = new Vector3(1f, 1f, 0f);
+            spawner.activateOnTouch = true;
+            spawner.hideDelay = 0.5f;
+            spawner.damageInterval = 1f;
+            world.contexts.game.SpawnSpikeTrap(spawner);
+            world.Frame();
+            SpikeTrapBehaviour trap = spawner.spawnedEntity.spikeTrap.value;
+            Assert.Equal(spawner.transform.position, trap.transform.position);
+            Assert.False(trap.isLive);
+
+            // Stepping on it shows the warning; the warning clip's event raises the spikes.
+            Collider2D hitbox = cat.unitViewController.value.hitbox;
+            EngineLoop.Send(trap.gameObject, "OnTriggerEnter2D", hitbox);
+            world.Frame();
+            Assert.Equal(20, cat.health.value);
+            EngineLoop.Send(trap.gameObject, "ShowSpikes");
+            world.Frame();
+            Assert.Equal(15, cat.health.value);
+
+            // Off the trap, the spikes go down after the hide delay.
+            EngineLoop.Send(trap.gameObject, "OnTriggerExit2D", hitbox);
+            for (int i = 0; i < 40; i++)
+                world.Frame();
+            Assert.False(trap.isLive);
+            Assert.Equal(15, cat.health.value);
         }
     }
 }
