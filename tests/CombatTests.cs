@@ -45,6 +45,7 @@ public class CombatTests
             var grid = ScriptableObject.CreateInstance<WorldGridPreset>();
             grid.rows = grid.columns = 3;
             grid.cellWidth = grid.cellHeight = 20f;
+            grid.center = new Vector3(-30f, -30f, 0f);
             config.worldGridPresets.mobileWorldGridPreset = grid;
 
             var prefabs = new GameObject("Prefabs");
@@ -53,6 +54,12 @@ public class CombatTests
             unitPrefab = UnitPrefab(prefabs);
             config.prefabs.combatText = CombatTextPrefab(prefabs);
             config.prefabs.spikeTrap = SpikeTrapPrefab(prefabs);
+            config.prefabs.spellViewController = Child(prefabs, "SpellViewController");
+            config.prefabs.spellViewController.AddComponent<SpellViewController>();
+            spellVFXPrefab = SpellVFXPrefab(prefabs);
+            config.monsterSkillCastFlashColor = ScriptableObject.CreateInstance<ColorData>();
+            config.colors.noManaFlash = ScriptableObject.CreateInstance<ColorData>();
+            config.noManaTextAnimation = ScriptableObject.CreateInstance<NoManaTextAnimation>();
             config.healTextAnimation = ScriptableObject.CreateInstance<DamageTextAnimation>();
             config.colors.normalHealFlash = ScriptableObject.CreateInstance<ColorData>();
             config.colors.revivingState = ScriptableObject.CreateInstance<ColorData>();
@@ -76,6 +83,8 @@ public class CombatTests
                 new UnityGameObjectPoolService.PoolData { prefab = unitPrefab, initialSize = 2 },
                 new UnityGameObjectPoolService.PoolData { prefab = config.prefabs.combatText, initialSize = 1 },
                 new UnityGameObjectPoolService.PoolData { prefab = config.prefabs.spikeTrap, initialSize = 1 },
+                new UnityGameObjectPoolService.PoolData { prefab = config.prefabs.spellViewController, initialSize = 1 },
+                new UnityGameObjectPoolService.PoolData { prefab = spellVFXPrefab, initialSize = 1 },
             };
             var fileSystem = new StandaloneFileSystem(new CQ2Serializer());
             fileSystem.Initialize(Constants.Paths.BasePath);
@@ -98,6 +107,9 @@ public class CombatTests
             update = new Entitas.Systems()
                 .Add(new GameStateSystems(contexts))
                 .Add(new LogicSystems(contexts))
+                // From ViewSystems: the spell views, which the spell animation events cast from.
+                .Add(new CreateSpellVFXSystem(contexts))
+                .Add(new UpdateSpellViewControllerSystem(contexts))
                 .Add(new GameCleanupSystems(contexts))
                 .Add(new CombatCleanupSystems(contexts))
                 .Add(new GameStateCleanupSystems(contexts))
@@ -115,7 +127,19 @@ public class CombatTests
             update.Initialize();
         }
 
-        readonly GameObject unitPrefab;
+        readonly GameObject unitPrefab, spellVFXPrefab;
+
+        /// <summary>A spell of one instant effect, its effect clip's collider a circle of radius 1.5.</summary>
+        public SpellData Spell(SpellEffectType effectType, int value, int manaCost)
+        {
+            var spell = Deserialized(ScriptableObject.CreateInstance<SpellData>());
+            spell.isPlayerSpell = true;
+            spell.manaCost = manaCost;
+            spell.vfx = ScriptableObject.CreateInstance<VFXData>();
+            spell.vfx.prefab = spellVFXPrefab;
+            spell.instantEffects.Add(new InstantEffect { effectType = effectType, value = value });
+            return spell;
+        }
 
         public UnitData Data(int health, int attack)
         {
@@ -204,7 +228,7 @@ public class CombatTests
 
         GameObject UnitPrefab(GameObject holder)
         {
-            var go = Child(holder, "Unit");
+            var go = Child(holder, "CommonUnit_Basic");
             var unit = go.AddComponent<Unit>();
             unit.container = Child(go, "Container");
             unit.containerTransform = unit.container.transform;
@@ -237,6 +261,20 @@ public class CombatTests
             Set(trap, "trap", Child(go, "Trap").AddComponent<SpriteRenderer>());
             Set(trap, "spikes", new SpriteRenderer[0]);
             Set(trap, "spikePositions", new Transform[0]);
+            return go;
+        }
+
+        static GameObject SpellVFXPrefab(GameObject holder)
+        {
+            var go = Child(holder, "SpellVFX");
+            var vfx = go.AddComponent<VFX>();
+            vfx.animator = go.AddComponent<Animator>();
+            vfx.rotateToCamera = new GameObject[0];
+            vfx.animationEventHandler = go.AddComponent<SpellAnimationEventHandler>();
+            vfx.spellAreaTriggerList = new List<SpellAreaTrigger>();
+            var collider = go.AddComponent<CircleCollider2D>();
+            collider.radius = 1.5f;
+            vfx.spellCollider = collider;
             return go;
         }
 
@@ -449,6 +487,46 @@ public class CombatTests
                 world.Frame();
             Assert.False(trap.isLive);
             Assert.Equal(15, cat.health.value);
+        }
+    }
+
+    [Fact]
+    public void ASpellInTheCatsFirstSlotCostsManaAndItsCastHitDamagesTheMonsterUnderIt()
+    {
+        using (var world = new World())
+        {
+            var catData = world.Data(20, 5);
+            catData.magic = 10;
+            var cat = world.Player(0, catData, Vector3.zero);
+            world.Player(1, world.Data(20, 5), new Vector3(-5f, 0f, 0f));
+            var monster = world.Monster(world.Data(30, 2), new Vector3(0.8f, 0f, 0f));
+            var spell = world.Spell(SpellEffectType.Damage, 100, 4);
+            world.contexts.gameState.equippedSpells.catSpells[0] = new SpellAttained { data = spell, level = 1 };
+            world.Frame();
+            cat.ReplaceMana(5);
+
+            // A spell button, as the input systems send it.
+            world.contexts.combat.CreatePlayerSpellCommand(cat, 0);
+            world.Frame();
+            Assert.Equal(1, cat.mana.value);
+            Assert.Single(world.contexts.combat.GetEntities(CombatMatcher.SpellViewController));
+            // The effect the spell view took from the pool.
+            VFX vfx = UnityEngine.Object.FindObjectOfType<VFX>();
+
+            // The effect clip's events: cast, then the hit, which overlaps the spell's collider.
+            EngineLoop.Send(vfx.gameObject, "SpellCast");
+            EngineLoop.Send(vfx.gameObject, "SpellCastHit");
+            world.Frame();
+            world.Frame();
+            // Magic 10 at 100 %: 10.
+            Assert.Equal(20, monster.health.value);
+
+            // Without the mana for it, the cast is refused and costs nothing.
+            world.contexts.combat.CreatePlayerSpellCommand(cat, 0);
+            world.Frame();
+            Assert.Equal(1, cat.mana.value);
+            Assert.Single(world.contexts.combat.GetEntities(CombatMatcher.SpellViewController));
+            Assert.Empty(world.contexts.combat.GetEntities(CombatMatcher.SpellCommand));
         }
     }
 }
