@@ -529,4 +529,42 @@ public class CombatTests
             Assert.Empty(world.contexts.combat.GetEntities(CombatMatcher.SpellCommand));
         }
     }
+
+    [Fact]
+    public void ARollCarriesThePlayerItsDistanceUnhittableAndWithTheRoyalArtCastsTheRollAttack()
+    {
+        using (var world = new World())
+        {
+            world.config.rollDuration = 0.25f;
+            world.config.royalArtsSettings.rollAttack = world.Spell(SpellEffectType.Damage, 100, 0);
+            var catData = world.Data(20, 5);
+            catData.rollDistance = 2f;
+            var cat = world.Player(0, catData, Vector3.zero);
+            world.Player(1, world.Data(20, 5), new Vector3(-5f, 0f, 0f));
+            world.Frame();
+            world.contexts.gameState.ReplaceRoyalArtsFlags(RoyalArtsFlags.RollAttack);
+
+            // The roll button, as the input systems turn it into a command; then the animator's
+            // roll state, which the command's IsRolling parameter leads to, is entered.
+            cat.ReplaceRollCommand(Vector2.up, cat.stats.rollDistance.Value, Time.time + 0.25f);
+            Animator animator = cat.unitViewController.value.model.animator;
+            var roll = animator.GetBehaviour<UnitRollAnimatorStateBehaviour>();
+            roll.OnStateEnter(animator, animator.GetCurrentAnimatorStateInfo(0), 0);
+            Assert.True(cat.isRolling);
+            Assert.False(cat.hasRollCommand);
+            Assert.True(Utils.HasUnitFlag(cat.unitFlags.value, UnitFlags.CannotGetHit));
+
+            world.Frame();
+            Assert.Single(world.contexts.combat.GetEntities(CombatMatcher.SpellViewController));
+            for (int i = 0; i < 30; i++)
+                world.Frame();
+            Assert.Equal(2f, cat.position.value.y, 3);
+            Assert.Equal(Vector2.up, cat.facing.value);
+
+            roll.OnStateExit(animator, animator.GetCurrentAnimatorStateInfo(0), 0);
+            Assert.False(cat.isRolling);
+            Assert.True(cat.isMovable);
+            Assert.False(Utils.HasUnitFlag(cat.unitFlags.value, UnitFlags.CannotGetHit));
+        }
+    }
 }
