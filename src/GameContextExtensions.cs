@@ -268,8 +268,9 @@ public static class GameContextExtensions
             int damage = Mathf.RoundToInt(owner.stats.magic.Value * damageMul);
             entity.AddProjectileStats(damage, Utils.GetElementalBuff(owner.stats, owner.stats.elementalType), false, 0, 0, owner.stats.elementalType);
 
-            // Stored as the owner's type: Player for player-controlled owners, otherwise Monster.
-            entity.AddUnitTypeFilter(owner.isPlayerControlled ? UnitTypes.Player : UnitTypes.Monster);
+            // The filter names the side the projectile may hit: a player's shots hit monsters, a
+            // monster's shots hit players.
+            entity.AddUnitTypeFilter(owner.isPlayerControlled ? UnitTypes.Monster : UnitTypes.Player);
         }
         entity.AddProjectileCommand(command);
         entity.AddProjectileLaunchParams(launchParams);

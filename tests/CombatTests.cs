@@ -85,6 +85,8 @@ public class CombatTests
                 new UnityGameObjectPoolService.PoolData { prefab = config.prefabs.spikeTrap, initialSize = 1 },
                 new UnityGameObjectPoolService.PoolData { prefab = config.prefabs.spellViewController, initialSize = 1 },
                 new UnityGameObjectPoolService.PoolData { prefab = spellVFXPrefab, initialSize = 1 },
+                new UnityGameObjectPoolService.PoolData { prefab = ProjectileViewControllerPrefab(prefabs), indexByType = true, initialSize = 1 },
+                new UnityGameObjectPoolService.PoolData { prefab = ProjectileViewPrefab(prefabs), indexByType = true, initialSize = 1 },
             };
             var fileSystem = new StandaloneFileSystem(new CQ2Serializer());
             fileSystem.Initialize(Constants.Paths.BasePath);
@@ -110,6 +112,9 @@ public class CombatTests
                 // From ViewSystems: the spell views, which the spell animation events cast from.
                 .Add(new CreateSpellVFXSystem(contexts))
                 .Add(new UpdateSpellViewControllerSystem(contexts))
+                // From ViewSystems and ViewLogicSystems: the projectile views, whose triggers hit.
+                .Add(new ProjectileViewSystems(contexts))
+                .Add(new ProjectileViewLogicSystems(contexts))
                 .Add(new GameCleanupSystems(contexts))
                 .Add(new CombatCleanupSystems(contexts))
                 .Add(new GameStateCleanupSystems(contexts))
@@ -238,6 +243,8 @@ public class CombatTests
             unit.tinter = go.AddComponent<SpriteRendererTinter>();
             Set(unit.tinter, "renderers", unit.bodyRenderers);
             unit.animationEventHandler = unit.container.AddComponent<UnitAnimationEventHandler>();
+            unit.frontLaunchPoint = Child(go, "FrontLaunchPoint").transform;
+            unit.backLaunchPoint = Child(go, "BackLaunchPoint").transform;
             return go;
         }
 
@@ -275,6 +282,30 @@ public class CombatTests
             var collider = go.AddComponent<CircleCollider2D>();
             collider.radius = 1.5f;
             vfx.spellCollider = collider;
+            return go;
+        }
+
+        static GameObject ProjectileViewControllerPrefab(GameObject holder)
+        {
+            var go = Child(holder, "ProjectileViewController");
+            var controller = go.AddComponent<ProjectileViewController>();
+            controller.rb = go.AddComponent<Rigidbody2D>();
+            controller.collider = go.AddComponent<CircleCollider2D>();
+            return go;
+        }
+
+        static GameObject ProjectileViewPrefab(GameObject holder)
+        {
+            var go = Child(holder, "ProjectileView");
+            var view = go.AddComponent<ProjectileView>();
+            view.sortingGroup = go.AddComponent<UnityEngine.Rendering.SortingGroup>();
+            view.containerTransform = Child(go, "Container").transform;
+            view.projectileAndTrailTransform = Child(view.containerTransform.gameObject, "ProjectileAndTrail").transform;
+            view.shadowTransform = Child(go, "Shadow").transform;
+            view.projectile = view.projectileAndTrailTransform.gameObject.AddComponent<SpriteRenderer>();
+            view.trailRenderer = view.projectileAndTrailTransform.gameObject.AddComponent<TrailRenderer>();
+            view.skin = go.AddComponent<SkinnedProjectile_Basic>();
+            view.skin.spriteRenderer = view.projectile;
             return go;
         }
 
@@ -565,6 +596,51 @@ public class CombatTests
             Assert.False(cat.isRolling);
             Assert.True(cat.isMovable);
             Assert.False(Utils.HasUnitFlag(cat.unitFlags.value, UnitFlags.CannotGetHit));
+        }
+    }
+
+    [Fact]
+    public void AShooterMonstersShotFliesAtThePlayerAndHurtsHimOnContact()
+    {
+        using (var world = new World())
+        {
+            var cat = world.Player(0, world.Data(20, 5), Vector3.zero);
+            world.Player(1, world.Data(20, 5), new Vector3(-5f, 0f, 0f));
+            var shooterData = world.Data(30, 2);
+            shooterData.magic = 4;
+            shooterData.isRanged = true;
+            shooterData.attackRange = 5f;
+            var motion = ScriptableObject.CreateInstance<ProjectileMotionData>();
+            motion.motionPhases = new[] { new CatQuest.Projectiles.MotionPhase { speed = 10f, maxSpeed = 10f } };
+            shooterData.projectileLaunchParams = new ProjectileLaunchParams
+            {
+                projectileSkinData = ScriptableObject.CreateInstance<ProjectileSkinData_Basic>(),
+                projectileMotionData = motion
+            };
+            // It faces left, at the cat.
+            var shooter = world.Monster(shooterData, new Vector3(3f, 0f, 0f));
+            world.Frame();
+            world.Frame();
+
+            // The shooter's attack clip event.
+            EngineLoop.Send(shooter.unitViewController.value.model.animationEventHandler.gameObject, "OnWeaponSwing", 1);
+            world.Frame();
+            GameEntity projectile = Assert.Single(world.contexts.game.GetEntities(GameMatcher.Projectile));
+            ProjectileViewController body = projectile.projectileViewController.value;
+            for (int i = 0; i < 60 && body.rb.position.x > 0.5f; i++)
+                world.Frame();
+            Assert.InRange(body.rb.position.x, -0.5f, 0.5f);
+
+            // The engine's trigger contact of the shot with the cat's hitbox: magic 4 at 1.0.
+            EngineLoop.Send(body.gameObject, "OnTriggerEnter2D", (Collider2D)cat.unitViewController.value.hitbox);
+            world.Frame();
+            Assert.Equal(16, cat.health.value);
+            // The shot stops colliding at once, shrinks away and its body goes back to the pool.
+            Assert.False(body.collider.enabled);
+            for (int i = 0; i < 30; i++)
+                world.Frame();
+            Assert.Empty(world.contexts.game.GetEntities(GameMatcher.Projectile));
+            Assert.False(body.gameObject.activeSelf);
         }
     }
 }
