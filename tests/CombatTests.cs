@@ -115,6 +115,8 @@ public class CombatTests
                 // From ViewSystems and ViewLogicSystems: the projectile views, whose triggers hit.
                 .Add(new ProjectileViewSystems(contexts))
                 .Add(new ProjectileViewLogicSystems(contexts))
+                // ViewSystems' last step: the views of destroyed units go back to the pool.
+                .Add(new DestroyUnitViewControllerSystem(contexts))
                 .Add(new GameCleanupSystems(contexts))
                 .Add(new CombatCleanupSystems(contexts))
                 .Add(new GameStateCleanupSystems(contexts))
@@ -641,6 +643,30 @@ public class CombatTests
                 world.Frame();
             Assert.Empty(world.contexts.game.GetEntities(GameMatcher.Projectile));
             Assert.False(body.gameObject.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void AMonsterSwungToNoHealthDiesAndIsDestroyedItsViewBackInThePool()
+    {
+        using (var world = new World())
+        {
+            var cat = world.Player(0, world.Data(20, 5), Vector3.zero);
+            world.Player(1, world.Data(20, 5), new Vector3(-5f, 0f, 0f));
+            var monster = world.Monster(world.Data(30, 2), new Vector3(0.8f, 0f, 0f));
+            world.Frame();
+            monster.ReplaceHealth(3);
+            UnitViewController view = monster.unitViewController.value;
+
+            EngineLoop.Send(cat.unitViewController.value.model.animationEventHandler.gameObject, "OnWeaponSwing", 1);
+            world.Frame();
+            Assert.True(monster.isKilled);
+            // The next frame starts its death (this model has no death clip, so it ends at once) and
+            // destroys it.
+            world.Frame();
+            Assert.False(view.hitbox.enabled);
+            Assert.False(view.gameObject.activeSelf);
+            Assert.Empty(world.contexts.game.GetEntities(GameMatcher.Monster));
         }
     }
 }
