@@ -65,6 +65,7 @@ public class CombatTests
             config.colors.revivingState = ScriptableObject.CreateInstance<ColorData>();
             contexts.config.SetGameConfig(config);
             contexts.framework.SetFeatures((Features)0);
+            contexts.framework.SetSavedSettings(new SavedSettings());
             // The databases the game-state and quest systems read, empty.
             Resources.Register("KeyDatabase", Deserialized(ScriptableObject.CreateInstance<KeyDatabase>()));
             Resources.Register("TriggerDatabase", Deserialized(ScriptableObject.CreateInstance<TriggerDatabase>()));
@@ -444,6 +445,23 @@ public class CombatTests
             Assert.Equal(30, monster.health.value);
             // (The input systems are the framework's and do not run here, so the commands stay.)
             Assert.Contains(world.contexts.input.GetEntities(InputMatcher.InputStateCommand), c => c.inputStateCommand.state == InputState.None);
+
+            // The game-over panel resets to the last checkpoint: both wake there at full health,
+            // and when the cat's wake clip ends the game goes on.
+            // (The checkpoint as a catnap saves it.)
+            world.contexts.gameState.ReplaceCheckpoint(new Vector3(2f, 0f, 0f), new Vector3(3f, 0f, 0f), true);
+            SavedGameHelper.SavePlayerProgressOnly(world.contexts.gameState);
+            world.contexts.gameState.ResetGameState();
+            world.Frame();
+            world.Frame();
+            Assert.False(cat.isKilled || dog.isKilled);
+            Assert.Equal(20, cat.health.value);
+            Assert.Equal(20, dog.health.value);
+            Assert.Equal(2f, cat.position.value.x, 3);
+            Assert.Equal(3f, dog.position.value.x, 3);
+            EngineLoop.Send(cat.unitViewController.value.model.animationEventHandler.gameObject, "AnimationEvent_OnWakeAnimEnd");
+            world.Frame();
+            Assert.False(world.contexts.gameState.gameOver.value);
         }
     }
 
