@@ -57,6 +57,7 @@ public class CombatTests
             config.prefabs.spellViewController = Child(prefabs, "SpellViewController");
             config.prefabs.spellViewController.AddComponent<SpellViewController>();
             spellVFXPrefab = SpellVFXPrefab(prefabs);
+            config.globalTurretSettings.ruinsTurretSettings.prefab = TurretPrefab(prefabs);
             config.monsterSkillCastFlashColor = ScriptableObject.CreateInstance<ColorData>();
             config.colors.noManaFlash = ScriptableObject.CreateInstance<ColorData>();
             config.noManaTextAnimation = ScriptableObject.CreateInstance<NoManaTextAnimation>();
@@ -86,6 +87,7 @@ public class CombatTests
                 new UnityGameObjectPoolService.PoolData { prefab = config.prefabs.spikeTrap, initialSize = 1 },
                 new UnityGameObjectPoolService.PoolData { prefab = config.prefabs.spellViewController, initialSize = 1 },
                 new UnityGameObjectPoolService.PoolData { prefab = spellVFXPrefab, initialSize = 1 },
+                new UnityGameObjectPoolService.PoolData { prefab = config.globalTurretSettings.ruinsTurretSettings.prefab, initialSize = 1 },
                 new UnityGameObjectPoolService.PoolData { prefab = ProjectileViewControllerPrefab(prefabs), indexByType = true, initialSize = 1 },
                 new UnityGameObjectPoolService.PoolData { prefab = ProjectileViewPrefab(prefabs), indexByType = true, initialSize = 1 },
             };
@@ -136,6 +138,18 @@ public class CombatTests
         }
 
         readonly GameObject unitPrefab, spellVFXPrefab;
+
+        /// <summary>A plain shot: one motion phase at speed 10.</summary>
+        public static ProjectileLaunchParams Shot()
+        {
+            var motion = ScriptableObject.CreateInstance<ProjectileMotionData>();
+            motion.motionPhases = new[] { new CatQuest.Projectiles.MotionPhase { speed = 10f, maxSpeed = 10f } };
+            return new ProjectileLaunchParams
+            {
+                projectileSkinData = ScriptableObject.CreateInstance<ProjectileSkinData_Basic>(),
+                projectileMotionData = motion
+            };
+        }
 
         /// <summary>A spell of one instant effect, its effect clip's collider a circle of radius 1.5.</summary>
         public SpellData Spell(SpellEffectType effectType, int value, int manaCost)
@@ -309,6 +323,17 @@ public class CombatTests
             view.trailRenderer = view.projectileAndTrailTransform.gameObject.AddComponent<TrailRenderer>();
             view.skin = go.AddComponent<SkinnedProjectile_Basic>();
             view.skin.spriteRenderer = view.projectile;
+            return go;
+        }
+
+        static GameObject TurretPrefab(GameObject holder)
+        {
+            var go = Child(holder, "Turret");
+            go.AddComponent<Animator>();
+            var turret = go.AddComponent<TurretViewController>();
+            turret.projectileLaunchPoint = Child(go, "LaunchPoint").transform;
+            turret.sortingGroup = go.AddComponent<UnityEngine.Rendering.SortingGroup>();
+            turret.rendererVisibility = go.AddComponent<RendererVisibility>();
             return go;
         }
 
@@ -630,13 +655,7 @@ public class CombatTests
             shooterData.magic = 4;
             shooterData.isRanged = true;
             shooterData.attackRange = 5f;
-            var motion = ScriptableObject.CreateInstance<ProjectileMotionData>();
-            motion.motionPhases = new[] { new CatQuest.Projectiles.MotionPhase { speed = 10f, maxSpeed = 10f } };
-            shooterData.projectileLaunchParams = new ProjectileLaunchParams
-            {
-                projectileSkinData = ScriptableObject.CreateInstance<ProjectileSkinData_Basic>(),
-                projectileMotionData = motion
-            };
+            shooterData.projectileLaunchParams = World.Shot();
             // It faces left, at the cat.
             var shooter = world.Monster(shooterData, new Vector3(3f, 0f, 0f));
             world.Frame();
@@ -685,6 +704,45 @@ public class CombatTests
             Assert.False(view.hitbox.enabled);
             Assert.False(view.gameObject.activeSelf);
             Assert.Empty(world.contexts.game.GetEntities(GameMatcher.Monster));
+        }
+    }
+
+    [Fact]
+    public void ATurretShootsOnItsIntervalAndItsShotTakesAShareOfThePlayersHealth()
+    {
+        using (var world = new World())
+        {
+            world.config.globalTurretSettings.percentageDamageToPlayer = 0.25f;
+            world.config.globalTurretSettings.ruinsTurretSettings.projectileLaunchParams = World.Shot();
+            var cat = world.Player(0, world.Data(20, 5), Vector3.zero);
+            world.Player(1, world.Data(20, 5), new Vector3(-5f, 0f, 0f));
+            world.Frame();
+            // The framework's scene systems keep the transition entity; no transition is running.
+            world.contexts.framework.SetSceneTransition(0f);
+
+            // A ruins turret in the scene, aiming left at the cat; the engine updates it each frame.
+            var turretObject = new GameObject("Turret");
+            turretObject.SetActive(false);
+            turretObject.transform.position = new Vector3(3f, 0f, 0f);
+            var turret = turretObject.AddComponent<TurretTrapSpawner>();
+            turret.rotation = 180f;
+            turret.distance = 5f;
+            turret.speed = 10f;
+            turret.interval = 10f;
+            turretObject.SetActive(true);
+            world.Frame();
+            world.Frame();
+            GameEntity shot = Assert.Single(world.contexts.game.GetEntities(GameMatcher.Projectile));
+            ProjectileViewController body = shot.projectileViewController.value;
+            for (int i = 0; i < 60 && body.rb.position.x > 0.5f; i++)
+                world.Frame();
+            Assert.InRange(body.rb.position.x, -0.5f, 0.5f);
+            // One shot per interval.
+            Assert.Single(world.contexts.game.GetEntities(GameMatcher.Projectile));
+
+            EngineLoop.Send(body.gameObject, "OnTriggerEnter2D", (Collider2D)cat.unitViewController.value.hitbox);
+            world.Frame();
+            Assert.Equal(15, cat.health.value);
         }
     }
 }
