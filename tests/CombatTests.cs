@@ -398,11 +398,20 @@ public class CombatTests
             world.config.criticalHitChance = 1f;
             var cat = world.Player(0, world.Data(20, 5), Vector3.zero);
             world.Player(1, world.Data(20, 5), new Vector3(-5f, 0f, 0f));
-            var monster = world.Monster(world.Data(30, 2), new Vector3(0.8f, 0f, 0f));
+            var monster = world.Monster(world.Data(30, 2), new Vector3(1.8f, 0f, 0f));
+            world.config.meleeWeaponChargeDuration = 0.1f;
             world.Frame();
             cat.ReplaceMana(0);
             cat.ReplaceHealth(10);
             cat.passiveStats.lifeSteal.baseValue = 50;
+
+            // The attack command leads the animator into its attack state, whose entry lunges the
+            // cat at the nearest monster in charge range, up to the monster's edge (1.8 - 0.5 - 0.25).
+            Animator animator = cat.unitViewController.value.model.animator;
+            animator.GetBehaviour<UnitAttackAnimatorStateBehaviour>().OnStateEnter(animator, animator.GetCurrentAnimatorStateInfo(0), 0);
+            for (int i = 0; i < 10; i++)
+                world.Frame();
+            Assert.Equal(1.05f, cat.position.value.x, 3);
 
             // The attack clip's event, as the engine sends it to the model's event handler.
             EngineLoop.Send(cat.unitViewController.value.model.animationEventHandler.gameObject, "OnWeaponSwing", 3);
@@ -420,7 +429,7 @@ public class CombatTests
             // The knockback tween moves the monster's body 0.4 away from the cat, then ends.
             for (int i = 0; i < 10; i++)
                 world.Frame();
-            Assert.Equal(1.2f, monster.position.value.x, 3);
+            Assert.Equal(2.2f, monster.position.value.x, 3);
             Assert.False(monster.hasKnockback);
             Assert.Empty(world.contexts.combat.GetEntities(CombatMatcher.AttackHit));
         }
