@@ -391,7 +391,7 @@ public class CombatTests
     }
 
     [Fact]
-    public void AThirdSwingThatCritsDamagesPushesAndStopsTheMonsterAndFeedsTheCat()
+    public void AnAttackLungesAtTheMonsterAndACritThirdSwingDamagesPushesAndStopsItAndFeedsTheCat()
     {
         using (var world = new World())
         {
