@@ -754,4 +754,41 @@ public class CombatTests
             Assert.Equal(15, cat.health.value);
         }
     }
+
+    [Fact]
+    public void AnOverTimeSpellDamagesItsTargetOnEachTickOfItsDurationThenEnds()
+    {
+        using (var world = new World())
+        {
+            var catData = world.Data(20, 5);
+            catData.magic = 10;
+            var cat = world.Player(0, catData, Vector3.zero);
+            world.Player(1, world.Data(20, 5), new Vector3(-5f, 0f, 0f));
+            var monster = world.Monster(world.Data(30, 2), new Vector3(0.8f, 0f, 0f));
+            // Two ticks of magic 10 at 100 % over one second.
+            var spell = world.Spell(SpellEffectType.Damage, 100, 0);
+            spell.overtimeEffects.Add(new OverTimeEffect { effect = spell.instantEffects[0], duration = 1f, tick = 2 });
+            spell.instantEffects.Clear();
+            world.contexts.gameState.equippedSpells.catSpells[0] = new SpellAttained { data = spell, level = 1 };
+            world.Frame();
+
+            world.contexts.combat.CreatePlayerSpellCommand(cat, 0);
+            world.Frame();
+            VFX vfx = UnityEngine.Object.FindObjectOfType<VFX>();
+            EngineLoop.Send(vfx.gameObject, "SpellCastHit");
+            for (int i = 0; i < 15; i++)
+                world.Frame();
+            Assert.Equal(30, monster.health.value);
+            for (int i = 0; i < 30; i++)
+                world.Frame();
+            Assert.Equal(20, monster.health.value);
+            for (int i = 0; i < 30; i++)
+                world.Frame();
+            Assert.Equal(10, monster.health.value);
+            Assert.Empty(world.contexts.combat.GetEntities(CombatMatcher.SpellOverTimeEffect));
+            for (int i = 0; i < 60; i++)
+                world.Frame();
+            Assert.Equal(10, monster.health.value);
+        }
+    }
 }
