@@ -14,8 +14,9 @@ public class CombatTests
 {
     /// <summary>
     /// What a scene running the game systems holds, as Bootstrap and MainOverworld leave it: the
-    /// config, the camera and pool services, GameSystems started, and units spawned through their
-    /// spawn command. Frame runs the engine's frame, then FixedUpdate and Update as Bootstrap does.
+    /// config, the registered services, the game's fixed-update and update features started, and
+    /// units spawned through their spawn command. Frame runs the engine's frame, then the time
+    /// service, the fixed-update and the update systems, as Bootstrap does.
     /// </summary>
     sealed class World : IDisposable
     {
