@@ -56,7 +56,7 @@ public class TitleSceneMenuViewController : MonoBehaviour, IUIInputListener, IAn
             gameModeMenu.Activate ();
         }
         if (activeMenu == gameMenu) {
-            gameModeMenu.Activate ();
+            gameMenu.Activate ();
         }
     }
 
@@ -68,7 +68,7 @@ public class TitleSceneMenuViewController : MonoBehaviour, IUIInputListener, IAn
             gameModeMenu.Deactivate ();
         }
         if (activeMenu == gameMenu) {
-            gameModeMenu.Deactivate ();
+            gameMenu.Deactivate ();
         }
     }
 
