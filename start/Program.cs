@@ -187,12 +187,12 @@ static class Program
 
     static T Component<T>(GameObject go) where T : Component
     {
-        return Deserialized(go.AddComponent<T>());
+        return go.AddComponent<T>();
     }
 
     static T Asset<T>(string name) where T : ScriptableObject
     {
-        var asset = Deserialized(ScriptableObject.CreateInstance<T>());
+        var asset = ScriptableObject.CreateInstance<T>();
         asset.name = name;
         return asset;
     }
@@ -200,32 +200,5 @@ static class Program
     static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
-    /// <summary>
-    /// As the engine's deserializer leaves an object: its serialized strings, arrays, lists and
-    /// [Serializable] classes are never null (references to engine objects stay null until set).
-    /// </summary>
-    static T Deserialized<T>(T target, int depth = 0)
-    {
-        if (depth > 7) return target;
-        for (Type t = target.GetType(); t != null && t.Assembly != typeof(UnityEngine.Object).Assembly && t != typeof(object); t = t.BaseType)
-        {
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || (!f.IsPublic && !f.IsDefined(typeof(SerializeField)))) continue;
-                if (f.GetValue(target) != null) continue;
-                Type ft = f.FieldType;
-                object value = null;
-                if (ft == typeof(string)) value = "";
-                else if (ft.IsArray) value = Array.CreateInstance(ft.GetElementType(), 0);
-                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
-                else if (ft.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(ft) && ft.IsDefined(typeof(SerializableAttribute), false)
-                         && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
-                    value = Deserialized(Activator.CreateInstance(ft), depth + 1);
-                if (value != null) f.SetValue(target, value);
-            }
-        }
-        return target;
     }
 }

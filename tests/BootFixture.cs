@@ -56,11 +56,11 @@ internal sealed class BootFixture : IDisposable
 
         I2.Loc.LocalizationManager.Sources.Add(Languages);
         I2.Loc.LocalizationManager.CurrentLanguage = "English";
-        Resources.Register("InventoryConfig", Deserialized(ScriptableObject.CreateInstance<InventoryConfig>(), assets: true));
+        Resources.Register("InventoryConfig", WithAssets(ScriptableObject.CreateInstance<InventoryConfig>()));
         var graphics = Asset<GraphicsSettingsPreset>("ConsoleGraphicsSettings");
         var cameraPreset = Asset<CameraPreset>("ConsoleCameraPreset");
         // The game config with every asset it names (sounds, presets and the like) given, blank.
-        Config = Deserialized(ScriptableObject.CreateInstance<GameConfigData>(), assets: true);
+        Config = WithAssets(ScriptableObject.CreateInstance<GameConfigData>());
         Config.graphicsSettings.console = graphics;
         Config.cameraPresets.Console = cameraPreset;
         Config.panelSystemData = Asset<PanelSystemData>("PanelSystemData");
@@ -69,7 +69,7 @@ internal sealed class BootFixture : IDisposable
             ScriptableObject.CreateInstance<KeyDatabase>(), ScriptableObject.CreateInstance<PortalIDDatabase>(),
             ScriptableObject.CreateInstance<TriggerDatabase>(), ScriptableObject.CreateInstance<QuestDatabase>(),
             ScriptableObject.CreateInstance<SpellDatabase>(), ScriptableObject.CreateInstance<EquipmentDatabase>() })
-            Resources.Register(database.GetType().Name, Deserialized(database));
+            Resources.Register(database.GetType().Name, database);
         Transition = Asset<CameraTransitionData>("FadeTransition");
         Transition.duration = 0.25f;
         Overworld = Scene("Overworld");
@@ -117,7 +117,7 @@ internal sealed class BootFixture : IDisposable
         bootstrap.sceneManagementService = Child(root, "SceneManagementService").AddComponent<UnitySceneManagementService>();
         bootstrap.cameraService = CameraService(Child(root, "CameraService"));
         bootstrap.particleSystemService = Child(root, "ParticleSystemService").AddComponent<ParticleSystemService>();
-        Deserialized(Child(root, "GameObjectPoolService").AddComponent<UnityGameObjectPoolService>());
+        Child(root, "GameObjectPoolService").AddComponent<UnityGameObjectPoolService>();
         // The controller manager with its prompt (a scene object the singleton finds).
         Wired(Child(root, "ControllerManager").AddComponent<ControllerManager>());
         // The touch bridge and the world UI wake before Bootstrap, whose Awake uses them.
@@ -278,7 +278,7 @@ internal sealed class BootFixture : IDisposable
         service.backgroundImage = Child(go, "Background").AddComponent<Image>();
         service.foregroundImage = Child(go, "Foreground").AddComponent<Image>();
         Set(service, "waterMask", Child(go, "WaterMask").AddComponent<Image>());
-        return Deserialized(service);
+        return service;
     }
 
     static TouchKitBridge TouchKitBridge(GameObject go)
@@ -291,7 +291,7 @@ internal sealed class BootFixture : IDisposable
         bridge.targetMarkerSprite = bridge.targetMarkerTransform.gameObject.AddComponent<SpriteRenderer>();
         bridge.line1 = Child(go, "Line1").AddComponent<LineRenderer>();
         bridge.line2 = Child(go, "Line2").AddComponent<LineRenderer>();
-        return Deserialized(bridge);
+        return bridge;
     }
 
     /// <summary>The GUI base prefab with what its Awake reads (after start/Program.cs).</summary>
@@ -305,12 +305,12 @@ internal sealed class BootFixture : IDisposable
         gui.questArrowAnchor.gameObject.AddComponent<CanvasGroup>();
         gui.worldButtonAnchor = Child(go, "WorldButtonAnchor").transform;
         gui.worldButtonAnchor.gameObject.AddComponent<CanvasGroup>();
-        var hud = Deserialized(Child(go, "HUD").AddComponent<HUDController>());
+        var hud = Child(go, "HUD").AddComponent<HUDController>();
         hud.canvasGroup = hud.gameObject.AddComponent<CanvasGroup>();
         hud.inventoryButton = Child(hud.gameObject, "InventoryButton").AddComponent<Button>();
         var hint = Child(hud.inventoryButton.gameObject, "ButtonHint").AddComponent<ButtonHint>();
-        Set(hint, "pcHint", Deserialized(Child(hint.gameObject, "PC").AddComponent<ButtonHintPC>()));
-        Set(hint, "gamepadHint", Deserialized(Child(hint.gameObject, "Gamepad").AddComponent<ButtonHintGamepad>()));
+        Set(hint, "pcHint", Child(hint.gameObject, "PC").AddComponent<ButtonHintPC>());
+        Set(hint, "gamepadHint", Child(hint.gameObject, "Gamepad").AddComponent<ButtonHintGamepad>());
         var skillUI = Child(hud.gameObject, "SkillUI").AddComponent<SkillUI>();
         Set(skillUI, "overlayCanvas", Child(skillUI.gameObject, "Overlay").AddComponent<CanvasGroup>());
         Set(skillUI, "backgroundCanvas", Child(skillUI.gameObject, "Background").AddComponent<CanvasGroup>());
@@ -332,13 +332,12 @@ internal sealed class BootFixture : IDisposable
     }
 
     /// <summary>
-    /// A component as a prefab holds it: its serialized values set (Deserialized), and each
-    /// reference to a component or object that is still unset given a child object of its own,
-    /// wired the same way, as the editor links them. Build it under an asleep parent.
+    /// A component as a prefab holds it: each reference to a component or object that is still
+    /// unset given a child object of its own, wired the same way, as the editor links them. Build
+    /// it under an asleep parent.
     /// </summary>
     public static T Wired<T>(T component, int depth = 0) where T : Component
     {
-        Deserialized(component);
         if (depth > 6) return component;
         for (Type t = component.GetType(); t != null && t.Assembly != typeof(UnityEngine.Object).Assembly; t = t.BaseType)
         {
@@ -354,7 +353,7 @@ internal sealed class BootFixture : IDisposable
                 else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract)
                     f.SetValue(component, Wired(Child(component.gameObject, f.Name).AddComponent(ft), depth + 1));
                 else if (typeof(ScriptableObject).IsAssignableFrom(ft) && !ft.IsAbstract && !ft.IsGenericTypeDefinition)
-                    f.SetValue(component, Deserialized(ScriptableObject.CreateInstance(ft)));
+                    f.SetValue(component, ScriptableObject.CreateInstance(ft));
             }
         }
         return component;
@@ -362,7 +361,7 @@ internal sealed class BootFixture : IDisposable
 
     public static T Asset<T>(string name) where T : ScriptableObject
     {
-        var asset = Deserialized(ScriptableObject.CreateInstance<T>());
+        var asset = ScriptableObject.CreateInstance<T>();
         asset.name = name;
         return asset;
     }
@@ -373,11 +372,10 @@ internal sealed class BootFixture : IDisposable
     }
 
     /// <summary>
-    /// As the engine's deserializer leaves an object: its serialized strings, arrays, lists and
-    /// [Serializable] classes are never null (references to engine objects stay null until set;
-    /// with assets, references to assets such as sounds are given blank ones).
+    /// An asset as the editor holds it: each asset it names (such as a sound) that is still unset,
+    /// here and in its [Serializable] parts, given a blank one.
     /// </summary>
-    public static T Deserialized<T>(T target, int depth = 0, bool assets = false)
+    public static T WithAssets<T>(T target, int depth = 0)
     {
         if (depth > 7) return target;
         for (Type t = target.GetType(); t != null && t.Assembly != typeof(UnityEngine.Object).Assembly && t != typeof(object); t = t.BaseType)
@@ -385,18 +383,12 @@ internal sealed class BootFixture : IDisposable
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
                 if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || (!f.IsPublic && !f.IsDefined(typeof(SerializeField)))) continue;
-                if (f.GetValue(target) != null) continue;
                 Type ft = f.FieldType;
-                object value = null;
-                if (ft == typeof(string)) value = "";
-                else if (ft.IsArray) value = Array.CreateInstance(ft.GetElementType(), 0);
-                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
-                else if (ft.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(ft) && ft.IsDefined(typeof(SerializableAttribute), false)
-                         && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
-                    value = Deserialized(Activator.CreateInstance(ft), depth + 1, assets);
-                else if (assets && typeof(ScriptableObject).IsAssignableFrom(ft) && !ft.IsAbstract)
-                    value = Deserialized(ScriptableObject.CreateInstance(ft), depth + 1);
-                if (value != null) f.SetValue(target, value);
+                object value = f.GetValue(target);
+                if (value == null && typeof(ScriptableObject).IsAssignableFrom(ft) && !ft.IsAbstract)
+                    f.SetValue(target, ScriptableObject.CreateInstance(ft));
+                else if (value != null && !(value is UnityEngine.Object) && ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false))
+                    WithAssets(value, depth + 1);
             }
         }
         return target;

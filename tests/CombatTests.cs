@@ -33,7 +33,7 @@ public class CombatTests
             Environment.SetEnvironmentVariable("HOME", Path.Combine(Path.GetTempPath(), "CombatTests-" + Guid.NewGuid().ToString("N")));
             contexts = Contexts.sharedInstance;
 
-            config = Deserialized(ScriptableObject.CreateInstance<GameConfigData>());
+            config = ScriptableObject.CreateInstance<GameConfigData>();
             config.weaponSettings.logicalMeleeWeapon = ScriptableObject.CreateInstance<SimpleMeleeWeaponItemData>();
             config.weaponSettings.logicalRangedWeapon = ScriptableObject.CreateInstance<SimpleRangedWeaponItemData>();
             config.normalWeaponAttackRange = 1f;
@@ -69,10 +69,10 @@ public class CombatTests
             contexts.framework.SetFeatures((Features)0);
             contexts.framework.SetSavedSettings(new SavedSettings());
             // The databases the game-state and quest systems read, empty.
-            Resources.Register("KeyDatabase", Deserialized(ScriptableObject.CreateInstance<KeyDatabase>()));
-            Resources.Register("TriggerDatabase", Deserialized(ScriptableObject.CreateInstance<TriggerDatabase>()));
-            Resources.Register("PortalIDDatabase", Deserialized(ScriptableObject.CreateInstance<PortalIDDatabase>()));
-            Resources.Register("QuestDatabase", Deserialized(ScriptableObject.CreateInstance<QuestDatabase>()));
+            Resources.Register("KeyDatabase", ScriptableObject.CreateInstance<KeyDatabase>());
+            Resources.Register("TriggerDatabase", ScriptableObject.CreateInstance<TriggerDatabase>());
+            Resources.Register("PortalIDDatabase", ScriptableObject.CreateInstance<PortalIDDatabase>());
+            Resources.Register("QuestDatabase", ScriptableObject.CreateInstance<QuestDatabase>());
 
             var camera = new GameObject("Main Camera");
             camera.tag = "MainCamera";
@@ -155,7 +155,7 @@ public class CombatTests
         /// <summary>A spell of one instant effect, its effect clip's collider a circle of radius 1.5.</summary>
         public SpellData Spell(SpellEffectType effectType, int value, int manaCost)
         {
-            var spell = Deserialized(ScriptableObject.CreateInstance<SpellData>());
+            var spell = ScriptableObject.CreateInstance<SpellData>();
             spell.isPlayerSpell = true;
             spell.manaCost = manaCost;
             spell.vfx = ScriptableObject.CreateInstance<VFXData>();
@@ -166,7 +166,7 @@ public class CombatTests
 
         public UnitData Data(int health, int attack)
         {
-            var data = Deserialized(ScriptableObject.CreateInstance<UnitData>());
+            var data = ScriptableObject.CreateInstance<UnitData>();
             data.health = health;
             data.mana = 10;
             data.attack = attack;
@@ -362,33 +362,6 @@ public class CombatTests
     static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
-    /// <summary>
-    /// As the engine's deserializer leaves an asset: its strings, arrays, lists and [Serializable]
-    /// classes are never null (references to engine objects stay null until set).
-    /// </summary>
-    static T Deserialized<T>(T target, int depth = 0)
-    {
-        if (depth > 7) return target;
-        for (Type t = target.GetType(); t != null && t.Assembly != typeof(UnityEngine.Object).Assembly && t != typeof(object); t = t.BaseType)
-        {
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || (!f.IsPublic && !f.IsDefined(typeof(SerializeField)))) continue;
-                if (f.GetValue(target) != null) continue;
-                Type ft = f.FieldType;
-                object value = null;
-                if (ft == typeof(string)) value = "";
-                else if (ft.IsArray) value = Array.CreateInstance(ft.GetElementType(), 0);
-                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
-                else if (ft.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(ft) && ft.IsDefined(typeof(SerializableAttribute), false)
-                         && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
-                    value = Deserialized(Activator.CreateInstance(ft), depth + 1);
-                if (value != null) f.SetValue(target, value);
-            }
-        }
-        return target;
     }
 
     [Fact]

@@ -31,7 +31,7 @@ sealed class Overworld : IDisposable
         Environment.SetEnvironmentVariable("HOME", Path.Combine(Path.GetTempPath(), "Overworld-" + Guid.NewGuid().ToString("N")));
         contexts = Contexts.sharedInstance;
 
-        config = Deserialized(ScriptableObject.CreateInstance<GameConfigData>());
+        config = ScriptableObject.CreateInstance<GameConfigData>();
         config.weaponSettings.logicalMeleeWeapon = ScriptableObject.CreateInstance<SimpleMeleeWeaponItemData>();
         config.weaponSettings.logicalRangedWeapon = ScriptableObject.CreateInstance<SimpleRangedWeaponItemData>();
         config.normalWeaponAttackRange = 1f;
@@ -79,10 +79,10 @@ sealed class Overworld : IDisposable
         contexts.input.SetInputSystemType(InputSystemType.Console);
         // No saved game is read, and the databases the game state starts from are empty.
         contexts.framework.SetFeatures((Features)0);
-        Resources.Register("KeyDatabase", Deserialized(ScriptableObject.CreateInstance<KeyDatabase>()));
-        Resources.Register("TriggerDatabase", Deserialized(ScriptableObject.CreateInstance<TriggerDatabase>()));
-        Resources.Register("PortalIDDatabase", Deserialized(ScriptableObject.CreateInstance<PortalIDDatabase>()));
-        Resources.Register("QuestDatabase", Deserialized(ScriptableObject.CreateInstance<QuestDatabase>()));
+        Resources.Register("KeyDatabase", ScriptableObject.CreateInstance<KeyDatabase>());
+        Resources.Register("TriggerDatabase", ScriptableObject.CreateInstance<TriggerDatabase>());
+        Resources.Register("PortalIDDatabase", ScriptableObject.CreateInstance<PortalIDDatabase>());
+        Resources.Register("QuestDatabase", ScriptableObject.CreateInstance<QuestDatabase>());
         contexts.config.SetCameraPreset(ScriptableObject.CreateInstance<CameraPreset>());
 
         var camera = new GameObject("Main Camera");
@@ -146,7 +146,7 @@ sealed class Overworld : IDisposable
 
     public UnitData Data(int health)
     {
-        var data = Deserialized(ScriptableObject.CreateInstance<UnitData>());
+        var data = ScriptableObject.CreateInstance<UnitData>();
         data.health = health;
         data.mana = 10;
         data.attack = 1;
@@ -223,29 +223,5 @@ sealed class Overworld : IDisposable
     public static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-    }
-
-    /// <summary>What loading a serialized asset does: serializable fields left null get their defaults.</summary>
-    public static T Deserialized<T>(T target, int depth = 0)
-    {
-        if (depth > 7) return target;
-        for (Type t = target.GetType(); t != null && t.Assembly != typeof(UnityEngine.Object).Assembly && t != typeof(object); t = t.BaseType)
-        {
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || (!f.IsPublic && !f.IsDefined(typeof(SerializeField)))) continue;
-                if (f.GetValue(target) != null) continue;
-                Type ft = f.FieldType;
-                object value = null;
-                if (ft == typeof(string)) value = "";
-                else if (ft.IsArray) value = Array.CreateInstance(ft.GetElementType(), 0);
-                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
-                else if (ft.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(ft) && ft.IsDefined(typeof(SerializableAttribute), false)
-                         && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
-                    value = Deserialized(Activator.CreateInstance(ft), depth + 1);
-                if (value != null) f.SetValue(target, value);
-            }
-        }
-        return target;
     }
 }

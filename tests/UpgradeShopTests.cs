@@ -7,8 +7,9 @@ using Xunit;
 
 public class UpgradeShopTests
 {
-    // A prefab's view as the editor wires it: every unset component or object field it serializes
-    // gets its own child object, and the project's own views among them are wired the same way.
+    // A prefab's view as the editor wires it: every unset component or object field (or array or
+    // list) it serializes gets its own child object(s), and the project's own views among them are
+    // wired the same way.
     static T Wired<T>(GameObject go) where T : Component
     {
         return (T)Wire(go.AddComponent(typeof(T)), 0);
@@ -16,11 +17,16 @@ public class UpgradeShopTests
 
     static Component Wire(Component target, int depth)
     {
+        // The component as its constructor leaves it: an array or list empty on the target but null
+        // here is one the engine filled, unset in the prefab.
+        object bare = Activator.CreateInstance(target.GetType(), true);
         for (Type t = target.GetType(); t != null && t.Assembly == typeof(GUIBase).Assembly; t = t.BaseType)
         {
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField))) || f.GetValue(target) != null && !(f.GetValue(target) is UnityEngine.Object o && o == null)) continue;
+                object value = f.GetValue(target);
+                if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField))) || value != null && !(value is UnityEngine.Object o && o == null)
+                    && !(value is System.Collections.ICollection { Count: 0 } && f.GetValue(bare) == null)) continue;
                 var child = new GameObject(f.Name);
                 child.transform.SetParent(target.transform);
                 if (f.FieldType == typeof(GameObject)) f.SetValue(target, child);

@@ -68,6 +68,7 @@ namespace UnityEngine
                 foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                     if (t != null && go.GetComponent(t) == null) AddComponent(go, t);
             var c = (Component)Activator.CreateInstance(type, true);
+            SerializedFields.Fill(c);
             Attach(go, c);
             UpdateActivation(c);
             return c;
