@@ -44,7 +44,7 @@ static class Program
         var prefabs = new GameObject("Prefabs");
         prefabs.SetActive(false);
         UnityEngine.Object.DontDestroyOnLoad(prefabs);
-        var rewiredInputManager = Child(prefabs, "Rewired Input Manager");
+        var rewiredInputManager = RewiredInputManagerPrefab.Build(prefabs);
         var guiBase = GUIBasePrefab(prefabs);
         var behaviorTreeController = Component<BehaviorTreeController>(Child(prefabs, "BehaviorTreeController"));
         Set(behaviorTreeController, "bt", behaviorTreeController.GetComponent<BehaviorTree>());

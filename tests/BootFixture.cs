@@ -113,7 +113,7 @@ internal sealed class BootFixture : IDisposable
         bootstrap.transition = Transition;
         bootstrap.config = Config;
         bootstrap.guiBasePrefab = guiBase;
-        Set(bootstrap, "rewiredInputManagerPrefab", Child(prefabs, "Rewired Input Manager"));
+        Set(bootstrap, "rewiredInputManagerPrefab", RewiredInputManagerPrefab.Build(prefabs));
         bootstrap.sceneManagementService = Child(root, "SceneManagementService").AddComponent<UnitySceneManagementService>();
         bootstrap.cameraService = CameraService(Child(root, "CameraService"));
         bootstrap.particleSystemService = Child(root, "ParticleSystemService").AddComponent<ParticleSystemService>();

@@ -1,6 +1,8 @@
 // Stand-in for Rewired's controller maps (Rewired input manager): a map binds elements of one
-// controller to actions. The maps here hold only the bindings src adds to them; with no input
-// configuration there are no action names or element names to look up.
+// controller (keys of the keyboard, buttons of the mouse) to actions, each on one pole. A player's
+// maps are loaded from the input configuration's default maps (ReInput.Configure); src reads,
+// adds, replaces and deletes their bindings. Joysticks have no hardware definitions here, so
+// their maps hold only what src adds.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,7 +16,7 @@ namespace Rewired
         readonly List<ActionElementMap> elementMaps = new List<ActionElementMap>();
         int nextElementMapId;
 
-        internal ControllerMap(ControllerType controllerType, int controllerId, int categoryId, int layoutId)
+        internal ControllerMap(ControllerType controllerType, int controllerId, int categoryId, int layoutId, IEnumerable<ElementAssignment> bindings = null)
         {
             id = nextId++;
             this.controllerType = controllerType;
@@ -22,6 +24,7 @@ namespace Rewired
             this.categoryId = categoryId;
             this.layoutId = layoutId;
             enabled = true;
+            if (bindings != null) SetBindings(bindings);
         }
 
         public int id { get; }
@@ -58,7 +61,7 @@ namespace Rewired
 
         public bool CreateElementMap(int actionId, Pole axisContribution, int elementIdentifierId, ControllerElementType elementType, AxisRange axisRange, bool invert)
         {
-            elementMaps.Add(new ActionElementMap(this, nextElementMapId++, actionId, axisContribution, elementIdentifierId, KeyCode.None, elementType, axisRange));
+            Add(new ElementAssignment(elementIdentifierId, actionId, axisContribution));
             return true;
         }
 
@@ -66,9 +69,35 @@ namespace Rewired
         public bool ReplaceOrCreateElementMap(ElementAssignment assignment, out ActionElementMap result)
         {
             elementMaps.RemoveAll(m => m.elementIdentifierId == assignment.elementIdentifierId && m.keyCode == assignment.keyboardKey && m.axisContribution == assignment.axisContribution);
-            result = new ActionElementMap(this, nextElementMapId++, assignment.actionId, assignment.axisContribution, assignment.elementIdentifierId, assignment.keyboardKey, ControllerElementType.Button, AxisRange.Positive);
-            elementMaps.Add(result);
+            result = Add(assignment);
             return true;
+        }
+
+        internal ActionElementMap Add(ElementAssignment assignment)
+        {
+            var result = new ActionElementMap(this, nextElementMapId++, assignment.actionId, assignment.axisContribution, assignment.elementIdentifierId, assignment.keyboardKey, ControllerElementType.Button, AxisRange.Positive);
+            elementMaps.Add(result);
+            return result;
+        }
+
+        /// <summary>The bindings as assignments, as the user data store keeps them.</summary>
+        internal List<ElementAssignment> GetBindings()
+        {
+            return elementMaps.ConvertAll(m => m.keyCode != KeyCode.None
+                ? new ElementAssignment(m.keyCode, ModifierKeyFlags.None, m.actionId, m.axisContribution)
+                : new ElementAssignment(m.elementIdentifierId, m.actionId, m.axisContribution));
+        }
+
+        internal void SetBindings(IEnumerable<ElementAssignment> bindings)
+        {
+            elementMaps.Clear();
+            foreach (ElementAssignment b in bindings) Add(b);
+        }
+
+        /// <summary>True if the binding is of the element (key or mouse button) now held on the engine's input.</summary>
+        internal static bool IsHeld(ActionElementMap m)
+        {
+            return m.keyCode != KeyCode.None ? Input.GetKey(m.keyCode) : m.controllerMap.controllerType == ControllerType.Mouse && Input.GetMouseButton(m.elementIdentifierId);
         }
 
         public bool DeleteElementMap(int elementMapId)
@@ -130,23 +159,33 @@ namespace Rewired
         public AxisRange axisRange { get; }
         public bool enabled { get; set; }
 
+        /// <summary>The action's name for the side this binding drives (such as "Move Left"), else the action's.</summary>
         public string actionDescriptiveName
         {
             get
             {
                 InputAction action = ReInput.mapping.GetAction(actionId);
-                return action != null ? action.descriptiveName : string.Empty;
+                if (action == null) return string.Empty;
+                string side = axisContribution == Pole.Positive ? action.positiveDescriptiveName : action.negativeDescriptiveName;
+                return string.IsNullOrEmpty(side) ? action.descriptiveName : side;
             }
         }
 
-        /// <summary>The element's name comes from the hardware definitions, which are absent; a key is named by its key code.</summary>
+        /// <summary>A key is named by its key code, a mouse button by the mouse's element names; joystick elements have no hardware definitions here.</summary>
         public string elementIdentifierName
         {
-            get { return keyCode != KeyCode.None ? keyCode.ToString() : string.Empty; }
+            get { return ElementName(controllerMap.controllerType, keyCode, elementIdentifierId); }
+        }
+
+        internal static string ElementName(ControllerType controllerType, KeyCode keyCode, int elementIdentifierId)
+        {
+            if (keyCode != KeyCode.None) return keyCode.ToString();
+            if (controllerType != ControllerType.Mouse || elementIdentifierId < 0) return string.Empty;
+            return elementIdentifierId == 0 ? "Left Mouse Button" : elementIdentifierId == 1 ? "Right Mouse Button" : "Mouse Button " + (elementIdentifierId + 1);
         }
     }
 
-    /// <summary>What to bind: a key (with modifiers) or an element id, to an action on one pole.</summary>
+    /// <summary>What to bind: a key (with modifiers) or an element id (a mouse button's index), to an action on one pole.</summary>
     public struct ElementAssignment
     {
         public ElementAssignment(KeyCode keyboardKey, ModifierKeyFlags modifierKeyFlags, int actionId, Pole axisContribution)

@@ -1,6 +1,7 @@
 // Stand-in for Rewired's controllers and input data types (Rewired input manager): the keyboard,
-// the mouse and joysticks as src reads them, the connection event arguments, the action,
-// category and layout records, the event and source data, and the enums src names.
+// the mouse and joysticks as src reads them (a pad's two motors keep the vibration set on them
+// until its duration has passed), the connection event arguments, the action, category and layout
+// records of the input configuration, the event and source data, and the enums src names.
 using System;
 
 namespace Rewired
@@ -63,21 +64,41 @@ namespace Rewired
 
     public sealed class Joystick : ControllerWithAxes
     {
+        readonly float[] motorLevels;
+        readonly float[] motorStopTimes;
+
         internal Joystick(int id, string name, Guid hardwareTypeGuid, Guid deviceInstanceGuid, int vibrationMotorCount) : base(id, ControllerType.Joystick, name)
         {
             this.hardwareTypeGuid = hardwareTypeGuid;
             this.deviceInstanceGuid = deviceInstanceGuid;
-            this.vibrationMotorCount = vibrationMotorCount;
+            motorLevels = new float[vibrationMotorCount];
+            motorStopTimes = new float[vibrationMotorCount];
         }
 
         public Guid deviceInstanceGuid { get; }
-        public int vibrationMotorCount { get; }
+        public int vibrationMotorCount { get { return motorLevels.Length; } }
         public bool supportsVibration { get { return vibrationMotorCount > 0; } }
 
-        // The motors are the device's; the stand-in has none to drive.
-        public void SetVibration(float leftMotorLevel, float rightMotorLevel, float leftMotorDuration, float rightMotorDuration) { }
+        public void SetVibration(float leftMotorLevel, float rightMotorLevel, float leftMotorDuration, float rightMotorDuration)
+        {
+            SetVibration(0, leftMotorLevel, leftMotorDuration);
+            SetVibration(1, rightMotorLevel, rightMotorDuration);
+        }
 
-        public void SetVibration(int motorIndex, float motorLevel, float duration) { }
+        /// <summary>Runs the motor at the level (0 to 1) for the duration in seconds of unscaled time; 0 runs it until it is set again.</summary>
+        public void SetVibration(int motorIndex, float motorLevel, float duration)
+        {
+            if (motorIndex < 0 || motorIndex >= vibrationMotorCount) return;
+            motorLevels[motorIndex] = UnityEngine.Mathf.Clamp01(motorLevel);
+            motorStopTimes[motorIndex] = duration > 0f ? ReInput.time.unscaledTime + duration : float.PositiveInfinity;
+        }
+
+        /// <summary>The motor's level now: what SetVibration gave it, or 0 once its duration has passed.</summary>
+        public float GetVibration(int motorIndex)
+        {
+            if (motorIndex < 0 || motorIndex >= vibrationMotorCount) return 0f;
+            return ReInput.time.unscaledTime < motorStopTimes[motorIndex] ? motorLevels[motorIndex] : 0f;
+        }
     }
 
     public sealed class ControllerStatusChangedEventArgs : EventArgs
@@ -96,32 +117,53 @@ namespace Rewired
         public Controller controller { get; }
     }
 
-    /// <summary>An action of the input configuration.</summary>
+    /// <summary>
+    /// An action of the input configuration. An axis bound to buttons has a name for each side
+    /// (positive and negative descriptive names, such as "Move Right" and "Move Left").
+    /// </summary>
     public sealed class InputAction
     {
-        public InputAction(int id, string name, string descriptiveName, int categoryId)
+        public InputAction(int id, string name, int categoryId, string positiveDescriptiveName = "", string negativeDescriptiveName = "")
         {
             this.id = id;
             this.name = name;
-            this.descriptiveName = descriptiveName;
+            descriptiveName = name;
             this.categoryId = categoryId;
+            this.positiveDescriptiveName = positiveDescriptiveName;
+            this.negativeDescriptiveName = negativeDescriptiveName;
         }
 
         public int id { get; }
         public string name { get; }
         public string descriptiveName { get; }
         public int categoryId { get; }
+        public string positiveDescriptiveName { get; }
+        public string negativeDescriptiveName { get; }
     }
 
+    /// <summary>A map category of the input configuration (such as "World" or "UI").</summary>
     public sealed class InputCategory
     {
-        public InputCategory(string name) { this.name = name; }
+        public InputCategory(int id, string name)
+        {
+            this.id = id;
+            this.name = name;
+        }
+
+        public int id { get; }
         public string name { get; }
     }
 
+    /// <summary>A map layout of the input configuration (such as "Default").</summary>
     public sealed class InputLayout
     {
-        public InputLayout(string name) { this.name = name; }
+        public InputLayout(int id, string name)
+        {
+            this.id = id;
+            this.name = name;
+        }
+
+        public int id { get; }
         public string name { get; }
     }
 

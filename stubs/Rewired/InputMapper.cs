@@ -1,13 +1,22 @@
-// Stand-in for Rewired's InputMapper (Rewired input manager): listens for the next element a
-// player presses and binds it to an action in a controller map. Nothing is ever pressed, so once
-// started it waits until stopped; Stop raises StoppedEvent.
+// Stand-in for Rewired's InputMapper (Rewired input manager): once started, it listens (in
+// Rewired's update) for the next key (for a keyboard map) or mouse button (for a mouse map) that
+// goes down on the engine's input, and binds it to the action in the context's map. A key or
+// button that another binding of that controller type and map category already holds, in the
+// player's maps (and the system player's, if asked), is a conflict: ConflictFoundEvent asks what
+// to do (without a listener, the default response), and Replace deletes those bindings and binds
+// it, Cancel stops, Ignore drops the key and listens on. A binding raises InputMappedEvent and
+// stops; stopping raises StoppedEvent.
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
 
 namespace Rewired
 {
     public sealed class InputMapper
     {
         bool running;
+        Context context;
 
         public Options options { get; } = new Options();
 
@@ -17,8 +26,10 @@ namespace Rewired
 
         public bool Start(Context context)
         {
-            if (context == null) return false;
+            if (context == null || context.controllerMap == null) return false;
+            this.context = context;
             running = true;
+            if (!ReInput.listeningMappers.Contains(this)) ReInput.listeningMappers.Add(this);
             return true;
         }
 
@@ -26,7 +37,72 @@ namespace Rewired
         {
             if (!running) return;
             running = false;
+            ReInput.listeningMappers.Remove(this);
             StoppedEvent?.Invoke(new StoppedEventData());
+        }
+
+        /// <summary>Rewired's update: the first key or mouse button down this frame, for the map's controller type.</summary>
+        internal void Update()
+        {
+            ControllerMap map = context.controllerMap;
+            KeyCode key = map.controllerType == ControllerType.Keyboard ? Input.DownKeys.FirstOrDefault(k => k < KeyCode.Mouse0) : KeyCode.None;
+            int button = map.controllerType == ControllerType.Mouse ? Enumerable.Range(0, 7).FirstOrDefault(b => Input.GetMouseButtonDown(b)) : 0;
+            if (key == KeyCode.None && (map.controllerType != ControllerType.Mouse || !Input.GetMouseButtonDown(button))) return;
+
+            Pole pole = context.actionRange == AxisRange.Negative ? Pole.Negative : Pole.Positive;
+            ElementAssignment assignment = key != KeyCode.None
+                ? new ElementAssignment(key, ModifierKeyFlags.None, context.actionId, pole)
+                : new ElementAssignment(button, context.actionId, pole);
+            List<ActionElementMap> conflicts = Conflicts(map, assignment);
+            if (conflicts.Count == 0)
+            {
+                Map(assignment);
+                return;
+            }
+
+            Action<ConflictResponse> respond = response =>
+            {
+                if (!running) return;
+                if (response == ConflictResponse.Cancel) Stop();
+                if (response != ConflictResponse.Replace) return;
+                foreach (ActionElementMap conflict in conflicts) conflict.controllerMap.DeleteElementMap(conflict.id);
+                Map(assignment);
+            };
+            if (ConflictFoundEvent == null)
+            {
+                respond(options.defaultActionWhenConflictFound);
+                return;
+            }
+            ConflictFoundEvent(new ConflictFoundEventData
+            {
+                assignment = new ElementAssignmentInfo(key, ReInput.mapping.GetAction(context.actionId), pole, ActionElementMap.ElementName(map.controllerType, key, button)),
+                responseCallback = respond,
+            });
+        }
+
+        /// <summary>The bindings of the element in maps of the same controller type and category: the player's, and the system player's if asked.</summary>
+        List<ActionElementMap> Conflicts(ControllerMap map, ElementAssignment assignment)
+        {
+            var conflicts = new List<ActionElementMap>();
+            if (!options.checkForConflicts) return conflicts;
+            foreach (Player p in ReInput.players.AllPlayers)
+            {
+                bool owner = p.controllers.maps.All.Contains(map);
+                if (!owner && !(options.checkForConflictsWithSystemPlayer && p.id == ReInput.SystemPlayerId)) continue;
+                foreach (ControllerMap m in p.controllers.maps.All.Where(m => m.controllerType == map.controllerType && m.categoryId == map.categoryId))
+                {
+                    conflicts.AddRange(m.AllMaps.Where(aem => aem.keyCode == assignment.keyboardKey && aem.elementIdentifierId == assignment.elementIdentifierId
+                        && (options.checkForConflictsWithSelf || aem.actionId != assignment.actionId || aem.axisContribution != assignment.axisContribution)));
+                }
+            }
+            return conflicts;
+        }
+
+        void Map(ElementAssignment assignment)
+        {
+            ActionElementMap result = context.controllerMap.Add(assignment);
+            InputMappedEvent?.Invoke(new InputMappedEventData { actionElementMap = result });
+            Stop();
         }
 
         public enum ConflictResponse { Cancel, Replace, Ignore }

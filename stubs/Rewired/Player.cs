@@ -1,9 +1,15 @@
 // Stand-in for Rewired's Player (Rewired input manager): one player's buttons, axes, input
-// event delegates, controllers and controller maps, as src calls them. Nothing is pressed or
-// moved unless a test sets it (SetAxis, SetButton: the device state that Rewired's update reads),
-// so buttons answer false and axes zero; SetButton calls the event delegates for its action.
+// event delegates, controllers and controller maps, as src calls them. A button is pressed on a
+// controller: by a key or mouse button held on the engine's input that one of the player's
+// enabled keyboard or mouse maps binds to the action, while the player holds that controller (read
+// by Rewired's update, once a frame), or through the test hook SetButton, on the keyboard, the
+// mouse or a connected pad. Each press and release calls the event delegates of its action as it
+// happens; the polling members answer from the state Rewired's update took this frame, so a button
+// is down in the first frame of its press only. The controller of the latest press is the last
+// active one. SetAxis moves an axis directly (the device state a test sets).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Rewired
@@ -12,6 +18,12 @@ namespace Rewired
     {
         readonly List<InputEventDelegate> inputEventDelegates = new List<InputEventDelegate>();
         readonly Dictionary<int, float> axes = new Dictionary<int, float>();
+        readonly Dictionary<int, Controller> hookPresses = new Dictionary<int, Controller>();
+        readonly List<Press> devicePresses = new List<Press>();
+        List<Press> presses = new List<Press>();
+        HashSet<(int, Pole)> current = new HashSet<(int, Pole)>();
+        HashSet<(int, Pole)> previous = new HashSet<(int, Pole)>();
+        Controller lastActiveController;
 
         public readonly ControllerHelper controllers;
 
@@ -27,21 +39,87 @@ namespace Rewired
         public string name { get; }
         public bool isPlaying { get; set; }
 
-        public bool GetButtonDown(int actionId) { return false; }
-        public bool GetButtonUp(int actionId) { return false; }
-        public bool GetNegativeButtonDown(int actionId) { return false; }
-        public bool GetNegativeButtonUp(int actionId) { return false; }
-        public bool GetAnyButtonDown() { return false; }
-        public float GetAxis(int actionId) { return axes.TryGetValue(actionId, out float value) ? value : 0f; }
+        public bool GetButtonDown(int actionId) { return Down(actionId, Pole.Positive); }
+        public bool GetButtonUp(int actionId) { return Up(actionId, Pole.Positive); }
+        public bool GetNegativeButtonDown(int actionId) { return Down(actionId, Pole.Negative); }
+        public bool GetNegativeButtonUp(int actionId) { return Up(actionId, Pole.Negative); }
+        public bool GetAnyButtonDown() { return current.Any(b => !previous.Contains(b)); }
+
+        /// <summary>The axis as a test set it, plus 1 while its positive button is held and less 1 while its negative one is.</summary>
+        public float GetAxis(int actionId)
+        {
+            float value = axes.TryGetValue(actionId, out float set) ? set : 0f;
+            if (current.Contains((actionId, Pole.Positive))) value += 1f;
+            if (current.Contains((actionId, Pole.Negative))) value -= 1f;
+            return Mathf.Clamp(value, -1f, 1f);
+        }
+
         public Vector2 GetAxis2D(int xAxisActionId, int yAxisActionId) { return new Vector2(GetAxis(xAxisActionId), GetAxis(yAxisActionId)); }
+
+        bool Down(int actionId, Pole pole) { return current.Contains((actionId, pole)) && !previous.Contains((actionId, pole)); }
+        bool Up(int actionId, Pole pole) { return previous.Contains((actionId, pole)) && !current.Contains((actionId, pole)); }
 
         /// <summary>Moves the action's axis to the value (the device state a test sets).</summary>
         public void SetAxis(int actionId, float value) { axes[actionId] = value; }
 
-        /// <summary>Presses or releases the action's button: the ButtonJustPressed or ButtonJustReleased delegates for it (or for any action) are called, as Rewired's update does.</summary>
+        /// <summary>Presses or releases the action's button on the keyboard (the device state a test sets).</summary>
         public void SetButton(int actionId, bool pressed)
         {
-            var eventType = pressed ? InputActionEventType.ButtonJustPressed : InputActionEventType.ButtonJustReleased;
+            SetButton(actionId, pressed, ReInput.controllers.Keyboard);
+        }
+
+        /// <summary>Presses or releases the action's button on the controller (the keyboard, the mouse or a connected pad).</summary>
+        public void SetButton(int actionId, bool pressed, Controller controller)
+        {
+            if (pressed) hookPresses[actionId] = controller;
+            else hookPresses.Remove(actionId);
+            Refresh();
+        }
+
+        /// <summary>The controllers and elements holding the action's button now.</summary>
+        public IList<InputActionSourceData> GetCurrentInputSources(int actionId)
+        {
+            return presses.Where(p => p.actionId == actionId).Select(p => new InputActionSourceData(p.controller, p.element)).ToList();
+        }
+
+        internal bool AnyPressed { get { return presses.Count > 0; } }
+
+        /// <summary>Rewired's update for the player: the keys and mouse buttons held through its enabled maps, then this frame's button state.</summary>
+        internal void Update()
+        {
+            devicePresses.Clear();
+            foreach (ControllerMap map in controllers.maps.All)
+            {
+                Controller controller = map.controllerType == ControllerType.Keyboard ? ReInput.controllers.Keyboard
+                    : map.controllerType == ControllerType.Mouse ? (Controller)ReInput.controllers.Mouse : null;
+                if (!map.enabled || controller == null || !controller.enabled || !controllers.Has(controller)) continue;
+                foreach (ActionElementMap aem in map.AllMaps)
+                {
+                    if (aem.enabled && ControllerMap.IsHeld(aem)) devicePresses.Add(new Press(aem.actionId, aem.axisContribution, controller, aem.elementIdentifierName));
+                }
+            }
+            Refresh();
+            previous = current;
+            current = new HashSet<(int, Pole)>(presses.Select(p => (p.actionId, p.pole)));
+        }
+
+        /// <summary>Takes the presses now held; a new one makes its controller the last active, and the delegates hear each button pressed or released.</summary>
+        void Refresh()
+        {
+            var now = hookPresses.Select(h => new Press(h.Key, Pole.Positive, h.Value, string.Empty)).Concat(devicePresses).ToList();
+            foreach (Press p in now)
+            {
+                if (!presses.Contains(p)) lastActiveController = ReInput.lastActiveController = p.controller;
+            }
+            var wasHeld = new HashSet<int>(presses.Where(p => p.pole == Pole.Positive).Select(p => p.actionId));
+            var isHeld = new HashSet<int>(now.Where(p => p.pole == Pole.Positive).Select(p => p.actionId));
+            presses = now;
+            foreach (int actionId in isHeld.Except(wasHeld)) Dispatch(actionId, InputActionEventType.ButtonJustPressed);
+            foreach (int actionId in wasHeld.Except(isHeld)) Dispatch(actionId, InputActionEventType.ButtonJustReleased);
+        }
+
+        void Dispatch(int actionId, InputActionEventType eventType)
+        {
             var data = new InputActionEventData(id, actionId, eventType);
             foreach (InputEventDelegate d in inputEventDelegates.ToArray())
             {
@@ -49,10 +127,19 @@ namespace Rewired
             }
         }
 
-        /// <summary>The devices currently contributing to the action: none.</summary>
-        public IList<InputActionSourceData> GetCurrentInputSources(int actionId)
+        /// <summary>As Rewired starts: no delegates, nothing pressed or used, no joystick, the keyboard and mouse as the configuration gives them, and its default maps.</summary>
+        internal void Reset(bool hasKeyboardAndMouse)
         {
-            return new List<InputActionSourceData>();
+            inputEventDelegates.Clear();
+            axes.Clear();
+            hookPresses.Clear();
+            devicePresses.Clear();
+            presses.Clear();
+            current.Clear();
+            previous.Clear();
+            lastActiveController = null;
+            isPlaying = id == 0;
+            controllers.Reset(hasKeyboardAndMouse);
         }
 
         public void AddInputEventDelegate(Action<InputActionEventData> callback, UpdateLoopType updateLoop, InputActionEventType eventType)
@@ -73,6 +160,31 @@ namespace Rewired
         public void RemoveInputEventDelegate(Action<InputActionEventData> callback, UpdateLoopType updateLoop, InputActionEventType eventType, int actionId)
         {
             inputEventDelegates.RemoveAll(d => d.callback == callback && d.updateLoop == updateLoop && d.eventType == eventType && d.actionId == actionId);
+        }
+
+        /// <summary>One side of an action's button held on a controller's element.</summary>
+        sealed class Press : IEquatable<Press>
+        {
+            public readonly int actionId;
+            public readonly Pole pole;
+            public readonly Controller controller;
+            public readonly string element;
+
+            public Press(int actionId, Pole pole, Controller controller, string element)
+            {
+                this.actionId = actionId;
+                this.pole = pole;
+                this.controller = controller;
+                this.element = element;
+            }
+
+            public bool Equals(Press other)
+            {
+                return other != null && actionId == other.actionId && pole == other.pole && controller == other.controller && element == other.element;
+            }
+
+            public override bool Equals(object obj) { return Equals(obj as Press); }
+            public override int GetHashCode() { return actionId; }
         }
 
         sealed class InputEventDelegate
@@ -113,10 +225,10 @@ namespace Rewired
             public IList<Joystick> Joysticks { get { return joysticks.AsReadOnly(); } }
             public int joystickCount { get { return joysticks.Count; } }
 
-            /// <summary>No controller of the player has been used yet.</summary>
+            /// <summary>The controller of the player's latest press; null until the player has pressed anything.</summary>
             public Controller GetLastActiveController()
             {
-                return null;
+                return player.lastActiveController;
             }
 
             public void AddController(Controller controller, bool removeFromOtherPlayers)
@@ -168,9 +280,17 @@ namespace Rewired
                 }
             }
 
+            internal void Reset(bool hasKeyboardAndMouse)
+            {
+                joysticks.Clear();
+                hasKeyboard = hasMouse = hasKeyboardAndMouse;
+                maps.Reset();
+            }
+
             /// <summary>
-            /// The player's controller maps. Maps come from the input configuration, which is absent,
-            /// so a map exists only once LoadMap has made it, and holds only the bindings added to it.
+            /// The player's controller maps: the input configuration's default keyboard and mouse
+            /// maps, loaded enabled as Rewired starts, and those src loads (LoadMap, LoadDefaultMaps).
+            /// Categories and layouts are named as the configuration names them.
             /// </summary>
             public sealed class MapHelper
             {
@@ -178,25 +298,40 @@ namespace Rewired
 
                 internal MapHelper() { }
 
+                internal IList<ControllerMap> All { get { return loaded; } }
+
                 public void LoadMap(ControllerType controllerType, int controllerId, int categoryId, int layoutId)
                 {
                     LoadMap(controllerType, controllerId, categoryId, layoutId, true);
                 }
 
+                /// <summary>Loads the configuration's map of that category and layout (empty if it has none) in place of the player's map of that category.</summary>
                 public void LoadMap(ControllerType controllerType, int controllerId, int categoryId, int layoutId, bool startEnabled)
                 {
                     loaded.RemoveAll(m => m.controllerType == controllerType && m.controllerId == controllerId && m.categoryId == categoryId);
-                    ControllerMap map = controllerType == ControllerType.Keyboard || controllerType == ControllerType.Mouse
-                        ? new ControllerMap(controllerType, controllerId, categoryId, layoutId)
-                        : new JoystickMap(controllerId, categoryId, layoutId);
+                    ControllerMap map = ReInput.NewMap(controllerType, controllerId, categoryId, layoutId);
                     map.enabled = startEnabled;
                     loaded.Add(map);
                 }
 
-                /// <summary>Drops the loaded maps of that controller type; the configuration has no defaults to put back.</summary>
+                /// <summary>Loads the configuration's default maps of the controller type again in place of the player's; each keeps the enabled state of the map it replaces.</summary>
                 public void LoadDefaultMaps(ControllerType controllerType)
                 {
+                    List<ControllerMap> old = loaded.FindAll(m => m.controllerType == controllerType);
                     loaded.RemoveAll(m => m.controllerType == controllerType);
+                    foreach (Data.ControllerMapData data in ReInput.DefaultMaps(controllerType))
+                    {
+                        ControllerMap map = ReInput.NewMap(controllerType, 0, data.categoryId, data.layoutId);
+                        ControllerMap replaced = old.Find(m => m.categoryId == data.categoryId);
+                        if (replaced != null) map.enabled = replaced.enabled;
+                        loaded.Add(map);
+                    }
+                }
+
+                internal void Reset()
+                {
+                    loaded.Clear();
+                    foreach (ControllerType type in new[] { ControllerType.Keyboard, ControllerType.Mouse }) LoadDefaultMaps(type);
                 }
 
                 public IList<ControllerMap> GetMaps(ControllerType controllerType, int controllerId)
@@ -209,15 +344,16 @@ namespace Rewired
                     return GetMaps(controller.type, controller.id);
                 }
 
-                /// <summary>The map of the named category and layout: the configuration names none, so there is none.</summary>
                 public ControllerMap GetMap(ControllerType controllerType, int controllerId, string categoryName, string layoutName)
                 {
-                    return null;
+                    int categoryId = ReInput.CategoryId(categoryName), layoutId = ReInput.LayoutId(layoutName);
+                    return loaded.Find(m => m.controllerType == controllerType && m.controllerId == controllerId && m.categoryId == categoryId && m.layoutId == layoutId);
                 }
 
                 public ControllerMap GetFirstMapInCategory(Controller controller, string categoryName)
                 {
-                    return null;
+                    int categoryId = ReInput.CategoryId(categoryName);
+                    return loaded.Find(m => m.controllerType == controller.type && m.controllerId == controller.id && m.categoryId == categoryId);
                 }
 
                 public void SetAllMapsEnabled(bool state)
@@ -233,18 +369,24 @@ namespace Rewired
                     }
                 }
 
-                // Category names come from the configuration, which names none.
                 public void SetMapsEnabled(bool state, string categoryName)
                 {
+                    SetMapsEnabled(state, ReInput.CategoryId(categoryName));
                 }
 
                 public void SetMapsEnabled(bool state, ControllerType controllerType, string categoryName)
                 {
+                    int categoryId = ReInput.CategoryId(categoryName);
+                    foreach (ControllerMap m in loaded)
+                    {
+                        if (m.controllerType == controllerType && m.categoryId == categoryId) m.enabled = state;
+                    }
                 }
 
-                /// <summary>Adds to results the bindings of the action in the controller's maps and returns how many it added.</summary>
+                /// <summary>Fills results with the bindings of the action in the controller's maps and returns how many there are.</summary>
                 public int GetElementMapsWithAction(Controller controller, int actionId, bool skipDisabledMaps, List<ActionElementMap> results)
                 {
+                    results.Clear();
                     if (controller == null) return 0;
                     int count = 0;
                     foreach (ControllerMap m in GetMaps(controller))

@@ -1,11 +1,16 @@
 // Stand-in for Rewired's ReInput (Rewired input manager): the players, controllers, mapping,
-// user data store and time helpers that src calls. It answers from a device state in which a
-// keyboard and a mouse exist, no joystick is connected (unless a test connects one) and nothing
-// is pressed; the input configuration made in the Rewired editor (actions, categories, layouts,
-// default maps) is absent.
+// user data store and time helpers that src calls. Rewired starts with the input configuration
+// made in the Rewired editor (Configure, as the InputManager wakes: actions, map categories,
+// layouts, the players' default maps) and updates once a frame (Update: each player's buttons,
+// then the input mappers listening). The devices are a keyboard and a mouse, read from the
+// engine's input, and the pads a test connects (ConnectJoystick, DisconnectJoystick), each with
+// two vibration motors and pressed through Player.SetButton.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Rewired.Data;
 using Rewired.Interfaces;
+using UnityEngine;
 
 namespace Rewired
 {
@@ -19,7 +24,10 @@ namespace Rewired
         static readonly Keyboard keyboard = new Keyboard();
         static readonly Mouse mouse = new Mouse();
         static readonly List<Joystick> joysticks = new List<Joystick>();
-        static readonly List<InputAction> actions = new List<InputAction>();
+        static UserData configuration;
+        static int lastUpdateFrame = -1;
+        internal static Controller lastActiveController;
+        internal static readonly List<InputMapper> listeningMappers = new List<InputMapper>();
 
         public static readonly PlayerHelper players = new PlayerHelper();
         public static readonly ControllerHelper controllers = new ControllerHelper();
@@ -33,12 +41,62 @@ namespace Rewired
         public static event Action<ControllerStatusChangedEventArgs> ControllerConnectedEvent;
         public static event Action<ControllerStatusChangedEventArgs> ControllerDisconnectedEvent;
 
-        /// <summary>Plugs a joystick in (the device state a test sets): it joins the joysticks, assigned to no one, and the connected event is raised.</summary>
+        /// <summary>Starts Rewired with the input configuration: every player as it starts, with the configuration's default maps, then what the user data store saved.</summary>
+        internal static void Configure(UserData userData)
+        {
+            configuration = userData;
+            lastUpdateFrame = -1;
+            lastActiveController = null;
+            listeningMappers.Clear();
+            foreach (Player p in AllPlayersList()) p.Reset(userData != null && userData.playersWithKeyboardAndMouse.Contains(p.id));
+            userDataStore.Load();
+        }
+
+        /// <summary>Rewired's update, once a frame: each player's buttons, then the input mappers listening.</summary>
+        internal static void Update()
+        {
+            if (lastUpdateFrame == Time.frameCount) return;
+            lastUpdateFrame = Time.frameCount;
+            foreach (Player p in AllPlayersList()) p.Update();
+            foreach (InputMapper m in listeningMappers.ToArray()) m.Update();
+        }
+
+        internal static IEnumerable<ControllerMapData> DefaultMaps(ControllerType controllerType)
+        {
+            return configuration == null ? Enumerable.Empty<ControllerMapData>() : configuration.defaultMaps.Where(m => m.controllerType == controllerType);
+        }
+
+        /// <summary>A map of the controller with the bindings of the configuration's default map of that category and layout (none for a joystick).</summary>
+        internal static ControllerMap NewMap(ControllerType controllerType, int controllerId, int categoryId, int layoutId)
+        {
+            if (controllerType == ControllerType.Joystick) return new JoystickMap(controllerId, categoryId, layoutId);
+            return new ControllerMap(controllerType, controllerId, categoryId, layoutId, DefaultBindings(controllerType, categoryId, layoutId));
+        }
+
+        static IEnumerable<ElementAssignment> DefaultBindings(ControllerType controllerType, int categoryId, int layoutId)
+        {
+            ControllerMapData data = DefaultMaps(controllerType).FirstOrDefault(m => m.categoryId == categoryId && m.layoutId == layoutId);
+            return data != null ? data.bindings : Enumerable.Empty<ElementAssignment>();
+        }
+
+        internal static int CategoryId(string categoryName)
+        {
+            InputCategory category = configuration?.mapCategories.Find(c => c.name == categoryName);
+            return category != null ? category.id : -1;
+        }
+
+        internal static int LayoutId(string layoutName)
+        {
+            InputLayout layout = configuration?.layouts.Find(l => l.name == layoutName);
+            return layout != null ? layout.id : -1;
+        }
+
+        /// <summary>Plugs a pad in (the device state a test sets): it joins the joysticks, assigned to no one, and the connected event is raised.</summary>
         public static Joystick ConnectJoystick(string name)
         {
             int id = 0;
             foreach (Joystick j in joysticks) id = Math.Max(id, j.id + 1);
-            var joystick = new Joystick(id, name, Guid.Empty, Guid.NewGuid(), 0);
+            var joystick = new Joystick(id, name, Guid.Empty, Guid.NewGuid(), 2);
             joysticks.Add(joystick);
             ControllerConnectedEvent?.Invoke(new ControllerStatusChangedEventArgs(name, id, ControllerType.Joystick, joystick));
             return joystick;
@@ -95,16 +153,20 @@ namespace Rewired
             public Keyboard Keyboard { get { return keyboard; } }
             public Mouse Mouse { get { return mouse; } }
 
-            /// <summary>Nothing is pressed on any device.</summary>
+            /// <summary>True while a button is held on any controller: a key or mouse button of the engine's input (while the keyboard or mouse is enabled), or a press a player holds.</summary>
             public bool GetAnyButton()
             {
-                return false;
+                foreach (KeyCode key in Input.HeldKeys)
+                {
+                    if (key >= KeyCode.Mouse0 ? mouse.enabled : keyboard.enabled) return true;
+                }
+                return AllPlayersList().Any(p => p.AnyPressed);
             }
 
-            /// <summary>No device has been used, so the keyboard counts as the last active one.</summary>
+            /// <summary>The type of the controller last pressed; the keyboard until one is.</summary>
             public ControllerType GetLastActiveControllerType()
             {
-                return ControllerType.Keyboard;
+                return lastActiveController != null ? lastActiveController.type : ControllerType.Keyboard;
             }
 
             public T GetController<T>(int controllerId) where T : Controller
@@ -151,16 +213,16 @@ namespace Rewired
         {
             internal MappingHelper() { }
 
-            public IEnumerable<InputAction> Actions { get { return actions.AsReadOnly(); } }
+            public IEnumerable<InputAction> Actions { get { return Configured(c => c.actions); } }
 
             public InputAction GetAction(int actionId)
             {
-                return actions.Find(a => a.id == actionId);
+                return Configured(c => c.actions).FirstOrDefault(a => a.id == actionId);
             }
 
             public InputAction GetAction(string actionName)
             {
-                return actions.Find(a => a.name == actionName);
+                return Configured(c => c.actions).FirstOrDefault(a => a.name == actionName);
             }
 
             /// <summary>The id of the named action, or -1 when the configuration has no such action.</summary>
@@ -172,17 +234,22 @@ namespace Rewired
 
             public InputCategory GetMapCategory(int categoryId)
             {
-                return null;
+                return Configured(c => c.mapCategories).FirstOrDefault(c => c.id == categoryId);
             }
 
             public InputLayout GetLayout(ControllerType controllerType, int layoutId)
             {
-                return null;
+                return Configured(c => c.layouts).FirstOrDefault(l => l.id == layoutId);
             }
 
             public InputLayout GetJoystickLayout(int layoutId)
             {
-                return null;
+                return GetLayout(ControllerType.Joystick, layoutId);
+            }
+
+            static IEnumerable<T> Configured<T>(Func<UserData, List<T>> list)
+            {
+                return configuration != null ? list(configuration) : Enumerable.Empty<T>();
             }
 
             /// <summary>A new map for the joystick type, category and layout; with no hardware definitions it holds no bindings.</summary>
@@ -199,11 +266,52 @@ namespace Rewired
             public float unscaledTime { get { return UnityEngine.Time.unscaledTime; } }
         }
 
-        /// <summary>Keeps nothing between runs: there is no saved configuration to load or store.</summary>
+        /// <summary>
+        /// Keeps each player's keyboard and mouse maps in PlayerPrefs: Save writes their bindings,
+        /// Load puts back what was saved last, or the configuration's default bindings where
+        /// nothing is saved.
+        /// </summary>
         sealed class UserDataStore : IUserDataStore
         {
-            public void Load() { }
-            public void Save() { }
+            public void Save()
+            {
+                foreach (Player p in AllPlayersList())
+                {
+                    foreach (ControllerMap map in KeyboardAndMouseMaps(p))
+                        PlayerPrefs.SetString(Key(p, map), string.Join(";", map.GetBindings().Select(b => b.actionId + "," + (int)b.axisContribution + "," + (int)b.keyboardKey + "," + b.elementIdentifierId)));
+                }
+            }
+
+            public void Load()
+            {
+                foreach (Player p in AllPlayersList())
+                {
+                    foreach (ControllerMap map in KeyboardAndMouseMaps(p))
+                    {
+                        map.SetBindings(PlayerPrefs.HasKey(Key(p, map))
+                            ? PlayerPrefs.GetString(Key(p, map)).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(Parse).ToList()
+                            : DefaultBindings(map.controllerType, map.categoryId, map.layoutId));
+                    }
+                }
+            }
+
+            static IEnumerable<ControllerMap> KeyboardAndMouseMaps(Player p)
+            {
+                return p.controllers.maps.All.Where(m => m.controllerType != ControllerType.Joystick);
+            }
+
+            static string Key(Player p, ControllerMap map)
+            {
+                return "Rewired." + p.id + "." + map.controllerType + "." + map.categoryId + "." + map.layoutId;
+            }
+
+            static ElementAssignment Parse(string binding)
+            {
+                int[] v = binding.Split(',').Select(int.Parse).ToArray();
+                return (KeyCode)v[2] != KeyCode.None
+                    ? new ElementAssignment((KeyCode)v[2], ModifierKeyFlags.None, v[0], (Pole)v[1])
+                    : new ElementAssignment(v[3], v[0], (Pole)v[1]);
+            }
         }
     }
 }

@@ -34,6 +34,11 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return down.Contains(KeyCode.Mouse0 + button); }
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
 
+        /// <summary>Held keys and mouse buttons, for the Rewired stand-in (which reads the devices as the engine sees them).</summary>
+        internal static bool GetKey(KeyCode key) { return held.Contains(key); }
+        internal static IEnumerable<KeyCode> HeldKeys { get { return held; } }
+        internal static IEnumerable<KeyCode> DownKeys { get { return down; } }
+
         internal static void SetKey(KeyCode key, bool pressed)
         {
             if (pressed && held.Add(key)) down.Add(key);
