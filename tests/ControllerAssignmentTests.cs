@@ -1,74 +1,66 @@
-using System.Collections.Generic;
-using System.Reflection;
 using Rewired;
-using Rewired.Data.Mapping;
 using UnityEngine;
 using Xunit;
+using Actions = RewiredConsts.Action;
 
 public class ControllerAssignmentTests
 {
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
     [Fact]
-    public void APluggedInPadCountsForCoopAndTheJoinGivesItToPlayerTwoAndTheKeyboardToPlayerOne()
+    public void CoopOpensThePromptWhoseBackCancelsAndWhereAPressOnTheSecondPadGivesItToPlayerTwo()
     {
-        Contexts.sharedInstance = null;
-        EngineLoop.Reset();
-        var contexts = Contexts.sharedInstance;
-        contexts.config.SetPlatform(Platform.Windows);
-        contexts.input.SetInputState(InputState.UI);
-
-        // The manager as the scene holds it, with its prompt (whose back button stays asleep).
-        var promptObject = new GameObject("ControllerPrompt");
-        promptObject.SetActive(false);
-        var prompt = promptObject.AddComponent<ControllerPrompt>();
-        Set(prompt, "canvas", promptObject.AddComponent<Canvas>());
-        Set(prompt, "canvasGroup", promptObject.AddComponent<CanvasGroup>());
-        Set(prompt, "messageBoxTransform", new GameObject("MessageBox").transform);
-        var backButton = new GameObject("BackButton");
-        backButton.SetActive(false);
-        Set(prompt, "backButton", backButton.AddComponent<BackButton>());
-        var manager = new GameObject("ControllerManager").AddComponent<ControllerManager>();
-        Set(manager, "excludeControllers", new List<HardwareJoystickMap>());
-        Set(manager, "controllerPrompt", prompt);
-        var counts = new List<int>();
-        manager.OnControllerCountChanged.AddListener(counts.Add);
-        EngineLoop.Frame();
-
-        Player p1 = ReInput.players.GetPlayer(0);
-        Player p2 = ReInput.players.GetPlayer(1);
-        Joystick pad = null;
+        using var boot = new BootFixture();
+        boot.AddTitleScene();
+        boot.BootstrapObject(true, BootFixture.Scene("Title")).SetActive(true);
+        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Title")));
+        var menu = BootFixture.Get<TitleSceneMenuViewController>(boot.Title, "menu");
+        Player p1 = ReInput.players.GetPlayer(0), p2 = ReInput.players.GetPlayer(1), system = ReInput.players.GetSystemPlayer();
+        Joystick pad = ReInput.ConnectJoystick("Pad");
         try
         {
-            // The keyboard alone is one controller: not enough for two players.
-            Assert.Equal(1, manager.GetControllerCount());
-            pad = ReInput.ConnectJoystick("Pad");
-            Assert.Equal(new[] { 2 }, counts);
+            // Any button shows the mode menu; Up and its release (Down) reach Co-op, whose prompt
+            // hands every controller to the system player while it listens.
+            EngineLoop.SetMouseButton(0, true);
+            BootFixture.Frame();
+            EngineLoop.SetMouseButton(0, false);
+            EngineLoop.Send(BootFixture.Get<TitleSceneCanvasAnimator>(boot.Title, "canvasAnimator").gameObject, "AnimationEvent_OnMenuBecameVisible");
+            Press(p1, Actions.UIVertical);
+            Press(p1, Actions.UISubmit);
+            Assert.True(BootFixture.RunUntil(() => system.controllers.joystickCount == 1));
 
-            // The join (ControllerPrompt): every controller goes back to the system player, the
-            // pad whose button was pressed goes to player two, the rest to player one.
-            manager.StartAssignment();
-            Assert.Equal(new[] { pad }, ReInput.players.GetSystemPlayer().controllers.Joysticks);
-            Assert.False(p1.controllers.hasKeyboard);
-            manager.AssignControllerToPlayer(p2, pad);
-            manager.EndAssignment();
+            // Escape on the keyboard (the system player's UI map) is the prompt's back: solo again.
+            EngineLoop.SetKey(KeyCode.Escape, true);
+            BootFixture.Frame();
+            EngineLoop.SetKey(KeyCode.Escape, false);
+            BootFixture.Frame();
+            Assert.Equal(GameMode.SinglePlayer, Contexts.sharedInstance.gameState.gameMode.value);
+            Assert.False(p2.isPlaying);
+            Assert.Equal(new[] { pad }, p1.controllers.Joysticks);
+
+            // Co-op again; a button on the pad assigns it to player two, the keyboard and mouse to player one.
+            Press(p1, Actions.UISubmit);
+            Assert.True(BootFixture.RunUntil(() => system.controllers.joystickCount == 1));
+            Press(system, Actions.UISubmit, pad);
+            Assert.Equal(GameMode.TwoPlayer, Contexts.sharedInstance.gameState.gameMode.value);
+            Assert.True(p2.isPlaying);
             Assert.Equal(new[] { pad }, p2.controllers.Joysticks);
             Assert.Empty(p1.controllers.Joysticks);
-            Assert.Empty(ReInput.players.GetSystemPlayer().controllers.Joysticks);
-            Assert.True(p1.controllers.hasKeyboard && p1.controllers.hasMouse);
-            Assert.False(p2.controllers.hasKeyboard || p2.controllers.hasMouse);
-
-            ReInput.DisconnectJoystick(pad);
-            pad = null;
-            Assert.Equal(new[] { 2, 1 }, counts);
+            Assert.True(p1.controllers.hasKeyboard && p1.controllers.hasMouse && !p2.controllers.hasKeyboard);
+            Assert.Equal(ControllerType.Joystick, ReInput.controllers.GetLastActiveControllerType());
+            Assert.True(BootFixture.Get<CanvasGroup>(BootFixture.Get<TitleSceneGameMenu>(menu, "gameMenu"), "canvasGroup").interactable);
+            Assert.Empty(BootFixture.Exceptions);
         }
         finally
         {
-            if (pad != null) ReInput.DisconnectJoystick(pad);
-            foreach (Player p in ReInput.players.GetPlayers(true)) p.controllers.hasKeyboard = p.controllers.hasMouse = false;
+            ReInput.DisconnectJoystick(pad);
         }
+    }
+
+    /// <summary>A press and release of the action's button on the controller (the keyboard unless given), a frame each.</summary>
+    static void Press(Player player, int actionId, Controller controller = null)
+    {
+        player.SetButton(actionId, true, controller ?? ReInput.controllers.Keyboard);
+        BootFixture.Frame();
+        player.SetButton(actionId, false, controller ?? ReInput.controllers.Keyboard);
+        BootFixture.Frame();
     }
 }
