@@ -278,6 +278,7 @@ internal sealed class BootFixture : IDisposable
         service.backgroundImage = Child(go, "Background").AddComponent<Image>();
         service.foregroundImage = Child(go, "Foreground").AddComponent<Image>();
         Set(service, "waterMask", Child(go, "WaterMask").AddComponent<Image>());
+        Set(service, "cameraPanController", Child(go, "CameraPan").AddComponent<CameraPanController>());
         return service;
     }
 

@@ -1,0 +1,291 @@
+using System;
+using System.Collections.Generic;
+using CatQuest.Data;
+using Gardaro.NativePlugins;
+using HutongGames.PlayMaker;
+using Rewired;
+using UnityEngine;
+
+/// <summary>
+/// The overworld as the game reaches it: the Bootstrap object of BootFixture in bootstrap mode,
+/// whose first scene, Overworld, holds MainOverworld (spawn points, the heroes' unit data, a first
+/// quest) and the SceneController with its containers; plus the editor content that the GUI
+/// prefab, the pools and Resources hold (pooled prefabs, the inventory and upgrade panels, the
+/// panel collection, a world-grid preset, the NativePluginsSettings asset). MainOverworld.Awake
+/// starts GameSystems whole; Bootstrap's Update and FixedUpdate run it on EngineLoop frames.
+/// Nothing here runs a system: content is set before Start, then frames and input go in.
+/// </summary>
+internal sealed class GameFixture : IDisposable
+{
+    public readonly BootFixture Boot;
+    public readonly GameConfigData Config;
+    public readonly UnitData CatData, DogData;
+    public readonly QuestID FirstQuest;
+    public readonly QuestDatabase Quests;
+    /// <summary>The overworld scene's objects, once it is loaded.</summary>
+    public GameObject Scene;
+    public MainOverworld MainOverworld;
+    public SceneController SceneController;
+    public PlayMakerFSM FirstQuestMachine;
+    /// <summary>More of the overworld scene's content (spawners, triggers, quests), built with it.</summary>
+    public readonly List<Action<GameObject>> SceneObjects = new List<Action<GameObject>>();
+    public readonly Vector3 CatSpawn = new Vector3(35f, 35f, 0f), DogSpawn = new Vector3(34f, 35f, 0f);
+    readonly GameObject prefabs;
+    readonly List<UnityGameObjectPoolService.PoolData> pools = new List<UnityGameObjectPoolService.PoolData>();
+    public readonly GameObject UnitPrefab;
+
+    public GameFixture()
+    {
+        Boot = new BootFixture();
+        Config = Boot.Config;
+        prefabs = new GameObject("EditorPrefabs");
+        prefabs.SetActive(false);
+        UnityEngine.Object.DontDestroyOnLoad(prefabs);
+
+        // Pooled prefabs (the pool service's list in the Bootstrap scene).
+        Config.prefabs.unitViewController = Pooled(UnitViewControllerPrefab());
+        UnitPrefab = Pooled(UnitModelPrefab());
+        Config.prefabs.tracker = Pooled(Prefab<TargetTrackerViewController>("Tracker"), true);
+        Config.prefabs.combatText = Pooled(Prefab<CombatTextBehaviour>("CombatText"));
+        Config.prefabs.attackTell = Pooled(Prefab<AttackTell>("AttackTell"));
+        Config.prefabs.worldButton = Pooled(Prefab<WorldUIButtonViewController>("WorldButton"));
+        Config.prefabs.reviveBar = Pooled(Prefab<WorldUIReviveBarViewController>("ReviveBar"));
+        Config.prefabs.healthBar = Pooled(Prefab<WorldUIHealthBarViewController>("HealthBar"));
+        Config.prefabs.playerArrow = Pooled(Prefab<WorldUIPlayerArrrowViewController>("PlayerArrow"));
+        Config.prefabs.reviveCircle = Pooled(Prefab<WorldUIReviveCircleViewController>("ReviveCircle"));
+        Config.prefabs.gold = Pooled(Prefab<Collectible>("Gold", typeof(CircleCollider2D)));
+        Config.prefabs.exp = Pooled(Prefab<Collectible>("Exp", typeof(CircleCollider2D)));
+        Config.prefabs.exp.GetComponent<Collectible>().type = Collectible.CollectibleType.EXP;
+        Config.prefabs.spellViewController = Pooled(Prefab<SpellViewController>("SpellViewController"));
+        Config.prefabs.caveChest = Pooled(Prefab<ChestViewController>("CaveChest"));
+        Pooled(Prefab<WorldUIEmojiViewController>("Emoji"), true);
+        Pooled(Prefab<WorldUIMetaIconViewController>("MetaIcon"), true);
+        Pooled(Prefab<WorldUIQuestObjectiveViewController>("QuestObjective"), true);
+        Config.prefabs.fullscreenImagePanelPrefab = Prefab<FullscreenImagePanel>("FullscreenImagePanel");
+        Config.hitVFXData.prefab = Config.deathVFXData.prefab = Pooled(VFXPrefab("HitVFX"));
+
+        var inventory = InventoryConfig.Instance;
+        inventory.inventoryViewControllerPrefab = Prefab<InventoryViewControllerV2>("Inventory");
+        var bindings = inventory.inventoryViewControllerPrefab.GetComponentInChildren<ButtonBindingsViewController>(true);
+        BootFixture.Set(bindings, "listItemPrefab", Prefab<ButtonBindingsListItem>("BindingsListItem"));
+        bindings.blackBackgroundCanvasGroup.gameObject.AddComponent<Canvas>();
+        inventory.upgradePanelViewControllerPrefab = Prefab<UpgradePanelViewControllerV2>("UpgradePanel");
+
+        var grid = Config.worldGridPresets.mobileWorldGridPreset;
+        grid.rows = grid.columns = 10;
+        grid.cellWidth = grid.cellHeight = 10f;
+
+        // The plugins' settings: the Steam achievements in the order the achievement system indexes them.
+        var plugins = BootFixture.Asset<NativePluginsSettings>("NativePluginsSettings");
+        foreach (string name in new[] { "Kinghood", "DungeonMaster", "FurriendOfThePeople", "PawsTogether", "ArcanePaws", "FashionistaTails", "TheLupusEmpire", "CatventureBegins", "RoyalFur" })
+            plugins.GameServices.SteamAchievements.Add(new SteamAchievement { APIName = "ACH_" + name });
+        Resources.Register(typeof(NativePluginsSettings).Name, plugins);
+
+        CatData = Data("Cat", 50);
+        DogData = Data("Dog", 50);
+        Config.catUnitData = CatData;
+        Config.dogUnitData = DogData;
+        Config.weaponSettings.logicalMeleeWeapon = ScriptableObject.CreateInstance<SimpleMeleeWeaponItemData>();
+        Config.weaponSettings.logicalRangedWeapon = ScriptableObject.CreateInstance<SimpleRangedWeaponItemData>();
+        Config.normalWeaponAttackRange = 1f;
+        Config.normalWeaponChargeRange = 2f;
+        Config.scenes.mainOverworld = Boot.Overworld;
+
+        Quests = Resources.Load<QuestDatabase>("QuestDatabase");
+        FirstQuest = BootFixture.Asset<QuestID>("MainQuest_001");
+        FirstQuest.Guid = FirstQuest.name;
+        FirstQuest.isMainQuest = true;
+        Quests.entries.Add(FirstQuest);
+
+        Boot.SceneContent["Overworld"] = BuildOverworld;
+    }
+
+    /// <summary>A unit's data as the editor makes it, with the pooled model prefab.</summary>
+    public UnitData Data(string name, int health, int attack = 5)
+    {
+        var data = BootFixture.Asset<UnitData>(name);
+        data.health = health;
+        data.mana = 10;
+        data.attack = attack;
+        data.magic = 1;
+        data.moveSpeed = 1f;
+        data.sensorRadius = 5f;
+        data.aggroRadius = 3f;
+        data.hitboxSize = 0.5f;
+        data.moverSize = 0.25f;
+        data.attackRange = 1f;
+        data.prefab = UnitPrefab;
+        return data;
+    }
+
+    void BuildOverworld()
+    {
+        Scene = BootFixture.Child(null, "Overworld");
+        Scene.SetActive(false);
+        MainOverworld = Scene.AddComponent<MainOverworld>();
+        MainOverworld.p1SpawnPoint = BootFixture.Child(Scene, "P1Spawn").transform;
+        MainOverworld.p1SpawnPoint.position = CatSpawn;
+        MainOverworld.p2SpawnPoint = BootFixture.Child(Scene, "P2Spawn").transform;
+        MainOverworld.p2SpawnPoint.position = DogSpawn;
+        MainOverworld.p1UnitData = CatData;
+        MainOverworld.p2UnitData = DogData;
+        MainOverworld.firstMainQuest = FirstQuest;
+        // The scene's controller with its containers; the first quest's machine in the quests'.
+        SceneController = BootFixture.Wired(Scene.AddComponent<SceneController>());
+        BootFixture.Set(SceneController, "sceneData", Boot.Overworld);
+        BootFixture.Set(SceneController, "p1SpawnPoint", MainOverworld.p1SpawnPoint);
+        BootFixture.Set(SceneController, "p2SpawnPoint", MainOverworld.p2SpawnPoint);
+        FirstQuestMachine = Quest(FirstQuest, ("Start", new FsmStateAction[0]));
+        foreach (Action<GameObject> build in SceneObjects) build(Scene);
+        Scene.SetActive(true);
+    }
+
+    /// <summary>
+    /// A quest's controller in the scene's quests container, with its machine as PlayMaker's
+    /// editor makes it: the named states, each with its actions, and the first one to start in.
+    /// </summary>
+    public PlayMakerFSM Quest(QuestID quest, params (string name, FsmStateAction[] actions)[] states)
+    {
+        var questObject = BootFixture.Child(BootFixture.Get<GameObject>(SceneController, "questsContainer"), quest.name);
+        var controller = questObject.AddComponent<QuestController>();
+        controller.questID = quest;
+        controller.fsm = questObject.GetComponent<PlayMakerFSM>();
+        Fsm fsm = controller.fsm.Fsm;
+        var list = BootFixture.Get<List<FsmState>>(fsm, "states");
+        foreach (var (name, actions) in states) list.Add(new FsmState(fsm, name, actions));
+        fsm.StartState = states.Length > 0 ? states[0].name : null;
+        return controller.fsm;
+    }
+
+    /// <summary>
+    /// Boots into the overworld and plays the engine's part of the wake-up: the scene is shown,
+    /// the camera pan ends, the cat's wake clip ends; then the heroes are in the world's input.
+    /// </summary>
+    public GameFixture Start()
+    {
+        GameObject root = Boot.BootstrapObject(true, Boot.Overworld);
+        var bootstrap = root.GetComponent<Bootstrap>();
+        root.GetComponentInChildren<UnityGameObjectPoolService>(true).poolDatas = pools;
+        var gui = bootstrap.guiBasePrefab.GetComponent<GUIBase>();
+        HUDController hud = BootFixture.Wired(gui.hUDController);
+        hud.aiHPBar.gameObject.AddComponent<CanvasGroup>();
+        hud.player1WorldPanel.gameObject.AddComponent<CanvasGroup>();
+        hud.player2WorldPanel.gameObject.AddComponent<CanvasGroup>();
+        gui.panelCollection = BootFixture.Wired(BootFixture.Child(gui.gameObject, "Panels").AddComponent<MasterPanelViewController>());
+        root.SetActive(true);
+        if (!BootFixture.RunUntil(() => BootFixture.Shown("Overworld")))
+            throw new InvalidOperationException("the overworld was not shown: " + string.Join("\n", BootFixture.Exceptions));
+        // The camera pans down to its end height; then the cat's wake clip ends.
+        Transform camera = Com.LuisPedroFonseca.ProCamera2D.ProCamera2D.Instance.GameCamera.transform;
+        BootFixture.RunUntil(() => Mathf.Approximately(camera.localPosition.z, MainOverworld.cameraEndZ));
+        BootFixture.Frame();
+        EngineLoop.Send(Cat.unitViewController.value.model.animationEventHandler.gameObject, "AnimationEvent_OnWakeAnimEnd");
+        if (!BootFixture.RunUntil(() => Contexts.sharedInstance.input.inputState.value == InputState.World, 60))
+            throw new InvalidOperationException("the heroes never woke: " + string.Join("\n", BootFixture.Exceptions));
+        return this;
+    }
+
+    public static GameEntity Cat { get { return Contexts.sharedInstance.game.GetEntityWithPlayerId(0); } }
+    public static GameEntity Dog { get { return Contexts.sharedInstance.game.GetEntityWithPlayerId(1); } }
+
+    // ---- input as a player gives it ----
+
+    /// <summary>Player 0 presses the action's button for a frame, then lets go.</summary>
+    public static void Press(PlayerAction action, int playerId = 0)
+    {
+        Player player = ReInput.players.GetPlayer(playerId);
+        player.SetButton((int)action, true);
+        BootFixture.Frame();
+        player.SetButton((int)action, false);
+        BootFixture.Frame();
+    }
+
+    /// <summary>Player 0 holds the move stick at the direction for the frames, then lets go.</summary>
+    public static void Move(Vector2 direction, int frames, int playerId = 0)
+    {
+        Player player = ReInput.players.GetPlayer(playerId);
+        player.SetAxis((int)PlayerAction.MoveHorizontal, direction.x);
+        player.SetAxis((int)PlayerAction.MoveVertical, direction.y);
+        Frames(frames);
+        player.SetAxis((int)PlayerAction.MoveHorizontal, 0f);
+        player.SetAxis((int)PlayerAction.MoveVertical, 0f);
+    }
+
+    public static void Frames(int n)
+    {
+        for (int i = 0; i < n; i++) BootFixture.Frame();
+    }
+
+    public void Dispose()
+    {
+        Boot.Dispose();
+    }
+
+    // ---- prefabs as the editor holds them ----
+
+    GameObject Pooled(GameObject prefab, bool indexByType = false)
+    {
+        pools.Add(new UnityGameObjectPoolService.PoolData { prefab = prefab, initialSize = 1, indexByType = indexByType });
+        return prefab;
+    }
+
+    /// <summary>A prefab holding the component, each reference it names given an object of its own.</summary>
+    GameObject Prefab<T>(string name, params Type[] besides) where T : Component
+    {
+        GameObject go = BootFixture.Child(prefabs, name);
+        foreach (Type type in besides) go.AddComponent(type);
+        BootFixture.Wired(go.AddComponent<T>());
+        foreach (UnityEngine.UI.ScrollRect scrollRect in go.GetComponentsInChildren<UnityEngine.UI.ScrollRect>(true))
+            scrollRect.content = BootFixture.Child(scrollRect.gameObject, "Content").GetComponent<RectTransform>();
+        return go;
+    }
+
+    GameObject VFXPrefab(string name)
+    {
+        var go = BootFixture.Child(prefabs, name);
+        var vfx = go.AddComponent<VFX>();
+        vfx.animator = go.AddComponent<Animator>();
+        return go;
+    }
+
+    GameObject UnitViewControllerPrefab()
+    {
+        var go = BootFixture.Child(prefabs, "UnitViewController");
+        var view = go.AddComponent<UnitViewController>();
+        view.transform = go.transform;
+        view.rb = go.AddComponent<Rigidbody2D>();
+        view.rbCollider = go.AddComponent<CircleCollider2D>();
+        view.hitbox = BootFixture.Child(go, "Hitbox").AddComponent<CircleCollider2D>();
+        var clickboxContainer = BootFixture.Child(go, "Clickbox");
+        BootFixture.Set(view, "clickboxContainer", clickboxContainer.transform);
+        view.clickbox = clickboxContainer.AddComponent<SphereCollider>();
+        view.collectorBox = BootFixture.Child(go, "Collector").AddComponent<CircleCollider2D>();
+        var combatSensor = BootFixture.Child(go, "CombatSensor");
+        combatSensor.AddComponent<CircleCollider2D>();
+        view.combatSensor = combatSensor.AddComponent<CombatSensor>();
+        view.combatSensor.trigger = combatSensor.AddComponent<GameTrigger>();
+        var aggroSensor = BootFixture.Child(go, "AggroSensor");
+        aggroSensor.AddComponent<CircleCollider2D>();
+        var aggro = aggroSensor.AddComponent<AggroSensor>();
+        BootFixture.Set(aggro, "trigger", aggroSensor.AddComponent<GameTrigger>());
+        BootFixture.Set(view, "aggroSensor", aggro);
+        return go;
+    }
+
+    GameObject UnitModelPrefab()
+    {
+        var go = BootFixture.Child(prefabs, "CommonUnit_Basic");
+        var unit = go.AddComponent<Unit>();
+        unit.container = BootFixture.Child(go, "Container");
+        unit.containerTransform = unit.container.transform;
+        unit.animator = unit.container.AddComponent<Animator>();
+        unit.skin = go.AddComponent<UnitSkin>();
+        unit.bodyRenderers = new[] { unit.container.AddComponent<SpriteRenderer>() };
+        unit.tinter = go.AddComponent<SpriteRendererTinter>();
+        BootFixture.Set(unit.tinter, "renderers", unit.bodyRenderers);
+        unit.animationEventHandler = unit.container.AddComponent<UnitAnimationEventHandler>();
+        unit.frontLaunchPoint = BootFixture.Child(go, "FrontLaunchPoint").transform;
+        unit.backLaunchPoint = BootFixture.Child(go, "BackLaunchPoint").transform;
+        return go;
+    }
+}
