@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using CatQuest.Data;
 using Gardaro.NativePlugins;
 using HutongGames.PlayMaker;
@@ -32,7 +33,7 @@ internal sealed class GameFixture : IDisposable
     public readonly Vector3 CatSpawn = new Vector3(35f, 35f, 0f), DogSpawn = new Vector3(34f, 35f, 0f);
     readonly GameObject prefabs;
     readonly List<UnityGameObjectPoolService.PoolData> pools = new List<UnityGameObjectPoolService.PoolData>();
-    public readonly GameObject UnitPrefab;
+    public readonly GameObject UnitPrefab, SpellVFXPrefab;
 
     public GameFixture()
     {
@@ -58,6 +59,11 @@ internal sealed class GameFixture : IDisposable
         Config.prefabs.exp.GetComponent<Collectible>().type = Collectible.CollectibleType.EXP;
         Config.prefabs.spellViewController = Pooled(Prefab<SpellViewController>("SpellViewController"));
         Config.prefabs.caveChest = Pooled(Prefab<ChestViewController>("CaveChest"));
+        SpellVFXPrefab = Pooled(SpellVFX());
+        Config.prefabs.spikeTrap = Pooled(SpikeTrapPrefab());
+        Config.globalTurretSettings.ruinsTurretSettings.prefab = Pooled(TurretPrefab());
+        Pooled(ProjectileViewControllerPrefab(), true);
+        Pooled(ProjectileViewPrefab(), true);
         Pooled(Prefab<WorldUIEmojiViewController>("Emoji"), true);
         Pooled(Prefab<WorldUIMetaIconViewController>("MetaIcon"), true);
         Pooled(Prefab<WorldUIQuestObjectiveViewController>("QuestObjective"), true);
@@ -138,6 +144,65 @@ internal sealed class GameFixture : IDisposable
         FirstQuestMachine = Quest(FirstQuest, ("Start", new FsmStateAction[0]));
         foreach (Action<GameObject> build in SceneObjects) build(Scene);
         Scene.SetActive(true);
+    }
+
+    /// <summary>
+    /// A spawner as the editor places it in the overworld, added to the loaded scene; its monsters
+    /// once the world grid has activated it and they have their views.
+    /// </summary>
+    public GameEntity[] Spawn(UnitData data, Vector3 position, int count = 1, int level = 1)
+    {
+        var go = BootFixture.Child(Scene, data.name + "Spawner");
+        go.transform.position = position;
+        var spawner = go.AddComponent<UnitSpawner>();
+        spawner.unit = data;
+        spawner.level = level;
+        spawner.count = count;
+        spawner.respawn = false;
+        GameEntity[] monsters = null;
+        BootFixture.RunUntil(() => (monsters = Contexts.sharedInstance.game.GetEntities(GameMatcher.AllOf(GameMatcher.SpawnerRef, GameMatcher.UnitViewController))
+            .Where(m => m.spawnerRef.value.spawner.link == spawner).ToArray()).Length == count, 60);
+        return monsters;
+    }
+
+    /// <summary>A player spell of one instant effect, its effect clip's collider a circle of radius 1.5.</summary>
+    public SpellData Spell(string name, SpellEffectType effectType, int value, int manaCost)
+    {
+        var spell = BootFixture.Asset<SpellData>(name);
+        spell.isPlayerSpell = true;
+        spell.manaCost = manaCost;
+        spell.vfx = BootFixture.Asset<VFXData>(name + "VFX");
+        spell.vfx.prefab = SpellVFXPrefab;
+        spell.instantEffects.Add(new InstantEffect { effectType = effectType, value = value });
+        return spell;
+    }
+
+    // ---- the engine's animator: the editor-made states, entered and played as the engine does ----
+
+    /// <summary>The unit's animator enters the state whose behaviour is T: the behaviour's OnStateEnter.</summary>
+    public static T Enter<T>(GameEntity unit, string state) where T : StateMachineBehaviour
+    {
+        Animator animator = unit.unitViewController.value.model.animator;
+        animator.Play(state);
+        var behaviour = animator.GetBehaviour<T>();
+        behaviour.OnStateEnter(animator, animator.GetCurrentAnimatorStateInfo(0), 0);
+        return behaviour;
+    }
+
+    /// <summary>The state's clip plays to its end (OnStateUpdate at normalized time 1), then the state is left.</summary>
+    public static void PlayToEnd<T>(GameEntity unit) where T : StateMachineBehaviour
+    {
+        Animator animator = unit.unitViewController.value.model.animator;
+        var behaviour = animator.GetBehaviour<T>();
+        animator.Update(1f - animator.GetCurrentAnimatorStateInfo(0).normalizedTime);
+        behaviour.OnStateUpdate(animator, animator.GetCurrentAnimatorStateInfo(0), 0);
+        behaviour.OnStateExit(animator, animator.GetCurrentAnimatorStateInfo(0), 0);
+    }
+
+    /// <summary>An animation event of the unit's current clip, as the engine sends it to the model's event handler.</summary>
+    public static void AnimationEvent(GameEntity unit, string name, params object[] args)
+    {
+        EngineLoop.Send(unit.unitViewController.value.model.animationEventHandler.gameObject, name, args);
     }
 
     /// <summary>
@@ -286,6 +351,64 @@ internal sealed class GameFixture : IDisposable
         unit.animationEventHandler = unit.container.AddComponent<UnitAnimationEventHandler>();
         unit.frontLaunchPoint = BootFixture.Child(go, "FrontLaunchPoint").transform;
         unit.backLaunchPoint = BootFixture.Child(go, "BackLaunchPoint").transform;
+        return go;
+    }
+
+    GameObject SpellVFX()
+    {
+        var go = BootFixture.Child(prefabs, "SpellVFX");
+        var vfx = go.AddComponent<VFX>();
+        vfx.animator = go.AddComponent<Animator>();
+        vfx.animationEventHandler = go.AddComponent<SpellAnimationEventHandler>();
+        var collider = go.AddComponent<CircleCollider2D>();
+        collider.radius = 1.5f;
+        vfx.spellCollider = collider;
+        return go;
+    }
+
+    GameObject SpikeTrapPrefab()
+    {
+        var go = BootFixture.Child(prefabs, "SpikeTrap");
+        var trap = go.AddComponent<SpikeTrapBehaviour>();
+        BootFixture.Set(trap, "collider", go.AddComponent<CircleCollider2D>());
+        BootFixture.Set(trap, "rendererVisibility", go.AddComponent<RendererVisibility>());
+        BootFixture.Set(trap, "animation", go.AddComponent<Animation>());
+        BootFixture.Set(trap, "trap", BootFixture.Child(go, "Trap").AddComponent<SpriteRenderer>());
+        return go;
+    }
+
+    GameObject ProjectileViewControllerPrefab()
+    {
+        var go = BootFixture.Child(prefabs, "ProjectileViewController");
+        var controller = go.AddComponent<ProjectileViewController>();
+        controller.rb = go.AddComponent<Rigidbody2D>();
+        controller.collider = go.AddComponent<CircleCollider2D>();
+        return go;
+    }
+
+    GameObject ProjectileViewPrefab()
+    {
+        var go = BootFixture.Child(prefabs, "ProjectileView");
+        var view = go.AddComponent<ProjectileView>();
+        view.sortingGroup = go.AddComponent<UnityEngine.Rendering.SortingGroup>();
+        view.containerTransform = BootFixture.Child(go, "Container").transform;
+        view.projectileAndTrailTransform = BootFixture.Child(view.containerTransform.gameObject, "ProjectileAndTrail").transform;
+        view.shadowTransform = BootFixture.Child(go, "Shadow").transform;
+        view.projectile = view.projectileAndTrailTransform.gameObject.AddComponent<SpriteRenderer>();
+        view.trailRenderer = view.projectileAndTrailTransform.gameObject.AddComponent<TrailRenderer>();
+        view.skin = go.AddComponent<SkinnedProjectile_Basic>();
+        view.skin.spriteRenderer = view.projectile;
+        return go;
+    }
+
+    GameObject TurretPrefab()
+    {
+        var go = BootFixture.Child(prefabs, "Turret");
+        go.AddComponent<Animator>();
+        var turret = go.AddComponent<TurretViewController>();
+        turret.projectileLaunchPoint = BootFixture.Child(go, "LaunchPoint").transform;
+        turret.sortingGroup = go.AddComponent<UnityEngine.Rendering.SortingGroup>();
+        turret.rendererVisibility = go.AddComponent<RendererVisibility>();
         return go;
     }
 }
