@@ -16,7 +16,7 @@ using UnityEngine;
 /// starts GameSystems whole; Bootstrap's Update and FixedUpdate run it on EngineLoop frames.
 /// Nothing here runs a system: content is set before Start, then frames and input go in.
 /// </summary>
-internal sealed class GameFixture : IDisposable
+internal sealed partial class GameFixture : IDisposable
 {
     public readonly BootFixture Boot;
     public readonly GameConfigData Config;
@@ -288,14 +288,14 @@ internal sealed class GameFixture : IDisposable
 
     // ---- prefabs as the editor holds them ----
 
-    GameObject Pooled(GameObject prefab, bool indexByType = false)
+    public GameObject Pooled(GameObject prefab, bool indexByType = false)
     {
         pools.Add(new UnityGameObjectPoolService.PoolData { prefab = prefab, initialSize = 1, indexByType = indexByType });
         return prefab;
     }
 
     /// <summary>A prefab holding the component, each reference it names given an object of its own.</summary>
-    GameObject Prefab<T>(string name, params Type[] besides) where T : Component
+    public GameObject Prefab<T>(string name, params Type[] besides) where T : Component
     {
         GameObject go = BootFixture.Child(prefabs, name);
         foreach (Type type in besides) go.AddComponent(type);
