@@ -45,6 +45,16 @@ public class UpdateAIStateSystem : IExecuteSystem
 
         var deltaTime = frameworkContext.timeService.value.deltaTime;
 
+        // The decay timer is shared by all monsters and advances once a frame; each interval
+        // that passes decays every monster's threat.
+        var decayThreat = elapsedTime > threatDecayInterval;
+        if (decayThreat)
+        {
+            elapsedTime -= threatDecayInterval;
+        }
+
+        elapsedTime += deltaTime;
+
         // check threat table
         foreach (var e in group)
         {
@@ -54,16 +64,11 @@ public class UpdateAIStateSystem : IExecuteSystem
             // read.
             var sensor = Contexts.sharedInstance.combat.GetEntityWithSensor(e).sensor;
 
-            // The elapsed timer is shared by all monsters, so each decay step hits only the first
-            // monster handled after the interval passes.
-            if (elapsedTime > threatDecayInterval)
+            if (decayThreat)
             {
                 _.p1threat = Mathf.Max(_.p1threat - threatDecay, 0);
                 _.p2threat = Mathf.Max(_.p2threat - threatDecay, 0);
-                elapsedTime -= threatDecayInterval;
             }
-
-            elapsedTime += deltaTime;
 
             // A killed player's threat is reset to zero so it cannot keep a monster's attention.
             _.p1threat = player1.isKilled ? 0 : _.p1threat;

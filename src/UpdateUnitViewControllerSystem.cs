@@ -9,10 +9,12 @@ using UnityEngine;
 /// </summary>
 public class UpdateUnitViewControllerSystem : IExecuteSystem
 {
+    readonly GameContext gameContext;
     readonly IGroup<GameEntity> group;
 
     public UpdateUnitViewControllerSystem(Contexts contexts)
     {
+        gameContext = contexts.game;
         group = contexts.game.GetGroup(GameMatcher.AllOf(GameMatcher.UnitViewController, GameMatcher.Active));
     }
 
@@ -38,6 +40,14 @@ public class UpdateUnitViewControllerSystem : IExecuteSystem
             Vector3 scale = vc.model.transform.localScale;
             scale.x = Mathf.Abs(scale.x) * (e.wasFacingRight ? -1f : 1f);
             vc.model.transform.localScale = scale;
+
+            // A hero is on water where the footstep splashes: in the overworld, outside the Land
+            // layer.
+            if (e.hasPlayerId)
+            {
+                gameContext.UpdateUnitWaterWalkingSpeed(e, ScriptingUtils.GetCurrentSceneType() == SceneType.Overworld &&
+                    !Physics2D.OverlapPoint(e.position.value, Constants.LayerMask.Land));
+            }
 
             UnitFlags flags = e.unitFlags.value;
             vc.SetAnimatorBool(Constants.AnimatorHash.IsRunningParam, e.isMoving);

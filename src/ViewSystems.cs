@@ -15,13 +15,13 @@ public sealed class ViewSystems : Feature
         // Unit views are created in UnitSystems, where the same frame's activation and teleport
         // need them, so UnitViewSystems is not added here.
         Add(new UpdateUnitViewControllerSystem(contexts));
+        Add(new HitStopSystem(contexts));
         Add(new ProjectileViewSystems(contexts));
 
         Add(new CreateAttackTellSystem(contexts));
         Add(new UpdateAttackTellProgress(contexts));
 
         Add(new CreateHitVFXSystem(contexts));
-        Add(new CreateDeathVFXSystem(contexts));
         Add(new CreateSpellVFXSystem(contexts));
         Add(new UpdateSpellViewControllerSystem(contexts));
         Add(new VFXSystem(contexts));
