@@ -72,7 +72,7 @@ internal sealed class BootFixture : IDisposable
             Resources.Register(database.GetType().Name, database);
         Transition = Asset<CameraTransitionData>("FadeTransition");
         Transition.duration = 0.25f;
-        Overworld = Scene("Overworld");
+        Overworld = Scene("MainOverworld");
         Intro = Scene("Intro");
     }
 

@@ -48,6 +48,9 @@ internal sealed partial class GameFixture : IDisposable
         UnitPrefab = Pooled(UnitModelPrefab());
         Config.prefabs.tracker = Pooled(Prefab<TargetTrackerViewController>("Tracker"), true);
         Config.prefabs.combatText = Pooled(Prefab<CombatTextBehaviour>("CombatText"));
+        // The damage numbers' animations (the config names them by their abstract base, so WithAssets left them out).
+        Config.damageTextAnimation = Config.strongDamageTextAnimation = Config.weakDamageTextAnimation = Config.shieldedDamageTextAnimation = BootFixture.Asset<DamageTextAnimation>("DamageText");
+        Config.damageTakenTextAnimation = BootFixture.Asset<DamageTakenTextAnimation>("DamageTakenText");
         Config.prefabs.attackTell = Pooled(Prefab<AttackTell>("AttackTell"));
         Config.prefabs.worldButton = Pooled(Prefab<WorldUIButtonViewController>("WorldButton"));
         Config.prefabs.reviveBar = Pooled(Prefab<WorldUIReviveBarViewController>("ReviveBar"));
@@ -103,13 +106,13 @@ internal sealed partial class GameFixture : IDisposable
         FirstQuest.isMainQuest = true;
         Quests.entries.Add(FirstQuest);
 
-        Boot.SceneContent["Overworld"] = BuildOverworld;
+        Boot.SceneContent["MainOverworld"] = BuildOverworld;
     }
 
     /// <summary>A unit's data as the editor makes it, with the pooled model prefab.</summary>
     public UnitData Data(string name, int health, int attack = 5)
     {
-        var data = BootFixture.Asset<UnitData>(name);
+        var data = BootFixture.WithAssets(BootFixture.Asset<UnitData>(name));
         data.health = health;
         data.mana = 10;
         data.attack = attack;
@@ -160,7 +163,7 @@ internal sealed partial class GameFixture : IDisposable
         spawner.count = count;
         spawner.respawn = false;
         GameEntity[] monsters = null;
-        BootFixture.RunUntil(() => (monsters = Contexts.sharedInstance.game.GetEntities(GameMatcher.AllOf(GameMatcher.SpawnerRef, GameMatcher.UnitViewController))
+        BootFixture.RunUntil(() => (monsters = Contexts.sharedInstance.game.GetEntities(GameMatcher.AllOf(GameMatcher.SpawnerRef, GameMatcher.UnitViewController, GameMatcher.Active))
             .Where(m => m.spawnerRef.value.spawner.link == spawner).ToArray()).Length == count, 60);
         return monsters;
     }
@@ -238,7 +241,7 @@ internal sealed partial class GameFixture : IDisposable
         hud.player2WorldPanel.gameObject.AddComponent<CanvasGroup>();
         gui.panelCollection = BootFixture.Wired(BootFixture.Child(gui.gameObject, "Panels").AddComponent<MasterPanelViewController>());
         root.SetActive(true);
-        if (!BootFixture.RunUntil(() => BootFixture.Shown("Overworld")))
+        if (!BootFixture.RunUntil(() => BootFixture.Shown("MainOverworld")))
             throw new InvalidOperationException("the overworld was not shown: " + string.Join("\n", BootFixture.Exceptions));
         // The camera pans down to its end height; then the cat's wake clip ends.
         Transform camera = Com.LuisPedroFonseca.ProCamera2D.ProCamera2D.Instance.GameCamera.transform;
@@ -283,6 +286,8 @@ internal sealed partial class GameFixture : IDisposable
 
     public void Dispose()
     {
+        // The game's systems end as on the way back to the title: the achievement system's listener is static.
+        if (Bootstrap.gameSystems != null && Bootstrap.AreGameSystemsStarted()) Bootstrap.StopGameSystems();
         Boot.Dispose();
     }
 

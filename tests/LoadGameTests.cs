@@ -34,7 +34,7 @@ public class LoadGameTests
         var savedGame = Contexts.sharedInstance.gameState.savedGame.value;
         Assert.Equal(Constants.Paths.SavedGame3, savedGame.path);
         Assert.Equal(9, savedGame.level);
-        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Overworld")));
+        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("MainOverworld")));
         Assert.False(SceneManager.GetSceneByName("Intro").IsValid());
         Assert.Empty(BootFixture.Exceptions);
     }
@@ -64,7 +64,7 @@ public class LoadGameTests
         BootFixture.Press(PlayerAction.Select);
 
         Assert.Equal(3, Contexts.sharedInstance.gameState.savedGame.value.level);
-        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Overworld")));
+        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("MainOverworld")));
         Assert.Empty(BootFixture.Exceptions);
     }
 

@@ -43,7 +43,7 @@ public class NewGameTests
         EngineLoop.SetMouseButton(0, true);
         BootFixture.Frame();
         EngineLoop.SetMouseButton(0, false);
-        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Overworld")));
+        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("MainOverworld")));
 
         // The overworld starts the game from this new save (MainOverworld; its scene and the
         // in-game GUI it starts are editor-made).
