@@ -7,7 +7,7 @@ using Rewired;
 using DG.Tweening;
 
 /// <summary>
-/// Shows a keyboard, mouse or gamepad glyph for one Rewired action, hiding both hints on console
+/// Shows a keyboard, mouse or gamepad glyph for one Rewired action, hiding both hints on touch
 /// input or when disabled.
 /// </summary>
 public class ButtonHint : MonoBehaviour
@@ -96,7 +96,7 @@ public class ButtonHint : MonoBehaviour
     var inputContext = Contexts.sharedInstance.input;
     var configContext = Contexts.sharedInstance.config;
 
-    if (inputContext.inputSystemType.value == InputSystemType.Console ||
+    if (inputContext.inputSystemType.value == InputSystemType.Touch ||
         configContext.gameConfig.value.disableButtonHints ||
         isHidden) 
     {
@@ -135,7 +135,7 @@ public class ButtonHint : MonoBehaviour
     var inputContext = Contexts.sharedInstance.input;
     var configContext = Contexts.sharedInstance.config;
 
-    if (inputContext.inputSystemType.value == InputSystemType.Console ||
+    if (inputContext.inputSystemType.value == InputSystemType.Touch ||
         configContext.gameConfig.value.disableButtonHints ||
         isHidden)
     {

@@ -33,6 +33,9 @@ static class Program
         config.panelSystemData.loadingIconExpansionDuration = 0.5f;
         config.panelSystemData.loadingIconUpScale = 1.2f;
 
+        // The controller glyphs in a Resources folder (blank art), which the button hints read.
+        Resources.Register(typeof(ControllerGlyphs).Name, Asset<ControllerGlyphs>("ControllerGlyphs"));
+
         var firstScene = Asset<SceneData>("TitleSceneData");
         firstScene.sceneName = "Title";
         config.scenes.title = firstScene;
@@ -164,8 +167,17 @@ static class Program
         hud.canvasGroup = hud.gameObject.AddComponent<CanvasGroup>();
         hud.inventoryButton = Component<Button>(Child(hud.gameObject, "InventoryButton"));
         var hint = Component<ButtonHint>(Child(hud.inventoryButton.gameObject, "ButtonHint"));
-        Set(hint, "pcHint", Component<ButtonHintPC>(Child(hint.gameObject, "PC")));
-        Set(hint, "gamepadHint", Component<ButtonHintGamepad>(Child(hint.gameObject, "Gamepad")));
+        // The key hint: a key cap image with its label, and its static animation.
+        var pcHint = Child(hint.gameObject, "PC");
+        pcHint.AddComponent<RectTransform>();
+        var pc = Component<ButtonHintPC>(pcHint);
+        Set(pc, "animator", pcHint.AddComponent<StaticAnimation>());
+        pc.image = pcHint.AddComponent<Image>();
+        pc.textMesh = Component<TMPro.TextMeshProUGUI>(Child(pcHint, "Label"));
+        Set(hint, "pcHint", pc);
+        var gamepad = Component<ButtonHintGamepad>(Child(hint.gameObject, "Gamepad"));
+        gamepad.image = gamepad.gameObject.AddComponent<Image>();
+        Set(hint, "gamepadHint", gamepad);
         var skillUI = Component<SkillUI>(Child(hud.gameObject, "SkillUI"));
         Set(skillUI, "overlayCanvas", Child(skillUI.gameObject, "Overlay").AddComponent<CanvasGroup>());
         Set(skillUI, "backgroundCanvas", Child(skillUI.gameObject, "Background").AddComponent<CanvasGroup>());

@@ -66,10 +66,8 @@ static class RewiredInputManagerPrefab
         Keys(ui, Actions.UISpell2, "Alpha2");
         Keys(ui, Actions.UISpell3, "Alpha3");
         Keys(ui, Actions.UISpell4, "Alpha4");
-        // The mouse: the left button attacks and the right one rolls; the UI map is empty.
-        var mouseWorld = Map(data, ControllerType.Mouse, 1);
-        mouseWorld.bindings.Add(new ElementAssignment(0, Actions.Attack, Pole.Positive));
-        mouseWorld.bindings.Add(new ElementAssignment(1, Actions.Roll, Pole.Positive));
+        // The mouse: the left button attacks; the UI map is empty.
+        Map(data, ControllerType.Mouse, 1).bindings.Add(new ElementAssignment(0, Actions.Attack, Pole.Positive));
         Map(data, ControllerType.Mouse, 2);
         data.playersWithKeyboardAndMouse.Add(0);
 

@@ -57,6 +57,7 @@ internal sealed class BootFixture : IDisposable
         I2.Loc.LocalizationManager.Sources.Add(Languages);
         I2.Loc.LocalizationManager.CurrentLanguage = "English";
         Resources.Register("InventoryConfig", WithAssets(ScriptableObject.CreateInstance<InventoryConfig>()));
+        Resources.Register("ControllerGlyphs", ScriptableObject.CreateInstance<ControllerGlyphs>());
         var graphics = Asset<GraphicsSettingsPreset>("ConsoleGraphicsSettings");
         var cameraPreset = Asset<CameraPreset>("ConsoleCameraPreset");
         // The game config with every asset it names (sounds, presets and the like) given, blank.
@@ -310,8 +311,8 @@ internal sealed class BootFixture : IDisposable
         hud.canvasGroup = hud.gameObject.AddComponent<CanvasGroup>();
         hud.inventoryButton = Child(hud.gameObject, "InventoryButton").AddComponent<Button>();
         var hint = Child(hud.inventoryButton.gameObject, "ButtonHint").AddComponent<ButtonHint>();
-        Set(hint, "pcHint", Child(hint.gameObject, "PC").AddComponent<ButtonHintPC>());
-        Set(hint, "gamepadHint", Child(hint.gameObject, "Gamepad").AddComponent<ButtonHintGamepad>());
+        Set(hint, "pcHint", Wired(Child(hint.gameObject, "PC").AddComponent<ButtonHintPC>()));
+        Set(hint, "gamepadHint", Wired(Child(hint.gameObject, "Gamepad").AddComponent<ButtonHintGamepad>()));
         var skillUI = Child(hud.gameObject, "SkillUI").AddComponent<SkillUI>();
         Set(skillUI, "overlayCanvas", Child(skillUI.gameObject, "Overlay").AddComponent<CanvasGroup>());
         Set(skillUI, "backgroundCanvas", Child(skillUI.gameObject, "Background").AddComponent<CanvasGroup>());

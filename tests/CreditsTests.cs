@@ -19,10 +19,12 @@ public class CreditsTests
         var contexts = Contexts.sharedInstance;
         contexts.config.SetPlatform(Platform.Windows);
         contexts.input.SetInputSystemType(InputSystemType.Console);
+        contexts.config.SetGameConfig(ScriptableObject.CreateInstance<GameConfigData>());
         var guiBase = new GameObject("GUIBase");
         guiBase.SetActive(false);
         contexts.gUI.SetGUIBase(guiBase.AddComponent<GUIBase>());
         Resources.Register(nameof(InventoryConfig), ScriptableObject.CreateInstance<InventoryConfig>());
+        Resources.Register(nameof(CatQuest.Data.ControllerGlyphs), ScriptableObject.CreateInstance<CatQuest.Data.ControllerGlyphs>());
 
         // The credits panel as the title scene holds it: the scrolling content and a back button.
         var panel = new GameObject("Credits");
@@ -41,8 +43,8 @@ public class CreditsTests
         backItem.overrideTextColors = true;
         Set(backItem, "menuItemText", back.AddComponent<TextMeshProUGUI>());
         var hint = back.AddComponent<ButtonHint>();
-        Set(hint, "pcHint", new GameObject("PC").AddComponent<ButtonHintPC>());
-        Set(hint, "gamepadHint", new GameObject("Pad").AddComponent<ButtonHintGamepad>());
+        Set(hint, "pcHint", BootFixture.Wired(BootFixture.Child(back, "PC").AddComponent<ButtonHintPC>()));
+        Set(hint, "gamepadHint", BootFixture.Wired(BootFixture.Child(back, "Pad").AddComponent<ButtonHintGamepad>()));
         Set(backButton, "menuItem", backItem);
         Set(backButton, "buttonHint", hint);
         Set(credits, "contentViewController", content);

@@ -131,6 +131,14 @@ namespace Rewired
         internal void Reset(bool hasKeyboardAndMouse)
         {
             inputEventDelegates.Clear();
+            ReleaseAll();
+            isPlaying = id == 0;
+            controllers.Reset(hasKeyboardAndMouse);
+        }
+
+        /// <summary>Nothing pressed, moved or used (as the engine's input is cleared).</summary>
+        internal void ReleaseAll()
+        {
             axes.Clear();
             hookPresses.Clear();
             devicePresses.Clear();
@@ -138,8 +146,6 @@ namespace Rewired
             current.Clear();
             previous.Clear();
             lastActiveController = null;
-            isPlaying = id == 0;
-            controllers.Reset(hasKeyboardAndMouse);
         }
 
         public void AddInputEventDelegate(Action<InputActionEventData> callback, UpdateLoopType updateLoop, InputActionEventType eventType)

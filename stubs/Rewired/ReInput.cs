@@ -37,6 +37,16 @@ namespace Rewired
 
         public static bool isReady { get { return true; } }
 
+        static ReInput()
+        {
+            // The device state goes with the engine's input state (EngineLoop.Reset).
+            Input.Cleared += () =>
+            {
+                lastActiveController = null;
+                foreach (Player p in AllPlayersList()) p.ReleaseAll();
+            };
+        }
+
         // Raised only when a test plugs a joystick in or out (ConnectJoystick, DisconnectJoystick).
         public static event Action<ControllerStatusChangedEventArgs> ControllerConnectedEvent;
         public static event Action<ControllerStatusChangedEventArgs> ControllerDisconnectedEvent;

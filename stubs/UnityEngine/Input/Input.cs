@@ -51,8 +51,12 @@ namespace UnityEngine
         /// <summary>A press counts as "down" for the frame it was given before.</summary>
         internal static void EndFrame() { down.Clear(); }
 
+        /// <summary>Raised as the input state is cleared, for the Rewired stand-in's device state.</summary>
+        internal static event System.Action Cleared;
+
         internal static void Clear()
         {
+            Cleared?.Invoke();
             held.Clear();
             EndFrame();
             axes.Clear();
