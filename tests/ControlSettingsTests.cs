@@ -1,0 +1,148 @@
+using System.Linq;
+using Rewired;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The control settings of the inventory's Options, in the overworld as GameSystems runs it:
+/// button bindings (Rewired's maps and input mapper) and rumble (a pad's motors).
+/// </summary>
+public class ControlSettingsTests
+{
+    [Fact]
+    public void ARebindingFromTheOptionsTakesTheNewKeyReplacesAConflictWorksInTheWorldAndDefaultsPutsTheOldKeysBack()
+    {
+        using var game = Overworld();
+        SettingsMenuViewController settings = OpenOptions();
+        var bindings = OpenBindings(settings);
+        var rows = BootFixture.Get<ButtonBindingsListItem[]>(bindings, "listItems");
+        Assert.Equal(new[] { "K", "TAB", "E" }, new[] { Shown(rows[1]), Shown(rows[2]), Shown(rows[13]) });
+
+        // ROLL, then F: the row shows F and K no longer rolls.
+        Click(BootFixture.Get<Button>(rows[1], "button"));
+        Key(KeyCode.F);
+        Assert.Equal("F", Shown(rows[1]));
+        ControllerMap keyboard = ReInput.players.GetPlayer(0).controllers.maps.GetMap(ControllerType.Keyboard, 0, "World", "Default");
+        Assert.DoesNotContain(keyboard.AllMaps, m => m.keyCode == KeyCode.K);
+
+        // SWAP, then E (Interact's key): the game's conflict handling replaces Interact's binding,
+        // which keeps Return.
+        Click(BootFixture.Get<Button>(rows[2], "button"));
+        Key(KeyCode.E);
+        Assert.Equal(new[] { "E", "ENT" }, new[] { Shown(rows[2]), Shown(rows[13]) });
+        Assert.Equal(new[] { RewiredConsts.Action.Swap_Character }, keyboard.AllMaps.Where(m => m.keyCode == KeyCode.E).Select(m => m.actionId));
+
+        // Cancel returns to the settings list; the inventory closes, and F rolls in the world.
+        GameFixture.Press(PlayerAction.Back);
+        Assert.True(BootFixture.RunUntil(() => settings.willHandleInput, 60));
+        CloseInventory();
+        EngineLoop.SetKey(KeyCode.F, true);
+        GameFixture.Frames(2);
+        Assert.True(GameFixture.Cat.hasRollCommand);
+        EngineLoop.SetKey(KeyCode.F, false);
+
+        // Back in the bindings, DEFAULTS puts the keys back.
+        OpenBindings(OpenOptions());
+        Click(BootFixture.Get<Button>(rows[7], "button"));
+        Assert.Equal(new[] { "K", "TAB", "E" }, new[] { Shown(rows[1]), Shown(rows[2]), Shown(rows[13]) });
+        Assert.Empty(BootFixture.Exceptions);
+    }
+
+    [Fact]
+    public void AHitRunsTheHittersPadMotorsAtTheLightRumbleForItsDurationAndNotOnceRumbleIsOffInTheOptions()
+    {
+        using var game = Overworld();
+        // A pad plugged in: the controller manager gives it to player one.
+        Joystick pad = ReInput.ConnectJoystick("Pad");
+        try
+        {
+            game.Spawn(game.Data("Slime", 30, 1), game.CatSpawn + Vector3.right * 0.6f);
+            Swing();
+            Assert.Equal((0.1f, 0.1f), (pad.GetVibration(0), pad.GetVibration(1)));
+            GameFixture.Frames(6);
+            Assert.Equal(0f, pad.GetVibration(0));
+
+            // Rumble off (a click on the toggle's right arrow), then the same hit.
+            Click(BootFixture.Get<Button>(BootFixture.Get<ToggleMenuItem>(OpenOptions(), "rumbleToggle"), "positiveButton"));
+            CloseInventory();
+            Swing();
+            Assert.Equal((0f, 0f), (pad.GetVibration(0), pad.GetVibration(1)));
+            Assert.Empty(BootFixture.Exceptions);
+        }
+        finally
+        {
+            ReInput.DisconnectJoystick(pad);
+        }
+    }
+
+    /// <summary>The overworld, with the inventory prefab's page indicators as images and each spell ring's four slots.</summary>
+    static GameFixture Overworld()
+    {
+        var game = new GameFixture();
+        GameObject prefab = InventoryConfig.Instance.inventoryViewControllerPrefab;
+        foreach (var pager in prefab.GetComponentsInChildren<PagerViewController>(true))
+            BootFixture.Get<GameObject>(pager, "pageIndicatorPrefab").AddComponent<Image>();
+        foreach (var ring in prefab.GetComponentsInChildren<CharacterSpellSlotsViewController>(true))
+            BootFixture.Set(ring, "slots", Enumerable.Range(0, 4).Select(i => BootFixture.Wired(BootFixture.Child(ring.gameObject, "Slot" + i).AddComponent<SpellSlot>())).ToArray());
+        return game.Start();
+    }
+
+    /// <summary>The cat presses Attack, its clip's swing event comes, and the hit resolves.</summary>
+    static void Swing()
+    {
+        GameFixture.Press(PlayerAction.Attack);
+        GameFixture.AnimationEvent(GameFixture.Cat, "OnWeaponSwing", 1);
+        BootFixture.Frame();
+    }
+
+    /// <summary>Escape in the world (Pause): the inventory opens on its Options tab.</summary>
+    static SettingsMenuViewController OpenOptions()
+    {
+        Key(KeyCode.Escape);
+        var inventory = Contexts.sharedInstance.gUI.gUIBase.value.inventoryViewController;
+        var settings = BootFixture.Get<SettingsMenuViewController>(inventory, "settingsMenuViewController");
+        Assert.True(BootFixture.RunUntil(() => settings.willHandleInput && Contexts.sharedInstance.input.inputState.value == InputState.UI, 60));
+        return settings;
+    }
+
+    static void CloseInventory()
+    {
+        GameFixture.Press(PlayerAction.Back);
+        Assert.True(BootFixture.RunUntil(() => Contexts.sharedInstance.input.inputState.value == InputState.World, 60));
+    }
+
+    /// <summary>A click on "button bindings": the bindings screen, once it has faded in.</summary>
+    static ButtonBindingsViewController OpenBindings(SettingsMenuViewController settings)
+    {
+        Click(BootFixture.Get<Button>(BootFixture.Get<TextMenuItem>(settings, "buttonBindings"), "menuItemButton"));
+        GameFixture.Frames(20);
+        return BootFixture.Get<ButtonBindingsViewController>(settings, "buttonBindingsController");
+    }
+
+    /// <summary>A key pressed for a frame, then let go, and a few frames.</summary>
+    static void Key(KeyCode key)
+    {
+        EngineLoop.SetKey(key, true);
+        BootFixture.Frame();
+        EngineLoop.SetKey(key, false);
+        GameFixture.Frames(3);
+    }
+
+    /// <summary>A left click on the button, as the engine's event system sends it, and a few frames.</summary>
+    static void Click(Component button)
+    {
+        var data = new PointerEventData(null) { button = PointerEventData.InputButton.Left };
+        foreach (var h in button.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
+        foreach (var h in button.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
+        foreach (var h in button.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
+        GameFixture.Frames(3);
+    }
+
+    /// <summary>The key the row's hint shows.</summary>
+    static string Shown(ButtonBindingsListItem row)
+    {
+        return BootFixture.Get<ButtonHintPC>(BootFixture.Get<ButtonHint>(row, "buttonHint"), "pcHint").textMesh.text;
+    }
+}
