@@ -45,9 +45,11 @@ namespace Rewired
         internal void Update()
         {
             ControllerMap map = context.controllerMap;
-            KeyCode key = map.controllerType == ControllerType.Keyboard ? Input.DownKeys.FirstOrDefault(k => k < KeyCode.Mouse0) : KeyCode.None;
-            int button = map.controllerType == ControllerType.Mouse ? Enumerable.Range(0, 7).FirstOrDefault(b => Input.GetMouseButtonDown(b)) : 0;
-            if (key == KeyCode.None && (map.controllerType != ControllerType.Mouse || !Input.GetMouseButtonDown(button))) return;
+            KeyCode key = KeyCode.None;
+            int button = -1;
+            if (map.controllerType == ControllerType.Keyboard) key = Input.DownKeys.FirstOrDefault(k => k < KeyCode.Mouse0);
+            if (map.controllerType == ControllerType.Mouse) button = Enumerable.Range(0, 7).FirstOrDefault(b => Input.GetMouseButtonDown(b), -1);
+            if (key == KeyCode.None && button < 0) return;
 
             Pole pole = context.actionRange == AxisRange.Negative ? Pole.Negative : Pole.Positive;
             ElementAssignment assignment = key != KeyCode.None
