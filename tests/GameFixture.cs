@@ -54,6 +54,8 @@ internal sealed partial class GameFixture : IDisposable
         Config.prefabs.healthBar = Pooled(Prefab<WorldUIHealthBarViewController>("HealthBar"));
         Config.prefabs.playerArrow = Pooled(Prefab<WorldUIPlayerArrrowViewController>("PlayerArrow"));
         Config.prefabs.reviveCircle = Pooled(Prefab<WorldUIReviveCircleViewController>("ReviveCircle"));
+        foreach (string clip in new[] { "reviveCircleIn", "reviveCircleOut" })
+            BootFixture.Set(Config.prefabs.reviveCircle.GetComponent<WorldUIReviveCircleViewController>(), clip, new AnimationClip { name = clip });
         Config.prefabs.gold = Pooled(Prefab<Collectible>("Gold", typeof(CircleCollider2D)));
         Config.prefabs.exp = Pooled(Prefab<Collectible>("Exp", typeof(CircleCollider2D)));
         Config.prefabs.exp.GetComponent<Collectible>().type = Collectible.CollectibleType.EXP;
@@ -68,7 +70,19 @@ internal sealed partial class GameFixture : IDisposable
         Pooled(Prefab<WorldUIMetaIconViewController>("MetaIcon"), true);
         Pooled(Prefab<WorldUIQuestObjectiveViewController>("QuestObjective"), true);
         Config.prefabs.fullscreenImagePanelPrefab = Prefab<FullscreenImagePanel>("FullscreenImagePanel");
-        Config.hitVFXData.prefab = Config.deathVFXData.prefab = Pooled(VFXPrefab("HitVFX"));
+        // The config's effects (hit, death, heal, level-up and the like) share one blank effect
+        // prefab; its combat texts' animations are of the kinds the editor holds.
+        GameObject vfxPrefab = Pooled(VFXPrefab("HitVFX"));
+        Config.damageTakenTextAnimation = BootFixture.Asset<DamageTakenTextAnimation>("DamageTaken");
+        Config.noManaTextAnimation = BootFixture.Asset<NoManaTextAnimation>("NoMana");
+        foreach (var field in typeof(GameConfigData).GetFields())
+            if (field.GetValue(Config) is VFXData vfx) vfx.prefab = vfxPrefab;
+            else if (field.FieldType == typeof(CombatTextAnimation))
+            {
+                var text = (CombatTextAnimation)field.GetValue(Config) ?? BootFixture.Asset<DamageTextAnimation>(field.Name);
+                text.duration = 0.5f;
+                field.SetValue(Config, text);
+            }
 
         var inventory = InventoryConfig.Instance;
         inventory.inventoryViewControllerPrefab = Prefab<InventoryViewControllerV2>("Inventory");
@@ -109,7 +123,7 @@ internal sealed partial class GameFixture : IDisposable
     /// <summary>A unit's data as the editor makes it, with the pooled model prefab.</summary>
     public UnitData Data(string name, int health, int attack = 5)
     {
-        var data = BootFixture.Asset<UnitData>(name);
+        var data = BootFixture.WithAssets(BootFixture.Asset<UnitData>(name));
         data.health = health;
         data.mana = 10;
         data.attack = attack;
@@ -160,7 +174,7 @@ internal sealed partial class GameFixture : IDisposable
         spawner.count = count;
         spawner.respawn = false;
         GameEntity[] monsters = null;
-        BootFixture.RunUntil(() => (monsters = Contexts.sharedInstance.game.GetEntities(GameMatcher.AllOf(GameMatcher.SpawnerRef, GameMatcher.UnitViewController))
+        BootFixture.RunUntil(() => (monsters = Contexts.sharedInstance.game.GetEntities(GameMatcher.AllOf(GameMatcher.SpawnerRef, GameMatcher.UnitViewController, GameMatcher.Active))
             .Where(m => m.spawnerRef.value.spawner.link == spawner).ToArray()).Length == count, 60);
         return monsters;
     }
@@ -237,6 +251,7 @@ internal sealed partial class GameFixture : IDisposable
         hud.player1WorldPanel.gameObject.AddComponent<CanvasGroup>();
         hud.player2WorldPanel.gameObject.AddComponent<CanvasGroup>();
         gui.panelCollection = BootFixture.Wired(BootFixture.Child(gui.gameObject, "Panels").AddComponent<MasterPanelViewController>());
+        gui.panelCollection.blackMask.gameObject.AddComponent<Canvas>();
         root.SetActive(true);
         if (!BootFixture.RunUntil(() => BootFixture.Shown("Overworld")))
             throw new InvalidOperationException("the overworld was not shown: " + string.Join("\n", BootFixture.Exceptions));
