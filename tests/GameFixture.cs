@@ -246,6 +246,7 @@ internal sealed partial class GameFixture : IDisposable
         var bootstrap = root.GetComponent<Bootstrap>();
         root.GetComponentInChildren<UnityGameObjectPoolService>(true).poolDatas = pools;
         var gui = bootstrap.guiBasePrefab.GetComponent<GUIBase>();
+        gui.mainCanvas.worldCamera = BootFixture.Get<Camera>(gui, "camera");
         HUDController hud = BootFixture.Wired(gui.hUDController);
         hud.aiHPBar.gameObject.AddComponent<CanvasGroup>();
         hud.player1WorldPanel.gameObject.AddComponent<CanvasGroup>();
@@ -298,6 +299,9 @@ internal sealed partial class GameFixture : IDisposable
 
     public void Dispose()
     {
+        // The engine unloads the scene as the game ends: MainOverworld stops the game systems.
+        if (Scene != null) UnityEngine.Object.Destroy(Scene);
+        BootFixture.Frame();
         Boot.Dispose();
     }
 

@@ -3,80 +3,48 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The view side of a hit as the view and event systems show it: a pooled hit effect at the
-/// target, a floating damage number, and the HUD's health bar.
+/// The view side of a hit as the game shows it: a pooled hit effect at the target, a floating
+/// damage number, and the HUD's health bar.
 /// </summary>
 public class HitEffectsTests
 {
     [Fact]
-    public void AHitShowsAPooledHitEffectAndTheDamageNumberUntilTheirAnimationsEnd()
+    public void ASwingShowsAPooledHitEffectAtTheMonsterAndTheDamageNumberUntilTheirAnimationsEnd()
     {
-        using (var world = new Overworld())
-        {
-            GameEntity player = world.Player(0, new Vector3(35f, 35f, 0f));
-            world.Player(1, new Vector3(34f, 35f, 0f));
-            GameEntity monster = world.contexts.game.CreateMonster(world.Data(100), 1, new Vector3(35.8f, 35f, 0f), Vector2.left, 0f);
-            world.Frames(3);
+        using var game = new GameFixture().Start();
+        GameEntity monster = game.Spawn(game.Data("Slime", 30, 2), game.CatSpawn + new Vector3(0.8f, 0f, 0f)).Single();
 
-            world.contexts.combat.CreateAttack(player, 1);
-            world.Frame();
+        GameFixture.AnimationEvent(GameFixture.Cat, "OnWeaponSwing", 1);
+        BootFixture.Frame();
 
-            int damage = 100 - monster.health.value;
-            Assert.True(damage > 0);
-            VFX hit = Object.FindObjectsOfType<VFX>().Single(v => v.gameObject.activeSelf);
-            Assert.Equal(monster.view.transform.position, hit.transform.position);
-            Assert.True(hit.animator.enabled);
-            CombatTextBehaviour text = Object.FindObjectsOfType<CombatTextBehaviour>().Single(t => t.gameObject.activeSelf);
-            Assert.Equal(damage.ToString(), text.textMesh.text);
-            Assert.Empty(world.contexts.game.GetEntities(GameMatcher.VFX));
+        Assert.Equal(25, monster.health.value);
+        VFX hit = Object.FindObjectsOfType<VFX>().Single();
+        Assert.Equal(monster.view.transform.position, hit.transform.position);
+        Assert.Equal(new[] { "5" }, GameFixture.CombatTexts());
+        Assert.Empty(Contexts.sharedInstance.game.GetEntities(GameMatcher.VFX));
 
-            // The engine leaves the effect's active state; the text's tween runs out.
-            hit.animator.GetBehaviour<VFXActiveAnimatorStateBehaviour>().OnStateExit(hit.animator, default(AnimatorStateInfo), 0);
-            Assert.False(hit.gameObject.activeSelf);
-            world.Frames(60);
-            Assert.False(text.gameObject.activeSelf);
-        }
+        // The engine leaves the effect's active state; the text's tween runs out.
+        hit.animator.GetBehaviour<VFXActiveAnimatorStateBehaviour>().OnStateExit(hit.animator, default(AnimatorStateInfo), 0);
+        Assert.False(hit.gameObject.activeSelf);
+        GameFixture.Frames(60);
+        Assert.Empty(GameFixture.CombatTexts());
+        Assert.Empty(BootFixture.Exceptions);
     }
 
     [Fact]
-    public void APlayersHealthBarFollowsTheDamageHeTakesAndShowsItNegated()
+    public void TheHUDsHealthBarFollowsTheDamageTheCatTakesAndTheNumberShowsItNegated()
     {
-        using (var world = new Overworld())
-        {
-            GameEntity player = world.Player(0, new Vector3(35f, 35f, 0f));
-            world.Player(1, new Vector3(34f, 35f, 0f));
-            world.Frames(2);
+        using var game = new GameFixture().Start();
+        GameEntity brute = game.Spawn(game.Data("Brute", 30, 10), game.CatSpawn + new Vector3(1.2f, 0f, 0f)).Single();
+        FillBar bar = Contexts.sharedInstance.gUI.gUIBase.value.hUDController.player1WorldPanel.hpFill;
 
-            // The HUD's panel for player 1, as the prefab has it: bars on a canvas.
-            var panelObject = new GameObject("Player1Panel");
-            panelObject.AddComponent<Canvas>();
-            var panel = panelObject.AddComponent<PlayerWorldPanel>();
-            panel.hpFill = Bar(panelObject, "HP");
-            panel.manaFill = Bar(panelObject, "Mana");
-            panel.RegisterPlayerListeners(player);
-
-            // The first change snaps the bar; later ones fill over a few frames.
-            world.contexts.combat.CreateDamage(player, 10);
-            world.Frame();
-            Assert.Equal(0.8f, panel.hpFill.foregroundBar.fillAmount, 3);
-            CombatTextBehaviour text = Object.FindObjectsOfType<CombatTextBehaviour>().Single(t => t.gameObject.activeSelf);
-            Assert.Equal("-10", text.textMesh.text);
-            world.contexts.combat.CreateDamage(player, 10);
-            world.Frame();
-            Assert.True(panel.hpFill.foregroundBar.fillAmount > 0.6f);
-            world.Frames(30);
-            Assert.Equal(0.6f, panel.hpFill.foregroundBar.fillAmount, 3);
-        }
-    }
-
-    static FillBar Bar(GameObject panel, string name)
-    {
-        var go = Overworld.Child(panel, name);
-        go.SetActive(false);
-        var bar = go.AddComponent<FillBar>();
-        bar.foregroundBar = go.AddComponent<UnityEngine.UI.Image>();
-        Overworld.Set(bar, "barBaseRectTransform", go.AddComponent<RectTransform>());
-        go.SetActive(true);
-        return bar;
+        // The bar fills down to the new share over a few frames.
+        GameFixture.AnimationEvent(brute, "OnWeaponSwing", 1);
+        BootFixture.Frame();
+        Assert.Equal(new[] { "-10" }, GameFixture.CombatTexts());
+        Assert.True(bar.foregroundBar.fillAmount > 0.8f);
+        GameFixture.Frames(30);
+        Assert.Equal(0.8f, bar.foregroundBar.fillAmount, 3);
+        Assert.Empty(BootFixture.Exceptions);
     }
 }
