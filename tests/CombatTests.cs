@@ -72,6 +72,31 @@ public class CombatTests
         Assert.Empty(GameFixture.CombatTexts());
     }
 
+    [Fact]
+    public void AMonstersAttackShowsItsTellFillingUpAndItsHitLandsOnTheCatAtTheClipsHitTime()
+    {
+        using var game = new GameFixture().Start();
+        GameEntity cat = GameFixture.Cat;
+        GameEntity brute = Spawn(game, "Brute", 30, 10, new Vector3(1.2f, 0f, 0f));
+
+        // The attack state shows a tell as wide as the brute's reach (range 1).
+        GameFixture.Enter<UnitAttackAnimatorStateBehaviour>(brute, "Attack");
+        BootFixture.Frame();
+        AttackTell tell = Object.FindObjectsOfType<AttackTell>().Single();
+        Assert.Equal(2f, tell.transform.localScale.x);
+        // A quarter of the clip is half the way to its hit.
+        GameFixture.PlayTo<UnitAttackAnimatorStateBehaviour>(brute, 0.25f);
+        BootFixture.Frame();
+        Assert.Equal(0.5f, tell.progress, 3);
+        Assert.Equal(50, cat.health.value);
+
+        GameFixture.PlayToEnd<UnitAttackAnimatorStateBehaviour>(brute);
+        BootFixture.Frame();
+        Assert.Equal(40, cat.health.value);
+        Assert.False(tell.gameObject.activeSelf);
+        Assert.Empty(BootFixture.Exceptions);
+    }
+
     // ---- J14: ranged attacks and projectiles ----
 
     [Fact]
@@ -221,8 +246,7 @@ public class CombatTests
         GameEntity monster = Spawn(game, "Slime", 3, 2, new Vector3(0.8f, 0f, 0f));
         UnitViewController view = monster.unitViewController.value;
 
-        GameFixture.AnimationEvent(GameFixture.Cat, "OnWeaponSwing", 1);
-        BootFixture.Frame();
+        GameFixture.CatSwings(1);
         Assert.True(monster.isKilled);
         // This model has no death clip, so its death ends at once and it is destroyed.
         BootFixture.Frame();
@@ -246,7 +270,7 @@ public class CombatTests
         // A brute beside the cat only, and one between the two.
         GameEntity brute = Spawn(game, "Brute", 30, 100, new Vector3(1.2f, 0f, 0f));
 
-        GameFixture.AnimationEvent(brute, "OnWeaponSwing", 1);
+        GameFixture.MonsterAttack(brute);
         BootFixture.Frame();
         Assert.True(cat.isKilled);
         Assert.False(dog.isKilled);
@@ -263,7 +287,7 @@ public class CombatTests
         // Both down: game over once both die clips end, and the monsters heal.
         GameEntity between = Spawn(game, "Brute", 30, 100, new Vector3(-0.5f, 0f, 0f));
         brute.ReplaceHealth(10);
-        GameFixture.AnimationEvent(between, "OnWeaponSwing", 1);
+        GameFixture.MonsterAttack(between);
         BootFixture.Frame();
         Assert.True(cat.isKilled && dog.isKilled);
         foreach (GameEntity hero in new[] { cat, dog })

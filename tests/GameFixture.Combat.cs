@@ -58,6 +58,30 @@ internal sealed partial class GameFixture
         player.SetAxis((int)PlayerAction.MoveVertical, 0f);
     }
 
+    /// <summary>The unit's current state's clip plays on to the normalized time (OnStateUpdate there).</summary>
+    public static void PlayTo<T>(GameEntity unit, float normalizedTime) where T : StateMachineBehaviour
+    {
+        Animator animator = unit.unitViewController.value.model.animator;
+        animator.Update(normalizedTime - animator.GetCurrentAnimatorStateInfo(0).normalizedTime);
+        animator.GetBehaviour<T>().OnStateUpdate(animator, animator.GetCurrentAnimatorStateInfo(0), 0);
+    }
+
+    /// <summary>The cat's attack as the player and the engine give it: the button, the attack state, the clip's swing event.</summary>
+    public static void CatSwings(int swingNumber)
+    {
+        Press(PlayerAction.Attack);
+        Enter<UnitAttackAnimatorStateBehaviour>(Cat, "Attack");
+        AnimationEvent(Cat, "OnWeaponSwing", swingNumber);
+        BootFixture.Frame();
+    }
+
+    /// <summary>A monster's attack as the engine plays it: its attack state, its clip played through the hit to the end.</summary>
+    public static void MonsterAttack(GameEntity monster)
+    {
+        Enter<UnitAttackAnimatorStateBehaviour>(monster, "Attack");
+        PlayToEnd<UnitAttackAnimatorStateBehaviour>(monster);
+    }
+
     /// <summary>The texts of the combat texts on show (damage numbers, heals and the like).</summary>
     public static string[] CombatTexts()
     {

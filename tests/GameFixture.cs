@@ -108,6 +108,9 @@ internal sealed partial class GameFixture : IDisposable
         Config.weaponSettings.logicalMeleeWeapon = ScriptableObject.CreateInstance<SimpleMeleeWeaponItemData>();
         Config.weaponSettings.logicalRangedWeapon = ScriptableObject.CreateInstance<SimpleRangedWeaponItemData>();
         Config.normalWeaponAttackRange = 1f;
+        // The basic monsters' animator controller: its attack clip's hit comes halfway through.
+        var attack = new AnimationClip { name = "Attack", events = new[] { new AnimationEvent { functionName = "OnAttackAnimationHit", time = 0.5f } } };
+        Config.monsterAnimatorControllers.basic = new RuntimeAnimatorController { animationClips = new[] { attack } };
         Config.normalWeaponChargeRange = 2f;
         Config.scenes.mainOverworld = Boot.Overworld;
 

@@ -14,8 +14,7 @@ public class HitEffectsTests
         using var game = new GameFixture().Start();
         GameEntity monster = game.Spawn(game.Data("Slime", 30, 2), game.CatSpawn + new Vector3(0.8f, 0f, 0f)).Single();
 
-        GameFixture.AnimationEvent(GameFixture.Cat, "OnWeaponSwing", 1);
-        BootFixture.Frame();
+        GameFixture.CatSwings(1);
 
         Assert.Equal(25, monster.health.value);
         VFX hit = Object.FindObjectsOfType<VFX>().Single();
@@ -39,7 +38,7 @@ public class HitEffectsTests
         FillBar bar = Contexts.sharedInstance.gUI.gUIBase.value.hUDController.player1WorldPanel.hpFill;
 
         // The bar fills down to the new share over a few frames.
-        GameFixture.AnimationEvent(brute, "OnWeaponSwing", 1);
+        GameFixture.MonsterAttack(brute);
         BootFixture.Frame();
         Assert.Equal(new[] { "-10" }, GameFixture.CombatTexts());
         Assert.True(bar.foregroundBar.fillAmount > 0.8f);

@@ -98,8 +98,17 @@ namespace UnityEngine
             };
         }
 
-        /// <summary>No transition runs, so there is no next clip.</summary>
-        public AnimatorClipInfo[] GetNextAnimatorClipInfo(int layerIndex) { return new AnimatorClipInfo[0]; }
+        /// <summary>
+        /// A state is entered at once (no transition runs), so the state last played stands as the
+        /// next one: its clip is the controller's clip of that name, if it has one.
+        /// </summary>
+        public AnimatorClipInfo[] GetNextAnimatorClipInfo(int layerIndex)
+        {
+            if (runtimeAnimatorController != null)
+                foreach (AnimationClip c in runtimeAnimatorController.animationClips)
+                    if (c != null && StringToHash(c.name) == stateHash) return new[] { new AnimatorClipInfo { clip = c } };
+            return new AnimatorClipInfo[0];
+        }
 
         /// <summary>The animator's instance of the controller's behaviour of that type, made on first use.</summary>
         public T GetBehaviour<T>() where T : StateMachineBehaviour
