@@ -107,7 +107,8 @@ public class CombatTests
         game.Config.equipmentAnimation.rangedData = (SimpleRangedWeaponItemData)game.Config.weaponSettings.logicalRangedWeapon;
         Equipment bow = GameFixture.Item("Bow", EquipmentPartType.Weapon);
         bow.itemData.weaponType = WeaponType.Ranged;
-        bow.itemData.attack = 3;
+        bow.itemData.magic = 3;
+        bow.itemData.projectileDamageMultiplier = 1.5f;
         bow.itemData.attackRange = 5f;
         bow.itemData.projectileLaunchParams = game.Shot();
         game.SavedProgress(save =>
@@ -131,7 +132,8 @@ public class CombatTests
 
         EngineLoop.Send(body.gameObject, "OnTriggerEnter2D", (Collider2D)monster.unitViewController.value.hitbox);
         BootFixture.Frame();
-        Assert.True(monster.health.value < 30);
+        // Magic 1 + 3 at the bow's 1.5: 6.
+        Assert.Equal(24, monster.health.value);
         Assert.False(body.collider.enabled);
         BootFixture.RunUntil(() => !body.gameObject.activeSelf, 60);
         Assert.Empty(Contexts.sharedInstance.game.GetEntities(GameMatcher.Projectile));
@@ -267,9 +269,10 @@ public class CombatTests
         game.Config.reviveInvulDuration = 1f;
         game.Start();
         GameEntity cat = GameFixture.Cat, dog = GameFixture.Dog;
-        // A brute beside the cat only, and one between the two.
+        // A brute beside the cat only; the cat hits it (5), it hits back.
         GameEntity brute = Spawn(game, "Brute", 30, 100, new Vector3(1.2f, 0f, 0f));
-
+        GameFixture.CatSwings(1);
+        Assert.Equal(25, brute.health.value);
         GameFixture.MonsterAttack(brute);
         BootFixture.Frame();
         Assert.True(cat.isKilled);
@@ -284,9 +287,9 @@ public class CombatTests
         GameFixture.Frames(90);
         Assert.False(Utils.HasUnitFlag(cat.unitFlags.value, UnitFlags.CannotTakeDamage));
 
-        // Both down: game over once both die clips end, and the monsters heal.
+        // Both down, by a brute between the two: game over once both die clips end, and the
+        // monsters heal.
         GameEntity between = Spawn(game, "Brute", 30, 100, new Vector3(-0.5f, 0f, 0f));
-        brute.ReplaceHealth(10);
         GameFixture.MonsterAttack(between);
         BootFixture.Frame();
         Assert.True(cat.isKilled && dog.isKilled);
@@ -303,10 +306,10 @@ public class CombatTests
         // checkpoint at full health, and when the cat's wake clip ends the game goes on.
         Assert.True(BootFixture.RunUntil(() => !cat.isKilled && !dog.isKilled, 900));
         Assert.Equal(50, cat.health.value);
-        Assert.Equal(game.CatSpawn, cat.position.value);
-        Assert.Equal(game.DogSpawn, dog.position.value);
         GameFixture.AnimationEvent(cat, "AnimationEvent_OnWakeAnimEnd");
         Assert.True(BootFixture.RunUntil(() => Contexts.sharedInstance.input.inputState.value == InputState.World, 10));
+        Assert.Equal(game.CatSpawn, cat.position.value);
+        Assert.Equal(game.DogSpawn, dog.position.value);
         Assert.False(Contexts.sharedInstance.gameState.gameOver.value);
         Assert.Empty(BootFixture.Exceptions);
     }
