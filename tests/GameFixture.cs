@@ -48,6 +48,9 @@ internal sealed partial class GameFixture : IDisposable
         UnitPrefab = Pooled(UnitModelPrefab());
         Config.prefabs.tracker = Pooled(Prefab<TargetTrackerViewController>("Tracker"), true);
         Config.prefabs.combatText = Pooled(Prefab<CombatTextBehaviour>("CombatText"));
+        // The damage numbers' animations (the config names them by their abstract base, so WithAssets left them out).
+        Config.damageTextAnimation = Config.strongDamageTextAnimation = Config.weakDamageTextAnimation = Config.shieldedDamageTextAnimation = BootFixture.Asset<DamageTextAnimation>("DamageText");
+        Config.damageTakenTextAnimation = BootFixture.Asset<DamageTakenTextAnimation>("DamageTakenText");
         Config.prefabs.attackTell = Pooled(Prefab<AttackTell>("AttackTell"));
         Config.prefabs.worldButton = Pooled(Prefab<WorldUIButtonViewController>("WorldButton"));
         Config.prefabs.reviveBar = Pooled(Prefab<WorldUIReviveBarViewController>("ReviveBar"));
@@ -71,9 +74,8 @@ internal sealed partial class GameFixture : IDisposable
         Pooled(Prefab<WorldUIQuestObjectiveViewController>("QuestObjective"), true);
         Config.prefabs.fullscreenImagePanelPrefab = Prefab<FullscreenImagePanel>("FullscreenImagePanel");
         // The config's effects (hit, death, heal, level-up and the like) share one blank effect
-        // prefab; its combat texts' animations are of the kinds the editor holds.
+        // prefab; the other combat texts' animations are damage ones; each runs half a second.
         GameObject vfxPrefab = Pooled(VFXPrefab("HitVFX"));
-        Config.damageTakenTextAnimation = BootFixture.Asset<DamageTakenTextAnimation>("DamageTaken");
         Config.noManaTextAnimation = BootFixture.Asset<NoManaTextAnimation>("NoMana");
         foreach (var field in typeof(GameConfigData).GetFields())
             if (field.GetValue(Config) is VFXData vfx) vfx.prefab = vfxPrefab;
@@ -108,10 +110,10 @@ internal sealed partial class GameFixture : IDisposable
         Config.weaponSettings.logicalMeleeWeapon = ScriptableObject.CreateInstance<SimpleMeleeWeaponItemData>();
         Config.weaponSettings.logicalRangedWeapon = ScriptableObject.CreateInstance<SimpleRangedWeaponItemData>();
         Config.normalWeaponAttackRange = 1f;
+        Config.normalWeaponChargeRange = 2f;
         // The basic monsters' animator controller: its attack clip's hit comes halfway through.
         var attack = new AnimationClip { name = "Attack", events = new[] { new AnimationEvent { functionName = "OnAttackAnimationHit", time = 0.5f } } };
         Config.monsterAnimatorControllers.basic = new RuntimeAnimatorController { animationClips = new[] { attack } };
-        Config.normalWeaponChargeRange = 2f;
         Config.scenes.mainOverworld = Boot.Overworld;
 
         Quests = Resources.Load<QuestDatabase>("QuestDatabase");
@@ -120,7 +122,7 @@ internal sealed partial class GameFixture : IDisposable
         FirstQuest.isMainQuest = true;
         Quests.entries.Add(FirstQuest);
 
-        Boot.SceneContent["Overworld"] = BuildOverworld;
+        Boot.SceneContent["MainOverworld"] = BuildOverworld;
     }
 
     /// <summary>A unit's data as the editor makes it, with the pooled model prefab.</summary>
@@ -257,7 +259,7 @@ internal sealed partial class GameFixture : IDisposable
         gui.panelCollection = BootFixture.Wired(BootFixture.Child(gui.gameObject, "Panels").AddComponent<MasterPanelViewController>());
         gui.panelCollection.blackMask.gameObject.AddComponent<Canvas>();
         root.SetActive(true);
-        if (!BootFixture.RunUntil(() => BootFixture.Shown("Overworld")))
+        if (!BootFixture.RunUntil(() => BootFixture.Shown("MainOverworld")))
             throw new InvalidOperationException("the overworld was not shown: " + string.Join("\n", BootFixture.Exceptions));
         // The camera pans down to its end height; then the cat's wake clip ends.
         Transform camera = Com.LuisPedroFonseca.ProCamera2D.ProCamera2D.Instance.GameCamera.transform;
@@ -302,9 +304,8 @@ internal sealed partial class GameFixture : IDisposable
 
     public void Dispose()
     {
-        // The engine unloads the scene as the game ends: MainOverworld stops the game systems.
-        if (Scene != null) UnityEngine.Object.Destroy(Scene);
-        BootFixture.Frame();
+        // The game's systems end as on the way back to the title: the achievement system's listener is static.
+        if (Bootstrap.gameSystems != null && Bootstrap.AreGameSystemsStarted()) Bootstrap.StopGameSystems();
         Boot.Dispose();
     }
 
