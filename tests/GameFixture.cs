@@ -69,6 +69,7 @@ internal sealed partial class GameFixture : IDisposable
         Pooled(Prefab<WorldUIQuestObjectiveViewController>("QuestObjective"), true);
         Config.prefabs.fullscreenImagePanelPrefab = Prefab<FullscreenImagePanel>("FullscreenImagePanel");
         Config.hitVFXData.prefab = Config.deathVFXData.prefab = Pooled(VFXPrefab("HitVFX"));
+        Config.catnapTextAnimation = ScriptableObject.CreateInstance<DamageTextAnimation>();
 
         var inventory = InventoryConfig.Instance;
         inventory.inventoryViewControllerPrefab = Prefab<InventoryViewControllerV2>("Inventory");
@@ -76,6 +77,10 @@ internal sealed partial class GameFixture : IDisposable
         BootFixture.Set(bindings, "listItemPrefab", Prefab<ButtonBindingsListItem>("BindingsListItem"));
         bindings.blackBackgroundCanvasGroup.gameObject.AddComponent<Canvas>();
         inventory.upgradePanelViewControllerPrefab = Prefab<UpgradePanelViewControllerV2>("UpgradePanel");
+        foreach (PagerViewController pager in inventory.inventoryViewControllerPrefab.GetComponentsInChildren<PagerViewController>(true))
+            BootFixture.Get<GameObject>(pager, "pageIndicatorPrefab").AddComponent<UnityEngine.UI.Image>();
+        foreach (CharacterSpellSlotsViewController slots in inventory.inventoryViewControllerPrefab.GetComponentsInChildren<CharacterSpellSlotsViewController>(true))
+            BootFixture.Set(slots, "slots", Enumerable.Range(0, 4).Select(i => BootFixture.Wired(BootFixture.Child(slots.gameObject, "Slot" + i).AddComponent<SpellSlot>())).ToArray());
 
         var grid = Config.worldGridPresets.mobileWorldGridPreset;
         grid.rows = grid.columns = 10;
@@ -228,7 +233,14 @@ internal sealed partial class GameFixture : IDisposable
     /// </summary>
     public GameFixture Start()
     {
-        GameObject root = Boot.BootstrapObject(true, Boot.Overworld);
+        Launch(Boot.Overworld);
+        return Wake();
+    }
+
+    /// <summary>Wakes the Bootstrap object, with the pools and the GUI prefab's HUD and panels, into the first scene.</summary>
+    void Launch(SceneData firstScene)
+    {
+        GameObject root = Boot.BootstrapObject(true, firstScene);
         var bootstrap = root.GetComponent<Bootstrap>();
         root.GetComponentInChildren<UnityGameObjectPoolService>(true).poolDatas = pools;
         var gui = bootstrap.guiBasePrefab.GetComponent<GUIBase>();
@@ -237,7 +249,14 @@ internal sealed partial class GameFixture : IDisposable
         hud.player1WorldPanel.gameObject.AddComponent<CanvasGroup>();
         hud.player2WorldPanel.gameObject.AddComponent<CanvasGroup>();
         gui.panelCollection = BootFixture.Wired(BootFixture.Child(gui.gameObject, "Panels").AddComponent<MasterPanelViewController>());
+        gui.panelCollection.blackMask.gameObject.AddComponent<Canvas>();
+        gui.mainCanvas.worldCamera = BootFixture.Get<Camera>(gui, "camera");
         root.SetActive(true);
+    }
+
+    /// <summary>Once the game goes to the overworld: the wake-up of Start.</summary>
+    public GameFixture Wake()
+    {
         if (!BootFixture.RunUntil(() => BootFixture.Shown("Overworld")))
             throw new InvalidOperationException("the overworld was not shown: " + string.Join("\n", BootFixture.Exceptions));
         // The camera pans down to its end height; then the cat's wake clip ends.
@@ -283,6 +302,10 @@ internal sealed partial class GameFixture : IDisposable
 
     public void Dispose()
     {
+        // Static state outlives the test's player: the achievement system's listener on the check
+        // event, and the quest-time changes (which the next game's load clears).
+        AchievementSystem.checkAchievement = new AchievementEvent();
+        GameStateUndo.Changes.Clear();
         Boot.Dispose();
     }
 

@@ -1,71 +1,20 @@
 using System;
 using CatQuest.Data;
-using Gardaro.Framework.FileSystem;
+using CQ2.Scripting.PlayMakerActions;
+using HutongGames.PlayMaker;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class LoadGameTests
 {
-    /// <summary>Slot 1 saved first at level 3, slot 3 saved last at level 9; slot 2 empty.</summary>
-    static void TwoSavesOnDisk()
+    /// <summary>A save as an earlier game left it on disk, played for an hour, saved on the day.</summary>
+    static SavedGame Save(string path, int level, int day)
     {
-        var older = new SavedGame(Constants.Paths.SavedGame1) { level = 3 };
-        older.metadata.modificationDate = new DateTime(2026, 12, 1);
-        BootFixture.SaveOnDisk(older);
-        var newer = new SavedGame(Constants.Paths.SavedGame3) { level = 9 };
-        newer.metadata.modificationDate = new DateTime(2026, 12, 10);
-        BootFixture.SaveOnDisk(newer);
-    }
-
-    [Fact]
-    public void ContinueTakesTheLatestSaveAndGoesStraightToTheOverworld()
-    {
-        using var boot = new BootFixture();
-        TwoSavesOnDisk();
-        boot.AddTitleScene();
-        boot.BootstrapObject(true, BootFixture.Scene("Title")).SetActive(true);
-        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Title")));
-        boot.OpenGameMenu();
-
-        // Continue, the first item when there are saves.
-        BootFixture.Press(PlayerAction.Select);
-
-        var savedGame = Contexts.sharedInstance.gameState.savedGame.value;
-        Assert.Equal(Constants.Paths.SavedGame3, savedGame.path);
-        Assert.Equal(9, savedGame.level);
-        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Overworld")));
-        Assert.False(SceneManager.GetSceneByName("Intro").IsValid());
-        Assert.Empty(BootFixture.Exceptions);
-    }
-
-    [Fact]
-    public void LoadIgnoresAnEmptySlotAndLoadsTheChosenSave()
-    {
-        using var boot = new BootFixture();
-        TwoSavesOnDisk();
-        boot.AddTitleScene();
-        boot.BootstrapObject(true, BootFixture.Scene("Title")).SetActive(true);
-        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Title")));
-        boot.OpenGameMenu();
-
-        // Down twice to Load (after Continue and New Game), then to the second slot, empty.
-        BootFixture.UIInput(UIInputActions.Down);
-        BootFixture.UIInput(UIInputActions.Down);
-        BootFixture.Press(PlayerAction.Select);
-        BootFixture.UIInput(UIInputActions.Right);
-        BootFixture.Press(PlayerAction.Select);
-        BootFixture.RunUntil(() => false, 30);
-        Assert.False(Contexts.sharedInstance.gameState.hasSavedGame);
-        Assert.False(Contexts.sharedInstance.framework.sceneTransitionEntity.isTransitionExitStarted);
-
-        // The first slot.
-        BootFixture.UIInput(UIInputActions.Left);
-        BootFixture.Press(PlayerAction.Select);
-
-        Assert.Equal(3, Contexts.sharedInstance.gameState.savedGame.value.level);
-        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Overworld")));
-        Assert.Empty(BootFixture.Exceptions);
+        var save = new SavedGame(path) { level = level, p1position = new Vector3(3f, 5f, 0f), p2position = new Vector3(4f, 5f, 0f) };
+        save.metadata.startTime = new DateTime(2026, 12, day);
+        save.metadata.playTime = TimeSpan.FromHours(1);
+        save.metadata.modificationDate = new DateTime(2026, 12, day, 1, 0, 0);
+        return save;
     }
 
     static T Entry<T>(string name) where T : BaseDatabaseEntry
@@ -76,58 +25,77 @@ public class LoadGameTests
     }
 
     [Fact]
-    public void TheOverworldLoadRestoresProgressQuestsKeysChestsAndPortalsFromTheSaveOnDisk()
+    public void ContinueRestoresTheLatestSaveInTheRunningGameWithItsQuestResumedWhereItWas()
     {
-        using var boot = new BootFixture();
+        using var game = new GameFixture();
         var key = Entry<KeyID>("Key_Forest");
         KeyDatabase.Instance.entries.Add(key);
         KeyDatabase.Instance.entries.Add(Entry<KeyID>("Key_Cave"));
-        var chest = Entry<TriggerID>("Chest_07");
-        TriggerDatabase.Instance.entries.Add(chest);
-        var portal = Entry<PortalID>("Portal_Town");
-        PortalIDDatabase.Instance.entries.Add(portal);
-        var done = Entry<QuestID>("MainQuest_001");
         var current = Entry<QuestID>("MainQuest_002");
-        QuestDatabase.Instance.entries.Add(done);
-        QuestDatabase.Instance.entries.Add(current);
-        var save = new SavedGame(Constants.Paths.SavedGame2)
-        {
-            level = 6, exp = 420, gold = 75, dungeonsCleared = 1, isSaveStone = true,
-            p1position = new Vector3(3f, 5f, 0f), p2position = new Vector3(4f, 5f, 0f),
-            currentQuest = current,
-        };
+        game.Quests.entries.Add(current);
+        BootFixture.SaveOnDisk(Save(Constants.Paths.SavedGame1, 3, 1));
+        var save = Save(Constants.Paths.SavedGame3, 6, 10);
+        save.exp = 420;
+        save.gold = 75;
+        save.currentQuest = current;
         save.keysObtained.Add(key);
-        save.chestsCollected.Add(chest);
-        save.portalsUsed.Add(portal);
-        save.questsCompleted.Add(done);
+        save.questsCompleted.Add(game.FirstQuest);
         save.questsInProgress.Add(new SavedGame.Quest { id = current, state = "FindTheKing", history = new[] { "Start", "TalkToGuard" } });
         BootFixture.SaveOnDisk(save);
+        // The second quest's machine: talking to the guard showed the gate.
+        QuestObject gate = null;
+        PlayMakerFSM machine = null;
+        game.SceneObjects.Add(scene =>
+        {
+            gate = BootFixture.Child(scene, "Gate").AddComponent<QuestObject>();
+            var showGate = new ObjectShowObjects { questObjects = new FsmArray { objectReferences = new UnityEngine.Object[] { gate } } };
+            machine = game.Quest(current, ("Start", new FsmStateAction[0]), ("TalkToGuard", new FsmStateAction[] { showGate }), ("FindTheKing", new FsmStateAction[0]));
+        });
+        game.StartAtTitle();
 
-        // The title read the save; the overworld starts the game state and quest systems, then loads.
-        var contexts = Contexts.sharedInstance;
-        contexts.framework.SetFeatures(Features.All);
-        var fileSystem = new StandaloneFileSystem(new CQ2Serializer());
-        fileSystem.Initialize(Constants.Paths.BasePath);
-        new RegisterFileSystemServiceSystem(contexts, fileSystem).Initialize();
-        contexts.gameState.SetSavedGame(SavedGame.Load(Constants.Paths.SavedGame2));
-        var systems = new Entitas.Systems().Add(new GameStateSystems(contexts)).Add(new QuestLogicSystems(contexts));
-        systems.Initialize();
-        contexts.gameState.LoadGame();
+        // Continue, the first item when there are saves.
+        GameFixture.Press(PlayerAction.Select);
+        game.Wake();
+        BootFixture.Frame();
 
-        var gameState = contexts.gameState;
-        Assert.Equal((6, 420, 75, 1), (gameState.level.value, gameState.experience.value, gameState.gold.value, gameState.dungeonsCleared.value));
-        Assert.Equal(new Vector3(3f, 5f, 0f), gameState.checkpoint.p1position);
-        Assert.True(gameState.checkpoint.isSaveStone);
-        Assert.Same(current, gameState.currentQuest.questID);
+        var gameState = Contexts.sharedInstance.gameState;
+        Assert.Equal(Constants.Paths.SavedGame3, gameState.savedGame.value.path);
+        Assert.Equal((6, 420, 75), (gameState.level.value, gameState.experience.value, gameState.gold.value));
+        Assert.Equal(6, GameFixture.Cat.unitLevel.value);
+        Assert.Equal(new Vector3(3f, 5f, 0f), GameFixture.Cat.position.value);
         Assert.True(gameState.GetEntityWithKeyID(key).isObtained);
         Assert.False(gameState.GetEntityWithKeyID(KeyDatabase.Instance.entries[1]).isObtained);
-        Assert.True(gameState.GetEntityWithChestID(chest).isObtained);
-        Assert.True(gameState.GetEntityWithPortalID(portal).isObtained);
-        Assert.True(contexts.quest.GetEntityWithQuestID(done).isQuestCompleted);
-        var inProgress = contexts.quest.GetEntityWithQuestID(current);
-        Assert.True(inProgress.isQuestStarted);
-        Assert.Equal("FindTheKing", inProgress.questState.current);
-        Assert.Equal(new[] { "Start", "TalkToGuard" }, inProgress.questState.history);
-        systems.TearDown();
+        Assert.True(Contexts.sharedInstance.quest.GetEntityWithQuestID(game.FirstQuest).isQuestCompleted);
+        Assert.Equal("FindTheKing", machine.Fsm.ActiveState.Name);
+        Assert.True(gate.gameObject.activeSelf);
+        Assert.Empty(BootFixture.Exceptions);
+    }
+
+    [Fact]
+    public void LoadIgnoresAnEmptySlotAndStartsTheChosenSave()
+    {
+        using var game = new GameFixture();
+        BootFixture.SaveOnDisk(Save(Constants.Paths.SavedGame1, 3, 1));
+        BootFixture.SaveOnDisk(Save(Constants.Paths.SavedGame3, 9, 10));
+        game.StartAtTitle();
+
+        // Down twice to Load (after Continue and New Game), then to the second slot, empty.
+        BootFixture.UIInput(UIInputActions.Down);
+        BootFixture.UIInput(UIInputActions.Down);
+        GameFixture.Press(PlayerAction.Select);
+        BootFixture.UIInput(UIInputActions.Right);
+        GameFixture.Press(PlayerAction.Select);
+        BootFixture.RunUntil(() => false, 30);
+        Assert.False(Contexts.sharedInstance.gameState.hasSavedGame);
+        Assert.False(Contexts.sharedInstance.framework.sceneTransitionEntity.isTransitionExitStarted);
+
+        // The first slot.
+        BootFixture.UIInput(UIInputActions.Left);
+        GameFixture.Press(PlayerAction.Select);
+        game.Wake();
+
+        Assert.Equal(Constants.Paths.SavedGame1, Contexts.sharedInstance.gameState.savedGame.value.path);
+        Assert.Equal(3, GameFixture.Cat.unitLevel.value);
+        Assert.Empty(BootFixture.Exceptions);
     }
 }

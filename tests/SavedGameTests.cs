@@ -1,75 +1,56 @@
-using System;
-using System.IO;
+using System.Collections.Generic;
+using CatQuest.Data;
+using CQ2.Scripting.PlayMakerActions;
 using Gardaro.Framework.FileSystem;
+using HutongGames.PlayMaker;
 using UnityEngine;
 using Xunit;
 
 public class SavedGameTests
 {
     [Fact]
-    public void ASavedGameSavedThroughTheDesktopFileSystemLoadsBackEqual()
+    public void RestingAtACheckpointSavesTheGameWithItsSpawnPointsAndTheQuestsKeyOnlyAsAChangeAndKeepsTheNewGamesSaveAsTheBackup()
     {
-        Contexts.sharedInstance = null;
-        // StandaloneFileSystem roots its saves in the user's Personal folder, the Documents folder
-        // of HOME on Linux: the test gives it a temporary home.
-        var previousHome = Environment.GetEnvironmentVariable("HOME");
-        var home = Path.Combine(Path.GetTempPath(), "SavedGameTests-" + Guid.NewGuid().ToString("N"));
-        Environment.SetEnvironmentVariable("HOME", home);
-        try
+        using var game = new GameFixture();
+        var key = BootFixture.Asset<KeyID>("Key_Tower");
+        key.Guid = key.name;
+        KeyDatabase.Instance.entries.Add(key);
+        // The first quest gives a key as it starts: a change that a reset of the quest takes back.
+        game.SceneObjects.Add(scene => BootFixture.Get<List<FsmState>>(game.FirstQuestMachine.Fsm, "states")[0] =
+            new FsmState(game.FirstQuestMachine.Fsm, "Start", new FsmStateAction[] { new GameStateAddKey { keyIDObject = new FsmObject { Value = key } } }));
+        CheckpointTrigger checkpoint = null;
+        game.SceneObjects.Add(scene =>
         {
-            // What Bootstrap sets up on a desktop before any save.
-            var contexts = Contexts.sharedInstance;
-            contexts.framework.SetFeatures(Features.All);
-            var fileSystem = new StandaloneFileSystem(new CQ2Serializer());
-            fileSystem.Initialize(Constants.Paths.BasePath);
-            new RegisterFileSystemServiceSystem(contexts, fileSystem).Initialize();
+            var go = BootFixture.Child(scene, "Checkpoint");
+            go.transform.position = new Vector3(40f, 35f, 0f);
+            go.AddComponent<CircleCollider2D>();
+            checkpoint = go.AddComponent<CheckpointTrigger>();
+            checkpoint.p1SpawnPoint = BootFixture.Child(go, "P1").transform;
+            checkpoint.p1SpawnPoint.position = new Vector3(40f, 34f, 0f);
+            checkpoint.p2SpawnPoint = BootFixture.Child(go, "P2").transform;
+            checkpoint.p2SpawnPoint.position = new Vector3(41f, 34f, 0f);
+        });
+        game.Start();
 
-            var saved = new SavedGame(Constants.Paths.SavedGame1)
-            {
-                level = 7,
-                exp = 1234,
-                gold = 56,
-                p1position = new Vector3(1.5f, -2f, 0f),
-                p2position = new Vector3(3f, 4.25f, 0f),
-                isSaveStone = true,
-                dungeonsCleared = 2,
-            };
-            saved.metadata.version = SavedGame.Version;
-            saved.metadata.startTime = new DateTime(2026, 12, 14, 1, 0, 0);
-            saved.metadata.playTime = TimeSpan.FromMinutes(95);
-            saved.metadata.deviceName = "test";
-            saved.metadata.installGuid = Guid.NewGuid();
-            saved.metadata.modificationDate = new DateTime(2026, 12, 14, 3, 0, 0);
+        // The cat walks into the checkpoint and interacts.
+        EngineLoop.Send(checkpoint.gameObject, "OnTriggerEnter2D", GameFixture.Cat.unitViewController.value.hitbox);
+        GameFixture.Press(PlayerAction.Submit);
 
-            saved.Save();
-            // A second save replaces the file and keeps the first as its backup.
-            saved.gold = 78;
-            saved.Save();
-
-            var file = Path.Combine(home, "Documents", Constants.Paths.BasePath, Constants.Paths.SavedGame1);
-            Assert.True(File.Exists(file));
-            Assert.True(File.Exists(file + ".bak"));
-            Assert.True(SavedGame.HasSavedGame(Constants.Paths.SavedGame1));
-
-            var loaded = SavedGame.Load(Constants.Paths.SavedGame1);
-            Assert.Equal(saved.path, loaded.path);
-            Assert.Equal(saved.metadata, loaded.metadata);
-            Assert.Equal((7, 1234, 78, true, 2),
-                (loaded.level, loaded.exp, loaded.gold, loaded.isSaveStone, loaded.dungeonsCleared));
-            Assert.Equal(saved.p1position, loaded.p1position);
-            Assert.Equal(saved.p2position, loaded.p2position);
-            Assert.Equal(3, loaded.catEquipment.Count);
-            Assert.Equal(4, loaded.dogSpells.Count);
-            Assert.Empty(loaded.questsInProgress);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("HOME", previousHome);
-            Contexts.sharedInstance = null;
-            if (Directory.Exists(home))
-            {
-                Directory.Delete(home, true);
-            }
-        }
+        var onDisk = SavedGame.Load(Constants.Paths.SavedGame1);
+        Assert.Equal((new Vector3(40f, 34f, 0f), new Vector3(41f, 34f, 0f), true), (onDisk.p1position, onDisk.p2position, onDisk.isSaveStone));
+        Assert.Equal(SavedGame.Version, onDisk.metadata.version);
+        Assert.Equal(SystemInfo.deviceName, onDisk.metadata.deviceName);
+        Assert.Equal(Contexts.sharedInstance.framework.savedSettings.value.installGUID, onDisk.metadata.installGuid);
+        Assert.Same(game.FirstQuest, onDisk.currentQuest);
+        Assert.Equal("Start", Assert.Single(onDisk.questsInProgress).state);
+        Assert.Equal((3, 4), (onDisk.catEquipment.Count, onDisk.dogSpells.Count));
+        Assert.True(Contexts.sharedInstance.gameState.PlayerHasKey(key));
+        Assert.Empty(onDisk.keysObtained);
+        Assert.IsType<GameStateAddKeyChange>(Assert.Single(onDisk.gameStateChanges));
+        // The replaced file stays as the backup: the new game's save, at the overworld's spawn points.
+        var fileSystem = new StandaloneFileSystem(new CQ2Serializer());
+        fileSystem.Initialize(Constants.Paths.BasePath);
+        Assert.Equal(game.CatSpawn, fileSystem.Deserialize<SavedGame>(Constants.Paths.SavedGame1 + ".bak").p1position);
+        Assert.Empty(BootFixture.Exceptions);
     }
 }

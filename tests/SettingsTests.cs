@@ -1,60 +1,57 @@
-using System;
-using System.IO;
 using Gardaro.Framework.FileSystem;
 using UnityEngine;
 using Xunit;
 
 public class SettingsTests
 {
-    // What Bootstrap sets up on a desktop, then the framework's start that loads the settings.
-    static SavedSettings Boot()
+    [Fact]
+    public void OptionsChangedInTheInventorysSettingsTakeEffectAndAreSavedWhenTheInventoryCloses()
     {
-        Contexts.sharedInstance = null;
-        var contexts = Contexts.sharedInstance;
+        using var game = new GameFixture();
+        game.Start();
+
+        // The Options tab, once the inventory has faded in; its rows on the desktop: window mode,
+        // resolution, game mode, rumble, music, sounds, button bindings, apply changes, title screen.
+        GameFixture.Press(PlayerAction.Options);
+        Assert.True(BootFixture.RunUntil(() => Contexts.sharedInstance.input.inputState.value == InputState.UI, 60));
+        BootFixture.UIInput(UIInputActions.Right);
+        for (int i = 0; i < 3; i++) BootFixture.UIInput(UIInputActions.Down);
+        GameFixture.Press(PlayerAction.Select);
+        BootFixture.UIInput(UIInputActions.Down);
+        for (int i = 0; i < 3; i++) BootFixture.UIInput(UIInputActions.Left);
+        for (int i = 0; i < 3; i++) BootFixture.UIInput(UIInputActions.Down);
+        GameFixture.Press(PlayerAction.Select);
+        Assert.False(Screen.fullScreen);
+        Assert.Equal(0.7f, Contexts.sharedInstance.audio.bGMVolume.value, 3);
+        GameFixture.Press(PlayerAction.Back);
+
         var fileSystem = new StandaloneFileSystem(new CQ2Serializer());
         fileSystem.Initialize(Constants.Paths.BasePath);
-        new RegisterFileSystemServiceSystem(contexts, fileSystem).Initialize();
-        contexts.config.SetDefaultInputSystemType(InputSystemType.Console);
-        new InitializeFrameworkSystem(contexts).Initialize();
-        return contexts.framework.savedSettings.value;
+        var settings = fileSystem.Deserialize<SavedSettings>(Constants.Paths.SavedSettings);
+        Assert.Equal((false, false, 1f), (settings.isFullScreen, settings.rumble, settings.sfxVolume));
+        Assert.Equal(0.7f, settings.bgmVolume, 3);
+        Assert.True(BootFixture.RunUntil(() => Contexts.sharedInstance.input.inputState.value == InputState.World, 60));
+        Assert.Empty(BootFixture.Exceptions);
     }
 
     [Fact]
-    public void OptionsChangedInTheSettingsMenuAreSavedAndComeBackAtTheNextStart()
+    public void TitleScreenInTheSettingsStopsTheGameAndChangesToTheTitle()
     {
-        EngineLoop.Reset();
-        var previousHome = Environment.GetEnvironmentVariable("HOME");
-        Environment.SetEnvironmentVariable("HOME", Path.Combine(Path.GetTempPath(), "SettingsTests-" + Guid.NewGuid().ToString("N")));
-        try
-        {
-            // A first start: defaults, full volume and rumble on.
-            var settings = Boot();
-            Assert.Equal((1f, 1f, true), (settings.bgmVolume, settings.sfxVolume, settings.rumble));
+        using var game = new GameFixture();
+        game.Boot.AddTitleScene();
+        InventoryConfig.Instance.settingsMenu.titleSceneData = BootFixture.Scene("Title");
+        InventoryConfig.Instance.settingsMenu.cameraTransitionData = game.Boot.Transition;
+        game.Start();
+        GameFixture.Press(PlayerAction.Options);
+        Assert.True(BootFixture.RunUntil(() => Contexts.sharedInstance.input.inputState.value == InputState.UI, 60));
 
-            // The menu's sliders and toggles: volumes into the audio context, rumble, window mode
-            // and resolution into the settings; Apply Changes saves with the window values and
-            // applies them.
-            var audio = Contexts.sharedInstance.audio;
-            audio.ReplaceBGMVolume(0.25f);
-            audio.ReplaceSFXVolume(0.5f);
-            settings.rumble = false;
-            settings.isFullScreen = false;
-            settings.resolutionWidth = 1280;
-            settings.resolutionHeight = 720;
-            settings.Save(saveWindowSettings: true);
-            settings.ApplySettings();
-            Assert.Equal((1280, 720, false), (Screen.width, Screen.height, Screen.fullScreen));
-            Assert.True(PlayerPrefs.HasKey("Screenmanager Resolution Width"));
-            Assert.True(PlayerPrefs.HasKey("Screenmanager Is Fullscreen mode"));
+        // Down past the last row (navigation stops there, it does not wrap), then Title Screen.
+        for (int i = 0; i < 10; i++) BootFixture.UIInput(UIInputActions.Down);
+        GameFixture.Press(PlayerAction.Select);
 
-            settings = Boot();
-            Assert.Equal((0.25f, 0.5f, false), (settings.bgmVolume, settings.sfxVolume, settings.rumble));
-            Assert.Equal((1280, 720, false), (settings.resolutionWidth, settings.resolutionHeight, settings.isFullScreen));
-            Assert.Equal((int)InputSystemType.Console, settings.inputSystemType);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("HOME", previousHome);
-        }
+        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Title")));
+        Assert.False(Bootstrap.AreGameSystemsStarted());
+        Assert.False(UnityEngine.SceneManagement.SceneManager.GetSceneByName("Overworld").IsValid());
+        Assert.Empty(BootFixture.Exceptions);
     }
 }

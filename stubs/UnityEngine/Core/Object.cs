@@ -81,7 +81,10 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.m_Scene = SceneManagement.SceneManager.DontDestroyOnLoadHandle;
+            if (go == null) return;
+            // Only a root object is kept across loads; for one with a parent the engine warns and does nothing.
+            if (go.transform.parent != null) Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+            else go.m_Scene = SceneManagement.SceneManager.DontDestroyOnLoadHandle;
         }
 
         public static T FindObjectOfType<T>() where T : Object
