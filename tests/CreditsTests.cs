@@ -1,79 +1,46 @@
 using System.Collections.Generic;
-using System.Reflection;
-using TMPro;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class CreditsTests
 {
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
     [Fact]
-    public void ShownCreditsScrollUpAndLoopUntilCancelClosesThem()
+    public void CreditsFromTheTitleScrollUpAndLoopUntilBackClosesThemToTheGameMenu()
     {
-        Contexts.sharedInstance = null;
-        EngineLoop.Reset();
-        var contexts = Contexts.sharedInstance;
-        contexts.config.SetPlatform(Platform.Windows);
-        contexts.input.SetInputSystemType(InputSystemType.Console);
-        var guiBase = new GameObject("GUIBase");
-        guiBase.SetActive(false);
-        contexts.gUI.SetGUIBase(guiBase.AddComponent<GUIBase>());
-        Resources.Register(nameof(InventoryConfig), ScriptableObject.CreateInstance<InventoryConfig>());
+        using var boot = new BootFixture();
+        boot.AddTitleScene();
+        boot.BootstrapObject(true, BootFixture.Scene("Title")).SetActive(true);
+        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Title")));
+        boot.OpenGameMenu();
+        var gameMenu = BootFixture.Get<TitleSceneGameMenu>(BootFixture.Get<TitleSceneMenuViewController>(boot.Title, "menu"), "gameMenu");
+        // The credits panel's scroll, as the scene sets it: 100 a second from -50 up to 50.
+        var credits = BootFixture.Get<CreditsViewController>(gameMenu, "credits");
+        BootFixture.Set(credits, "moveSpeed", 100f);
+        BootFixture.Set(credits, "startYPosition", -50f);
+        BootFixture.Set(credits, "endYPosition", 50f);
+        Transform content = BootFixture.Get<CreditsContentViewController>(credits, "contentViewController").transform;
 
-        // The credits panel as the title scene holds it: the scrolling content and a back button.
-        var panel = new GameObject("Credits");
-        panel.SetActive(false);
-        var credits = panel.AddComponent<CreditsViewController>();
-        Set(credits, "canvas", panel.AddComponent<Canvas>());
-        Set(credits, "canvasGroup", panel.AddComponent<CanvasGroup>());
-        var content = new GameObject("Content").AddComponent<CreditsContentViewController>();
-        content.transform.SetParent(panel.transform);
-        Set(content, "appleSpacing", new GameObject("Spacing"));
-        Set(content, "appleGroup", new GameObject("Apple"));
-        var back = new GameObject("Back");
-        back.SetActive(false);
-        var backButton = back.AddComponent<BackButton>();
-        var backItem = back.AddComponent<TextMenuItem>();
-        backItem.overrideTextColors = true;
-        Set(backItem, "menuItemText", back.AddComponent<TextMeshProUGUI>());
-        var hint = back.AddComponent<ButtonHint>();
-        Set(hint, "pcHint", new GameObject("PC").AddComponent<ButtonHintPC>());
-        Set(hint, "gamepadHint", new GameObject("Pad").AddComponent<ButtonHintGamepad>());
-        Set(backButton, "menuItem", backItem);
-        Set(backButton, "buttonHint", hint);
-        Set(credits, "contentViewController", content);
-        Set(credits, "backButton", backButton);
-        Set(credits, "moveSpeed", 100f);
-        Set(credits, "startYPosition", -50f);
-        Set(credits, "endYPosition", 50f);
-        panel.SetActive(true);
-
-        int closed = 0;
-        credits.OnClose.AddListener(() => closed++);
-        credits.Show();
+        // Credits, after New Game and Options.
+        BootFixture.UIInput(UIInputActions.Down);
+        BootFixture.UIInput(UIInputActions.Down);
+        GameFixture.Press(PlayerAction.Select);
+        Assert.True(credits.IsShown());
+        float start = content.localPosition.y;
         var heights = new List<float>();
         for (int i = 0; i < 6; i++)
         {
             EngineLoop.Frame(0.25f);
-            heights.Add(content.transform.localPosition.y);
+            heights.Add(content.localPosition.y);
         }
-        // 25 up a frame from the start, back to the start on reaching the end.
-        Assert.Equal(new[] { -25f, 0f, 25f, -50f, -25f, 0f }, heights);
+        // 25 up a quarter-second frame, back to the start on reaching the end.
+        Assert.Equal(new[] { start + 25f, start + 50f, start + 75f, -50f, -25f, 0f }.Select(y => System.MathF.Round(y, 3)), heights.Select(y => System.MathF.Round(y, 3)));
 
-        var uiInput = new UIInputEventSystem(contexts);
-        contexts.gUI.gUIBaseEntity.ReplaceUIInput(0, UIInputActions.Cancel);
-        uiInput.Execute();
-        Assert.Equal(1, closed);
+        GameFixture.Press(PlayerAction.Back);
         Assert.False(credits.IsShown());
-
+        Assert.False(BootFixture.Get<bool>(gameMenu, "inputHandledBySubMenus"));
         EngineLoop.Frame(0.25f);
-        Assert.Equal(0f, content.transform.localPosition.y);
-        contexts.gUI.gUIBaseEntity.ReplaceUIInput(0, UIInputActions.Cancel);
-        uiInput.Execute();
-        Assert.Equal(1, closed);
+        Assert.Equal(0f, content.localPosition.y);
+        Assert.Empty(BootFixture.Exceptions);
     }
 }

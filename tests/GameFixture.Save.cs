@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using HutongGames.PlayMaker;
 using UnityEngine;
 
 /// <summary>The new game, load, save and settings jobs: the overworld reached from the title.</summary>
@@ -28,5 +30,11 @@ internal sealed partial class GameFixture
             throw new System.InvalidOperationException("the title was not shown: " + string.Join("\n", BootFixture.Exceptions));
         Boot.OpenGameMenu();
         return this;
+    }
+
+    /// <summary>The first quest's start state as the editor makes it, holding the actions.</summary>
+    public void FirstQuestStartsWith(params FsmStateAction[] actions)
+    {
+        SceneObjects.Add(scene => BootFixture.Get<List<FsmState>>(FirstQuestMachine.Fsm, "states")[0] = new FsmState(FirstQuestMachine.Fsm, "Start", actions));
     }
 }

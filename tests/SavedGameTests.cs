@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using CatQuest.Data;
 using CQ2.Scripting.PlayMakerActions;
 using Gardaro.Framework.FileSystem;
@@ -16,8 +15,7 @@ public class SavedGameTests
         key.Guid = key.name;
         KeyDatabase.Instance.entries.Add(key);
         // The first quest gives a key as it starts: a change that a reset of the quest takes back.
-        game.SceneObjects.Add(scene => BootFixture.Get<List<FsmState>>(game.FirstQuestMachine.Fsm, "states")[0] =
-            new FsmState(game.FirstQuestMachine.Fsm, "Start", new FsmStateAction[] { new GameStateAddKey { keyIDObject = new FsmObject { Value = key } } }));
+        game.FirstQuestStartsWith(new GameStateAddKey { keyIDObject = new FsmObject { Value = key } });
         CheckpointTrigger checkpoint = null;
         game.SceneObjects.Add(scene =>
         {

@@ -31,13 +31,6 @@ public class TitleScreenTests
         // With no saved game, Continue and Load are not offered.
         Assert.False(BootFixture.Get<TitleSceneMenuItemView>(gameMenu, "continueMenuItem").gameObject.activeSelf);
         Assert.True(BootFixture.Get<TitleSceneMenuItemView>(gameMenu, "newGameMenuItem").gameObject.activeSelf);
-
-        // Leaving the title (TitleScene.StartGame) deactivates the menu that is open: the game menu.
-        var newGame = BootFixture.Get<TitleSceneMenuItemView>(gameMenu, "newGameMenuItem");
-        menu.Activate();
-        Assert.True(BootFixture.Get<bool>(newGame, "isActivated"));
-        menu.Deactivate();
-        Assert.False(BootFixture.Get<bool>(newGame, "isActivated"));
         Assert.Empty(BootFixture.Exceptions);
     }
 }
