@@ -39,6 +39,8 @@ public class FrameworkSystemsTests
         Assert.True(game.Scene.activeSelf);
         Assert.Equal(new Vector3(5f, 5f, 0f), GameFixture.Cat.position.value);
         Assert.Equal(InputState.World, Contexts.sharedInstance.input.inputState.value);
+        var fade = ((PC2DCameraService)Contexts.sharedInstance.framework.cameraService.value).transitionCanvas;
+        Assert.Equal((0f, false), (fade.alpha, fade.gameObject.activeSelf));
         Assert.True(Bootstrap.AreGameSystemsStarted());
         Assert.Empty(BootFixture.Exceptions);
     }

@@ -39,4 +39,33 @@ public class NewGameTests
         Assert.Same(game.FirstQuest, onDisk.currentQuest);
         Assert.Empty(BootFixture.Exceptions);
     }
+
+    [Fact]
+    public void NewGameInAnOccupiedSlotAsksFirstAndOnlyAYesReplacesTheSave()
+    {
+        using var boot = new BootFixture();
+        BootFixture.SaveOnDisk(new SavedGame(Constants.Paths.SavedGame1) { level = 8 });
+        boot.AddTitleScene();
+        boot.BootstrapObject(true, BootFixture.Scene("Title")).SetActive(true);
+        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Title")));
+        boot.OpenGameMenu();
+        var gameState = Contexts.sharedInstance.gameState;
+
+        // New Game (after Continue), then the first slot, which holds the save: no, then yes.
+        BootFixture.UIInput(UIInputActions.Down);
+        GameFixture.Press(PlayerAction.Select);
+        GameFixture.Press(PlayerAction.Select);
+        Assert.False(gameState.hasSavedGame);
+        GameFixture.Press(PlayerAction.Back);
+        BootFixture.RunUntil(() => false, 30);
+        Assert.False(gameState.hasSavedGame);
+        Assert.False(Contexts.sharedInstance.framework.sceneTransitionEntity.isTransitionExitStarted);
+        GameFixture.Press(PlayerAction.Select);
+        GameFixture.Press(PlayerAction.Select);
+
+        Assert.Equal(Constants.Paths.SavedGame1, gameState.savedGame.value.path);
+        Assert.Equal(1, gameState.savedGame.value.level);
+        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Intro")));
+        Assert.Empty(BootFixture.Exceptions);
+    }
 }
