@@ -92,6 +92,10 @@ internal sealed partial class GameFixture : IDisposable
         BootFixture.Set(bindings, "listItemPrefab", Prefab<ButtonBindingsListItem>("BindingsListItem"));
         bindings.blackBackgroundCanvasGroup.gameObject.AddComponent<Canvas>();
         inventory.upgradePanelViewControllerPrefab = Prefab<UpgradePanelViewControllerV2>("UpgradePanel");
+        foreach (PagerViewController pager in inventory.inventoryViewControllerPrefab.GetComponentsInChildren<PagerViewController>(true))
+            BootFixture.Get<GameObject>(pager, "pageIndicatorPrefab").AddComponent<UnityEngine.UI.Image>();
+        foreach (CharacterSpellSlotsViewController slots in inventory.inventoryViewControllerPrefab.GetComponentsInChildren<CharacterSpellSlotsViewController>(true))
+            BootFixture.Set(slots, "slots", Enumerable.Range(0, 4).Select(i => BootFixture.Wired(BootFixture.Child(slots.gameObject, "Slot" + i).AddComponent<SpellSlot>())).ToArray());
 
         var grid = Config.worldGridPresets.mobileWorldGridPreset;
         grid.rows = grid.columns = 10;
@@ -247,7 +251,14 @@ internal sealed partial class GameFixture : IDisposable
     /// </summary>
     public GameFixture Start()
     {
-        GameObject root = Boot.BootstrapObject(true, Boot.Overworld);
+        Launch(Boot.Overworld);
+        return Wake();
+    }
+
+    /// <summary>Wakes the Bootstrap object, with the pools and the GUI prefab's HUD and panels, into the first scene.</summary>
+    void Launch(SceneData firstScene)
+    {
+        GameObject root = Boot.BootstrapObject(true, firstScene);
         var bootstrap = root.GetComponent<Bootstrap>();
         root.GetComponentInChildren<UnityGameObjectPoolService>(true).poolDatas = pools;
         var gui = bootstrap.guiBasePrefab.GetComponent<GUIBase>();
@@ -259,6 +270,11 @@ internal sealed partial class GameFixture : IDisposable
         gui.panelCollection = BootFixture.Wired(BootFixture.Child(gui.gameObject, "Panels").AddComponent<MasterPanelViewController>());
         gui.panelCollection.blackMask.gameObject.AddComponent<Canvas>();
         root.SetActive(true);
+    }
+
+    /// <summary>Once the game goes to the overworld: the wake-up of Start.</summary>
+    public GameFixture Wake()
+    {
         if (!BootFixture.RunUntil(() => BootFixture.Shown("MainOverworld")))
             throw new InvalidOperationException("the overworld was not shown: " + string.Join("\n", BootFixture.Exceptions));
         // The camera pans down to its end height; then the cat's wake clip ends.
@@ -304,8 +320,10 @@ internal sealed partial class GameFixture : IDisposable
 
     public void Dispose()
     {
-        // The game's systems end as on the way back to the title: the achievement system's listener is static.
+        // The game's systems end as on the way back to the title (the achievement system's
+        // listener is static), and the quest-time changes go (the next game's load clears them).
         if (Bootstrap.gameSystems != null && Bootstrap.AreGameSystemsStarted()) Bootstrap.StopGameSystems();
+        GameStateUndo.Changes.Clear();
         Boot.Dispose();
     }
 
