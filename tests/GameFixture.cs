@@ -57,6 +57,8 @@ internal sealed partial class GameFixture : IDisposable
         Config.prefabs.healthBar = Pooled(Prefab<WorldUIHealthBarViewController>("HealthBar"));
         Config.prefabs.playerArrow = Pooled(Prefab<WorldUIPlayerArrrowViewController>("PlayerArrow"));
         Config.prefabs.reviveCircle = Pooled(Prefab<WorldUIReviveCircleViewController>("ReviveCircle"));
+        foreach (string clip in new[] { "reviveCircleIn", "reviveCircleOut" })
+            BootFixture.Set(Config.prefabs.reviveCircle.GetComponent<WorldUIReviveCircleViewController>(), clip, new AnimationClip { name = clip });
         Config.prefabs.gold = Pooled(Prefab<Collectible>("Gold", typeof(CircleCollider2D)));
         Config.prefabs.exp = Pooled(Prefab<Collectible>("Exp", typeof(CircleCollider2D)));
         Config.prefabs.exp.GetComponent<Collectible>().type = Collectible.CollectibleType.EXP;
@@ -71,7 +73,18 @@ internal sealed partial class GameFixture : IDisposable
         Pooled(Prefab<WorldUIMetaIconViewController>("MetaIcon"), true);
         Pooled(Prefab<WorldUIQuestObjectiveViewController>("QuestObjective"), true);
         Config.prefabs.fullscreenImagePanelPrefab = Prefab<FullscreenImagePanel>("FullscreenImagePanel");
-        Config.hitVFXData.prefab = Config.deathVFXData.prefab = Pooled(VFXPrefab("HitVFX"));
+        // The config's effects (hit, death, heal, level-up and the like) share one blank effect
+        // prefab; the other combat texts' animations are damage ones; each runs half a second.
+        GameObject vfxPrefab = Pooled(VFXPrefab("HitVFX"));
+        Config.noManaTextAnimation = BootFixture.Asset<NoManaTextAnimation>("NoMana");
+        foreach (var field in typeof(GameConfigData).GetFields())
+            if (field.GetValue(Config) is VFXData vfx) vfx.prefab = vfxPrefab;
+            else if (field.FieldType == typeof(CombatTextAnimation))
+            {
+                var text = (CombatTextAnimation)field.GetValue(Config) ?? BootFixture.Asset<DamageTextAnimation>(field.Name);
+                text.duration = 0.5f;
+                field.SetValue(Config, text);
+            }
 
         var inventory = InventoryConfig.Instance;
         inventory.inventoryViewControllerPrefab = Prefab<InventoryViewControllerV2>("Inventory");
@@ -79,6 +92,10 @@ internal sealed partial class GameFixture : IDisposable
         BootFixture.Set(bindings, "listItemPrefab", Prefab<ButtonBindingsListItem>("BindingsListItem"));
         bindings.blackBackgroundCanvasGroup.gameObject.AddComponent<Canvas>();
         inventory.upgradePanelViewControllerPrefab = Prefab<UpgradePanelViewControllerV2>("UpgradePanel");
+        foreach (PagerViewController pager in inventory.inventoryViewControllerPrefab.GetComponentsInChildren<PagerViewController>(true))
+            BootFixture.Get<GameObject>(pager, "pageIndicatorPrefab").AddComponent<UnityEngine.UI.Image>();
+        foreach (CharacterSpellSlotsViewController slots in inventory.inventoryViewControllerPrefab.GetComponentsInChildren<CharacterSpellSlotsViewController>(true))
+            BootFixture.Set(slots, "slots", Enumerable.Range(0, 4).Select(i => BootFixture.Wired(BootFixture.Child(slots.gameObject, "Slot" + i).AddComponent<SpellSlot>())).ToArray());
 
         var grid = Config.worldGridPresets.mobileWorldGridPreset;
         grid.rows = grid.columns = 10;
@@ -98,6 +115,9 @@ internal sealed partial class GameFixture : IDisposable
         Config.weaponSettings.logicalRangedWeapon = ScriptableObject.CreateInstance<SimpleRangedWeaponItemData>();
         Config.normalWeaponAttackRange = 1f;
         Config.normalWeaponChargeRange = 2f;
+        // The basic monsters' animator controller: its attack clip's hit comes halfway through.
+        var attack = new AnimationClip { name = "Attack", events = new[] { new AnimationEvent { functionName = "OnAttackAnimationHit", time = 0.5f } } };
+        Config.monsterAnimatorControllers.basic = new RuntimeAnimatorController { animationClips = new[] { attack } };
         Config.scenes.mainOverworld = Boot.Overworld;
 
         Quests = Resources.Load<QuestDatabase>("QuestDatabase");
@@ -231,16 +251,30 @@ internal sealed partial class GameFixture : IDisposable
     /// </summary>
     public GameFixture Start()
     {
-        GameObject root = Boot.BootstrapObject(true, Boot.Overworld);
+        Launch(Boot.Overworld);
+        return Wake();
+    }
+
+    /// <summary>Wakes the Bootstrap object, with the pools and the GUI prefab's HUD and panels, into the first scene.</summary>
+    void Launch(SceneData firstScene)
+    {
+        GameObject root = Boot.BootstrapObject(true, firstScene);
         var bootstrap = root.GetComponent<Bootstrap>();
         root.GetComponentInChildren<UnityGameObjectPoolService>(true).poolDatas = pools;
         var gui = bootstrap.guiBasePrefab.GetComponent<GUIBase>();
+        gui.mainCanvas.worldCamera = BootFixture.Get<Camera>(gui, "camera");
         HUDController hud = BootFixture.Wired(gui.hUDController);
         hud.aiHPBar.gameObject.AddComponent<CanvasGroup>();
         hud.player1WorldPanel.gameObject.AddComponent<CanvasGroup>();
         hud.player2WorldPanel.gameObject.AddComponent<CanvasGroup>();
         gui.panelCollection = BootFixture.Wired(BootFixture.Child(gui.gameObject, "Panels").AddComponent<MasterPanelViewController>());
+        gui.panelCollection.blackMask.gameObject.AddComponent<Canvas>();
         root.SetActive(true);
+    }
+
+    /// <summary>Once the game goes to the overworld: the wake-up of Start.</summary>
+    public GameFixture Wake()
+    {
         if (!BootFixture.RunUntil(() => BootFixture.Shown("MainOverworld")))
             throw new InvalidOperationException("the overworld was not shown: " + string.Join("\n", BootFixture.Exceptions));
         // The camera pans down to its end height; then the cat's wake clip ends.
@@ -286,8 +320,10 @@ internal sealed partial class GameFixture : IDisposable
 
     public void Dispose()
     {
-        // The game's systems end as on the way back to the title: the achievement system's listener is static.
+        // The game's systems end as on the way back to the title (the achievement system's
+        // listener is static), and the quest-time changes go (the next game's load clears them).
         if (Bootstrap.gameSystems != null && Bootstrap.AreGameSystemsStarted()) Bootstrap.StopGameSystems();
+        GameStateUndo.Changes.Clear();
         Boot.Dispose();
     }
 
