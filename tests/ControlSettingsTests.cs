@@ -14,7 +14,7 @@ public class ControlSettingsTests
     [Fact]
     public void ARebindingFromTheOptionsTakesTheNewKeyReplacesAConflictWorksInTheWorldAndDefaultsPutsTheOldKeysBack()
     {
-        using var game = Overworld();
+        using var game = new GameFixture().Start();
         SettingsMenuViewController settings = OpenOptions();
         var bindings = OpenBindings(settings);
         var rows = BootFixture.Get<ButtonBindingsListItem[]>(bindings, "listItems");
@@ -53,7 +53,7 @@ public class ControlSettingsTests
     [Fact]
     public void AHitRunsTheHittersPadMotorsAtTheLightRumbleForItsDurationAndNotOnceRumbleIsOffInTheOptions()
     {
-        using var game = Overworld();
+        using var game = new GameFixture().Start();
         // A pad plugged in: the controller manager gives it to player one.
         Joystick pad = ReInput.ConnectJoystick("Pad");
         try
@@ -75,18 +75,6 @@ public class ControlSettingsTests
         {
             ReInput.DisconnectJoystick(pad);
         }
-    }
-
-    /// <summary>The overworld, with the inventory prefab's page indicators as images and each spell ring's four slots.</summary>
-    static GameFixture Overworld()
-    {
-        var game = new GameFixture();
-        GameObject prefab = InventoryConfig.Instance.inventoryViewControllerPrefab;
-        foreach (var pager in prefab.GetComponentsInChildren<PagerViewController>(true))
-            BootFixture.Get<GameObject>(pager, "pageIndicatorPrefab").AddComponent<Image>();
-        foreach (var ring in prefab.GetComponentsInChildren<CharacterSpellSlotsViewController>(true))
-            BootFixture.Set(ring, "slots", Enumerable.Range(0, 4).Select(i => BootFixture.Wired(BootFixture.Child(ring.gameObject, "Slot" + i).AddComponent<SpellSlot>())).ToArray());
-        return game.Start();
     }
 
     /// <summary>The cat presses Attack, its clip's swing event comes, and the hit resolves.</summary>
