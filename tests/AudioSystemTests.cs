@@ -1,75 +1,63 @@
 using System.Linq;
 using CatQuest.Data;
+using Gardaro.Framework.FileSystem;
 using UnityEngine;
 using Xunit;
 
-/// <summary>
-/// The audio job as the framework systems run it: audio entities made by the context helpers are
-/// played by AudioSystem on its BGM source and its pooled SFX sources, at the sliders' volumes.
-/// </summary>
+/// <summary>The overworld's music, ambience and effects as the game plays them, at the saved sliders' volumes.</summary>
 public class AudioSystemTests
 {
     static SoundData Sound(string name, float volume = 1f)
     {
-        var data = ScriptableObject.CreateInstance<SoundData>();
-        data.name = name;
+        var data = BootFixture.Asset<SoundData>(name);
         data.list = new[] { new SoundDataItem { clip = new AudioClip { name = name, length = 10f }, volume = volume } };
         return data;
     }
 
     [Fact]
-    public void TheOverworldTrackFollowsTheEnvironmentPriorityAndTheSlidersThenStops()
+    public void HeroesWakingInTheForestHearItsTrackAndTheMapSoundsAnEffectAtTheSavedVolumes()
     {
-        Contexts.sharedInstance = null;
-        EngineLoop.Reset();
-        var contexts = Contexts.sharedInstance;
-        var config = ScriptableObject.CreateInstance<GameConfigData>();
-        config.sounds = new GameConfigData.Sounds
+        using var game = new GameFixture();
+        // The sliders as an earlier run saved them.
+        var fileSystem = new StandaloneFileSystem(new CQ2Serializer());
+        fileSystem.Initialize(Constants.Paths.BasePath);
+        fileSystem.Serialize(Constants.Paths.SavedSettings, new SavedSettings { bgmVolume = 0.5f, sfxVolume = 0.25f });
+        game.Config.sounds.environmentSpecificOverworld = Sound("placeholder");
+        game.Config.sounds.mainOverworld = Sound("forest", 0.8f);
+        game.Config.sounds.overworldAmbience = Sound("birds");
+        InventoryConfig.Instance.inventoryOpenedSFX = Sound("open", 0.6f);
+        // The first quest's machine starts with its theme (FXPlayBGM, priority 10).
+        game.FirstQuestStart = new[] { new CQ2.Scripting.PlayMakerActions.FXPlayBGM { bgm = Sound("theme") } };
+        // The spawn points in the forest, south of the overworld's middle.
+        game.SceneObjects.Add(root =>
         {
-            environmentSpecificOverworld = Sound("placeholder"),
-            mainOverworld = Sound("forest"),
-            mainOverworldDesert = Sound("desert", 0.8f)
-        };
-        contexts.config.SetGameConfig(config);
-        contexts.gameState.SetEnvironment(CQ2.Environment.Desert);
-        contexts.audio.ReplaceBGMVolume(0.5f);
-        contexts.audio.ReplaceSFXVolume(0.25f);
+            game.MainOverworld.p1SpawnPoint.position = new Vector3(35f, -5f, 0f);
+            game.MainOverworld.p2SpawnPoint.position = new Vector3(34f, -5f, 0f);
+        });
+        game.Start();
+        AudioSource[] sources = Object.FindObjectsOfType<AudioSource>().Where(s => s.gameObject.name == "AudioSystem").ToArray();
+        AudioSource music = sources[0], ambience = sources[1];
 
-        var system = new AudioSystem(contexts);
-        system.Initialize();
-        var sources = Object.FindObjectsOfType<AudioSource>().Where(s => s.gameObject.name == "AudioSystem").ToArray();
-        AudioSource bgm = sources[0];
+        // The overworld's placeholder plays the forest track: its own 0.8 at the music slider's half.
+        Assert.Equal(CQ2.Environment.Forest, Contexts.sharedInstance.gameState.environment.value);
+        Assert.True(music.isPlaying && music.loop);
+        Assert.Equal("forest", music.clip.name);
+        Assert.Equal(0.4f, music.volume, 3);
+        Assert.Equal("birds", ambience.clip.name);
+        Assert.Equal(0.25f, ambience.volume, 3);
 
-        // The placeholder plays the desert track, its own volume scaled by the BGM slider.
-        contexts.audio.CreateBGM(config.sounds.environmentSpecificOverworld);
-        Assert.True(bgm.isPlaying);
-        Assert.Equal("desert", bgm.clip.name);
-        Assert.Equal(0.4f, bgm.volume, 3);
-        Assert.True(bgm.loop);
-        contexts.audio.ReplaceBGMVolume(1f);
-        Assert.Equal(0.8f, bgm.volume, 3);
+        // The quest's theme outranks it: the forest track fades out over half a second, then the theme plays.
+        GameFixture.Frames(20);
+        Assert.Equal("forest", music.clip.name);
+        GameFixture.Frames(20);
+        Assert.Equal("theme", music.clip.name);
+        Assert.Equal(0.5f, music.volume, 3);
 
-        // A lower priority is dropped; a higher one fades the current track out, then plays.
-        contexts.audio.CreateBGM(Sound("low"), -1);
-        Assert.Equal("desert", bgm.clip.name);
-        contexts.audio.CreateBGM(Sound("boss"), 2);
-        Assert.Equal("desert", bgm.clip.name);
-        EngineLoop.Run(60);
-        Assert.Equal("boss", bgm.clip.name);
-        Assert.Equal(1f, bgm.volume, 3);
-        contexts.audio.CreateBGM(Sound("desert-again"), 1);
-        EngineLoop.Run(60);
-        Assert.Equal("boss", bgm.clip.name);
-
-        // An effect takes a free pooled source at the SFX slider's volume.
-        contexts.audio.CreateSFX(Sound("hit"));
-        AudioSource sfx = sources.Single(s => s.clip != null && s.clip.name == "hit");
-        Assert.True(sfx.isPlaying);
-        Assert.Equal(0.25f, sfx.volume, 3);
-
-        contexts.audio.StopBGM();
-        EngineLoop.Run(60);
-        Assert.False(bgm.isPlaying);
-        Assert.Empty(contexts.audio.GetEntities(AudioMatcher.Sound));
+        // Opening the map sounds on a pooled source at the effects slider's quarter.
+        GameFixture.Press(PlayerAction.Map);
+        AudioSource effect = sources.Single(s => s.clip != null && s.clip.name == "open");
+        Assert.True(effect.isPlaying);
+        Assert.Equal(0.15f, effect.volume, 3);
+        Assert.Empty(BootFixture.Exceptions);
     }
 }

@@ -278,7 +278,9 @@ internal sealed class BootFixture : IDisposable
         service.backgroundImage = Child(go, "Background").AddComponent<Image>();
         service.foregroundImage = Child(go, "Foreground").AddComponent<Image>();
         Set(service, "waterMask", Child(go, "WaterMask").AddComponent<Image>());
-        Set(service, "cameraPanController", Child(go, "CameraPan").AddComponent<CameraPanController>());
+        var pan = Child(go, "CameraPan").AddComponent<CameraPanController>();
+        Set(pan, "limits", new Rect(0f, 0f, 100f, 100f));
+        Set(service, "cameraPanController", pan);
         return service;
     }
 

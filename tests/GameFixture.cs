@@ -28,6 +28,8 @@ internal sealed partial class GameFixture : IDisposable
     public MainOverworld MainOverworld;
     public SceneController SceneController;
     public PlayMakerFSM FirstQuestMachine;
+    /// <summary>The actions of the first quest's start state, entered as the heroes wake.</summary>
+    public FsmStateAction[] FirstQuestStart = new FsmStateAction[0];
     /// <summary>More of the overworld scene's content (spawners, triggers, quests), built with it.</summary>
     public readonly List<Action<GameObject>> SceneObjects = new List<Action<GameObject>>();
     public readonly Vector3 CatSpawn = new Vector3(35f, 35f, 0f), DogSpawn = new Vector3(34f, 35f, 0f);
@@ -57,6 +59,8 @@ internal sealed partial class GameFixture : IDisposable
         Config.prefabs.healthBar = Pooled(Prefab<WorldUIHealthBarViewController>("HealthBar"));
         Config.prefabs.playerArrow = Pooled(Prefab<WorldUIPlayerArrrowViewController>("PlayerArrow"));
         Config.prefabs.reviveCircle = Pooled(Prefab<WorldUIReviveCircleViewController>("ReviveCircle"));
+        foreach (string clip in new[] { "reviveCircleIn", "reviveCircleOut" })
+            BootFixture.Set(Config.prefabs.reviveCircle.GetComponent<WorldUIReviveCircleViewController>(), clip, new AnimationClip { name = clip });
         Config.prefabs.gold = Pooled(Prefab<Collectible>("Gold", typeof(CircleCollider2D)));
         Config.prefabs.exp = Pooled(Prefab<Collectible>("Exp", typeof(CircleCollider2D)));
         Config.prefabs.exp.GetComponent<Collectible>().type = Collectible.CollectibleType.EXP;
@@ -78,6 +82,8 @@ internal sealed partial class GameFixture : IDisposable
         var bindings = inventory.inventoryViewControllerPrefab.GetComponentInChildren<ButtonBindingsViewController>(true);
         BootFixture.Set(bindings, "listItemPrefab", Prefab<ButtonBindingsListItem>("BindingsListItem"));
         bindings.blackBackgroundCanvasGroup.gameObject.AddComponent<Canvas>();
+        foreach (var spellSlots in inventory.inventoryViewControllerPrefab.GetComponentsInChildren<CharacterSpellSlotsViewController>(true))
+            BootFixture.Set(spellSlots, "slots", Enumerable.Range(0, 4).Select(i => BootFixture.Wired(BootFixture.Child(spellSlots.gameObject, "Slot" + i).AddComponent<SpellSlot>())).ToArray());
         inventory.upgradePanelViewControllerPrefab = Prefab<UpgradePanelViewControllerV2>("UpgradePanel");
 
         var grid = Config.worldGridPresets.mobileWorldGridPreset;
@@ -113,6 +119,7 @@ internal sealed partial class GameFixture : IDisposable
     public UnitData Data(string name, int health, int attack = 5)
     {
         var data = BootFixture.WithAssets(BootFixture.Asset<UnitData>(name));
+        data.name = name;
         data.health = health;
         data.mana = 10;
         data.attack = attack;
@@ -144,7 +151,7 @@ internal sealed partial class GameFixture : IDisposable
         BootFixture.Set(SceneController, "sceneData", Boot.Overworld);
         BootFixture.Set(SceneController, "p1SpawnPoint", MainOverworld.p1SpawnPoint);
         BootFixture.Set(SceneController, "p2SpawnPoint", MainOverworld.p2SpawnPoint);
-        FirstQuestMachine = Quest(FirstQuest, ("Start", new FsmStateAction[0]));
+        FirstQuestMachine = Quest(FirstQuest, ("Start", FirstQuestStart));
         foreach (Action<GameObject> build in SceneObjects) build(Scene);
         Scene.SetActive(true);
     }
@@ -236,6 +243,7 @@ internal sealed partial class GameFixture : IDisposable
         root.GetComponentInChildren<UnityGameObjectPoolService>(true).poolDatas = pools;
         var gui = bootstrap.guiBasePrefab.GetComponent<GUIBase>();
         HUDController hud = BootFixture.Wired(gui.hUDController);
+        gui.mainCanvas.worldCamera = BootFixture.Child(gui.gameObject, "GUICamera").AddComponent<Camera>();
         hud.aiHPBar.gameObject.AddComponent<CanvasGroup>();
         hud.player1WorldPanel.gameObject.AddComponent<CanvasGroup>();
         hud.player2WorldPanel.gameObject.AddComponent<CanvasGroup>();

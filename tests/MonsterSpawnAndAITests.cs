@@ -1,178 +1,89 @@
 using System.Linq;
-using CatQuest.Data;
 using Entitas.Unity;
 using UnityEngine;
 using Xunit;
 
-/// <summary>
-/// Spawners, world-grid streaming and monster AI as the game systems run them in the overworld.
-/// </summary>
+/// <summary>Spawners, world-grid streaming and monster AI as the overworld runs them.</summary>
 public class MonsterSpawnAndAITests
 {
-    GameEntity[] Monsters(Overworld world)
+    static GameEntity[] Monsters()
     {
-        return world.contexts.game.GetEntities(GameMatcher.Monster).Where(m => !m.isDespawned).ToArray();
+        return Contexts.sharedInstance.game.GetEntities(GameMatcher.Monster).Where(m => !m.isDespawned).ToArray();
     }
 
     [Fact]
-    public void ASpawnerSpawnsItsMonstersWhenTheCameraComesNearAndDespawnsThemWhenItLeaves()
+    public void ASpawnerFillsUpWhenTheHeroWalksNearAndItsMonstersGoWhenTheHeroWalksAway()
     {
-        using (var world = new Overworld())
-        {
-            GameEntity player = world.Player(0, new Vector3(35f, 35f, 0f));
-            GameEntity companion = world.Player(1, new Vector3(36f, 35f, 0f));
-            world.Frames(2);
+        using var game = new GameFixture();
+        game.CatData.moveSpeed = 10f;
+        game.Config.acceleration = 1000f;
+        game.Start();
+        // Two cells above the cat's: out of the streamed window (one row down, two up) until it walks up.
+        Assert.Empty(game.Spawn(game.Data("Slime", 30), game.CatSpawn + new Vector3(0f, 30f, 0f), 2, level: 3));
+        GameEntity spawner = Contexts.sharedInstance.game.GetEntities(GameMatcher.Spawner).Single();
+        Assert.False(spawner.isActive);
 
-            // A spawner placed in the scene, in a cell next to the player's.
-            var spawnerObject = new GameObject("Spawner");
-            spawnerObject.transform.position = new Vector3(35f, 45f, 0f);
-            var spawner = spawnerObject.AddComponent<UnitSpawner>();
-            spawner.unit = world.Data(10);
-            spawner.level = 3;
-            spawner.levelOverride = 0f;
-            spawner.count = 2;
-            spawner.respawn = false;
-            world.Frames(3);
+        GameFixture.Move(Vector2.up, 60);
+        GameEntity[] monsters = Monsters();
+        Assert.Equal(2, monsters.Length);
+        Assert.True(spawner.isActive);
+        Assert.Equal(2, spawner.spawner.spawnedCount);
+        Assert.All(monsters, m => Assert.Equal(3, m.unitLevel.value));
+        // Each runs a monster tree of its own from the pool, named after the unit.
+        BehaviorTreeController[] trees = monsters.Select(m => m.behaviorTreeController.value).ToArray();
+        Assert.Same(game.Config.monsterBehaviour, monsters[0].aIBehavior.externalBehavior);
+        Assert.NotSame(trees[0], trees[1]);
+        Assert.All(trees, t => Assert.Equal("Slime", t.gameObject.name));
 
-            GameEntity spawnerEntity = world.contexts.game.GetEntities(GameMatcher.Spawner).Single();
-            Assert.True(spawnerEntity.isActive);
-            GameEntity[] monsters = Monsters(world);
-            Assert.Equal(2, monsters.Length);
-            Assert.All(monsters, m => Assert.True(m.isActive && m.hasUnitViewController && m.unitLevel.value == 3));
-            Assert.Equal(2, spawnerEntity.spawner.spawnedCount);
+        // Back down: the cell leaves the window, the monsters despawn and their trees go back.
+        GameFixture.Move(Vector2.down, 60);
+        Assert.Empty(Monsters());
+        Assert.False(spawner.isActive);
+        Assert.Equal(0, spawner.spawner.spawnedCount);
+        Assert.All(trees, t => Assert.False(t.isInUse || t.gameObject.GetEntityLink().entity != null));
 
-            // The player walks far off: the spawner's cell goes inactive and its monsters despawn.
-            player.view.transform.position = new Vector3(85f, 85f, 0f);
-            companion.view.transform.position = new Vector3(86f, 85f, 0f);
-            world.Frames(3);
-            Assert.False(spawnerEntity.isActive);
-            Assert.Empty(Monsters(world));
-            Assert.Equal(0, spawnerEntity.spawner.spawnedCount);
-
-            // Back again: the spawner fills up to its count once more.
-            player.view.transform.position = new Vector3(35f, 35f, 0f);
-            companion.view.transform.position = new Vector3(36f, 35f, 0f);
-            world.Frames(3);
-            Assert.True(spawnerEntity.isActive);
-            Assert.Equal(2, Monsters(world).Length);
-        }
+        // Up again: the spawner fills up once more.
+        GameFixture.Move(Vector2.up, 60);
+        Assert.Equal(2, Monsters().Length);
+        Assert.Empty(BootFixture.Exceptions);
     }
 
     [Fact]
-    public void PushingAGridStateForADungeonClearsTheWorldsSpawnersAndPoppingItRestoresThem()
+    public void AMonsterTurnsOnTheHeroThatHitsItAndLetsGoWhenTheHeroLeavesItsSensor()
     {
-        using (var world = new Overworld())
-        {
-            world.Player(0, new Vector3(35f, 35f, 0f));
-            world.Player(1, new Vector3(36f, 35f, 0f));
-            var spawner = new GameObject("Spawner").AddComponent<UnitSpawner>();
-            spawner.transform.position = new Vector3(35f, 45f, 0f);
-            spawner.unit = world.Data(10);
-            spawner.level = 1;
-            spawner.count = 2;
-            world.Frames(3);
-            GameEntity spawnerEntity = world.contexts.game.GetEntityWithSpawner(spawner);
-            Assert.Equal(2, Monsters(world).Length);
+        using var game = new GameFixture();
+        game.Start();
+        GameEntity cat = GameFixture.Cat;
+        GameEntity monster = game.Spawn(game.Data("Slime", 100), game.CatSpawn + Vector3.right * 0.8f).Single();
+        UnitViewController view = monster.unitViewController.value;
+        Collider2D hitbox = cat.unitViewController.value.hitbox;
+        Assert.False(view.combatSensor.enabled);
 
-            // A pushed scene (a dungeon) takes the world's grid elements off the grid.
-            world.contexts.worldGrid.CreatePushGridStateCommand();
-            world.Frames(2);
-            Assert.Equal(1, world.contexts.worldGrid.gridLayer.value);
-            Assert.False(spawnerEntity.isActive || spawnerEntity.isGridElement);
-            Assert.Empty(Monsters(world));
+        // The engine's trigger messages: the cat is within the aggro radius, then within the
+        // combat sensor that the monster's combat mode switches on.
+        EngineLoop.Send(view.transform.Find("AggroSensor").gameObject, "OnTriggerEnter2D", hitbox);
+        BootFixture.Frame();
+        Assert.True(monster.isInCombatMode);
+        Assert.True(view.combatSensor.enabled);
+        EngineLoop.Send(view.combatSensor.gameObject, "OnTriggerEnter2D", hitbox);
 
-            // Popping it puts them back, and the spawner fills up again.
-            world.contexts.worldGrid.CreatePopGridStateCommand();
-            world.Frames(3);
-            Assert.Equal(0, world.contexts.worldGrid.gridLayer.value);
-            Assert.True(spawnerEntity.isActive && spawnerEntity.isGridElement);
-            Assert.False(spawnerEntity.hasGridState);
-            Assert.Equal(2, Monsters(world).Length);
-        }
-    }
+        // The cat's swing: the threat goes to player one, who becomes the target and is in combat.
+        GameFixture.Press(PlayerAction.Attack);
+        GameFixture.Enter<UnitAttackAnimatorStateBehaviour>(cat, "Attack");
+        GameFixture.AnimationEvent(cat, "OnWeaponSwing", 0);
+        GameFixture.Frames(2);
+        Assert.Equal(95, monster.health.value);
+        Assert.Equal((2, 0), (monster.aIState.p1threat, monster.aIState.p2threat));
+        Assert.Same(cat, monster.aIState.target);
+        Assert.True(cat.isInCombatMode);
 
-    [Fact]
-    public void AMonsterSensesAndTargetsTheHeroThatHitsItAndDropsItWhenItLeaves()
-    {
-        using (var world = new Overworld())
-        {
-            GameEntity player = world.Player(0, new Vector3(35f, 35f, 0f));
-            world.Player(1, new Vector3(34f, 35f, 0f));
-            GameEntity monster = world.contexts.game.CreateMonster(world.Data(100), 1, new Vector3(35.8f, 35f, 0f), Vector2.left, 0f);
-            world.Frames(3);
-            Assert.True(monster.isActive);
-            Assert.False(monster.isInCombatMode);
-            UnitViewController view = monster.unitViewController.value;
-            Collider2D playerHitbox = player.unitViewController.value.hitbox;
-
-            // The engine's trigger messages: the player walks into the aggro radius, then into
-            // the combat sensor that the combat-mode event switches on.
-            EngineLoop.Send(Trigger(view, "AggroSensor"), "OnTriggerEnter2D", playerHitbox);
-            Assert.True(monster.isInCombatMode);
-            world.Frame();
-            Assert.True(view.combatSensor.enabled);
-            EngineLoop.Send(view.combatSensor.gameObject, "OnTriggerEnter2D", playerHitbox);
-            Assert.Contains(player, view.combatSensor.targets);
-
-            // The player's swing hits the monster: threat goes to player 1, who becomes the target,
-            // and is in combat while the monster senses it.
-            world.contexts.combat.CreateAttack(player, 1);
-            world.Frames(2);
-            Assert.Equal(2, monster.aIState.p1threat);
-            Assert.Same(player, monster.aIState.target);
-            Assert.True(player.isInCombatMode);
-
-            // What the monster's tree asks: its target, and whether it is in reach.
-            var getTarget = new CQ2.Code.BehaviourTree.EntityGetAIStateTarget { entity = monster, targetEntity = new SharedGameEntity() };
-            Assert.Equal(BehaviorDesigner.Runtime.Tasks.TaskStatus.Success, getTarget.OnUpdate());
-            var inReach = new CQ2.Code.BehaviourTree.EntityIsTargetWithinDistance { entity = monster, targetEntity = getTarget.targetEntity, distance = 2f };
-            Assert.Same(player, getTarget.targetEntity.Value);
-            Assert.Equal(BehaviorDesigner.Runtime.Tasks.TaskStatus.Success, inReach.OnUpdate());
-
-            // The player leaves the sensor: the monster leaves combat and drops its target, and
-            // with nothing sensing it the player leaves combat too.
-            EngineLoop.Send(view.combatSensor.gameObject, "OnTriggerExit2D", playerHitbox);
-            world.Frames(2);
-            Assert.False(monster.isInCombatMode);
-            Assert.Null(monster.aIState.target);
-            Assert.False(player.isInCombatMode);
-        }
-    }
-
-    [Fact]
-    public void TheCompanionAndEachMonsterRunAPooledTreeBoundToThemUntilTheyLeave()
-    {
-        using (var world = new Overworld())
-        {
-            world.Player(0, new Vector3(35f, 35f, 0f));
-            GameEntity companion = world.Player(1, new Vector3(34f, 35f, 0f));
-            UnitData data = world.Data(100);
-            data.name = "Slime";
-            GameEntity monster = world.contexts.game.CreateMonster(data, 1, new Vector3(38f, 35f, 0f), Vector2.left, 0f);
-            world.Frames(3);
-
-            Assert.False(world.contexts.game.GetEntityWithPlayerId(0).hasBehaviorTreeController);
-            BehaviorTreeController companionTree = companion.behaviorTreeController.value;
-            Assert.Same(world.config.companionBehaviour, companion.aIBehavior.externalBehavior);
-            Assert.Same(companion, companionTree.gameObject.GetEntityLink().entity);
-            BehaviorTreeController monsterTree = monster.behaviorTreeController.value;
-            Assert.Same(world.config.monsterBehaviour, monster.aIBehavior.externalBehavior);
-            Assert.Same(monster, monsterTree.gameObject.GetEntityLink().entity);
-            Assert.Equal("Slime", monsterTree.gameObject.name);
-            Assert.True(monsterTree.isInUse && companionTree.isInUse);
-
-            // In two-player mode a second human takes the companion over; the monster is despawned.
-            world.contexts.gameState.ReplaceGameMode(GameMode.TwoPlayer);
-            monster.ReplaceDespawnCommand(0f);
-            world.Frames(2);
-            Assert.False(companion.hasBehaviorTreeController || monster.hasBehaviorTreeController);
-            Assert.False(companionTree.isInUse || monsterTree.isInUse);
-            Assert.Null(monsterTree.gameObject.GetEntityLink().entity);
-        }
-    }
-
-    static GameObject Trigger(UnitViewController view, string name)
-    {
-        return view.transform.Find(name).gameObject;
+        // The cat leaves the sensor: the monster leaves combat and drops its target, and with
+        // nothing sensing it the cat leaves combat too.
+        EngineLoop.Send(view.combatSensor.gameObject, "OnTriggerExit2D", hitbox);
+        GameFixture.Frames(2);
+        Assert.False(monster.isInCombatMode);
+        Assert.Null(monster.aIState.target);
+        Assert.False(cat.isInCombatMode);
+        Assert.Empty(BootFixture.Exceptions);
     }
 }

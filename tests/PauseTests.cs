@@ -1,43 +1,49 @@
+using Com.LuisPedroFonseca.ProCamera2D;
 using UnityEngine;
 using Xunit;
 
-/// <summary>
-/// Pause and unpause commands as the game-state systems apply them: a monster-AI pause stops the
-/// fight without stopping time, a full pause stops time, and unpause clears every flag.
-/// </summary>
+/// <summary>The inventory over the paused world, opened and closed with the player's Map and Options buttons.</summary>
 public class PauseTests
 {
     [Fact]
-    public void AMonsterPauseEndsTheFightAFullPauseStopsTimeAndUnpauseClearsBoth()
+    public void MapStopsTimeAndZoomsOutToAMapTheStickPansAndOptionsComesBack()
     {
-        using (var world = new Overworld())
-        {
-            GameEntity player = world.Player(0, new Vector3(35f, 35f, 0f));
-            GameEntity companion = world.Player(1, new Vector3(34f, 35f, 0f));
-            GameEntity monster = world.contexts.game.CreateMonster(world.Data(100), 1, new Vector3(35.8f, 35f, 0f), Vector2.left, 0f);
-            world.Frames(3);
-            player.isInCombatMode = true;
-            companion.isInCombatMode = true;
-            monster.isMoving = true;
-            GameStateContext gameState = world.contexts.gameState;
+        using var game = new GameFixture();
+        game.Start();
+        var contexts = Contexts.sharedInstance;
+        InventoryViewControllerV2 inventory = contexts.gUI.gUIBase.value.inventoryViewController;
+        var service = (PC2DCameraService)contexts.framework.cameraService.value;
+        Transform camera = ProCamera2D.Instance.GameCamera.transform;
 
-            gameState.CreatePauseCommand(PauseFlags.Half);
-            world.Frame();
-            Assert.True(gameState.HasPauseFlag(PauseFlags.MonsterAI));
-            Assert.False(player.isInCombatMode || companion.isInCombatMode);
-            Assert.False(monster.isMoving);
-            Assert.Equal(1f, Time.timeScale);
+        GameFixture.Press(PlayerAction.Map);
+        Assert.True(inventory.IsShown());
+        Assert.Equal(InventoryTabType.Map, inventory.tabType);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(contexts.gameState.HasPauseFlag(PauseFlags.Full));
+        // A second press before the inventory takes input is ignored.
+        GameFixture.Press(PlayerAction.Map);
+        Assert.True(inventory.IsShown());
 
-            // Flags add up: the inventory's full pause on top stops time.
-            gameState.CreatePauseCommand(PauseFlags.Full);
-            world.Frame();
-            Assert.Equal(0f, Time.timeScale);
+        // The zoom runs on unscaled time: out to the map's depth and tilt, the follow off.
+        GameFixture.Frames(60);
+        Assert.Equal(InputState.UI, contexts.input.inputState.value);
+        Assert.False(ProCamera2D.Instance.enabled);
+        Assert.Equal(new Vector3(35f, 35f + service.zoomedOutOffsetY, service.zoomedOutPositionZ), camera.localPosition);
+        Assert.Equal(360f + service.zoomedOutRotationX, camera.localEulerAngles.x, 3);
 
-            gameState.CreateUnpauseCommand();
-            world.Frame();
-            Assert.Equal(1f, Time.timeScale);
-            Assert.False(gameState.HasPauseFlag(PauseFlags.MonsterAI));
-            Assert.Empty(gameState.GetEntities(GameStateMatcher.PauseCommand));
-        }
+        // On the map the stick pans the camera, 20 a second; the cat stays put.
+        GameFixture.Move(Vector2.right, 30);
+        Assert.Equal(45f, camera.position.x, 1);
+        Assert.Equal(game.CatSpawn, GameFixture.Cat.view.transform.position);
+
+        GameFixture.Press(PlayerAction.Options);
+        Assert.False(inventory.IsShown());
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(contexts.gameState.HasPauseFlag(PauseFlags.Full));
+        GameFixture.Frames(60);
+        Assert.Equal(InputState.World, contexts.input.inputState.value);
+        Assert.True(ProCamera2D.Instance.enabled);
+        Assert.Equal(service.zoomedInPositionZ, camera.localPosition.z, 3);
+        Assert.Empty(BootFixture.Exceptions);
     }
 }

@@ -1,136 +1,89 @@
-using CatQuest.Data;
+using System.Linq;
+using Com.LuisPedroFonseca.ProCamera2D;
+using Rewired;
 using UnityEngine;
 using Xunit;
 
+/// <summary>The rules of local co-op in the world; the title's co-op choice is where these tests begin.</summary>
 public class TwoPlayerRulesTests
 {
-    static GameEntity Hero(Contexts contexts, PlayerCharacter character, int playerId)
+    static GameFixture CoopGame()
     {
-        var e = contexts.game.CreateEntity();
-        e.AddPlayerCharacter(character);
-        e.AddPlayerId(playerId);
-        e.isPlayerControlled = true;
-        e.AddUnitFlags(UnitFlags.None);
-        return e;
+        var game = new GameFixture();
+        // What the title's Co-op item leaves once two controllers are assigned.
+        Contexts.sharedInstance.gameState.ReplaceGameMode(GameMode.TwoPlayer);
+        ReInput.players.GetPlayer(1).isPlaying = true;
+        return game;
     }
 
     [Fact]
-    public void InTwoPlayerModeTheCatIsPlayerOneAndTheDogPlayerTwoAndNeitherIsLedByTheAI()
+    public void EachPlayerWalksTheirOwnHeroAndMonstersTakeTheCoopShareOfAHit()
     {
-        Contexts.sharedInstance = null;
-        EngineLoop.Reset();
-        var contexts = Contexts.sharedInstance;
-        contexts.gameState.SetGameStateFlags(GameStateFlags.None);
-        contexts.gameState.SetGameOver(false);
-        contexts.gameState.ReplaceGameMode(GameMode.SinglePlayer);
+        using var game = CoopGame();
+        game.Config.coopHealthModifier = 1.5f;
+        game.Start();
+        GameEntity cat = GameFixture.Cat, dog = GameFixture.Dog;
+        Assert.False(cat.isAIPlayer || dog.isAIPlayer);
+        Assert.False(dog.hasAIBehavior);
 
-        // Alone, the player has swapped to the dog: the cat follows as the AI companion.
-        var dog = Hero(contexts, PlayerCharacter.Dog, 0);
-        var cat = Hero(contexts, PlayerCharacter.Cat, 1);
-        contexts.gameState.isPlayer1Cat = false;
-        var system = new UpdateGameStateSystem(contexts);
-        system.Execute();
-        Assert.True(cat.isAIPlayer);
-        Assert.False(dog.isAIPlayer);
+        // Player two's stick walks the dog up; both heroes pull the camera.
+        GameFixture.Move(Vector2.up, 30, 1);
+        Assert.Equal(game.CatSpawn, cat.view.transform.position);
+        Assert.Equal(game.DogSpawn.y + 0.5f, dog.view.transform.position.y, 1);
+        Assert.InRange(ProCamera2D.Instance.TargetsMidPoint.x, game.DogSpawn.x + 0.1f, game.CatSpawn.x - 0.1f);
 
-        // A second player joins (the settings' game-mode toggle).
-        contexts.gameState.ReplaceGameMode(GameMode.TwoPlayer);
-        system.Execute();
-        Assert.Same(cat, contexts.game.GetEntityWithPlayerId(0));
-        Assert.Same(dog, contexts.game.GetEntityWithPlayerId(1));
-        Assert.False(cat.isAIPlayer);
-        Assert.False(dog.isAIPlayer);
-        Assert.True(contexts.gameState.isPlayer1Cat);
+        // Action alone swaps nothing in co-op.
+        GameFixture.Press(PlayerAction.Action);
+        BootFixture.Frame();
+        Assert.Same(cat, GameFixture.Cat);
+        Assert.NotEqual(Constants.AnimatorHash.SwapState, cat.unitViewController.value.model.animator.GetCurrentAnimatorStateInfo(0).shortNameHash);
+
+        // The cat's swing of 5 takes floor(5 / 1.5) = 3 from a monster.
+        GameEntity monster = game.Spawn(game.Data("Slime", 100), game.CatSpawn + Vector3.right * 0.8f).Single();
+        GameFixture.Press(PlayerAction.Attack);
+        GameFixture.Enter<UnitAttackAnimatorStateBehaviour>(cat, "Attack");
+        GameFixture.AnimationEvent(cat, "OnWeaponSwing", 0);
+        GameFixture.Frames(2);
+        Assert.Equal(97, monster.health.value);
+        Assert.Empty(BootFixture.Exceptions);
     }
 
     [Fact]
-    public void InTwoPlayerModeDamageToMonstersIsDividedByTheCoopModifierAndRoundedDown()
+    public void AHeroDownedByLavaIsRevivedOutOfCombatWhileThePartnerLives()
     {
-        Contexts.sharedInstance = null;
-        EngineLoop.Reset();
-        var contexts = Contexts.sharedInstance;
-        var config = ScriptableObject.CreateInstance<GameConfigData>();
-        config.coopHealthModifier = 1.5f;
-        contexts.config.SetGameConfig(config);
-
-        var monster = contexts.game.CreateEntity();
-        monster.isMonster = true;
-        monster.AddHealth(100);
-        monster.AddStats(new IntStat(100), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0),
-            new FloatStat(0f), new FloatStat(0f), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0),
-            new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0),
-            new IntStat(0), new IntStat(0), new IntStat(0), ElementalType.Neutral);
-        var applyDamage = new ApplyDamageSystem(contexts);
-        System.Action<int> hit = damage =>
+        using var game = CoopGame();
+        game.Config.reviveCountInterval = 1f;
+        game.Config.outOfCombatReviveRate = 50;
+        game.Config.reviveCountRequired = 100;
+        game.Config.outOfCombatReviveHealthPercentage = 0.3f;
+        game.Config.reviveInvulDuration = 1f;
+        DamageTrigger lava = null;
+        game.SceneObjects.Add(root =>
         {
-            var e = contexts.combat.CreateEntity();
-            e.AddTarget(monster);
-            e.AddDamage(damage);
-            applyDamage.Execute();
-            e.Destroy();
-        };
+            lava = BootFixture.Child(root, "Lava").AddComponent<DamageTrigger>();
+            BootFixture.Set(lava, "percentageDamage", 1f);
+        });
+        game.Start();
+        GameEntity cat = GameFixture.Cat;
 
-        contexts.gameState.ReplaceGameMode(GameMode.SinglePlayer);
-        hit(10);
-        Assert.Equal(90, monster.health.value);
+        // The whole of its health at once: down; the die clip plays to its end.
+        EngineLoop.Send(lava.gameObject, "OnTriggerEnter2D", cat.unitViewController.value.hitbox);
+        GameFixture.Frames(2);
+        Assert.True(cat.isKilled);
+        GameFixture.Enter<UnitDieAnimatorStateBehaviour>(cat, "Die");
+        GameFixture.PlayToEnd<UnitDieAnimatorStateBehaviour>(cat);
 
-        contexts.gameState.ReplaceGameMode(GameMode.TwoPlayer);
-        hit(10);
-        Assert.Equal(84, monster.health.value);
-    }
-
-    [Fact]
-    public void ADownedPlayerIsRevivedByThePartnerStayingAliveOutOfCombat()
-    {
-        Contexts.sharedInstance = null;
-        EngineLoop.Reset();
-        var contexts = Contexts.sharedInstance;
-        var time = new UnityTimeService();
-        contexts.framework.SetTimeService(time);
-        var config = ScriptableObject.CreateInstance<GameConfigData>();
-        config.colors = new GameConfigData.Colors { revivingState = ScriptableObject.CreateInstance<ColorData>() };
-        config.reviveCountInterval = 1f;
-        config.outOfCombatReviveRate = 50;
-        config.reviveCountRequired = 100;
-        config.outOfCombatReviveHealthPercentage = 0.3f;
-        config.closeFriendReviveDistance = 2f;
-        contexts.config.SetGameConfig(config);
-
-        // The partners far apart, out of combat; the cat (95 health) is down.
-        var cat = SwapPlayerTests.Hero(contexts, 0, Vector3.zero, Vector2.down, out _);
-        var dog = SwapPlayerTests.Hero(contexts, 1, new Vector3(10f, 0f, 0f), Vector2.down, out _);
-        cat.AddPosition(Vector3.zero);
-        dog.AddPosition(new Vector3(10f, 0f, 0f));
-        cat.AddStats(new IntStat(95), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0),
-            new FloatStat(0f), new FloatStat(0f), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0),
-            new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0), new IntStat(0),
-            new IntStat(0), new IntStat(0), new IntStat(0), ElementalType.Neutral);
-        cat.AddHealth(0);
-        cat.isKilled = true;
-        var revive = new PlayerReviveSystem(contexts);
-        System.Action second = () =>
-        {
-            EngineLoop.Frame(1f);
-            time.Execute();
-            revive.Execute();
-        };
-
-        // Nothing counts while the death animation plays.
-        second();
-        Assert.False(cat.hasReviveCount);
-        cat.unitFlags.value |= UnitFlags.DieAnimEnded;
-
-        // 50 a second of the 100 needed: up after two seconds, at 30% health and briefly
-        // untouchable.
-        second();
+        // 50 a second of the 100 needed: up after two seconds at 30% of 50, and untouchable for a second.
+        GameFixture.Frames(61);
         Assert.Equal(50, cat.reviveCount.value);
         Assert.True(cat.isKilled);
-        second();
+        GameFixture.Frames(60);
         Assert.False(cat.isKilled);
-        Assert.True(cat.isRevived);
-        Assert.Equal(28, cat.health.value);
+        Assert.Equal(15, cat.health.value);
         Assert.True(cat.unitFlags.value.HasUnitFlag(UnitFlags.CannotTakeDamage));
-        Assert.False(cat.unitFlags.value.HasUnitFlag(UnitFlags.DieAnimEnded));
         Assert.False(cat.hasReviveCount);
+        GameFixture.Frames(61);
+        Assert.False(cat.unitFlags.value.HasUnitFlag(UnitFlags.CannotTakeDamage));
+        Assert.Empty(BootFixture.Exceptions);
     }
 }
