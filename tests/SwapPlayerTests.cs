@@ -15,10 +15,11 @@ public class SwapPlayerTests
         for (int swap = 1; swap <= 2; swap++)
         {
             GameEntity played = Player(0), companion = Player(1);
-            Vector3 playedAt = played.view.transform.position, companionAt = companion.view.transform.position;
             GameFixture.Press(PlayerAction.Action);
             GameFixture.Enter<UnitSwapAnimatorStateBehaviour>(played, "Swap");
             GameFixture.Enter<UnitSwapAnimatorStateBehaviour>(companion, "Swap");
+            Vector3 playedAt = played.view.transform.position, companionAt = companion.view.transform.position;
+            Vector2 playedFacing = played.facing.value, companionFacing = companion.facing.value;
 
             // Nothing moves until both swap clips have reached their teleport-out end.
             GameFixture.AnimationEvent(played, "AnimationEvent_OnTeleportOutEnd");
@@ -31,6 +32,7 @@ public class SwapPlayerTests
             Assert.Same(companion, Player(0));
             Assert.Equal(playedAt, companion.view.transform.position);
             Assert.Equal(companionAt, played.view.transform.position);
+            Assert.Equal((playedFacing, companionFacing), (companion.facing.value, played.facing.value));
             Assert.True(played.isAIPlayer);
             Assert.False(companion.isAIPlayer);
             Assert.Same(game.Config.companionBehaviour, played.aIBehavior.externalBehavior);
