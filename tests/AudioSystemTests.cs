@@ -27,7 +27,7 @@ public class AudioSystemTests
         game.Config.sounds.overworldAmbience = Sound("birds");
         InventoryConfig.Instance.inventoryOpenedSFX = Sound("open", 0.6f);
         // The first quest's machine starts with its theme (FXPlayBGM, priority 10).
-        game.FirstQuestStart = new[] { new CQ2.Scripting.PlayMakerActions.FXPlayBGM { bgm = Sound("theme") } };
+        game.FirstQuestStartsWith(new CQ2.Scripting.PlayMakerActions.FXPlayBGM { bgm = Sound("theme") });
         // The spawn points in the forest, south of the overworld's middle.
         game.SceneObjects.Add(root =>
         {

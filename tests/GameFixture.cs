@@ -28,8 +28,6 @@ internal sealed partial class GameFixture : IDisposable
     public MainOverworld MainOverworld;
     public SceneController SceneController;
     public PlayMakerFSM FirstQuestMachine;
-    /// <summary>The actions of the first quest's start state, entered as the heroes wake.</summary>
-    public FsmStateAction[] FirstQuestStart = new FsmStateAction[0];
     /// <summary>More of the overworld scene's content (spawners, triggers, quests), built with it.</summary>
     public readonly List<Action<GameObject>> SceneObjects = new List<Action<GameObject>>();
     public readonly Vector3 CatSpawn = new Vector3(35f, 35f, 0f), DogSpawn = new Vector3(34f, 35f, 0f);
@@ -93,8 +91,6 @@ internal sealed partial class GameFixture : IDisposable
         var bindings = inventory.inventoryViewControllerPrefab.GetComponentInChildren<ButtonBindingsViewController>(true);
         BootFixture.Set(bindings, "listItemPrefab", Prefab<ButtonBindingsListItem>("BindingsListItem"));
         bindings.blackBackgroundCanvasGroup.gameObject.AddComponent<Canvas>();
-        foreach (var spellSlots in inventory.inventoryViewControllerPrefab.GetComponentsInChildren<CharacterSpellSlotsViewController>(true))
-            BootFixture.Set(spellSlots, "slots", Enumerable.Range(0, 4).Select(i => BootFixture.Wired(BootFixture.Child(spellSlots.gameObject, "Slot" + i).AddComponent<SpellSlot>())).ToArray());
         inventory.upgradePanelViewControllerPrefab = Prefab<UpgradePanelViewControllerV2>("UpgradePanel");
         foreach (PagerViewController pager in inventory.inventoryViewControllerPrefab.GetComponentsInChildren<PagerViewController>(true))
             BootFixture.Get<GameObject>(pager, "pageIndicatorPrefab").AddComponent<UnityEngine.UI.Image>();
@@ -169,7 +165,7 @@ internal sealed partial class GameFixture : IDisposable
         BootFixture.Set(SceneController, "sceneData", Boot.Overworld);
         BootFixture.Set(SceneController, "p1SpawnPoint", MainOverworld.p1SpawnPoint);
         BootFixture.Set(SceneController, "p2SpawnPoint", MainOverworld.p2SpawnPoint);
-        FirstQuestMachine = Quest(FirstQuest, ("Start", FirstQuestStart));
+        FirstQuestMachine = Quest(FirstQuest, ("Start", new FsmStateAction[0]));
         foreach (Action<GameObject> build in SceneObjects) build(Scene);
         Scene.SetActive(true);
     }
@@ -269,7 +265,6 @@ internal sealed partial class GameFixture : IDisposable
         var gui = bootstrap.guiBasePrefab.GetComponent<GUIBase>();
         gui.mainCanvas.worldCamera = BootFixture.Get<Camera>(gui, "camera");
         HUDController hud = BootFixture.Wired(gui.hUDController);
-        gui.mainCanvas.worldCamera = BootFixture.Child(gui.gameObject, "GUICamera").AddComponent<Camera>();
         hud.aiHPBar.gameObject.AddComponent<CanvasGroup>();
         hud.player1WorldPanel.gameObject.AddComponent<CanvasGroup>();
         hud.player2WorldPanel.gameObject.AddComponent<CanvasGroup>();
