@@ -133,6 +133,7 @@ internal sealed partial class GameFixture : IDisposable
     public UnitData Data(string name, int health, int attack = 5)
     {
         var data = BootFixture.WithAssets(BootFixture.Asset<UnitData>(name));
+        data.name = name;
         data.health = health;
         data.mana = 10;
         data.attack = attack;
