@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Text;
 using Gardaro.Framework.FileSystem;
 using UnityEngine;
@@ -26,35 +25,24 @@ public class CrashHandlerTests
     }
 
     [Fact]
-    public void AnExceptionLoggedAfterAwakeIsWrittenToACrashFolderBeforeTheProcessEnds()
+    public void AnExceptionLoggedAfterBootstrapWakesIsWrittenToACrashFolderBeforeTheProcessEnds()
     {
-        Contexts.sharedInstance = null;
-        EngineLoop.Reset();
+        using var boot = new BootFixture();
+        boot.BootstrapObject(true, BootFixture.Scene("Title")).SetActive(true);
+        // Bootstrap's Awake took the engine's log; the disk it writes to keeps what is written.
         var files = new WrittenFiles();
-        Contexts.sharedInstance.framework.SetFileSystemService(files);
+        Contexts.sharedInstance.framework.ReplaceFileSystemService(files);
 
-        // What Bootstrap.Awake does first (the rest of DoAwake needs the editor-made scene).
-        var bootstrap = new GameObject("Bootstrap");
-        bootstrap.SetActive(false);
-        typeof(Bootstrap).GetMethod("InitializeExceptionHandler", BindingFlags.NonPublic | BindingFlags.Instance)
-            .Invoke(bootstrap.AddComponent<Bootstrap>(), null);
-        try
-        {
-            Debug.Log("only a message");
-            Debug.LogWarning("only a warning");
-            Assert.Empty(files.files);
+        Debug.Log("only a message");
+        Debug.LogWarning("only a warning");
+        Assert.Empty(files.files);
 
-            var copied = Assert.Throws<OperationCanceledException>(() => Debug.LogException(new InvalidOperationException("boom")));
+        var copied = Assert.Throws<OperationCanceledException>(() => Debug.LogException(new InvalidOperationException("boom")));
 
-            var written = Assert.Single(files.files);
-            Assert.Matches(@"^Crashes[/\\]\d{4}-\d{2}-\d{2}_\d{6}[/\\]error\.log$", written.Key);
-            Assert.StartsWith("InvalidOperationException: boom\n", written.Value);
-            Assert.Equal(written.Key.Replace("error.log", "output_log.txt"), copied.Message);
-        }
-        finally
-        {
-            // Drops the handler, so no later exception in the test run ends the process.
-            EngineLoop.Reset();
-        }
+        var written = Assert.Single(files.files);
+        Assert.Matches(@"^Crashes[/\\]\d{4}-\d{2}-\d{2}_\d{6}[/\\]error\.log$", written.Key);
+        Assert.StartsWith("InvalidOperationException: boom\n", written.Value);
+        Assert.Equal(written.Key.Replace("error.log", "output_log.txt"), copied.Message);
+        // The fixture's end resets the engine, whose log then drops the handler.
     }
 }
