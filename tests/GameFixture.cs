@@ -48,15 +48,16 @@ internal sealed partial class GameFixture : IDisposable
         UnitPrefab = Pooled(UnitModelPrefab());
         Config.prefabs.tracker = Pooled(Prefab<TargetTrackerViewController>("Tracker"), true);
         Config.prefabs.combatText = Pooled(Prefab<CombatTextBehaviour>("CombatText"));
+        foreach (var text in typeof(GameConfigData).GetFields().Where(f => f.FieldType == typeof(CombatTextAnimation)))
+            text.SetValue(Config, BootFixture.WithAssets(ScriptableObject.CreateInstance<DamageTextAnimation>()));
         Config.prefabs.attackTell = Pooled(Prefab<AttackTell>("AttackTell"));
         Config.prefabs.worldButton = Pooled(Prefab<WorldUIButtonViewController>("WorldButton"));
         Config.prefabs.reviveBar = Pooled(Prefab<WorldUIReviveBarViewController>("ReviveBar"));
         Config.prefabs.healthBar = Pooled(Prefab<WorldUIHealthBarViewController>("HealthBar"));
         Config.prefabs.playerArrow = Pooled(Prefab<WorldUIPlayerArrrowViewController>("PlayerArrow"));
         Config.prefabs.reviveCircle = Pooled(Prefab<WorldUIReviveCircleViewController>("ReviveCircle"));
-        Config.prefabs.gold = Pooled(Prefab<Collectible>("Gold", typeof(CircleCollider2D)));
-        Config.prefabs.exp = Pooled(Prefab<Collectible>("Exp", typeof(CircleCollider2D)));
-        Config.prefabs.exp.GetComponent<Collectible>().type = Collectible.CollectibleType.EXP;
+        Config.prefabs.gold = Pooled(CollectiblePrefab("Gold", Collectible.CollectibleType.GOLD));
+        Config.prefabs.exp = Pooled(CollectiblePrefab("Exp", Collectible.CollectibleType.EXP));
         Config.prefabs.spellViewController = Pooled(Prefab<SpellViewController>("SpellViewController"));
         Config.prefabs.caveChest = Pooled(Prefab<ChestViewController>("CaveChest"));
         SpellVFXPrefab = Pooled(SpellVFX());
@@ -68,7 +69,7 @@ internal sealed partial class GameFixture : IDisposable
         Pooled(Prefab<WorldUIMetaIconViewController>("MetaIcon"), true);
         Pooled(Prefab<WorldUIQuestObjectiveViewController>("QuestObjective"), true);
         Config.prefabs.fullscreenImagePanelPrefab = Prefab<FullscreenImagePanel>("FullscreenImagePanel");
-        Config.hitVFXData.prefab = Config.deathVFXData.prefab = Pooled(VFXPrefab("HitVFX"));
+        Config.hitVFXData.prefab = Config.deathVFXData.prefab = Config.levelUpVFXData.prefab = Pooled(VFXPrefab("HitVFX"));
 
         var inventory = InventoryConfig.Instance;
         inventory.inventoryViewControllerPrefab = Prefab<InventoryViewControllerV2>("Inventory");
@@ -121,7 +122,7 @@ internal sealed partial class GameFixture : IDisposable
         data.moverSize = 0.25f;
         data.attackRange = 1f;
         data.prefab = UnitPrefab;
-        return data;
+        return BootFixture.WithAssets(data);
     }
 
     void BuildOverworld()
@@ -237,6 +238,8 @@ internal sealed partial class GameFixture : IDisposable
         hud.player1WorldPanel.gameObject.AddComponent<CanvasGroup>();
         hud.player2WorldPanel.gameObject.AddComponent<CanvasGroup>();
         gui.panelCollection = BootFixture.Wired(BootFixture.Child(gui.gameObject, "Panels").AddComponent<MasterPanelViewController>());
+        gui.panelCollection.blackMask.gameObject.AddComponent<Canvas>();
+        gui.mainCanvas.worldCamera = BootFixture.Get<Camera>(gui, "camera");
         root.SetActive(true);
         if (!BootFixture.RunUntil(() => BootFixture.Shown("Overworld")))
             throw new InvalidOperationException("the overworld was not shown: " + string.Join("\n", BootFixture.Exceptions));
@@ -325,6 +328,7 @@ internal sealed partial class GameFixture : IDisposable
         BootFixture.Set(view, "clickboxContainer", clickboxContainer.transform);
         view.clickbox = clickboxContainer.AddComponent<SphereCollider>();
         view.collectorBox = BootFixture.Child(go, "Collector").AddComponent<CircleCollider2D>();
+        view.collectorBox.gameObject.layer = Constants.Layer.Collector;
         var combatSensor = BootFixture.Child(go, "CombatSensor");
         combatSensor.AddComponent<CircleCollider2D>();
         view.combatSensor = combatSensor.AddComponent<CombatSensor>();

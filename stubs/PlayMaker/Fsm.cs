@@ -2,7 +2,8 @@
 // state machines made in its editor). The machines' states, actions and transitions are
 // editor-made assets, which are absent: a machine holds no states, so GetState finds none and
 // starting it enters none. Entering a state marks its actions Entered and calls OnEnter;
-// leaving calls OnExit.
+// leaving calls OnExit. An event takes the active state's transition for it; once all of a
+// state's actions have finished, the state gets FINISHED.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,6 +16,7 @@ namespace HutongGames.PlayMaker
         FsmState activeState;
         // QuestController and FSMTester clear this field by name through reflection.
         FsmState previousActiveState;
+        bool finishedSent;
 
         public GameObject GameObject { get; internal set; }
         public FsmVariables Variables { get; } = new FsmVariables();
@@ -51,20 +53,34 @@ namespace HutongGames.PlayMaker
         public void Update()
         {
             if (activeState == null) return;
-            foreach (FsmStateAction action in activeState.Actions)
+            FsmState state = activeState;
+            foreach (FsmStateAction action in state.Actions)
             {
                 if (!action.Finished) action.OnUpdate();
+                if (activeState != state) return;
             }
+            SendFinished(state);
         }
 
-        /// <summary>Passes the event to the active state's actions; transitions come from the absent asset.</summary>
+        /// <summary>Passes the event to the active state's actions, then takes the state's transition for it.</summary>
         public void Event(FsmEvent fsmEvent)
         {
             if (activeState == null || fsmEvent == null) return;
-            foreach (FsmStateAction action in activeState.Actions)
+            FsmState state = activeState;
+            foreach (FsmStateAction action in state.Actions)
             {
                 action.Event(fsmEvent);
             }
+            FsmTransition transition = Array.Find(state.Transitions, t => t.FsmEvent == fsmEvent);
+            if (transition != null && activeState == state) SetState(transition.ToState);
+        }
+
+        /// <summary>FINISHED, once, when every action of the state is done.</summary>
+        void SendFinished(FsmState state)
+        {
+            if (finishedSent || Array.Exists(state.Actions, a => !a.Finished)) return;
+            finishedSent = true;
+            Event(FsmEvent.Finished);
         }
 
         internal void SetState(string stateName)
@@ -74,14 +90,17 @@ namespace HutongGames.PlayMaker
             if (activeState != null) ExitState(activeState);
             previousActiveState = activeState;
             activeState = state;
+            finishedSent = false;
+            StateChanged?.Invoke(state);
             foreach (FsmStateAction action in state.Actions)
             {
                 action.Init(state);
                 action.Finished = false;
                 action.Entered = true;
                 action.OnEnter();
+                if (activeState != state) return;
             }
-            StateChanged?.Invoke(state);
+            SendFinished(state);
         }
 
         static void ExitState(FsmState state)
@@ -105,6 +124,14 @@ namespace HutongGames.PlayMaker
         public Fsm Fsm { get; }
         public string Name { get; }
         public FsmStateAction[] Actions { get; }
+        public FsmTransition[] Transitions { get; set; } = new FsmTransition[0];
+    }
+
+    /// <summary>A state's way out: on the event, the machine goes to the named state.</summary>
+    public class FsmTransition
+    {
+        public FsmEvent FsmEvent { get; set; }
+        public string ToState { get; set; }
     }
 
     /// <summary>The base of the actions a state runs.</summary>

@@ -68,6 +68,9 @@ namespace HutongGames.PlayMaker
 
         public string Name { get; }
 
+        /// <summary>Sent to a state once all its actions have finished.</summary>
+        public static FsmEvent Finished { get { return GetFsmEvent("FINISHED"); } }
+
         public static FsmEvent GetFsmEvent(string eventName)
         {
             if (!events.TryGetValue(eventName, out FsmEvent fsmEvent))
