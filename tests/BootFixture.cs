@@ -261,6 +261,8 @@ internal sealed class BootFixture : IDisposable
         // The controller manager never unsubscribes from Rewired's device events (it lives as long as the game).
         foreach (string e in new[] { "ControllerConnectedEvent", "ControllerDisconnectedEvent" })
             typeof(Rewired.ReInput).GetField(e, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        // The achievement system listens on a static event until game systems stop, which quitting never does.
+        Bootstrap.achievementSystem?.TearDown();
         EngineLoop.Reset();
         Contexts.sharedInstance = null;
         Environment.SetEnvironmentVariable("HOME", previousHome);
