@@ -27,21 +27,32 @@ internal sealed partial class GameFixture
     }
 
     /// <summary>
-    /// A machine's graph as PlayMaker's editor makes it: the named states with their actions, the
-    /// first one to start in; a state's "EVENT>State" entries are its transitions.
+    /// A machine's graph as PlayMaker's editor makes it: its states (see State), the first one to
+    /// start in.
     /// </summary>
     public static PlayMakerFSM Graph(PlayMakerFSM machine, params (string name, FsmStateAction[] actions, string[] transitions)[] states)
     {
-        Fsm fsm = machine.Fsm;
-        var list = BootFixture.Get<List<FsmState>>(fsm, "states");
+        var list = BootFixture.Get<List<FsmState>>(machine.Fsm, "states");
         list.Clear();
         foreach (var (name, actions, transitions) in states)
-            list.Add(new FsmState(fsm, name, actions)
+            list.Add(new FsmState(machine.Fsm, name, actions)
             {
                 Transitions = transitions.Select(t => t.Split('>')).Select(t => new FsmTransition { FsmEvent = FsmEvent.GetFsmEvent(t[0]), ToState = t[1] }).ToArray()
             });
-        fsm.StartState = states[0].name;
+        machine.Fsm.StartState = states[0].name;
         return machine;
+    }
+
+    /// <summary>A state of a graph with its actions; each "EVENT>State" is a transition out of it.</summary>
+    public static (string, FsmStateAction[], string[]) State(string name, FsmStateAction[] actions, params string[] transitions)
+    {
+        return (name, actions, transitions);
+    }
+
+    /// <summary>A scene object with its machine (built with the scene).</summary>
+    public PlayMakerFSM Machine(string name, params (string, FsmStateAction[], string[])[] states)
+    {
+        return Graph(BootFixture.Child(Scene, name).AddComponent<PlayMakerFSM>(), states);
     }
 
     /// <summary>A scene object with a trigger of type T on a circle collider, at the position (built with the scene).</summary>

@@ -1,5 +1,4 @@
-using System.Collections.Generic;
-using System.Reflection;
+using System.Linq;
 using CatQuest.Data;
 using CQ2.Scripting.PlayMakerActions;
 using HutongGames.PlayMaker;
@@ -8,147 +7,104 @@ using Xunit;
 
 public class QuestTests
 {
-    QuestID quest, nextQuest;
-    SpellData rewardSpell;
-    Contexts contexts;
-    Entitas.Systems systems;
-    PlayMakerFSM questMachine;
-
-    // A new game with a main quest whose machine (made in PlayMaker's editor) starts in "Talk",
-    // which teaches a spell, and goes on to "Done", which completes the quest. The quest systems
-    // run as LogicSystems has them, after the game-state systems.
-    void SetUp()
+    /// <summary>The pooled trackers in use that mark the target.</summary>
+    static TargetTrackerViewController[] Trackers(Component target)
     {
-        contexts = InventoryCommandTests.NewGame(heroMana: 10);
-        contexts.game.GetEntityWithPlayerId(0).AddPosition(new Vector3(1f, 2f, 0f));
-        contexts.game.GetEntityWithPlayerId(1).AddPosition(new Vector3(2f, 2f, 0f));
-        quest = ScriptableObject.CreateInstance<QuestID>();
-        quest.name = "MainQuest_002";
-        quest.isMainQuest = true;
-        quest.gold = 40;
-        quest.exp = 30;
-        nextQuest = ScriptableObject.CreateInstance<QuestID>();
-        nextQuest.name = "MainQuest_003";
-        quest.nextQuest = nextQuest;
-        var database = InventoryCommandTests.Database<QuestDatabase>();
-        database.entries.Add(quest);
-        database.entries.Add(nextQuest);
-        GameStateUndo.Clear();
-
-        systems = new Entitas.Systems();
-        systems.Add(new GameStateSystems(contexts));
-        systems.Add(new QuestLogicSystems(contexts));
-        systems.Initialize();
-
-        var questObject = new GameObject(quest.name);
-        questObject.SetActive(false);
-        var controller = questObject.AddComponent<QuestController>();
-        controller.questID = quest;
-        controller.fsm = questMachine = questObject.GetComponent<PlayMakerFSM>();
-        rewardSpell = ScriptableObject.CreateInstance<SpellData>();
-        var fsm = questMachine.Fsm;
-        var states = (List<FsmState>)typeof(Fsm).GetField("states", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(fsm);
-        states.Add(new FsmState(fsm, "Talk", new FsmStateAction[]
-        {
-            new GameStateAddSpell { spellDataObject = new FsmObject { Value = rewardSpell }, autoEquip = false, level = 1 }
-        }));
-        states.Add(new FsmState(fsm, "Done", new FsmStateAction[]
-        {
-            new QuestCompleteQuest { questID = new FsmObject { Value = quest }, dontShowQuestComplete = true }
-        }));
-        fsm.StartState = "Talk";
-        questObject.SetActive(true);
-        EngineLoop.Frame();
-        // SceneController.Start hands each quest in its container its controller.
-        contexts.quest.GetEntityWithQuestID(quest).AddQuestController(controller);
-    }
-
-    // The quest giver's machine starts the quest; its own machine enters "Talk" on the next frame.
-    void StartQuest()
-    {
-        InventoryCommandTests.Enter(new QuestStartQuest { questID = new FsmObject { Value = quest } }, new GameObject("QuestGiver"));
-        systems.Execute();
-        EngineLoop.Frame();
+        return Object.FindObjectsOfType<TargetTrackerViewController>().Where(t => BootFixture.Get<Transform>(t, "target") == target.transform).ToArray();
     }
 
     [Fact]
-    public void AStartedQuestRunsItsMachineAndOnCompletionPaysItsRewardsSetsTheNextQuestAndSaves()
+    public void TheFirstQuestGoesOnWhenTheCatTalksToItsElderAndOnCompletionPaysItsRewardsSetsTheNextQuestAndSaves()
     {
-        SetUp();
-        var heard = new List<AchievementID>();
-        UnityEngine.Events.UnityAction<AchievementID> listener = heard.Add;
-        AchievementSystem.checkAchievement.AddListener(listener);
-        try
+        using var game = new GameFixture();
+        var nextQuest = BootFixture.Asset<QuestID>("MainQuest_002");
+        game.Quests.entries.Add(nextQuest);
+        (game.FirstQuest.gold, game.FirstQuest.exp, game.FirstQuest.nextQuest) = (40, 30, nextQuest);
+        SpellData spell = game.Spell("Flamepurr", SpellEffectType.Damage, 10, 5);
+        Interactable elder = null;
+        // The quest's machine: talk to the elder, who teaches a spell; then the quest is done.
+        game.SceneObjects.Add(scene =>
         {
-            // Its machine stays off in the scene until the quest starts.
-            Assert.Empty(contexts.gameState.spellsAttainedList.value);
-            StartQuest();
-            var entity = contexts.quest.GetEntityWithQuestID(quest);
-            var state = contexts.gameState;
-            Assert.True(entity.isQuestStarted);
-            Assert.Same(quest, state.currentQuest.questID);
-            Assert.Equal(new Vector3(1f, 2f, 0f), state.checkpoint.p1position);
-            Assert.Equal("Talk", entity.questState.current);
-            Assert.Same(rewardSpell, Assert.Single(state.spellsAttainedList.value).data);
+            elder = game.Trigger<Interactable>("Elder", game.CatSpawn + Vector3.right);
+            GameFixture.Graph(game.FirstQuestMachine,
+                GameFixture.State("Talk", new FsmStateAction[] { new ObjectiveInteract { objective = new FsmObject { Value = elder }, objectiveCleared = FsmEvent.GetFsmEvent("TALKED") } }, "TALKED>Teach"),
+                GameFixture.State("Teach", new FsmStateAction[] { new GameStateAddSpell { spellDataObject = new FsmObject { Value = spell }, autoEquip = false } }, "FINISHED>Done"),
+                GameFixture.State("Done", new FsmStateAction[] { new QuestCompleteQuest { questID = new FsmObject { Value = game.FirstQuest }, dontShowQuestComplete = false } }));
+        });
+        game.Start();
+        var state = Contexts.sharedInstance.gameState;
+        QuestEntity quest = Contexts.sharedInstance.quest.GetEntityWithQuestID(game.FirstQuest);
+        Assert.Same(game.FirstQuest, state.currentQuest.questID);
+        Assert.Equal("Talk", quest.questState.current);
 
-            heard.Clear();
-            questMachine.SetState("Done");
-            Assert.Equal("Done", entity.questState.current);
-            Assert.Equal(new[] { "Talk" }, entity.questState.history);
-            systems.Execute();
+        // The cat walks up to the elder, whom a tracker marks, and talks to him.
+        GameFixture.Move(Vector2.right, 30);
+        Assert.Single(Trackers(elder));
+        GameFixture.Touch(elder, GameFixture.Cat);
+        GameFixture.Press(PlayerAction.Submit);
 
-            Assert.True(entity.isQuestCompleted);
-            Assert.False(entity.isQuestStarted);
-            Assert.False(questMachine.enabled);
-            Assert.Null(state.currentQuest.questID);
-            Assert.Same(nextQuest, state.nextQuest.questID);
-            Assert.Equal((40, 30), (state.gold.value, state.experience.value));
-            Assert.Same(rewardSpell, Assert.Single(state.spellsAttainedList.value).data);
-            Assert.Equal(new[] { AchievementID.PawsTogether }, heard);
-            var saved = state.savedGame.value;
-            Assert.Equal((40, 30), (saved.gold, saved.exp));
-            Assert.Same(nextQuest, saved.nextQuest);
-            Assert.Null(saved.currentQuest);
-            Assert.Single(saved.spellsAttained);
-        }
-        finally
-        {
-            AchievementSystem.checkAchievement.RemoveListener(listener);
-            systems.TearDown();
-        }
+        Assert.True(quest.isQuestCompleted && !quest.isQuestStarted);
+        Assert.Null(quest.questState.current);
+        Assert.False(game.FirstQuestMachine.enabled);
+        Assert.Empty(Trackers(elder));
+        Assert.Same(spell, Assert.Single(state.spellsAttainedList.value).data);
+        Assert.Null(state.currentQuest.questID);
+        Assert.Same(nextQuest, state.nextQuest.questID);
+        Assert.Equal((40, 30), (state.gold.value, state.experience.value));
+        var saved = state.savedGame.value;
+        Assert.Equal((40, 30, nextQuest), (saved.gold, saved.exp, saved.nextQuest));
+        Assert.Null(saved.currentQuest);
+
+        // The quest-complete panel counts the rewards up, then goes, and the triggers are on again.
+        QuestCompletePanelViewController panel = Contexts.sharedInstance.gUI.gUIBase.value.panelCollection.questComplete;
+        Assert.True(state.HasGameStateFlag(GameStateFlags.TriggersOff));
+        GameFixture.Frames(150);
+        Assert.Equal(("40", "30"), (panel.goldText.text, panel.expValueText.text));
+        Assert.False(state.HasGameStateFlag(GameStateFlags.TriggersOff));
+        Assert.Empty(BootFixture.Exceptions);
     }
 
     [Fact]
-    public void AnAbandonedQuestTakesBackWhatItsMachineGaveAndCanBeStartedAgain()
+    public void AnAbandonedQuestTakesBackWhatItsMachineGaveAndStartedAgainItsMachineBeginsAnew()
     {
-        SetUp();
-        try
+        using var game = new GameFixture();
+        SpellData spell = game.Spell("Flamepurr", SpellEffectType.Damage, 10, 5);
+        GameTrigger crossroads = null;
+        game.SceneObjects.Add(scene =>
         {
-            StartQuest();
-            var state = contexts.gameState;
-            Assert.Single(state.spellsAttainedList.value);
+            GameFixture.Graph(game.FirstQuestMachine,
+                GameFixture.State("Teach", new FsmStateAction[] { new GameStateAddSpell { spellDataObject = new FsmObject { Value = spell }, autoEquip = false } }, "FINISHED>Travel"),
+                GameFixture.State("Travel", new FsmStateAction[0]));
+            // At the crossroads the cat turns back (the quest is abandoned), and coming again takes it up.
+            crossroads = game.Trigger<GameTrigger>("Crossroads", game.CatSpawn + Vector3.left);
+            FsmEvent entered = FsmEvent.GetFsmEvent("ENTERED");
+            GameFixture.Graph(crossroads.gameObject.AddComponent<PlayMakerFSM>(),
+                GameFixture.State("TurnBack", new FsmStateAction[] { new TriggerEnteredTrigger { trigger = crossroads, triggerEntered = entered } }, "ENTERED>Abandon"),
+                GameFixture.State("Abandon", new FsmStateAction[] { new QuestAbandonCurrentQuest() }, "FINISHED>TakeUp"),
+                GameFixture.State("TakeUp", new FsmStateAction[] { new TriggerEnteredTrigger { trigger = crossroads, triggerEntered = entered } }, "ENTERED>Start"),
+                GameFixture.State("Start", new FsmStateAction[] { new QuestStartQuest { questID = new FsmObject { Value = game.FirstQuest } } }));
+        });
+        game.Start();
+        BootFixture.Frame();
+        var state = Contexts.sharedInstance.gameState;
+        QuestEntity quest = Contexts.sharedInstance.quest.GetEntityWithQuestID(game.FirstQuest);
+        Assert.Single(state.spellsAttainedList.value);
+        Assert.Equal(("Travel", "Teach"), (quest.questState.current, Assert.Single(quest.questState.history)));
 
-            InventoryCommandTests.Enter(new QuestAbandonCurrentQuest(), new GameObject("Menu"));
-            systems.Execute();
+        GameFixture.Touch(crossroads, GameFixture.Cat);
+        BootFixture.Frame();
+        Assert.False(quest.isQuestStarted || quest.isQuestCompleted);
+        Assert.Null(state.currentQuest.questID);
+        Assert.Empty(state.spellsAttainedList.value);
+        Assert.Null(quest.questState.current);
+        Assert.False(game.FirstQuestMachine.enabled);
+        Assert.Empty(state.savedGame.value.spellsAttained);
 
-            var entity = contexts.quest.GetEntityWithQuestID(quest);
-            Assert.False(entity.isQuestStarted);
-            Assert.False(entity.isQuestCompleted);
-            Assert.Null(state.currentQuest.questID);
-            Assert.Empty(state.spellsAttainedList.value);
-            Assert.Null(entity.questState.current);
-            Assert.False(questMachine.enabled);
-            Assert.Empty(state.savedGame.value.spellsAttained);
-
-            // Started again, the machine begins at its start state and teaches the spell once more.
-            StartQuest();
-            Assert.Equal("Talk", entity.questState.current);
-            Assert.Empty(entity.questState.history);
-            Assert.Single(state.spellsAttainedList.value);
-        }
-        finally
-        {
-            systems.TearDown();
-        }
+        GameFixture.Touch(crossroads, GameFixture.Cat);
+        GameFixture.Frames(2);
+        Assert.True(quest.isQuestStarted);
+        Assert.Single(state.spellsAttainedList.value);
+        Assert.Equal(("Travel", "Teach"), (quest.questState.current, Assert.Single(quest.questState.history)));
+        Assert.Empty(BootFixture.Exceptions);
     }
 }
