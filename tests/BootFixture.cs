@@ -47,6 +47,7 @@ internal sealed class BootFixture : IDisposable
         Contexts.sharedInstance = null;
         EngineLoop.Reset();
         SavedGameHelper.localSavedGames = new List<SavedGame> { null, null, null };
+        GameStateUndo.Clear();
         previousHome = Environment.GetEnvironmentVariable("HOME");
         Home = Path.Combine(Path.GetTempPath(), "BootFixture-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("HOME", Home);

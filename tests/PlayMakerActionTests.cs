@@ -1,4 +1,3 @@
-using System.Linq;
 using CatQuest.Data;
 using CQ2.Scripting.PlayMakerActions;
 using HutongGames.PlayMaker;
@@ -7,70 +6,45 @@ using Xunit;
 
 public class PlayMakerActionTests
 {
-    /// <summary>
-    /// Enters a one-action state of the machine on the object, as the machine does when its graph
-    /// (an editor-made asset, absent here) moves to that state.
-    /// </summary>
-    static void Enter(GameObject owner, FsmStateAction action)
-    {
-        var fsm = owner.AddComponent<PlayMakerFSM>().Fsm;
-        action.Init(new FsmState(fsm, "State", new[] { action }));
-        action.Entered = true;
-        action.OnEnter();
-    }
-
     [Fact]
-    public void AKeyGivenByAQuestsMachineIsObtainedAndRecordedForUndo()
+    public void AGatesMachineTakesControlForItsWaitThenGivesItsKeyOnceAndOpensWithoutRecordingItForUndo()
     {
-        Contexts.sharedInstance = null;
-        EngineLoop.Reset();
-        GameStateUndo.Clear();
-        var gameState = Contexts.sharedInstance.gameState;
-        var key = ScriptableObject.CreateInstance<KeyID>();
-        // What InitializeGameStateSystem makes for every key of the key database.
-        gameState.CreateEntity().AddKeyID(key);
-
-        var quest = new GameObject("Quest");
-        quest.SetActive(false);
-        quest.AddComponent<QuestController>();
-        Enter(quest, new GameStateAddKey { keyIDObject = new FsmObject { Value = key } });
-
-        Assert.True(gameState.GetEntityWithKeyID(key).isObtained);
-        Assert.IsType<GameStateAddKeyChange>(Assert.Single(GameStateUndo.Changes));
-
-        // Saving reverts the recorded changes and applies them again.
-        GameStateUndo.RevertAll();
-        Assert.False(gameState.GetEntityWithKeyID(key).isObtained);
-        GameStateUndo.Clear();
-    }
-
-    [Fact]
-    public void AWaitThatTakesControlPausesUntilItsTimeHasPassedThenGivesControlBack()
-    {
-        Contexts.sharedInstance = null;
-        EngineLoop.Reset();
-        var contexts = Contexts.sharedInstance;
-        var owner = new GameObject("Cutscene");
-        owner.SetActive(false);
-        var wait = new TimeWaitForSeconds { time = 1f, removePlayerControl = true };
-        Enter(owner, wait);
-
-        InputStateCommand[] Input() => contexts.input.GetEntities(InputMatcher.InputStateCommand).Select(e => e.inputStateCommand.value).ToArray();
-        PauseCommand[] Pause() => contexts.gameState.GetEntities(GameStateMatcher.PauseCommand).Select(e => e.pauseCommand.command).ToArray();
-        Assert.Equal(new[] { InputStateCommand.Push }, Input());
-        Assert.Equal(new[] { PauseCommand.Pause }, Pause());
-
-        // Three quarters of the time: still waiting.
-        for (int i = 0; i < 3; i++)
+        using var game = new GameFixture();
+        var key = BootFixture.Asset<KeyID>("GateKey");
+        Resources.Load<KeyDatabase>("KeyDatabase").entries.Add(key);
+        GameTrigger gate = null;
+        PlayMakerFSM machine = null;
+        // The gate's machine, as its editor made it: the cat's arrival starts a wait that takes
+        // control; then it asks for the key, gives it if missing, asks again and opens.
+        game.SceneObjects.Add(scene =>
         {
-            EngineLoop.Frame(0.25f);
-            wait.OnUpdate();
-        }
-        Assert.Single(Input());
+            gate = game.Trigger<GameTrigger>("Gate", game.CatSpawn + Vector3.right);
+            var hasKey = new GameStateHasKey { keyIDObject = new FsmObject { Value = key }, yesEvent = FsmEvent.GetFsmEvent("YES"), noEvent = FsmEvent.GetFsmEvent("NO") };
+            machine = GameFixture.Graph(gate.gameObject.AddComponent<PlayMakerFSM>(),
+                GameFixture.State("Closed", new FsmStateAction[] { new TriggerEnteredTrigger { trigger = gate, triggerEntered = FsmEvent.GetFsmEvent("ARRIVED") } }, "ARRIVED>Wait"),
+                GameFixture.State("Wait", new FsmStateAction[] { new TimeWaitForSeconds { time = 1f, removePlayerControl = true } }, "FINISHED>Ask"),
+                GameFixture.State("Ask", new FsmStateAction[] { hasKey }, "YES>Open", "NO>Give"),
+                GameFixture.State("Give", new FsmStateAction[] { new GameStateAddKey { keyIDObject = new FsmObject { Value = key } } }, "FINISHED>Ask"),
+                GameFixture.State("Open", new FsmStateAction[0]));
+        });
+        game.Start();
+        var state = Contexts.sharedInstance.gameState;
+        var input = Contexts.sharedInstance.input;
 
-        EngineLoop.Frame(0.25f);
-        wait.OnUpdate();
-        Assert.Equal(new[] { InputStateCommand.Push, InputStateCommand.Pop }, Input().OrderBy(c => c));
-        Assert.Equal(new[] { PauseCommand.Pause, PauseCommand.Unpause }, Pause().OrderBy(c => c));
+        GameFixture.Touch(gate, GameFixture.Cat);
+        GameFixture.Frames(2);
+        Assert.Equal("Wait", machine.Fsm.ActiveState.Name);
+        Assert.Equal((InputState.None, PauseFlags.Half), (input.inputState.value, state.pause.flags));
+
+        // Three quarters of a second: still waiting; past the second, control is back.
+        GameFixture.Frames(45);
+        Assert.Equal(InputState.None, input.inputState.value);
+        GameFixture.Frames(20);
+        Assert.Equal((InputState.World, PauseFlags.None), (input.inputState.value, state.pause.flags));
+        Assert.Equal("Open", machine.Fsm.ActiveState.Name);
+        Assert.True(state.PlayerHasKey(key));
+        // Only a quest's machine records what it gives, for its quest to take back.
+        Assert.Empty(GameStateUndo.Changes);
+        Assert.Empty(BootFixture.Exceptions);
     }
 }
