@@ -70,4 +70,18 @@ internal sealed partial class GameFixture
     {
         EngineLoop.Send(trigger.gameObject, "OnTriggerEnter2D", unit.unitViewController.value.rbCollider);
     }
+
+    /// <summary>The rows of parts that the panels' prefabs list (the editor fills these lists).</summary>
+    static void PanelParts(MasterPanelViewController panels)
+    {
+        Parts<IconText>(panels.item, "iconTexts", 5);
+    }
+
+    /// <summary>The component's list or array field given count wired children of type T.</summary>
+    static void Parts<T>(Component owner, string field, int count) where T : Component
+    {
+        var parts = Enumerable.Range(0, count).Select(i => BootFixture.Wired(BootFixture.Child(owner.gameObject, field + i).AddComponent<T>())).ToList();
+        var info = owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+        info.SetValue(owner, info.FieldType.IsArray ? (object)parts.ToArray() : parts);
+    }
 }

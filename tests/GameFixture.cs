@@ -240,6 +240,7 @@ internal sealed partial class GameFixture : IDisposable
         gui.panelCollection = BootFixture.Wired(BootFixture.Child(gui.gameObject, "Panels").AddComponent<MasterPanelViewController>());
         gui.panelCollection.blackMask.gameObject.AddComponent<Canvas>();
         gui.mainCanvas.worldCamera = BootFixture.Get<Camera>(gui, "camera");
+        PanelParts(gui.panelCollection);
         root.SetActive(true);
         if (!BootFixture.RunUntil(() => BootFixture.Shown("Overworld")))
             throw new InvalidOperationException("the overworld was not shown: " + string.Join("\n", BootFixture.Exceptions));

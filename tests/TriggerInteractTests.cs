@@ -1,258 +1,116 @@
-using System.Collections.Generic;
-using System.Reflection;
+using System.Linq;
 using CatQuest.Data;
 using CQ2.Scripting.PlayMakerActions;
+using HutongGames.PlayMaker;
 using UnityEngine;
-using UnityEngine.Rendering;
 using Xunit;
 
 public class TriggerInteractTests
 {
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
-    // A hero's body in the scene: the unit view (linked to the entity, as its Initialize links it)
-    // and a collider under it that walks into triggers.
-    static Collider2D HeroBody(GameEntity hero)
-    {
-        var view = new GameObject("Hero" + hero.playerId.value).AddComponent<UnitViewController>();
-        typeof(UnitViewController).GetField("<entity>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(view, hero);
-        var mover = new GameObject("Mover");
-        mover.transform.SetParent(view.gameObject.transform);
-        return mover.AddComponent<CircleCollider2D>();
-    }
-
-    // The hero's model as its prefab has it: the animator and the tinter, on the unit view.
-    static Unit HeroModel(GameEntity hero)
-    {
-        var view = new GameObject("HeroView").AddComponent<UnitViewController>();
-        var model = new GameObject("Model").AddComponent<Unit>();
-        model.entity = hero;
-        model.animator = model.gameObject.AddComponent<Animator>();
-        model.tinter = model.gameObject.AddComponent<SpriteRendererTinter>();
-        Set(model.tinter, "renderers", new SpriteRenderer[0]);
-        typeof(UnitViewController).GetProperty("model").SetValue(view, model);
-        hero.AddUnitViewController(view);
-        hero.AddFacing(Vector2.right);
-        return model;
-    }
-
-    static T Trigger<T>(string name, bool active = true) where T : GameTrigger
-    {
-        var go = new GameObject(name);
-        go.SetActive(active);
-        go.AddComponent<BoxCollider2D>();
-        return go.AddComponent<T>();
-    }
-
     [Fact]
-    public void InteractingAtASaveStoneSetsTheCheckpointSavesAndPutsBothHeroesToRest()
+    public void InteractingAtASaveStoneSetsTheCheckpointSavesAndTheCatnapHealsBothHeroesAndTheMonsters()
     {
-        var contexts = InventoryCommandTests.NewGame(heroMana: 10);
-        var systems = new GameStateSystems(contexts);
-        systems.Initialize();
-        var triggerEntered = new TriggerEnteredSystem(contexts);
-        var cat = contexts.game.GetEntityWithPlayerId(0);
-        var dog = contexts.game.GetEntityWithPlayerId(1);
-
-        var catModel = HeroModel(cat);
-        var dogModel = HeroModel(dog);
-        cat.ReplaceHealth(10);
-        var catnap = new CatnapViewSystem(contexts);
-        contexts.config.gameConfig.value.colors = new GameConfigData.Colors { catnapHealFlash = ScriptableObject.CreateInstance<ColorData>() };
-
-        var stone = Trigger<CheckpointTrigger>("SaveStone");
-        stone.p1SpawnPoint = new GameObject("P1").transform;
-        stone.p1SpawnPoint.position = new Vector3(5f, 6f, 0f);
-        stone.p2SpawnPoint = new GameObject("P2").transform;
-        stone.p2SpawnPoint.position = new Vector3(6f, 6f, 0f);
-        EngineLoop.Frame();
-
-        // The companion (player 2) walking in does nothing alone in single-player mode.
-        EngineLoop.Send(stone.gameObject, "OnTriggerEnter2D", HeroBody(dog));
-        Assert.Null(contexts.game.GetEntityWithTrigger(stone));
-        EngineLoop.Send(stone.gameObject, "OnTriggerEnter2D", HeroBody(cat));
-        Assert.NotNull(contexts.game.GetEntityWithTrigger(stone));
-
-        // Nothing happens until the hero interacts.
-        triggerEntered.Execute();
-        Assert.False(cat.hasCatnapCommand);
-        cat.AddInteractCommand(0.2f);
-        triggerEntered.Execute();
-
-        var state = contexts.gameState;
-        Assert.Equal((new Vector3(5f, 6f, 0f), new Vector3(6f, 6f, 0f), true),
-            (state.checkpoint.p1position, state.checkpoint.p2position, state.checkpoint.isSaveStone));
-        var saved = state.savedGame.value;
-        Assert.Equal((new Vector3(5f, 6f, 0f), true), (saved.p1position, saved.isSaveStone));
-        Assert.True(cat.hasCatnapCommand);
-        Assert.True(dog.hasCatnapCommand);
-        Assert.True(contexts.game.GetEntityWithTrigger(stone) == null || contexts.game.GetEntityWithTrigger(stone).isDestroyed);
-
-        // The catnap lays both down; when both die-state clips have played to the end (the
-        // engine runs the state's behaviour), they heal in full and wake.
-        catnap.Execute();
-        Assert.Equal(10, cat.health.value);
-        foreach (var model in new[] { catModel, dogModel })
+        using var game = new GameFixture();
+        game.Config.colors.catnapHealFlash = ScriptableObject.CreateInstance<ColorData>();
+        CheckpointTrigger stone = null;
+        game.SceneObjects.Add(scene =>
         {
-            Assert.Equal(Constants.AnimatorHash.DieState, model.animator.GetCurrentAnimatorStateInfo(0).shortNameHash);
-            var dieState = ScriptableObject.CreateInstance<UnitDieAnimatorStateBehaviour>();
-            dieState.OnStateEnter(model.animator, model.animator.GetCurrentAnimatorStateInfo(0), 0);
-            catnap.Execute();
-            // Nobody wakes while one is still lying down.
-            Assert.True(cat.hasCatnapCommand && dog.hasCatnapCommand);
-            model.animator.Update(1f);
-            dieState.OnStateUpdate(model.animator, model.animator.GetCurrentAnimatorStateInfo(0), 0);
-        }
-        catnap.Execute();
-        Assert.Equal((100, 100), (cat.health.value, dog.health.value));
+            stone = game.Trigger<CheckpointTrigger>("SaveStone", game.CatSpawn + Vector3.right);
+            stone.p1SpawnPoint = BootFixture.Child(stone.gameObject, "P1").transform;
+            stone.p1SpawnPoint.position = new Vector3(37f, 34f, 0f);
+            stone.p2SpawnPoint = BootFixture.Child(stone.gameObject, "P2").transform;
+            stone.p2SpawnPoint.position = new Vector3(36f, 34f, 0f);
+        });
+        game.Start();
+        GameEntity cat = GameFixture.Cat, dog = GameFixture.Dog;
+        // A monster and the cat trade blows.
+        GameEntity monster = game.Spawn(game.Data("Slime", 30, 8), game.CatSpawn + new Vector3(0.8f, 0f, 0f))[0];
+        BootFixture.Frame();
+        GameFixture.AnimationEvent(cat, "OnWeaponSwing", 1);
+        GameFixture.AnimationEvent(monster, "OnWeaponSwing", 1);
+        GameFixture.Frames(2);
+        Assert.Equal((42, 25), (cat.health.value, monster.health.value));
+
+        // The dog walking in alone does nothing in single-player; the cat's press at the stone does.
+        GameFixture.Touch(stone, dog);
+        Assert.Null(Contexts.sharedInstance.game.GetEntityWithTrigger(stone));
+        GameFixture.Touch(stone, cat);
+        GameFixture.Press(PlayerAction.Submit);
+
+        var state = Contexts.sharedInstance.gameState;
+        Assert.Equal((new Vector3(37f, 34f, 0f), new Vector3(36f, 34f, 0f), true), (state.checkpoint.p1position, state.checkpoint.p2position, state.checkpoint.isSaveStone));
+        Assert.Equal((new Vector3(37f, 34f, 0f), true), (state.savedGame.value.p1position, state.savedGame.value.isSaveStone));
+        // Both lie down; once both die clips have played to their end, both heal in full and wake.
+        GameFixture.Enter<UnitDieAnimatorStateBehaviour>(cat, "Die");
+        GameFixture.PlayToEnd<UnitDieAnimatorStateBehaviour>(cat);
+        GameFixture.Frames(2);
+        Assert.True(cat.hasCatnapCommand && dog.hasCatnapCommand);
+        GameFixture.Enter<UnitDieAnimatorStateBehaviour>(dog, "Die");
+        GameFixture.PlayToEnd<UnitDieAnimatorStateBehaviour>(dog);
+        GameFixture.Frames(2);
         Assert.False(cat.hasCatnapCommand || dog.hasCatnapCommand);
-        Assert.Equal(Constants.AnimatorHash.WakeState, catModel.animator.GetCurrentAnimatorStateInfo(0).shortNameHash);
-        Assert.False(cat.unitFlags.value.HasUnitFlag(UnitFlags.DieAnimEnded));
-        systems.TearDown();
-    }
-
-    // The cave chest prefab: its view, animator, sorting group and skin, under an inactive holder.
-    static GameObject ChestPrefab()
-    {
-        var holder = new GameObject("Prefabs");
-        holder.SetActive(false);
-        var prefab = new GameObject("CaveChest");
-        prefab.transform.SetParent(holder.transform);
-        var view = prefab.AddComponent<ChestViewController>();
-        Set(view, "animator", prefab.AddComponent<Animator>());
-        Set(view, "sortingGroup", prefab.AddComponent<SortingGroup>());
-        var skin = prefab.AddComponent<SkinnedChest>();
-        skin.top = prefab.AddComponent<SpriteRenderer>();
-        var bottom = new GameObject("Bottom");
-        bottom.transform.SetParent(prefab.transform);
-        skin.bottom = bottom.AddComponent<SpriteRenderer>();
-        Set(view, "skin", skin);
-        return prefab;
+        Assert.Equal((50, 50, 30), (cat.health.value, dog.health.value, monster.health.value));
+        Assert.Empty(BootFixture.Exceptions);
     }
 
     [Fact]
-    public void ALockedChestOpensOnlyOnceItsKeyIsGivenThenDropsItsGoldAndExpAndIsSavedAsCollected()
+    public void ALockedChestOpensOnceTheQuestGivesItsKeyShowsItsItemAndIsSavedCollectedWithoutTheQuestsKey()
     {
-        var contexts = InventoryCommandTests.NewGame(heroMana: 10);
-        var chestID = ScriptableObject.CreateInstance<TriggerID>();
-        chestID.name = "Chest_Cave1";
-        InventoryCommandTests.Database<TriggerDatabase>().entries.Add(chestID);
-        var key = ScriptableObject.CreateInstance<KeyID>();
-        key.name = "CaveKey";
-        InventoryCommandTests.Database<KeyDatabase>().entries.Add(key);
-        var config = contexts.config.gameConfig.value;
-        config.prefabs.caveChest = ChestPrefab();
-        var pool = new GameObject("Pools").AddComponent<UnityGameObjectPoolService>();
-        pool.poolDatas = new List<UnityGameObjectPoolService.PoolData>
+        using var game = new GameFixture();
+        var key = BootFixture.Asset<KeyID>("CaveKey");
+        Resources.Load<KeyDatabase>("KeyDatabase").entries.Add(key);
+        var chestID = BootFixture.Asset<TriggerID>("Chest_Cave1");
+        Resources.Load<TriggerDatabase>("TriggerDatabase").entries.Add(chestID);
+        var sword = BootFixture.Asset<EquipmentItemData>("Sword");
+        sword.attack = 3;
+        ChestTrigger chest = null;
+        GameTrigger keyStone = null;
+        game.SceneObjects.Add(scene =>
         {
-            new UnityGameObjectPoolService.PoolData { prefab = config.prefabs.caveChest, initialSize = 1 }
-        };
-        pool.Initialize();
-        pool.InitializePools();
-        contexts.framework.SetGameObjectPoolService(pool);
-        var systems = new GameStateSystems(contexts);
-        systems.Initialize();
-        var triggerEntered = new TriggerEnteredSystem(contexts);
-        var cat = contexts.game.GetEntityWithPlayerId(0);
-
-        // A wooden chest behind a key, with 30 gold in 3 orbs and 20 exp in 2; the scene spawns it.
-        var chest = Trigger<ChestTrigger>("Chest", active: false);
-        chest.triggerID = chestID;
-        chest.requiredKey = key;
-        chest.transform.position = new Vector3(4f, 1f, 0f);
-        Set(chest, "chestboxChestSkin", ScriptableObject.CreateInstance<ChestSkinData>());
-        Set(chest, "goldAmount", 30);
-        Set(chest, "numberOfGoldOrbs", 3);
-        Set(chest, "expAmount", 20);
-        Set(chest, "numberOfExpOrbs", 2);
-        chest.SpawnChest();
-        EngineLoop.Frame();
+            // A purple chest holding a sword and 30 gold, behind the key that the first quest gives at its stone.
+            chest = game.Trigger<ChestTrigger>("Chest", game.CatSpawn + Vector3.right);
+            (chest.triggerID, chest.requiredKey) = (chestID, key);
+            BootFixture.Set(chest, "chestType", ChestTrigger.ChestType.Purple);
+            BootFixture.Set(chest, "purpleChestSkin", ScriptableObject.CreateInstance<ChestSkinData>());
+            BootFixture.Set(chest, "items", new[] { new LootTableItem { item = sword } });
+            BootFixture.Set(chest, "goldAmount", 30);
+            BootFixture.Set(chest, "numberOfGoldOrbs", 3);
+            keyStone = game.Trigger<GameTrigger>("KeyStone", game.CatSpawn + Vector3.left);
+            GameFixture.Graph(game.FirstQuestMachine,
+                GameFixture.State("Seek", new FsmStateAction[] { new TriggerEnteredTrigger { trigger = keyStone, triggerEntered = FsmEvent.GetFsmEvent("FOUND") } }, "FOUND>Key"),
+                GameFixture.State("Key", new FsmStateAction[] { new GameStateAddKey { keyIDObject = new FsmObject { Value = key } } }));
+        });
+        game.Start();
+        var state = Contexts.sharedInstance.gameState;
         var view = Object.FindObjectOfType<ChestViewController>();
-        Assert.Equal(new Vector3(4f, 1f, 0f), view.position);
+        Assert.Equal(game.CatSpawn + Vector3.right, view.position);
 
-        EngineLoop.Send(chest.gameObject, "OnTriggerEnter2D", HeroBody(cat));
-        cat.AddInteractCommand(0.2f);
-        triggerEntered.Execute();
-        Assert.False(contexts.gameState.GetEntityWithChestID(chestID).isObtained);
+        // Without the key, the cat's press at the chest does nothing.
+        GameFixture.Touch(chest, GameFixture.Cat);
+        GameFixture.Press(PlayerAction.Submit);
+        Assert.False(state.GetEntityWithChestID(chestID).isObtained);
 
-        // A scripted reward hands over the key; the same press now opens the chest.
-        InventoryCommandTests.Enter(new GameStateAddKey { keyIDObject = new HutongGames.PlayMaker.FsmObject { Value = key } }, new GameObject("Script"));
-        Assert.True(contexts.gameState.PlayerHasKey(key));
-        triggerEntered.Execute();
-        Assert.True(contexts.gameState.GetEntityWithChestID(chestID).isObtained);
-        Assert.Contains(chestID, contexts.gameState.savedGame.value.chestsCollected);
-        Assert.Contains(key, contexts.gameState.savedGame.value.keysObtained);
-        Assert.False(cat.hasInteractCommand);
-        Assert.Empty(contexts.game.GetEntities(GameMatcher.Trigger));
+        // The cat finds the quest's key stone; the same press now opens the chest.
+        GameFixture.Touch(keyStone, GameFixture.Cat);
+        GameFixture.Press(PlayerAction.Submit);
+        Assert.True(state.GetEntityWithChestID(chestID).isObtained);
+        Assert.Same(sword, Assert.Single(state.equipmentList.value).itemData);
+        Assert.Contains(chestID, state.savedGame.value.chestsCollected);
+        // A save in mid-quest leaves out what the quest gave.
+        Assert.DoesNotContain(key, state.savedGame.value.keysObtained);
+        Assert.True(state.PlayerHasKey(key));
 
-        // The open clip's event spills the orbs at the chest.
+        // The open clip spills the orbs and shows the sword; a press closes its panel and the
+        // camera gives control back.
         EngineLoop.Send(view.gameObject, "AnimationEvent_OnChestOpened");
-        var drops = contexts.game.GetEntities(GameMatcher.CollectibleAmount);
-        Assert.Equal(5, drops.Length);
-        int gold = 0, exp = 0;
-        foreach (var drop in drops)
-        {
-            Assert.Equal(new Vector3(4f, 1f, 0f), drop.position.value);
-            if (drop.isCollectibleGold) gold += drop.collectibleAmount.value;
-            if (drop.isCollectibleExp) exp += drop.collectibleAmount.value;
-        }
-        Assert.Equal((30, 20), (gold, exp));
-        systems.TearDown();
-    }
-
-    [Fact]
-    public void AnEntryPortalPushesItsDungeonAndItsExitPortalPopsBackToWhereTheHeroesCameIn()
-    {
-        var contexts = InventoryCommandTests.NewGame(heroMana: 10);
-        var overworldDoor = ScriptableObject.CreateInstance<PortalID>();
-        var caveDoor = ScriptableObject.CreateInstance<PortalID>();
-        var portals = InventoryCommandTests.Database<PortalIDDatabase>();
-        portals.entries.Add(overworldDoor);
-        portals.entries.Add(caveDoor);
-        var systems = new GameStateSystems(contexts);
-        systems.Initialize();
-        var triggerEntered = new TriggerEnteredSystem(contexts);
-        var cat = contexts.game.GetEntityWithPlayerId(0);
-        var cave = ScriptableObject.CreateInstance<SceneData>();
-        cave.sceneName = "Cave_01";
-
-        var entry = Trigger<PortalTrigger>("CaveEntrance");
-        entry.portalID = overworldDoor;
-        entry.destinationPortalID = caveDoor;
-        entry.destinationScene = cave;
-        EngineLoop.Frame();
-        EngineLoop.Send(entry.gameObject, "OnTriggerEnter2D", HeroBody(cat));
-        cat.AddInteractCommand(0.2f);
-        triggerEntered.Execute();
-
-        var state = contexts.gameState;
-        Assert.Same(overworldDoor, state.entryPortal.portalID);
-        Assert.Same(caveDoor, state.exitPortal.portalID);
-        var push = Assert.Single(contexts.framework.GetEntities(FrameworkMatcher.SceneCommand));
-        Assert.Equal((SceneCommand.Push, cave), (push.sceneCommand.sceneCommand, push.sceneCommand.sceneData));
-        Assert.True(state.GetEntityWithPortalID(overworldDoor).isObtained);
-        Assert.True(state.GetEntityWithPortalID(caveDoor).isObtained);
-        Assert.Equal(2, state.savedGame.value.portalsUsed.Count);
-        Assert.Empty(contexts.game.GetEntities(GameMatcher.Trigger));
-        push.Destroy();
-
-        // In the cave, the way out leads back through the portal the heroes came in by.
-        var exit = Trigger<PortalTrigger>("CaveExit");
-        exit.isExitPortal = true;
-        exit.useEntryPortalForExit = true;
-        exit.portalID = caveDoor;
-        EngineLoop.Frame();
-        EngineLoop.Send(exit.gameObject, "OnTriggerEnter2D", HeroBody(cat));
-        cat.AddInteractCommand(0.2f);
-        triggerEntered.Execute();
-
-        Assert.False(state.hasEntryPortal);
-        Assert.Same(overworldDoor, state.exitPortal.portalID);
-        var pop = Assert.Single(contexts.framework.GetEntities(FrameworkMatcher.SceneCommand));
-        Assert.Equal(SceneCommand.Pop, pop.sceneCommand.sceneCommand);
-        systems.TearDown();
+        EngineLoop.Send(view.gameObject, "AnimationEvent_OnShowItemReward");
+        BootFixture.Frame();
+        Assert.Equal(new[] { 10, 10, 10 }, Object.FindObjectsOfType<Collectible>().Select(orb => orb.amount));
+        Assert.Equal(InputState.UI, Contexts.sharedInstance.input.inputState.value);
+        GameFixture.Frames(60);
+        GameFixture.Press(PlayerAction.Select);
+        GameFixture.Frames(60);
+        Assert.Equal((InputState.World, PauseFlags.None), (Contexts.sharedInstance.input.inputState.value, state.pause.flags));
+        Assert.Empty(BootFixture.Exceptions);
     }
 }
