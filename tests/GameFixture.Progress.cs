@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using CatQuest.Data;
@@ -55,10 +56,10 @@ internal sealed partial class GameFixture
         return Graph(BootFixture.Child(Scene, name).AddComponent<PlayMakerFSM>(), states);
     }
 
-    /// <summary>A scene object with a trigger of type T on a circle collider, at the position (built with the scene).</summary>
-    public T Trigger<T>(string name, Vector3 position) where T : GameTrigger
+    /// <summary>A scene object with a trigger of type T on a circle collider, at the position (built with the overworld, or under root).</summary>
+    public T Trigger<T>(string name, Vector3 position, GameObject root = null) where T : GameTrigger
     {
-        var go = BootFixture.Child(Scene, name);
+        var go = BootFixture.Child(root ?? Scene, name);
         go.transform.position = position;
         go.AddComponent<CircleCollider2D>();
         var trigger = go.AddComponent<T>();
@@ -83,5 +84,38 @@ internal sealed partial class GameFixture
         var parts = Enumerable.Range(0, count).Select(i => BootFixture.Wired(BootFixture.Child(owner.gameObject, field + i).AddComponent<T>())).ToList();
         var info = owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
         info.SetValue(owner, info.FieldType.IsArray ? (object)parts.ToArray() : parts);
+    }
+
+    /// <summary>
+    /// A dungeon scene as the editor saves it, built as the engine loads it by name: its
+    /// SceneController with containers and spawn points, and the content.
+    /// </summary>
+    public SceneData Dungeon(string name, Action<GameObject> content)
+    {
+        SceneData data = BootFixture.Scene(name);
+        Boot.SceneContent[name] = () =>
+        {
+            GameObject root = BootFixture.Child(null, name);
+            root.SetActive(false);
+            var controller = BootFixture.Wired(root.AddComponent<SceneController>());
+            BootFixture.Set(controller, "sceneData", data);
+            // Only the overworld marks its portals on the map.
+            BootFixture.Set(controller, "metaIcons", null);
+            content(root);
+            root.SetActive(true);
+        };
+        return data;
+    }
+
+    /// <summary>A portal (in the overworld, or under root), with the spawn points that its arrivals take below it.</summary>
+    public PortalTrigger Portal(string name, Vector3 position, PortalID id, GameObject root = null)
+    {
+        var portal = Trigger<PortalTrigger>(name, position, root);
+        portal.portalID = id;
+        portal.p1SpawnPoint = BootFixture.Child(portal.gameObject, "P1").transform;
+        portal.p1SpawnPoint.position = position + Vector3.down;
+        portal.p2SpawnPoint = BootFixture.Child(portal.gameObject, "P2").transform;
+        portal.p2SpawnPoint.position = position + new Vector3(-1f, -1f, 0f);
+        return portal;
     }
 }

@@ -113,4 +113,46 @@ public class TriggerInteractTests
         Assert.Equal((InputState.World, PauseFlags.None), (Contexts.sharedInstance.input.inputState.value, state.pause.flags));
         Assert.Empty(BootFixture.Exceptions);
     }
+
+    [Fact]
+    public void AnEntryPortalPushesItsCaveWhoseExitPortalPopsBackToTheEntranceEachMarkedUsedAndSaved()
+    {
+        using var game = new GameFixture();
+        var overworldDoor = BootFixture.Asset<PortalID>("OverworldDoor");
+        var caveDoor = BootFixture.Asset<PortalID>("CaveDoor");
+        Resources.Load<PortalIDDatabase>("PortalIDDatabase").entries.AddRange(new[] { overworldDoor, caveDoor });
+        PortalTrigger exit = null, entrance = null;
+        SceneData cave = game.Dungeon("Cave_01", root =>
+        {
+            exit = game.Portal("Exit", new Vector3(5f, 5f, 0f), caveDoor, root);
+            (exit.isExitPortal, exit.useEntryPortalForExit) = (true, true);
+        });
+        game.SceneObjects.Add(scene =>
+        {
+            entrance = game.Portal("CaveEntrance", game.CatSpawn + Vector3.right, overworldDoor);
+            (entrance.destinationPortalID, entrance.destinationScene) = (caveDoor, cave);
+        });
+        game.Start();
+        var state = Contexts.sharedInstance.gameState;
+        GameEntity cat = GameFixture.Cat;
+
+        GameFixture.Touch(entrance, cat);
+        GameFixture.Press(PlayerAction.Submit);
+        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Cave_01")));
+        Assert.False(game.Scene.activeSelf);
+        Assert.Equal(new Vector3(5f, 4f, 0f), cat.position.value);
+        Assert.True(state.GetEntityWithPortalID(overworldDoor).isObtained && state.GetEntityWithPortalID(caveDoor).isObtained);
+        Assert.Equal(new[] { overworldDoor, caveDoor }, state.savedGame.value.portalsUsed);
+
+        // Landing on the exit sets nothing off; walking into it again leads back to the entrance.
+        GameFixture.Touch(exit, cat);
+        Assert.Null(Contexts.sharedInstance.game.GetEntityWithTrigger(exit));
+        GameFixture.Touch(exit, cat);
+        GameFixture.Press(PlayerAction.Submit);
+        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Overworld")));
+        Assert.True(game.Scene.activeSelf);
+        Assert.Equal(entrance.p1SpawnPoint.position, cat.position.value);
+        Assert.False(state.hasEntryPortal || state.hasExitPortal);
+        Assert.Empty(BootFixture.Exceptions);
+    }
 }

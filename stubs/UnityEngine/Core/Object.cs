@@ -81,7 +81,9 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.m_Scene = SceneManagement.SceneManager.DontDestroyOnLoadHandle;
+            // As the engine: only a root object moves; for a child it warns and does nothing.
+            if (go != null && go.transform.parent != null) Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+            else if (go != null) go.m_Scene = SceneManagement.SceneManager.DontDestroyOnLoadHandle;
         }
 
         public static T FindObjectOfType<T>() where T : Object
