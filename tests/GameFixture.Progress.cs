@@ -78,6 +78,18 @@ internal sealed partial class GameFixture
         Parts<IconText>(panels.item, "iconTexts", 5);
     }
 
+    /// <summary>The rows of parts that the inventory prefab lists: a tab per tab type, a cell per grid place, four spell slots a hero, a page indicator's image.</summary>
+    static void InventoryParts(GameObject inventory)
+    {
+        Parts<InventoryTab>(inventory.GetComponentInChildren<TabsViewControllerV2>(true), "tabs", 4);
+        Parts<GridCellViewController>(inventory.GetComponentInChildren<GridViewController>(true), "gridCellViewControllers", 12);
+        Parts<SortButton>(inventory.GetComponentInChildren<SortTabViewController>(true), "sortButtons", 4);
+        foreach (CharacterSpellSlotsViewController slots in inventory.GetComponentsInChildren<CharacterSpellSlotsViewController>(true))
+            Parts<SpellSlot>(slots, "slots", 4);
+        foreach (PagerViewController pager in inventory.GetComponentsInChildren<PagerViewController>(true))
+            BootFixture.Get<GameObject>(pager, "pageIndicatorPrefab").AddComponent<UnityEngine.UI.Image>();
+    }
+
     /// <summary>The component's list or array field given count wired children of type T.</summary>
     static void Parts<T>(Component owner, string field, int count) where T : Component
     {

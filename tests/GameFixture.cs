@@ -45,7 +45,7 @@ internal sealed partial class GameFixture : IDisposable
 
         // Pooled prefabs (the pool service's list in the Bootstrap scene).
         Config.prefabs.unitViewController = Pooled(UnitViewControllerPrefab());
-        UnitPrefab = Pooled(UnitModelPrefab());
+        UnitPrefab = Pooled(UnitModelPrefab<UnitSkin>("CommonUnit_Basic"));
         Config.prefabs.tracker = Pooled(Prefab<TargetTrackerViewController>("Tracker"), true);
         Config.prefabs.combatText = Pooled(Prefab<CombatTextBehaviour>("CombatText"));
         foreach (var text in typeof(GameConfigData).GetFields().Where(f => f.FieldType == typeof(CombatTextAnimation)))
@@ -77,6 +77,7 @@ internal sealed partial class GameFixture : IDisposable
         BootFixture.Set(bindings, "listItemPrefab", Prefab<ButtonBindingsListItem>("BindingsListItem"));
         bindings.blackBackgroundCanvasGroup.gameObject.AddComponent<Canvas>();
         inventory.upgradePanelViewControllerPrefab = Prefab<UpgradePanelViewControllerV2>("UpgradePanel");
+        InventoryParts(inventory.inventoryViewControllerPrefab);
 
         var grid = Config.worldGridPresets.mobileWorldGridPreset;
         grid.rows = grid.columns = 10;
@@ -90,6 +91,8 @@ internal sealed partial class GameFixture : IDisposable
 
         CatData = Data("Cat", 50);
         DogData = Data("Dog", 50);
+        // The heroes wear their gear on the humanoid rig.
+        CatData.prefab = DogData.prefab = Pooled(UnitModelPrefab<UnitSkin_Humanoid>("CommonUnit_Humanoid"));
         Config.catUnitData = CatData;
         Config.dogUnitData = DogData;
         Config.weaponSettings.logicalMeleeWeapon = ScriptableObject.CreateInstance<SimpleMeleeWeaponItemData>();
@@ -342,14 +345,14 @@ internal sealed partial class GameFixture : IDisposable
         return go;
     }
 
-    GameObject UnitModelPrefab()
+    GameObject UnitModelPrefab<TSkin>(string name) where TSkin : UnitSkin
     {
-        var go = BootFixture.Child(prefabs, "CommonUnit_Basic");
+        var go = BootFixture.Child(prefabs, name);
         var unit = go.AddComponent<Unit>();
         unit.container = BootFixture.Child(go, "Container");
         unit.containerTransform = unit.container.transform;
         unit.animator = unit.container.AddComponent<Animator>();
-        unit.skin = go.AddComponent<UnitSkin>();
+        unit.skin = BootFixture.Wired(go.AddComponent<TSkin>());
         unit.bodyRenderers = new[] { unit.container.AddComponent<SpriteRenderer>() };
         unit.tinter = go.AddComponent<SpriteRendererTinter>();
         BootFixture.Set(unit.tinter, "renderers", unit.bodyRenderers);
