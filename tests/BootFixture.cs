@@ -47,7 +47,6 @@ internal sealed class BootFixture : IDisposable
         Contexts.sharedInstance = null;
         EngineLoop.Reset();
         SavedGameHelper.localSavedGames = new List<SavedGame> { null, null, null };
-        GameStateUndo.Clear();
         previousHome = Environment.GetEnvironmentVariable("HOME");
         Home = Path.Combine(Path.GetTempPath(), "BootFixture-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("HOME", Home);
@@ -58,6 +57,7 @@ internal sealed class BootFixture : IDisposable
         I2.Loc.LocalizationManager.Sources.Add(Languages);
         I2.Loc.LocalizationManager.CurrentLanguage = "English";
         Resources.Register("InventoryConfig", WithAssets(ScriptableObject.CreateInstance<InventoryConfig>()));
+        Resources.Register("ControllerGlyphs", ScriptableObject.CreateInstance<ControllerGlyphs>());
         var graphics = Asset<GraphicsSettingsPreset>("ConsoleGraphicsSettings");
         var cameraPreset = Asset<CameraPreset>("ConsoleCameraPreset");
         // The game config with every asset it names (sounds, presets and the like) given, blank.
@@ -73,7 +73,7 @@ internal sealed class BootFixture : IDisposable
             Resources.Register(database.GetType().Name, database);
         Transition = Asset<CameraTransitionData>("FadeTransition");
         Transition.duration = 0.25f;
-        Overworld = Scene("Overworld");
+        Overworld = Scene("MainOverworld");
         Intro = Scene("Intro");
     }
 
@@ -114,7 +114,7 @@ internal sealed class BootFixture : IDisposable
         bootstrap.transition = Transition;
         bootstrap.config = Config;
         bootstrap.guiBasePrefab = guiBase;
-        Set(bootstrap, "rewiredInputManagerPrefab", Child(prefabs, "Rewired Input Manager"));
+        Set(bootstrap, "rewiredInputManagerPrefab", RewiredInputManagerPrefab.Build(prefabs));
         bootstrap.sceneManagementService = Child(root, "SceneManagementService").AddComponent<UnitySceneManagementService>();
         bootstrap.cameraService = CameraService(Child(root, "CameraService"));
         bootstrap.particleSystemService = Child(root, "ParticleSystemService").AddComponent<ParticleSystemService>();
@@ -262,8 +262,6 @@ internal sealed class BootFixture : IDisposable
         // The controller manager never unsubscribes from Rewired's device events (it lives as long as the game).
         foreach (string e in new[] { "ControllerConnectedEvent", "ControllerDisconnectedEvent" })
             typeof(Rewired.ReInput).GetField(e, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        // The achievement system listens on a static event until game systems stop, which quitting never does.
-        Bootstrap.achievementSystem?.TearDown();
         EngineLoop.Reset();
         Contexts.sharedInstance = null;
         Environment.SetEnvironmentVariable("HOME", previousHome);
@@ -281,7 +279,9 @@ internal sealed class BootFixture : IDisposable
         service.backgroundImage = Child(go, "Background").AddComponent<Image>();
         service.foregroundImage = Child(go, "Foreground").AddComponent<Image>();
         Set(service, "waterMask", Child(go, "WaterMask").AddComponent<Image>());
-        Set(service, "cameraPanController", Child(go, "CameraPan").AddComponent<CameraPanController>());
+        var pan = Child(go, "CameraPan").AddComponent<CameraPanController>();
+        Set(pan, "limits", new Rect(0f, 0f, 100f, 100f));
+        Set(service, "cameraPanController", pan);
         return service;
     }
 
@@ -313,8 +313,8 @@ internal sealed class BootFixture : IDisposable
         hud.canvasGroup = hud.gameObject.AddComponent<CanvasGroup>();
         hud.inventoryButton = Child(hud.gameObject, "InventoryButton").AddComponent<Button>();
         var hint = Child(hud.inventoryButton.gameObject, "ButtonHint").AddComponent<ButtonHint>();
-        Set(hint, "pcHint", Child(hint.gameObject, "PC").AddComponent<ButtonHintPC>());
-        Set(hint, "gamepadHint", Child(hint.gameObject, "Gamepad").AddComponent<ButtonHintGamepad>());
+        Set(hint, "pcHint", Wired(Child(hint.gameObject, "PC").AddComponent<ButtonHintPC>()));
+        Set(hint, "gamepadHint", Wired(Child(hint.gameObject, "Gamepad").AddComponent<ButtonHintGamepad>()));
         var skillUI = Child(hud.gameObject, "SkillUI").AddComponent<SkillUI>();
         Set(skillUI, "overlayCanvas", Child(skillUI.gameObject, "Overlay").AddComponent<CanvasGroup>());
         Set(skillUI, "backgroundCanvas", Child(skillUI.gameObject, "Background").AddComponent<CanvasGroup>());

@@ -45,17 +45,20 @@ internal sealed partial class GameFixture : IDisposable
 
         // Pooled prefabs (the pool service's list in the Bootstrap scene).
         Config.prefabs.unitViewController = Pooled(UnitViewControllerPrefab());
-        UnitPrefab = Pooled(UnitModelPrefab<UnitSkin>("CommonUnit_Basic"));
+        UnitPrefab = Pooled(UnitModelPrefab());
         Config.prefabs.tracker = Pooled(Prefab<TargetTrackerViewController>("Tracker"), true);
         Config.prefabs.combatText = Pooled(Prefab<CombatTextBehaviour>("CombatText"));
-        foreach (var text in typeof(GameConfigData).GetFields().Where(f => f.FieldType == typeof(CombatTextAnimation)))
-            text.SetValue(Config, BootFixture.WithAssets(ScriptableObject.CreateInstance<DamageTextAnimation>()));
+        // The damage numbers' animations (the config names them by their abstract base, so WithAssets left them out).
+        Config.damageTextAnimation = Config.strongDamageTextAnimation = Config.weakDamageTextAnimation = Config.shieldedDamageTextAnimation = BootFixture.Asset<DamageTextAnimation>("DamageText");
+        Config.damageTakenTextAnimation = BootFixture.Asset<DamageTakenTextAnimation>("DamageTakenText");
         Config.prefabs.attackTell = Pooled(Prefab<AttackTell>("AttackTell"));
         Config.prefabs.worldButton = Pooled(Prefab<WorldUIButtonViewController>("WorldButton"));
         Config.prefabs.reviveBar = Pooled(Prefab<WorldUIReviveBarViewController>("ReviveBar"));
         Config.prefabs.healthBar = Pooled(Prefab<WorldUIHealthBarViewController>("HealthBar"));
         Config.prefabs.playerArrow = Pooled(Prefab<WorldUIPlayerArrrowViewController>("PlayerArrow"));
         Config.prefabs.reviveCircle = Pooled(Prefab<WorldUIReviveCircleViewController>("ReviveCircle"));
+        foreach (string clip in new[] { "reviveCircleIn", "reviveCircleOut" })
+            BootFixture.Set(Config.prefabs.reviveCircle.GetComponent<WorldUIReviveCircleViewController>(), clip, new AnimationClip { name = clip });
         Config.prefabs.gold = Pooled(CollectiblePrefab("Gold", Collectible.CollectibleType.GOLD));
         Config.prefabs.exp = Pooled(CollectiblePrefab("Exp", Collectible.CollectibleType.EXP));
         Config.prefabs.spellViewController = Pooled(Prefab<SpellViewController>("SpellViewController"));
@@ -69,7 +72,18 @@ internal sealed partial class GameFixture : IDisposable
         Pooled(Prefab<WorldUIMetaIconViewController>("MetaIcon"), true);
         Pooled(Prefab<WorldUIQuestObjectiveViewController>("QuestObjective"), true);
         Config.prefabs.fullscreenImagePanelPrefab = Prefab<FullscreenImagePanel>("FullscreenImagePanel");
-        Config.hitVFXData.prefab = Config.deathVFXData.prefab = Config.levelUpVFXData.prefab = Pooled(VFXPrefab("HitVFX"));
+        // The config's effects (hit, death, heal, level-up and the like) share one blank effect
+        // prefab; the other combat texts' animations are damage ones; each runs half a second.
+        GameObject vfxPrefab = Pooled(VFXPrefab("HitVFX"));
+        Config.noManaTextAnimation = BootFixture.Asset<NoManaTextAnimation>("NoMana");
+        foreach (var field in typeof(GameConfigData).GetFields())
+            if (field.GetValue(Config) is VFXData vfx) vfx.prefab = vfxPrefab;
+            else if (field.FieldType == typeof(CombatTextAnimation))
+            {
+                var text = (CombatTextAnimation)field.GetValue(Config) ?? BootFixture.Asset<DamageTextAnimation>(field.Name);
+                text.duration = 0.5f;
+                field.SetValue(Config, text);
+            }
 
         var inventory = InventoryConfig.Instance;
         inventory.inventoryViewControllerPrefab = Prefab<InventoryViewControllerV2>("Inventory");
@@ -77,6 +91,10 @@ internal sealed partial class GameFixture : IDisposable
         BootFixture.Set(bindings, "listItemPrefab", Prefab<ButtonBindingsListItem>("BindingsListItem"));
         bindings.blackBackgroundCanvasGroup.gameObject.AddComponent<Canvas>();
         inventory.upgradePanelViewControllerPrefab = Prefab<UpgradePanelViewControllerV2>("UpgradePanel");
+        foreach (PagerViewController pager in inventory.inventoryViewControllerPrefab.GetComponentsInChildren<PagerViewController>(true))
+            BootFixture.Get<GameObject>(pager, "pageIndicatorPrefab").AddComponent<UnityEngine.UI.Image>();
+        foreach (CharacterSpellSlotsViewController slots in inventory.inventoryViewControllerPrefab.GetComponentsInChildren<CharacterSpellSlotsViewController>(true))
+            BootFixture.Set(slots, "slots", Enumerable.Range(0, 4).Select(i => BootFixture.Wired(BootFixture.Child(slots.gameObject, "Slot" + i).AddComponent<SpellSlot>())).ToArray());
         InventoryParts(inventory.inventoryViewControllerPrefab);
 
         var grid = Config.worldGridPresets.mobileWorldGridPreset;
@@ -91,14 +109,16 @@ internal sealed partial class GameFixture : IDisposable
 
         CatData = Data("Cat", 50);
         DogData = Data("Dog", 50);
-        // The heroes wear their gear on the humanoid rig.
-        CatData.prefab = DogData.prefab = Pooled(UnitModelPrefab<UnitSkin_Humanoid>("CommonUnit_Humanoid"));
+        CatData.prefab = DogData.prefab = Pooled(HeroModelPrefab());
         Config.catUnitData = CatData;
         Config.dogUnitData = DogData;
         Config.weaponSettings.logicalMeleeWeapon = ScriptableObject.CreateInstance<SimpleMeleeWeaponItemData>();
         Config.weaponSettings.logicalRangedWeapon = ScriptableObject.CreateInstance<SimpleRangedWeaponItemData>();
         Config.normalWeaponAttackRange = 1f;
         Config.normalWeaponChargeRange = 2f;
+        // The basic monsters' animator controller: its attack clip's hit comes halfway through.
+        var attack = new AnimationClip { name = "Attack", events = new[] { new AnimationEvent { functionName = "OnAttackAnimationHit", time = 0.5f } } };
+        Config.monsterAnimatorControllers.basic = new RuntimeAnimatorController { animationClips = new[] { attack } };
         Config.scenes.mainOverworld = Boot.Overworld;
 
         Quests = Resources.Load<QuestDatabase>("QuestDatabase");
@@ -107,13 +127,14 @@ internal sealed partial class GameFixture : IDisposable
         FirstQuest.isMainQuest = true;
         Quests.entries.Add(FirstQuest);
 
-        Boot.SceneContent["Overworld"] = BuildOverworld;
+        Boot.SceneContent["MainOverworld"] = BuildOverworld;
     }
 
     /// <summary>A unit's data as the editor makes it, with the pooled model prefab.</summary>
     public UnitData Data(string name, int health, int attack = 5)
     {
-        var data = BootFixture.Asset<UnitData>(name);
+        var data = BootFixture.WithAssets(BootFixture.Asset<UnitData>(name));
+        data.name = name;
         data.health = health;
         data.mana = 10;
         data.attack = attack;
@@ -164,7 +185,7 @@ internal sealed partial class GameFixture : IDisposable
         spawner.count = count;
         spawner.respawn = false;
         GameEntity[] monsters = null;
-        BootFixture.RunUntil(() => (monsters = Contexts.sharedInstance.game.GetEntities(GameMatcher.AllOf(GameMatcher.SpawnerRef, GameMatcher.UnitViewController))
+        BootFixture.RunUntil(() => (monsters = Contexts.sharedInstance.game.GetEntities(GameMatcher.AllOf(GameMatcher.SpawnerRef, GameMatcher.UnitViewController, GameMatcher.Active))
             .Where(m => m.spawnerRef.value.spawner.link == spawner).ToArray()).Length == count, 60);
         return monsters;
     }
@@ -232,20 +253,32 @@ internal sealed partial class GameFixture : IDisposable
     /// </summary>
     public GameFixture Start()
     {
-        GameObject root = Boot.BootstrapObject(true, Boot.Overworld);
+        Launch(Boot.Overworld);
+        return Wake();
+    }
+
+    /// <summary>Wakes the Bootstrap object, with the pools and the GUI prefab's HUD and panels, into the first scene.</summary>
+    void Launch(SceneData firstScene)
+    {
+        GameObject root = Boot.BootstrapObject(true, firstScene);
         var bootstrap = root.GetComponent<Bootstrap>();
         root.GetComponentInChildren<UnityGameObjectPoolService>(true).poolDatas = pools;
         var gui = bootstrap.guiBasePrefab.GetComponent<GUIBase>();
+        gui.mainCanvas.worldCamera = BootFixture.Get<Camera>(gui, "camera");
         HUDController hud = BootFixture.Wired(gui.hUDController);
         hud.aiHPBar.gameObject.AddComponent<CanvasGroup>();
         hud.player1WorldPanel.gameObject.AddComponent<CanvasGroup>();
         hud.player2WorldPanel.gameObject.AddComponent<CanvasGroup>();
         gui.panelCollection = BootFixture.Wired(BootFixture.Child(gui.gameObject, "Panels").AddComponent<MasterPanelViewController>());
         gui.panelCollection.blackMask.gameObject.AddComponent<Canvas>();
-        gui.mainCanvas.worldCamera = BootFixture.Get<Camera>(gui, "camera");
         PanelParts(gui.panelCollection);
         root.SetActive(true);
-        if (!BootFixture.RunUntil(() => BootFixture.Shown("Overworld")))
+    }
+
+    /// <summary>Once the game goes to the overworld: the wake-up of Start.</summary>
+    public GameFixture Wake()
+    {
+        if (!BootFixture.RunUntil(() => BootFixture.Shown("MainOverworld")))
             throw new InvalidOperationException("the overworld was not shown: " + string.Join("\n", BootFixture.Exceptions));
         // The camera pans down to its end height; then the cat's wake clip ends.
         Transform camera = Com.LuisPedroFonseca.ProCamera2D.ProCamera2D.Instance.GameCamera.transform;
@@ -290,6 +323,10 @@ internal sealed partial class GameFixture : IDisposable
 
     public void Dispose()
     {
+        // The game's systems end as on the way back to the title (the achievement system's
+        // listener is static), and the quest-time changes go (the next game's load clears them).
+        if (Bootstrap.gameSystems != null && Bootstrap.AreGameSystemsStarted()) Bootstrap.StopGameSystems();
+        GameStateUndo.Changes.Clear();
         Boot.Dispose();
     }
 
@@ -310,6 +347,15 @@ internal sealed partial class GameFixture : IDisposable
         foreach (UnityEngine.UI.ScrollRect scrollRect in go.GetComponentsInChildren<UnityEngine.UI.ScrollRect>(true))
             scrollRect.content = BootFixture.Child(scrollRect.gameObject, "Content").GetComponent<RectTransform>();
         return go;
+    }
+
+    /// <summary>The heroes' model: the basic one with the humanoid rig's skin, for the items' skins.</summary>
+    GameObject HeroModelPrefab()
+    {
+        GameObject hero = UnitModelPrefab();
+        hero.name = "Hero";
+        hero.GetComponent<Unit>().skin = BootFixture.Wired(hero.AddComponent<UnitSkin_Humanoid>());
+        return hero;
     }
 
     GameObject VFXPrefab(string name)
@@ -345,14 +391,14 @@ internal sealed partial class GameFixture : IDisposable
         return go;
     }
 
-    GameObject UnitModelPrefab<TSkin>(string name) where TSkin : UnitSkin
+    GameObject UnitModelPrefab()
     {
-        var go = BootFixture.Child(prefabs, name);
+        var go = BootFixture.Child(prefabs, "CommonUnit_Basic");
         var unit = go.AddComponent<Unit>();
         unit.container = BootFixture.Child(go, "Container");
         unit.containerTransform = unit.container.transform;
         unit.animator = unit.container.AddComponent<Animator>();
-        unit.skin = BootFixture.Wired(go.AddComponent<TSkin>());
+        unit.skin = go.AddComponent<UnitSkin>();
         unit.bodyRenderers = new[] { unit.container.AddComponent<SpriteRenderer>() };
         unit.tinter = go.AddComponent<SpriteRendererTinter>();
         BootFixture.Set(unit.tinter, "renderers", unit.bodyRenderers);

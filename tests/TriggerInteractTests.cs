@@ -149,7 +149,7 @@ public class TriggerInteractTests
         Assert.Null(Contexts.sharedInstance.game.GetEntityWithTrigger(exit));
         GameFixture.Touch(exit, cat);
         GameFixture.Press(PlayerAction.Submit);
-        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Overworld")));
+        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("MainOverworld")));
         Assert.True(game.Scene.activeSelf);
         Assert.Equal(entrance.p1SpawnPoint.position, cat.position.value);
         Assert.False(state.hasEntryPortal || state.hasExitPortal);

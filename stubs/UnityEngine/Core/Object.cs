@@ -81,9 +81,10 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            // As the engine: only a root object moves; for a child it warns and does nothing.
-            if (go != null && go.transform.parent != null) Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
-            else if (go != null) go.m_Scene = SceneManagement.SceneManager.DontDestroyOnLoadHandle;
+            if (go == null) return;
+            // Only a root object is kept across loads; for one with a parent the engine warns and does nothing.
+            if (go.transform.parent != null) Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+            else go.m_Scene = SceneManagement.SceneManager.DontDestroyOnLoadHandle;
         }
 
         public static T FindObjectOfType<T>() where T : Object
