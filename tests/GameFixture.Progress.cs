@@ -78,9 +78,16 @@ internal sealed partial class GameFixture
         Parts<IconText>(panels.item, "iconTexts", 5);
     }
 
-    /// <summary>The rows of parts that the inventory prefab lists: a tab per tab type, a cell per grid place, a sort button per sort type.</summary>
-    static void InventoryParts(GameObject inventory)
+    /// <summary>
+    /// The rows of parts that the inventory and upgrade prefabs list: a tab per tab type, a cell per
+    /// grid place, a sort button per sort type; the upgrade panel's page indicator's image.
+    /// </summary>
+    static void InventoryParts(GameObject inventory, GameObject upgradePanel)
     {
+        foreach (PagerViewController pager in upgradePanel.GetComponentsInChildren<PagerViewController>(true))
+            BootFixture.Get<GameObject>(pager, "pageIndicatorPrefab").AddComponent<UnityEngine.UI.Image>();
+        Parts<GridCellViewController>(upgradePanel.GetComponentInChildren<UpgradeGridViewController>(true), "gridCellViewControllers", 12);
+        Parts<SortButton>(upgradePanel.GetComponentInChildren<SortTabViewController>(true), "sortButtons", 4);
         Parts<InventoryTab>(inventory.GetComponentInChildren<TabsViewControllerV2>(true), "tabs", 4);
         Parts<GridCellViewController>(inventory.GetComponentInChildren<GridViewController>(true), "gridCellViewControllers", 12);
         Parts<SortButton>(inventory.GetComponentInChildren<SortTabViewController>(true), "sortButtons", 4);

@@ -95,7 +95,7 @@ internal sealed partial class GameFixture : IDisposable
             BootFixture.Get<GameObject>(pager, "pageIndicatorPrefab").AddComponent<UnityEngine.UI.Image>();
         foreach (CharacterSpellSlotsViewController slots in inventory.inventoryViewControllerPrefab.GetComponentsInChildren<CharacterSpellSlotsViewController>(true))
             BootFixture.Set(slots, "slots", Enumerable.Range(0, 4).Select(i => BootFixture.Wired(BootFixture.Child(slots.gameObject, "Slot" + i).AddComponent<SpellSlot>())).ToArray());
-        InventoryParts(inventory.inventoryViewControllerPrefab);
+        InventoryParts(inventory.inventoryViewControllerPrefab, inventory.upgradePanelViewControllerPrefab);
 
         var grid = Config.worldGridPresets.mobileWorldGridPreset;
         grid.rows = grid.columns = 10;

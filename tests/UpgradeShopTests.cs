@@ -1,93 +1,68 @@
-using System;
 using System.Collections.Generic;
-using System.Reflection;
 using CatQuest.Data;
+using CQ2.Scripting.PlayMakerActions;
+using HutongGames.PlayMaker;
+using TMPro;
 using UnityEngine;
 using Xunit;
 
 public class UpgradeShopTests
 {
-    // A prefab's view as the editor wires it: every unset component or object field (or array or
-    // list) it serializes gets its own child object(s), and the project's own views among them are
-    // wired the same way.
-    static T Wired<T>(GameObject go) where T : Component
-    {
-        return (T)Wire(go.AddComponent(typeof(T)), 0);
-    }
-
-    static Component Wire(Component target, int depth)
-    {
-        // The component as its constructor leaves it: an array or list empty on the target but null
-        // here is one the engine filled, unset in the prefab.
-        object bare = Activator.CreateInstance(target.GetType(), true);
-        for (Type t = target.GetType(); t != null && t.Assembly == typeof(GUIBase).Assembly; t = t.BaseType)
-        {
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                object value = f.GetValue(target);
-                if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField))) || value != null && !(value is UnityEngine.Object o && o == null)
-                    && !(value is System.Collections.ICollection { Count: 0 } && f.GetValue(bare) == null)) continue;
-                var child = new GameObject(f.Name);
-                child.transform.SetParent(target.transform);
-                if (f.FieldType == typeof(GameObject)) f.SetValue(target, child);
-                else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.FieldType != typeof(Transform))
-                {
-                    var c = child.AddComponent(f.FieldType);
-                    f.SetValue(target, depth < 3 && f.FieldType.Assembly == typeof(GUIBase).Assembly ? Wire(c, depth + 1) : c);
-                }
-                else if (f.FieldType.IsArray && typeof(Component).IsAssignableFrom(f.FieldType.GetElementType()) && !f.FieldType.GetElementType().IsAbstract)
-                {
-                    // Lists of parts (icon rows, hints) hold five.
-                    var parts = Array.CreateInstance(f.FieldType.GetElementType(), 5);
-                    for (int i = 0; i < 5; i++) parts.SetValue(Wire(new GameObject(f.Name + i).AddComponent(f.FieldType.GetElementType()), depth + 1), i);
-                    f.SetValue(target, parts);
-                }
-                else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && typeof(Component).IsAssignableFrom(f.FieldType.GetGenericArguments()[0]))
-                {
-                    var parts = (System.Collections.IList)Activator.CreateInstance(f.FieldType);
-                    for (int i = 0; i < 5; i++) parts.Add(Wire(new GameObject(f.Name + i).AddComponent(f.FieldType.GetGenericArguments()[0]), depth + 1));
-                    f.SetValue(target, parts);
-                }
-                else if (f.FieldType.IsArray) f.SetValue(target, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-            }
-        }
-        return target;
-    }
-
     [Fact]
-    public void ConfirmingASpellUpgradeRaisesItsLevelAndTakesItsCostFromTheGold()
+    public void KitKatsShopUpgradesTheArmourForItsCostThenTheNextLevelIsTooDearAndLeavingGivesControlBack()
     {
-        var contexts = InventoryCommandTests.NewGame(heroMana: 10);
-        var systems = new GameStateSystems(contexts);
-        systems.Initialize();
-        Resources.Register("InventoryConfig", ScriptableObject.CreateInstance<InventoryConfig>());
-        var state = contexts.gameState;
-        var spell = ScriptableObject.CreateInstance<SpellData>();
-        spell.baseUpgradeCost = 250;
-        spell.instantEffects = new List<InstantEffect> { new InstantEffect { isPrimaryEffect = true, value = 10, valuePerLevel = 2 } };
-        spell.overtimeEffects = new List<OverTimeEffect>();
-        state.CreateAddSpellCommand(spell, 1);
-        state.ReplaceGold(300);
+        using var game = new GameFixture();
+        var armour = BootFixture.Asset<EquipmentItemData>("LeatherArmour");
+        (armour.partType, armour.health, armour.baseUpgradeCost) = (EquipmentPartType.Body, 20, 100);
+        game.FirstQuest.gold = 300;
+        GameTrigger counter = null;
+        // The first quest gives the armour and 300 gold; Kit Kat's counter opens her shop.
+        game.FirstQuestStartsWith(
+            new GameStateAddItem { itemDataObject = new FsmObject { Value = armour }, level = 1 },
+            new QuestCompleteQuest { questID = new FsmObject { Value = game.FirstQuest }, dontShowQuestComplete = true });
+        game.SceneObjects.Add(scene =>
+        {
+            counter = game.Trigger<GameTrigger>("KitKat", game.CatSpawn + Vector3.right);
+            GameFixture.Graph(counter.gameObject.AddComponent<PlayMakerFSM>(),
+                GameFixture.State("Wait", new FsmStateAction[] { new TriggerEnteredTrigger { trigger = counter, triggerEntered = FsmEvent.GetFsmEvent("VISIT") } }, "VISIT>Shop"),
+                GameFixture.State("Shop", new FsmStateAction[] { new GUIShowUpgradePanel { paneltype = UpgradePanelType.KitKat } }, "FINISHED>Wait"));
+        });
+        var checks = new List<AchievementID>();
+        AchievementSystem.checkAchievement.AddListener(checks.Add);
+        game.Start();
+        BootFixture.Frame();
+        var state = Contexts.sharedInstance.gameState;
+        var shop = Object.FindObjectOfType<UpgradePanelViewControllerV2>();
+        var message = BootFixture.Get<MessagePanelViewController>(shop, "messagePanel");
 
-        var gui = Wired<GUIBase>(new GameObject("GUIBase"));
-        contexts.gUI.SetGUIBase(gui);
-        var mask = typeof(MasterPanelViewController).GetField("blackMask", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(gui.panelCollection) as Component;
-        mask.gameObject.AddComponent<Canvas>();
-        var shop = Wired<UpgradePanelViewControllerV2>(new GameObject("ArcaneUniversity"));
-        var detail = Wired<UpgradeDetailViewController>(new GameObject("Detail"));
-        detail.Initialize(shop);
-        detail.isActive = true;
-        detail.SetSelectedSpell(state.GetObtainedSpell(spell));
-        detail.UpdateView();
+        // At the counter the shop opens on her armour; a press and a yes buy its next level: 100 × (1 + 1).
+        GameFixture.Touch(counter, GameFixture.Cat);
+        GameFixture.Frames(30);
+        Assert.Equal(InputState.UI, Contexts.sharedInstance.input.inputState.value);
+        GameFixture.Press(PlayerAction.Select);
+        GameFixture.Press(PlayerAction.Select);
+        Assert.Equal((2, 100), (state.equipmentList.value[0].level, state.gold.value));
+        GameFixture.Frames(60);
+        var goldCounter = BootFixture.Get<StatIconText>(BootFixture.Get<GoldCounter>(shop, "goldCounter"), "goldIconText");
+        Assert.Equal("100", BootFixture.Get<TextMeshProUGUI>(goldCounter, "textMesh").text);
+        // Only a new item counts for Fashionista Tails, not a level bought.
+        AchievementSystem.checkAchievement.RemoveListener(checks.Add);
+        Assert.Single(checks, AchievementID.FashionistaTails);
 
-        // The player presses submit on the spell, then yes on the confirmation.
-        Assert.True(detail.HandleInput(UIInputActions.Submit));
-        var confirmation = (ConfirmationPanelViewController)typeof(UpgradePanelViewControllerV2)
-            .GetField("confirmationPanel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(shop);
-        confirmation.ProcessInput(0, UIInputActions.Submit);
-
-        Assert.Equal(2, state.GetObtainedSpell(spell).level);
-        Assert.Equal(300 - 250, state.gold.value);
-        systems.TearDown();
+        // The press that closes the armour's panel asks for level 3 (300): not enough gold.
+        GameFixture.Press(PlayerAction.Select);
+        GameFixture.Frames(30);
+        GameFixture.Press(PlayerAction.Select);
+        GameFixture.Frames(30);
+        Assert.True(message.baseCanvas.enabled);
+        Assert.Equal((2, 100), (state.equipmentList.value[0].level, state.gold.value));
+        // The message's text runs out at a press and it closes at the next; then Back leaves.
+        GameFixture.Press(PlayerAction.Select);
+        GameFixture.Press(PlayerAction.Select);
+        GameFixture.Frames(30);
+        GameFixture.Press(PlayerAction.Back);
+        GameFixture.Frames(30);
+        Assert.Equal((InputState.World, PauseFlags.None), (Contexts.sharedInstance.input.inputState.value, state.pause.flags));
+        Assert.Empty(BootFixture.Exceptions);
     }
 }
