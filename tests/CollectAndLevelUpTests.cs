@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -16,8 +15,7 @@ public class CollectAndLevelUpTests
         game.Spawn(slime, game.CatSpawn + new Vector3(0.8f, 0f, 0f));
 
         // One swing slays it; three gold and three exp orbs scatter where it fell.
-        GameFixture.Press(PlayerAction.Attack);
-        GameFixture.AnimationEvent(GameFixture.Cat, "OnWeaponSwing", 1);
+        GameFixture.CatSwings(1);
         GameFixture.Frames(30);
         Collectible[] orbs = Object.FindObjectsOfType<Collectible>();
         Assert.Equal(6, orbs.Length);
@@ -30,7 +28,7 @@ public class CollectAndLevelUpTests
         BootFixture.Frame();
 
         var state = Contexts.sharedInstance.gameState;
-        Assert.False(orbs.Any(o => o.gameObject.activeInHierarchy));
+        Assert.DoesNotContain(orbs, o => o.gameObject.activeInHierarchy);
         Assert.Equal(9, state.gold.value);
         // Level 1 needs 50 exp and level 2 needs 141: 201 is two levels and 10 over.
         Assert.Equal((3, 10), (state.level.value, state.experience.value));

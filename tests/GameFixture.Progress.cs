@@ -50,12 +50,6 @@ internal sealed partial class GameFixture
         return (name, actions, transitions);
     }
 
-    /// <summary>A scene object with its machine (built with the scene).</summary>
-    public PlayMakerFSM Machine(string name, params (string, FsmStateAction[], string[])[] states)
-    {
-        return Graph(BootFixture.Child(Scene, name).AddComponent<PlayMakerFSM>(), states);
-    }
-
     /// <summary>A scene object with a trigger of type T on a circle collider, at the position (built with the overworld, or under root).</summary>
     public T Trigger<T>(string name, Vector3 position, GameObject root = null) where T : GameTrigger
     {

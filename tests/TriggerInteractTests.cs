@@ -11,7 +11,6 @@ public class TriggerInteractTests
     public void InteractingAtASaveStoneSetsTheCheckpointSavesAndTheCatnapHealsBothHeroesAndTheMonsters()
     {
         using var game = new GameFixture();
-        game.Config.colors.catnapHealFlash = ScriptableObject.CreateInstance<ColorData>();
         CheckpointTrigger stone = null;
         game.SceneObjects.Add(scene =>
         {
@@ -25,9 +24,8 @@ public class TriggerInteractTests
         GameEntity cat = GameFixture.Cat, dog = GameFixture.Dog;
         // A monster and the cat trade blows.
         GameEntity monster = game.Spawn(game.Data("Slime", 30, 8), game.CatSpawn + new Vector3(0.8f, 0f, 0f))[0];
-        BootFixture.Frame();
-        GameFixture.AnimationEvent(cat, "OnWeaponSwing", 1);
-        GameFixture.AnimationEvent(monster, "OnWeaponSwing", 1);
+        GameFixture.CatSwings(1);
+        GameFixture.MonsterAttack(monster);
         GameFixture.Frames(2);
         Assert.Equal((42, 25), (cat.health.value, monster.health.value));
 
@@ -115,17 +113,23 @@ public class TriggerInteractTests
     }
 
     [Fact]
-    public void AnEntryPortalPushesItsCaveWhoseExitPortalPopsBackToTheEntranceEachMarkedUsedAndSaved()
+    public void AnEntryPortalPushesItsCaveWhoseOnlyChestClearsItAndWhoseExitPortalPopsBackToTheEntrance()
     {
         using var game = new GameFixture();
         var overworldDoor = BootFixture.Asset<PortalID>("OverworldDoor");
         var caveDoor = BootFixture.Asset<PortalID>("CaveDoor");
         Resources.Load<PortalIDDatabase>("PortalIDDatabase").entries.AddRange(new[] { overworldDoor, caveDoor });
+        var chestID = BootFixture.Asset<TriggerID>("Chest_Cave1");
+        Resources.Load<TriggerDatabase>("TriggerDatabase").entries.Add(chestID);
         PortalTrigger exit = null, entrance = null;
+        ChestTrigger chest = null;
         SceneData cave = game.Dungeon("Cave_01", root =>
         {
             exit = game.Portal("Exit", new Vector3(5f, 5f, 0f), caveDoor, root);
             (exit.isExitPortal, exit.useEntryPortalForExit) = (true, true);
+            chest = game.Trigger<ChestTrigger>("Chest", new Vector3(8f, 5f, 0f), root);
+            chest.triggerID = chestID;
+            BootFixture.Set(chest, "chestboxChestSkin", ScriptableObject.CreateInstance<ChestSkinData>());
         });
         game.SceneObjects.Add(scene =>
         {
@@ -144,9 +148,16 @@ public class TriggerInteractTests
         Assert.True(state.GetEntityWithPortalID(overworldDoor).isObtained && state.GetEntityWithPortalID(caveDoor).isObtained);
         Assert.Equal(new[] { overworldDoor, caveDoor }, state.savedGame.value.portalsUsed);
 
-        // Landing on the exit sets nothing off; walking into it again leads back to the entrance.
+        // Landing on the exit sets nothing off. The cave's one chest, opened to its clip's end,
+        // clears the cave.
         GameFixture.Touch(exit, cat);
         Assert.Null(Contexts.sharedInstance.game.GetEntityWithTrigger(exit));
+        GameFixture.Touch(chest, cat);
+        GameFixture.Press(PlayerAction.Submit);
+        EngineLoop.Send(Object.FindObjectOfType<ChestViewController>().gameObject, "AnimationEvent_OnChestOpenAnimEnd");
+        Assert.Equal(1, state.dungeonsCleared.value);
+
+        // Walking into the exit again leads back to the entrance.
         GameFixture.Touch(exit, cat);
         GameFixture.Press(PlayerAction.Submit);
         Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("MainOverworld")));
