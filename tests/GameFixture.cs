@@ -146,7 +146,7 @@ internal sealed partial class GameFixture : IDisposable
         data.moverSize = 0.25f;
         data.attackRange = 1f;
         data.prefab = UnitPrefab;
-        return BootFixture.WithAssets(data);
+        return data;
     }
 
     void BuildOverworld()
