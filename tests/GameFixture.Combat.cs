@@ -13,16 +13,10 @@ internal sealed partial class GameFixture
 {
     /// <summary>
     /// The first save slot as an earlier run left it on disk, before Start: the overworld loads it
-    /// as it wakes (a save without play time still wakes the heroes at the spawn points). The
-    /// heroes' model is humanoid, as the editor has it, for the items' skins.
+    /// as it wakes (a save without play time still wakes the heroes at the spawn points).
     /// </summary>
     public void SavedProgress(Action<SavedGame> progress)
     {
-        GameObject hero = UnitModelPrefab();
-        hero.name = "Hero";
-        var unit = hero.GetComponent<Unit>();
-        unit.skin = BootFixture.Wired(hero.AddComponent<UnitSkin_Humanoid>());
-        CatData.prefab = DogData.prefab = Pooled(hero);
         var save = new SavedGame(Constants.Paths.SavedGame1);
         progress(save);
         BootFixture.SaveOnDisk(save);

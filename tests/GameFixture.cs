@@ -59,9 +59,8 @@ internal sealed partial class GameFixture : IDisposable
         Config.prefabs.reviveCircle = Pooled(Prefab<WorldUIReviveCircleViewController>("ReviveCircle"));
         foreach (string clip in new[] { "reviveCircleIn", "reviveCircleOut" })
             BootFixture.Set(Config.prefabs.reviveCircle.GetComponent<WorldUIReviveCircleViewController>(), clip, new AnimationClip { name = clip });
-        Config.prefabs.gold = Pooled(Prefab<Collectible>("Gold", typeof(CircleCollider2D)));
-        Config.prefabs.exp = Pooled(Prefab<Collectible>("Exp", typeof(CircleCollider2D)));
-        Config.prefabs.exp.GetComponent<Collectible>().type = Collectible.CollectibleType.EXP;
+        Config.prefabs.gold = Pooled(CollectiblePrefab("Gold", Collectible.CollectibleType.GOLD));
+        Config.prefabs.exp = Pooled(CollectiblePrefab("Exp", Collectible.CollectibleType.EXP));
         Config.prefabs.spellViewController = Pooled(Prefab<SpellViewController>("SpellViewController"));
         Config.prefabs.caveChest = Pooled(Prefab<ChestViewController>("CaveChest"));
         SpellVFXPrefab = Pooled(SpellVFX());
@@ -96,6 +95,7 @@ internal sealed partial class GameFixture : IDisposable
             BootFixture.Get<GameObject>(pager, "pageIndicatorPrefab").AddComponent<UnityEngine.UI.Image>();
         foreach (CharacterSpellSlotsViewController slots in inventory.inventoryViewControllerPrefab.GetComponentsInChildren<CharacterSpellSlotsViewController>(true))
             BootFixture.Set(slots, "slots", Enumerable.Range(0, 4).Select(i => BootFixture.Wired(BootFixture.Child(slots.gameObject, "Slot" + i).AddComponent<SpellSlot>())).ToArray());
+        InventoryParts(inventory.inventoryViewControllerPrefab, inventory.upgradePanelViewControllerPrefab);
 
         var grid = Config.worldGridPresets.mobileWorldGridPreset;
         grid.rows = grid.columns = 10;
@@ -109,6 +109,7 @@ internal sealed partial class GameFixture : IDisposable
 
         CatData = Data("Cat", 50);
         DogData = Data("Dog", 50);
+        CatData.prefab = DogData.prefab = Pooled(HeroModelPrefab());
         Config.catUnitData = CatData;
         Config.dogUnitData = DogData;
         Config.weaponSettings.logicalMeleeWeapon = ScriptableObject.CreateInstance<SimpleMeleeWeaponItemData>();
@@ -270,6 +271,7 @@ internal sealed partial class GameFixture : IDisposable
         hud.player2WorldPanel.gameObject.AddComponent<CanvasGroup>();
         gui.panelCollection = BootFixture.Wired(BootFixture.Child(gui.gameObject, "Panels").AddComponent<MasterPanelViewController>());
         gui.panelCollection.blackMask.gameObject.AddComponent<Canvas>();
+        PanelParts(gui.panelCollection);
         root.SetActive(true);
     }
 
@@ -347,6 +349,15 @@ internal sealed partial class GameFixture : IDisposable
         return go;
     }
 
+    /// <summary>The heroes' model: the basic one with the humanoid rig's skin, for the items' skins.</summary>
+    GameObject HeroModelPrefab()
+    {
+        GameObject hero = UnitModelPrefab();
+        hero.name = "Hero";
+        hero.GetComponent<Unit>().skin = BootFixture.Wired(hero.AddComponent<UnitSkin_Humanoid>());
+        return hero;
+    }
+
     GameObject VFXPrefab(string name)
     {
         var go = BootFixture.Child(prefabs, name);
@@ -367,6 +378,7 @@ internal sealed partial class GameFixture : IDisposable
         BootFixture.Set(view, "clickboxContainer", clickboxContainer.transform);
         view.clickbox = clickboxContainer.AddComponent<SphereCollider>();
         view.collectorBox = BootFixture.Child(go, "Collector").AddComponent<CircleCollider2D>();
+        view.collectorBox.gameObject.layer = Constants.Layer.Collector;
         var combatSensor = BootFixture.Child(go, "CombatSensor");
         combatSensor.AddComponent<CircleCollider2D>();
         view.combatSensor = combatSensor.AddComponent<CombatSensor>();
