@@ -166,4 +166,66 @@ public class TriggerInteractTests
         Assert.False(state.hasEntryPortal || state.hasExitPortal);
         Assert.Empty(BootFixture.Exceptions);
     }
+
+    [Fact]
+    public void AnUnlockedTrialSpawnsItsWavesOneAfterTheOtherAsEachIsCleared()
+    {
+        using var game = new GameFixture();
+        var key = BootFixture.Asset<KeyID>("TrialKey");
+        Resources.Load<KeyDatabase>("KeyDatabase").entries.Add(key);
+        game.SavedProgress(save => save.keysObtained.Add(key));
+        var waves = new UnitSpawner[2];
+        PlayMakerFSM machine = null;
+        GameTrigger arena = null;
+        game.SceneObjects.Add(scene =>
+        {
+            // The arena: its trigger, two waves of quest spawners beside it, and its machine with
+            // the variables the trial's actions read.
+            arena = game.Trigger<GameTrigger>("Arena", game.CatSpawn + Vector3.left);
+            var trial = arena.gameObject.AddComponent<TrialController>();
+            var waveObjects = new GameObject[2];
+            for (int i = 0; i < 2; i++)
+            {
+                waveObjects[i] = BootFixture.Child(arena.gameObject, "Wave" + (i + 1));
+                waves[i] = BootFixture.Child(waveObjects[i], "Spawner").AddComponent<UnitSpawner>();
+                waves[i].transform.position = game.CatSpawn + new Vector3(0.8f, 0f, 0f);
+                (waves[i].unit, waves[i].level, waves[i].count, waves[i].isQuestSpawner) = (game.Data("Slime" + i, 3, 2), 1, 2 - i, true);
+            }
+            BootFixture.Set(trial, "waveObjects", waveObjects);
+            machine = arena.GetComponent<PlayMakerFSM>();
+            var currentWave = new FsmInt { Name = "CurrentWave" };
+            BootFixture.Get<System.Collections.Generic.List<NamedVariable>>(machine.Fsm.Variables, "variables").AddRange(new NamedVariable[]
+                { currentWave, new FsmInt { Name = "NumberOfWaves" }, new FsmObject { Name = "RewardChestKeyID" } });
+            GameFixture.Graph(machine,
+                GameFixture.State("Idle", new FsmStateAction[] { new TriggerEnteredTrigger { trigger = arena, triggerEntered = FsmEvent.GetFsmEvent("ARRIVED") } }, "ARRIVED>Check"),
+                GameFixture.State("Check", new FsmStateAction[] { new TrialIsTrialUnlocked { keyID = new FsmObject { Value = key }, yesEvent = FsmEvent.GetFsmEvent("YES"), noEvent = FsmEvent.GetFsmEvent("NO") } }, "YES>Start", "NO>Idle"),
+                GameFixture.State("Start", new FsmStateAction[] { new TrialStartTrial() }, "FINISHED>Wave1"),
+                GameFixture.State("Wave1", new FsmStateAction[] { new TrialClearWave { currentWave = currentWave, optional = false } }, "FINISHED>Wave2"),
+                GameFixture.State("Wave2", new FsmStateAction[] { new TrialClearWave { currentWave = 2, optional = false } }, "FINISHED>End"),
+                GameFixture.State("End", new FsmStateAction[] { new TrialEndTrial() }));
+        });
+        game.Start();
+        var gameContext = Contexts.sharedInstance.game;
+        GameEntity[] Monsters(int wave) => gameContext.GetEntities(GameMatcher.SpawnerRef).Where(m => m.spawnerRef.value.spawner.link == waves[wave] && !m.isDestroyed).ToArray();
+        Assert.Empty(Monsters(0));
+
+        // The cat steps into the arena: the trial counts its waves and the first one's two slimes come.
+        GameFixture.Touch(arena, GameFixture.Cat);
+        GameFixture.Press(PlayerAction.Submit);
+        BootFixture.RunUntil(() => Monsters(0).Length == 2 && Monsters(0).All(m => m.isActive), 30);
+        Assert.Equal("Wave1", machine.Fsm.ActiveState.Name);
+        Assert.Equal(2, machine.Fsm.Variables.FindFsmInt("NumberOfWaves").Value);
+        Assert.Empty(Monsters(1));
+
+        // One swing fells both; the second wave's slime comes, and felling it ends the trial.
+        GameFixture.CatSwings(1);
+        BootFixture.RunUntil(() => Monsters(1).Length == 1 && Monsters(1)[0].isActive, 30);
+        Assert.Equal("Wave2", machine.Fsm.ActiveState.Name);
+        Assert.Empty(Monsters(0));
+        GameFixture.CatSwings(1);
+        BootFixture.RunUntil(() => machine.Fsm.ActiveState.Name == "End", 30);
+        Assert.Equal("End", machine.Fsm.ActiveState.Name);
+        Assert.Empty(Monsters(1));
+        Assert.Empty(BootFixture.Exceptions);
+    }
 }
