@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using HutongGames.PlayMaker;
 using UnityEngine;
 
@@ -35,6 +34,6 @@ internal sealed partial class GameFixture
     /// <summary>The first quest's start state as the editor makes it, holding the actions.</summary>
     public void FirstQuestStartsWith(params FsmStateAction[] actions)
     {
-        SceneObjects.Add(scene => BootFixture.Get<List<FsmState>>(FirstQuestMachine.Fsm, "states")[0] = new FsmState(FirstQuestMachine.Fsm, "Start", actions));
+        SceneObjects.Add(scene => Graph(FirstQuestMachine, State("Start", actions)));
     }
 }

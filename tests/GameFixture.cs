@@ -240,11 +240,7 @@ internal sealed partial class GameFixture : IDisposable
         var controller = questObject.AddComponent<QuestController>();
         controller.questID = quest;
         controller.fsm = questObject.GetComponent<PlayMakerFSM>();
-        Fsm fsm = controller.fsm.Fsm;
-        var list = BootFixture.Get<List<FsmState>>(fsm, "states");
-        foreach (var (name, actions) in states) list.Add(new FsmState(fsm, name, actions));
-        fsm.StartState = states.Length > 0 ? states[0].name : null;
-        return controller.fsm;
+        return Graph(controller.fsm, states.Select(s => State(s.name, s.actions)).ToArray());
     }
 
     /// <summary>
