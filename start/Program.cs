@@ -33,9 +33,6 @@ static class Program
         config.panelSystemData.loadingIconExpansionDuration = 0.5f;
         config.panelSystemData.loadingIconUpScale = 1.2f;
 
-        // The controller glyphs in a Resources folder (blank art), which the button hints read.
-        Resources.Register(typeof(ControllerGlyphs).Name, Asset<ControllerGlyphs>("ControllerGlyphs"));
-
         var firstScene = Asset<SceneData>("TitleSceneData");
         firstScene.sceneName = "Title";
         config.scenes.title = firstScene;
@@ -48,6 +45,8 @@ static class Program
         prefabs.SetActive(false);
         UnityEngine.Object.DontDestroyOnLoad(prefabs);
         var rewiredInputManager = RewiredInputManagerPrefab.Build(prefabs);
+        // The controller glyphs in a Resources folder (blank art), which the button hints read.
+        Resources.Register(typeof(ControllerGlyphs).Name, RewiredInputManagerPrefab.Glyphs(rewiredInputManager));
         var guiBase = GUIBasePrefab(prefabs);
         var behaviorTreeController = Component<BehaviorTreeController>(Child(prefabs, "BehaviorTreeController"));
         Set(behaviorTreeController, "bt", behaviorTreeController.GetComponent<BehaviorTree>());
@@ -167,6 +166,7 @@ static class Program
         hud.canvasGroup = hud.gameObject.AddComponent<CanvasGroup>();
         hud.inventoryButton = Component<Button>(Child(hud.gameObject, "InventoryButton"));
         var hint = Component<ButtonHint>(Child(hud.inventoryButton.gameObject, "ButtonHint"));
+        Set(hint, "actionId", RewiredConsts.Action.ToggleInventory);
         // The key hint: a key cap image with its label, and its static animation.
         var pcHint = Child(hint.gameObject, "PC");
         pcHint.AddComponent<RectTransform>();

@@ -57,7 +57,6 @@ internal sealed class BootFixture : IDisposable
         I2.Loc.LocalizationManager.Sources.Add(Languages);
         I2.Loc.LocalizationManager.CurrentLanguage = "English";
         Resources.Register("InventoryConfig", WithAssets(ScriptableObject.CreateInstance<InventoryConfig>()));
-        Resources.Register("ControllerGlyphs", ScriptableObject.CreateInstance<ControllerGlyphs>());
         var graphics = Asset<GraphicsSettingsPreset>("ConsoleGraphicsSettings");
         var cameraPreset = Asset<CameraPreset>("ConsoleCameraPreset");
         // The game config with every asset it names (sounds, presets and the like) given, blank.
@@ -114,7 +113,9 @@ internal sealed class BootFixture : IDisposable
         bootstrap.transition = Transition;
         bootstrap.config = Config;
         bootstrap.guiBasePrefab = guiBase;
-        Set(bootstrap, "rewiredInputManagerPrefab", RewiredInputManagerPrefab.Build(prefabs));
+        var rewiredInputManager = RewiredInputManagerPrefab.Build(prefabs);
+        Set(bootstrap, "rewiredInputManagerPrefab", rewiredInputManager);
+        Resources.Register("ControllerGlyphs", RewiredInputManagerPrefab.Glyphs(rewiredInputManager));
         bootstrap.sceneManagementService = Child(root, "SceneManagementService").AddComponent<UnitySceneManagementService>();
         bootstrap.cameraService = CameraService(Child(root, "CameraService"));
         bootstrap.particleSystemService = Child(root, "ParticleSystemService").AddComponent<ParticleSystemService>();
@@ -313,6 +314,7 @@ internal sealed class BootFixture : IDisposable
         hud.canvasGroup = hud.gameObject.AddComponent<CanvasGroup>();
         hud.inventoryButton = Child(hud.gameObject, "InventoryButton").AddComponent<Button>();
         var hint = Child(hud.inventoryButton.gameObject, "ButtonHint").AddComponent<ButtonHint>();
+        Set(hint, "actionId", RewiredConsts.Action.ToggleInventory);
         Set(hint, "pcHint", Wired(Child(hint.gameObject, "PC").AddComponent<ButtonHintPC>()));
         Set(hint, "gamepadHint", Wired(Child(hint.gameObject, "Gamepad").AddComponent<ButtonHintGamepad>()));
         var skillUI = Child(hud.gameObject, "SkillUI").AddComponent<SkillUI>();

@@ -12,13 +12,24 @@ using Xunit;
 public class ControlSettingsTests
 {
     [Fact]
-    public void ARebindingFromTheOptionsTakesTheNewKeyReplacesAConflictWorksInTheWorldAndDefaultsPutsTheOldKeysBack()
+    public void ARebindingFromTheOptionsTakesTheNewKeyRefusesAReservedOneReplacesAConflictWorksInTheWorldAndDefaultsPutsTheOldKeysBack()
     {
         using var game = new GameFixture().Start();
+        // A pad plugged in: the controller manager gives it to player one.
+        Joystick pad = ReInput.ConnectJoystick("Pad");
         SettingsMenuViewController settings = OpenOptions();
         var bindings = OpenBindings(settings);
         var rows = BootFixture.Get<ButtonBindingsListItem[]>(bindings, "listItems");
         Assert.Equal(new[] { "K", "TAB", "E" }, new[] { Shown(rows[1]), Shown(rows[2]), Shown(rows[13]) });
+
+        // SPELL1, then Minus (the UI's bottom-left corner): refused; Escape then cancels, and both keep their keys.
+        Click(BootFixture.Get<Button>(rows[3], "button"));
+        Key(KeyCode.Minus);
+        GameFixture.Frames(60);
+        Key(KeyCode.Escape);
+        ControllerMap ui = ReInput.players.GetPlayer(0).controllers.maps.GetMap(ControllerType.Keyboard, 0, "UI", "Default");
+        Assert.Equal(new[] { RewiredConsts.Action.UIBottomLeft }, ui.AllMaps.Where(m => m.keyCode == KeyCode.Minus).Select(m => m.actionId));
+        Assert.Equal("1", Shown(rows[3]));
 
         // ROLL, then F: the row shows F and K no longer rolls.
         Click(BootFixture.Get<Button>(rows[1], "button"));
@@ -34,6 +45,12 @@ public class ControlSettingsTests
         Assert.Equal(new[] { "E", "ENT" }, new[] { Shown(rows[2]), Shown(rows[13]) });
         Assert.Equal(new[] { RewiredConsts.Action.Swap_Character }, keyboard.AllMaps.Where(m => m.keyCode == KeyCode.E).Select(m => m.actionId));
 
+        // A pad's submit on the selected row (SWAP) starts no rebinding: only keys and mouse buttons rebind.
+        ControllerAssignmentTests.Press(pad, 4);
+        GameFixture.Frames(20);
+        Assert.True(BootFixture.Get<bool>(bindings, "willHandleInput"));
+        Assert.Equal(ControllerType.Joystick, ReInput.controllers.GetLastActiveControllerType());
+
         // Cancel returns to the settings list; the inventory closes, and F rolls in the world.
         GameFixture.Press(PlayerAction.Back);
         Assert.True(BootFixture.RunUntil(() => settings.willHandleInput, 60));
@@ -48,6 +65,7 @@ public class ControlSettingsTests
         Click(BootFixture.Get<Button>(rows[7], "button"));
         Assert.Equal(new[] { "K", "TAB", "E" }, new[] { Shown(rows[1]), Shown(rows[2]), Shown(rows[13]) });
         Assert.Empty(BootFixture.Exceptions);
+        ReInput.DisconnectJoystick(pad);
     }
 
     [Fact]
@@ -58,16 +76,18 @@ public class ControlSettingsTests
         Joystick pad = ReInput.ConnectJoystick("Pad");
         try
         {
-            game.Spawn(game.Data("Slime", 30, 1), game.CatSpawn + Vector3.right * 0.6f);
+            GameEntity slime = game.Spawn(game.Data("Slime", 30, 1), game.CatSpawn + Vector3.right * 0.6f)[0];
             Swing();
             Assert.Equal((0.1f, 0.1f), (pad.GetVibration(0), pad.GetVibration(1)));
             GameFixture.Frames(6);
             Assert.Equal(0f, pad.GetVibration(0));
 
-            // Rumble off (a click on the toggle's right arrow), then the same hit.
+            // Rumble off (a click on the toggle's right arrow), then the same hit: it lands, without rumble.
             Click(BootFixture.Get<Button>(BootFixture.Get<ToggleMenuItem>(OpenOptions(), "rumbleToggle"), "positiveButton"));
             CloseInventory();
+            int health = slime.health.value;
             Swing();
+            Assert.True(slime.health.value < health);
             Assert.Equal((0f, 0f), (pad.GetVibration(0), pad.GetVibration(1)));
             Assert.Empty(BootFixture.Exceptions);
         }

@@ -1,31 +1,30 @@
 using Rewired;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using Actions = RewiredConsts.Action;
 
 public class ControllerAssignmentTests
 {
+    // The configuration's gamepad: the bottom face button (submit in the UI), the left stick, Back (the inventory).
+    const int South = 4, StickX = 0, StickY = 1, Back = 12;
+
     [Fact]
-    public void CoopOpensThePromptWhoseBackCancelsAndWhereAPressOnTheSecondPadGivesItToPlayerTwo()
+    public void CoopOpensThePromptWhoseBackCancelsAndWhereAPressOnPadBGivesItToPlayerTwoAndPadAToPlayerOneEachMovingItsOwnHeroAndTheHintShowsThePadPressedLast()
     {
-        using var boot = new BootFixture();
-        boot.AddTitleScene();
-        boot.BootstrapObject(true, BootFixture.Scene("Title")).SetActive(true);
-        Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Title")));
-        var menu = BootFixture.Get<TitleSceneMenuViewController>(boot.Title, "menu");
+        using var game = new GameFixture();
+        game.StartAtTitle();
         Player p1 = ReInput.players.GetPlayer(0), p2 = ReInput.players.GetPlayer(1), system = ReInput.players.GetSystemPlayer();
-        Joystick pad = ReInput.ConnectJoystick("Pad");
+        Joystick padA = ReInput.ConnectJoystick("Pad A"), padB = ReInput.ConnectJoystick("Pad B");
         try
         {
-            // Any button shows the mode menu; Up and its release (Down) reach Co-op, whose prompt
-            // hands every controller to the system player while it listens.
-            EngineLoop.SetMouseButton(0, true);
-            BootFixture.Frame();
-            EngineLoop.SetMouseButton(0, false);
-            EngineLoop.Send(BootFixture.Get<TitleSceneCanvasAnimator>(boot.Title, "canvasAnimator").gameObject, "AnimationEvent_OnMenuBecameVisible");
-            Press(p1, Actions.UIVertical);
-            Press(p1, Actions.UISubmit);
-            Assert.True(BootFixture.RunUntil(() => system.controllers.joystickCount == 1));
+            // Back from the game menu to the mode menu; Up and its release (Down) reach Co-op,
+            // whose prompt hands every controller to the system player while it listens.
+            GameFixture.Press(PlayerAction.Back);
+            GameFixture.Frames(30);
+            GameFixture.Press(PlayerAction.Up);
+            GameFixture.Press(PlayerAction.Select);
+            Assert.True(BootFixture.RunUntil(() => system.controllers.joystickCount == 2));
 
             // Escape on the keyboard (the system player's UI map) is the prompt's back: solo again.
             EngineLoop.SetKey(KeyCode.Escape, true);
@@ -34,33 +33,98 @@ public class ControllerAssignmentTests
             BootFixture.Frame();
             Assert.Equal(GameMode.SinglePlayer, Contexts.sharedInstance.gameState.gameMode.value);
             Assert.False(p2.isPlaying);
-            Assert.Equal(new[] { pad }, p1.controllers.Joysticks);
+            Assert.Equal(new[] { padA, padB }, p1.controllers.Joysticks);
 
-            // Co-op again; a button on the pad assigns it to player two, the keyboard and mouse to player one.
-            Press(p1, Actions.UISubmit);
-            Assert.True(BootFixture.RunUntil(() => system.controllers.joystickCount == 1));
-            Press(system, Actions.UISubmit, pad);
+            // Co-op again; a button on pad B assigns it to player two, pad A, the keyboard and mouse to player one.
+            GameFixture.Press(PlayerAction.Select);
+            Assert.True(BootFixture.RunUntil(() => system.controllers.joystickCount == 2));
+            Press(padB, South);
             Assert.Equal(GameMode.TwoPlayer, Contexts.sharedInstance.gameState.gameMode.value);
             Assert.True(p2.isPlaying);
-            Assert.Equal(new[] { pad }, p2.controllers.Joysticks);
-            Assert.Empty(p1.controllers.Joysticks);
+            Assert.Equal(new[] { padB }, p2.controllers.Joysticks);
+            Assert.Equal(new[] { padA }, p1.controllers.Joysticks);
             Assert.True(p1.controllers.hasKeyboard && p1.controllers.hasMouse && !p2.controllers.hasKeyboard);
             Assert.Equal(ControllerType.Joystick, ReInput.controllers.GetLastActiveControllerType());
-            Assert.True(BootFixture.Get<CanvasGroup>(BootFixture.Get<TitleSceneGameMenu>(menu, "gameMenu"), "canvasGroup").interactable);
+
+            // Pad A starts a new game in the first slot; the intro is clicked through.
+            Press(padA, South);
+            Press(padA, South);
+            Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Intro")));
+            Click();
+            BootFixture.RunUntil(() => false, 30);
+            Click();
+            game.Wake();
+
+            // Pad B's stick moves the dog only, pad A's the cat only.
+            Transform cat = GameFixture.Cat.view.transform, dog = GameFixture.Dog.view.transform;
+            Stick(padB, Vector2.up, 30);
+            Assert.Equal((game.CatSpawn, game.DogSpawn.y + 0.5f), (cat.position, Mathf.Round(dog.position.y * 10f) / 10f));
+            Stick(padA, Vector2.up, 30);
+            Assert.Equal((game.CatSpawn.y + 0.5f, game.DogSpawn.y + 0.5f), (Mathf.Round(cat.position.y * 10f) / 10f, Mathf.Round(dog.position.y * 10f) / 10f));
+
+            // The HUD's inventory hint: after pad A's Back (open, close) the pad's glyph, after I (open, close) the key.
+            var hint = Contexts.sharedInstance.gUI.gUIBase.value.hUDController.inventoryButton.GetComponentInChildren<ButtonHint>(true);
+            var gamepadHint = BootFixture.Get<ButtonHintGamepad>(hint, "gamepadHint");
+            var pcHint = BootFixture.Get<ButtonHintPC>(hint, "pcHint");
+            Press(padA, Back);
+            Assert.True(BootFixture.RunUntil(() => Contexts.sharedInstance.input.inputState.value == InputState.UI, 60));
+            Press(padA, Back);
+            Assert.True(BootFixture.RunUntil(() => Contexts.sharedInstance.input.inputState.value == InputState.World, 60));
+            Assert.True(gamepadHint.gameObject.activeSelf && !pcHint.gameObject.activeSelf);
+            Assert.Equal(Glyph(padA, Back), gamepadHint.image.sprite);
+            Key(KeyCode.I);
+            Assert.True(BootFixture.RunUntil(() => Contexts.sharedInstance.input.inputState.value == InputState.UI, 60));
+            Key(KeyCode.I);
+            Assert.True(BootFixture.RunUntil(() => Contexts.sharedInstance.input.inputState.value == InputState.World, 60));
+            Assert.True(pcHint.gameObject.activeSelf && !gamepadHint.gameObject.activeSelf);
+            Assert.Equal("I", pcHint.textMesh.text);
             Assert.Empty(BootFixture.Exceptions);
         }
         finally
         {
-            ReInput.DisconnectJoystick(pad);
+            ReInput.DisconnectJoystick(padA);
+            ReInput.DisconnectJoystick(padB);
         }
     }
 
-    /// <summary>A press and release of the action's button on the controller (the keyboard unless given), a frame each.</summary>
-    static void Press(Player player, int actionId, Controller controller = null)
+    /// <summary>The pad's button pressed for a frame, then let go, and a frame.</summary>
+    internal static void Press(Joystick pad, int button)
     {
-        player.SetButton(actionId, true, controller ?? ReInput.controllers.Keyboard);
+        pad.SetButton(button, true);
         BootFixture.Frame();
-        player.SetButton(actionId, false, controller ?? ReInput.controllers.Keyboard);
+        pad.SetButton(button, false);
         BootFixture.Frame();
+    }
+
+    /// <summary>The pad's left stick held at the direction for the frames, then let go.</summary>
+    static void Stick(Joystick pad, Vector2 direction, int frames)
+    {
+        pad.SetAxis(StickX, direction.x);
+        pad.SetAxis(StickY, direction.y);
+        GameFixture.Frames(frames);
+        pad.SetAxis(StickX, 0f);
+        pad.SetAxis(StickY, 0f);
+        GameFixture.Frames(2);
+    }
+
+    static void Key(KeyCode key)
+    {
+        EngineLoop.SetKey(key, true);
+        BootFixture.Frame();
+        EngineLoop.SetKey(key, false);
+        BootFixture.Frame();
+    }
+
+    static void Click()
+    {
+        EngineLoop.SetMouseButton(0, true);
+        BootFixture.Frame();
+        EngineLoop.SetMouseButton(0, false);
+    }
+
+    /// <summary>The glyph the ControllerGlyphs asset holds for the pad's element.</summary>
+    static Sprite Glyph(Joystick pad, int element)
+    {
+        return CatQuest.Data.ControllerGlyphs.Instance.GetGlyph(pad.hardwareTypeGuid, element, AxisRange.Positive);
     }
 }

@@ -1,6 +1,7 @@
 using CatQuest.Data;
 using CQ2.Scripting.PlayMakerActions;
 using HutongGames.PlayMaker;
+using Rewired;
 using UnityEngine;
 using Xunit;
 
@@ -46,5 +47,53 @@ public class PlayMakerActionTests
         // Only a quest's machine records what it gives, for its quest to take back.
         Assert.Empty(GameStateUndo.Changes);
         Assert.Empty(BootFixture.Exceptions);
+    }
+
+    [Fact]
+    public void APlatformMessageAfterAPadPressShowsThePadsDataAndThePadsSubmitClosesIt()
+    {
+        using var game = new GameFixture();
+        GameTrigger sign = null;
+        PlayMakerFSM machine = null;
+        // A sign whose machine shows its platform's message when the cat arrives: the keys' on PC,
+        // a pad's (of a type it does not name, the Xbox one's) once a pad was pressed last.
+        game.SceneObjects.Add(scene =>
+        {
+            sign = game.Trigger<GameTrigger>("Sign", game.CatSpawn + Vector3.right);
+            var show = new GUIPlatformSpecificShowMessagePanel { message = new FsmString(), term = new FsmString(), usesButtonHint = false,
+                PC = Message("Press E"), XboxOne = Message("Press the west button"), PS4 = Message("Press the square button") };
+            machine = GameFixture.Graph(sign.gameObject.AddComponent<PlayMakerFSM>(),
+                GameFixture.State("Wait", new FsmStateAction[] { new TriggerEnteredTrigger { trigger = sign, triggerEntered = FsmEvent.GetFsmEvent("READ") } }, "READ>Show"),
+                GameFixture.State("Show", new FsmStateAction[] { show }, "FINISHED>Read"),
+                GameFixture.State("Read", new FsmStateAction[0]));
+        });
+        game.Start();
+        Joystick pad = ReInput.ConnectJoystick("Pad");
+        try
+        {
+            // The pad's roll, then the sign.
+            ControllerAssignmentTests.Press(pad, 5);
+            GameFixture.Touch(sign, GameFixture.Cat);
+            GameFixture.Frames(30);
+            var panel = Contexts.sharedInstance.gUI.gUIBase.value.panelCollection.message;
+            Assert.Equal("Press the west button", panel.message.text);
+            Assert.Equal(InputState.UI, Contexts.sharedInstance.input.inputState.value);
+
+            // The pad's submit: the first finishes the typing, the second closes the message.
+            ControllerAssignmentTests.Press(pad, 4);
+            ControllerAssignmentTests.Press(pad, 4);
+            Assert.True(BootFixture.RunUntil(() => machine.Fsm.ActiveState.Name == "Read", 60));
+            Assert.True(BootFixture.RunUntil(() => Contexts.sharedInstance.input.inputState.value == InputState.World, 60));
+            Assert.Empty(BootFixture.Exceptions);
+        }
+        finally
+        {
+            ReInput.DisconnectJoystick(pad);
+        }
+    }
+
+    static GUIPlatformSpecificShowMessagePanel.Data Message(string text)
+    {
+        return new GUIPlatformSpecificShowMessagePanel.Data { messages = new[] { text }, terms = new string[0] };
     }
 }

@@ -1,8 +1,8 @@
 // Stand-in for Rewired's controller maps (Rewired input manager): a map binds elements of one
-// controller (keys of the keyboard, buttons of the mouse) to actions, each on one pole. A player's
-// maps are loaded from the input configuration's default maps (ReInput.Configure); src reads,
-// adds, replaces and deletes their bindings. Joysticks have no hardware definitions here, so
-// their maps hold only what src adds.
+// controller (keys of the keyboard, buttons of the mouse, buttons and axes of a joystick) to
+// actions, each on one pole. A player's maps are loaded from the input configuration's default
+// maps (ReInput.Configure, and a joystick's as it is given to the player; a joystick's default
+// maps are those of its type); src reads, adds, replaces and deletes their bindings.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -75,7 +75,7 @@ namespace Rewired
 
         internal ActionElementMap Add(ElementAssignment assignment)
         {
-            var result = new ActionElementMap(this, nextElementMapId++, assignment.actionId, assignment.axisContribution, assignment.elementIdentifierId, assignment.keyboardKey, ControllerElementType.Button, AxisRange.Positive);
+            var result = new ActionElementMap(this, nextElementMapId++, assignment.actionId, assignment.axisContribution, assignment.elementIdentifierId, assignment.keyboardKey, assignment.elementType, assignment.axisRange);
             elementMaps.Add(result);
             return result;
         }
@@ -113,10 +113,10 @@ namespace Rewired
 
     public class ControllerMapWithAxes : ControllerMap
     {
-        internal ControllerMapWithAxes(ControllerType controllerType, int controllerId, int categoryId, int layoutId)
-            : base(controllerType, controllerId, categoryId, layoutId) { }
+        internal ControllerMapWithAxes(ControllerType controllerType, int controllerId, int categoryId, int layoutId, IEnumerable<ElementAssignment> bindings)
+            : base(controllerType, controllerId, categoryId, layoutId, bindings) { }
 
-        /// <summary>The first axis binding of the action; the maps here bind buttons only.</summary>
+        /// <summary>The first binding of the action to an axis.</summary>
         public ActionElementMap GetFirstAxisMapWithAction(int actionId, bool skipDisabledMaps)
         {
             foreach (ActionElementMap m in AllMaps)
@@ -127,10 +127,17 @@ namespace Rewired
         }
     }
 
+    /// <summary>A map of a joystick type (its hardware joystick map, which names the elements).</summary>
     public sealed class JoystickMap : ControllerMapWithAxes
     {
-        internal JoystickMap(int controllerId, int categoryId, int layoutId)
-            : base(ControllerType.Joystick, controllerId, categoryId, layoutId) { }
+        internal JoystickMap(int controllerId, int categoryId, int layoutId, Data.Mapping.HardwareJoystickMap hardware, IEnumerable<ElementAssignment> bindings)
+            : base(ControllerType.Joystick, controllerId, categoryId, layoutId, bindings)
+        {
+            this.hardware = hardware;
+            if (hardware != null) hardwareGuid = hardware.Guid;
+        }
+
+        internal Data.Mapping.HardwareJoystickMap hardware { get; }
     }
 
     /// <summary>One binding: an element of the map's controller (or a key) to an action on one pole.</summary>
@@ -171,10 +178,14 @@ namespace Rewired
             }
         }
 
-        /// <summary>A key is named by its key code, a mouse button by the mouse's element names; joystick elements have no hardware definitions here.</summary>
+        /// <summary>A key is named by its key code, a mouse button by the mouse's element names, a joystick's element as its type names it.</summary>
         public string elementIdentifierName
         {
-            get { return ElementName(controllerMap.controllerType, keyCode, elementIdentifierId); }
+            get
+            {
+                Data.Mapping.HardwareElement element = (controllerMap as JoystickMap)?.hardware?.elements.Find(e => e.id == elementIdentifierId);
+                return element != null ? element.name : ElementName(controllerMap.controllerType, keyCode, elementIdentifierId);
+            }
         }
 
         internal static string ElementName(ControllerType controllerType, KeyCode keyCode, int elementIdentifierId)
@@ -185,7 +196,7 @@ namespace Rewired
         }
     }
 
-    /// <summary>What to bind: a key (with modifiers) or an element id (a mouse button's index), to an action on one pole.</summary>
+    /// <summary>What to bind: a key (with modifiers) or an element id (a mouse button's index, a joystick's button or axis), to an action on one pole.</summary>
     public struct ElementAssignment
     {
         public ElementAssignment(KeyCode keyboardKey, ModifierKeyFlags modifierKeyFlags, int actionId, Pole axisContribution)
@@ -195,16 +206,27 @@ namespace Rewired
             this.actionId = actionId;
             this.axisContribution = axisContribution;
             elementIdentifierId = -1;
+            elementType = ControllerElementType.Button;
+            axisRange = AxisRange.Positive;
         }
 
         public ElementAssignment(int elementIdentifierId, int actionId, Pole axisContribution)
+            : this(ControllerElementType.Button, elementIdentifierId, AxisRange.Positive, actionId, axisContribution) { }
+
+        /// <summary>A joystick's element: a button, or an axis over the range (Full: the axis's value drives the action).</summary>
+        public ElementAssignment(ControllerElementType elementType, int elementIdentifierId, AxisRange axisRange, int actionId, Pole axisContribution)
         {
             keyboardKey = KeyCode.None;
             modifierKeyFlags = ModifierKeyFlags.None;
             this.actionId = actionId;
             this.axisContribution = axisContribution;
             this.elementIdentifierId = elementIdentifierId;
+            this.elementType = elementType;
+            this.axisRange = axisRange;
         }
+
+        public ControllerElementType elementType { get; }
+        public AxisRange axisRange { get; }
 
         public KeyCode keyboardKey { get; }
         public ModifierKeyFlags modifierKeyFlags { get; }

@@ -1,8 +1,12 @@
 // Stand-in for Rewired's controllers and input data types (Rewired input manager): the keyboard,
-// the mouse and joysticks as src reads them (a pad's two motors keep the vibration set on them
-// until its duration has passed), the connection event arguments, the action, category and layout
+// the mouse and joysticks as src reads them (a pad's buttons and axes hold what a test sets on
+// them; its two motors keep the vibration set on them until its duration has passed), the
+// connection event arguments, the action, category and layout
 // records of the input configuration, the event and source data, and the enums src names.
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Rewired.Data.Mapping;
 
 namespace Rewired
 {
@@ -12,7 +16,7 @@ namespace Rewired
 
     public enum Pole { Positive, Negative }
 
-    public enum ControllerElementType { Button }
+    public enum ControllerElementType { Button, Axis }
 
     [Flags]
     public enum ModifierKeyFlags { None = 0 }
@@ -66,16 +70,56 @@ namespace Rewired
     {
         readonly float[] motorLevels;
         readonly float[] motorStopTimes;
+        readonly Dictionary<int, float> elementValues = new Dictionary<int, float>();
 
-        internal Joystick(int id, string name, Guid hardwareTypeGuid, Guid deviceInstanceGuid, int vibrationMotorCount) : base(id, ControllerType.Joystick, name)
+        internal Joystick(int id, string name, HardwareJoystickMap hardware, Guid deviceInstanceGuid, int vibrationMotorCount) : base(id, ControllerType.Joystick, name)
         {
-            this.hardwareTypeGuid = hardwareTypeGuid;
+            this.hardware = hardware;
+            hardwareTypeGuid = hardware != null ? hardware.Guid : Guid.Empty;
             this.deviceInstanceGuid = deviceInstanceGuid;
             motorLevels = new float[vibrationMotorCount];
             motorStopTimes = new float[vibrationMotorCount];
         }
 
         public Guid deviceInstanceGuid { get; }
+        internal HardwareJoystickMap hardware { get; }
+
+        /// <summary>Presses or releases the button with the element id (the device state a test sets).</summary>
+        public void SetButton(int elementIdentifierId, bool pressed)
+        {
+            SetAxis(elementIdentifierId, pressed ? 1f : 0f);
+        }
+
+        /// <summary>Moves the axis with the element id to the value, from -1 to 1 (the device state a test sets).</summary>
+        public void SetAxis(int elementIdentifierId, float value)
+        {
+            elementValues[elementIdentifierId] = UnityEngine.Mathf.Clamp(value, -1f, 1f);
+        }
+
+        /// <summary>The element's value: 1 for a held button, the axis's position, else 0.</summary>
+        internal float GetElementValue(int elementIdentifierId)
+        {
+            return elementValues.TryGetValue(elementIdentifierId, out float value) ? value : 0f;
+        }
+
+        internal bool AnyButtonHeld
+        {
+            get { return hardware != null && hardware.elements.Any(e => e.type == ControllerElementType.Button && GetElementValue(e.id) != 0f); }
+        }
+
+        /// <summary>The element's name in the joystick type's definition.</summary>
+        internal string ElementName(int elementIdentifierId)
+        {
+            HardwareElement element = hardware?.elements.Find(e => e.id == elementIdentifierId);
+            return element != null ? element.name : string.Empty;
+        }
+
+        /// <summary>Nothing held or moved (as the engine's input is cleared).</summary>
+        internal void ReleaseAll()
+        {
+            elementValues.Clear();
+        }
+
         public int vibrationMotorCount { get { return motorLevels.Length; } }
         public bool supportsVibration { get { return vibrationMotorCount > 0; } }
 
@@ -141,17 +185,19 @@ namespace Rewired
         public string negativeDescriptiveName { get; }
     }
 
-    /// <summary>A map category of the input configuration (such as "World" or "UI").</summary>
+    /// <summary>A map category of the input configuration (such as "World" or "UI"), and the other categories whose bindings the input mapper checks for conflicts with its own.</summary>
     public sealed class InputCategory
     {
-        public InputCategory(int id, string name)
+        public InputCategory(int id, string name, params int[] checkConflictsWith)
         {
             this.id = id;
             this.name = name;
+            this.checkConflictsWith = checkConflictsWith;
         }
 
         public int id { get; }
         public string name { get; }
+        internal int[] checkConflictsWith { get; }
     }
 
     /// <summary>A map layout of the input configuration (such as "Default").</summary>

@@ -1,8 +1,9 @@
 // Stand-in for Rewired's InputMapper (Rewired input manager): once started, it listens (in
 // Rewired's update) for the next key (for a keyboard map) or mouse button (for a mouse map) that
 // goes down on the engine's input, and binds it to the action in the context's map. A key or
-// button that another binding of that controller type and map category already holds, in the
-// player's maps (and the system player's, if asked), is a conflict: ConflictFoundEvent asks what
+// button that another binding already holds, in the player's maps (and the system player's, if
+// asked) of that controller type and of the map's category or a category the configuration says
+// it checks conflicts with, is a conflict: ConflictFoundEvent asks what
 // to do (without a listener, the default response), and Replace deletes those bindings and binds
 // it, Cancel stops, Ignore drops the key and listens on. A binding raises InputMappedEvent and
 // stops; stopping raises StoppedEvent.
@@ -82,16 +83,17 @@ namespace Rewired
             });
         }
 
-        /// <summary>The bindings of the element in maps of the same controller type and category: the player's, and the system player's if asked.</summary>
+        /// <summary>The bindings of the element in maps of the same controller type, of the map's category and those it checks conflicts with: the player's, and the system player's if asked.</summary>
         List<ActionElementMap> Conflicts(ControllerMap map, ElementAssignment assignment)
         {
             var conflicts = new List<ActionElementMap>();
             if (!options.checkForConflicts) return conflicts;
+            int[] categories = ReInput.mapping.GetMapCategory(map.categoryId)?.checkConflictsWith ?? new int[0];
             foreach (Player p in ReInput.players.AllPlayers)
             {
                 bool owner = p.controllers.maps.All.Contains(map);
                 if (!owner && !(options.checkForConflictsWithSystemPlayer && p.id == ReInput.SystemPlayerId)) continue;
-                foreach (ControllerMap m in p.controllers.maps.All.Where(m => m.controllerType == map.controllerType && m.categoryId == map.categoryId))
+                foreach (ControllerMap m in p.controllers.maps.All.Where(m => m.controllerType == map.controllerType && (m.categoryId == map.categoryId || categories.Contains(m.categoryId))))
                 {
                     conflicts.AddRange(m.AllMaps.Where(aem => aem.keyCode == assignment.keyboardKey && aem.elementIdentifierId == assignment.elementIdentifierId
                         && (options.checkForConflictsWithSelf || aem.actionId != assignment.actionId || aem.axisContribution != assignment.axisContribution)));

@@ -1,12 +1,14 @@
 // Stand-in for Rewired's Player (Rewired input manager): one player's buttons, axes, input
 // event delegates, controllers and controller maps, as src calls them. A button is pressed on a
-// controller: by a key or mouse button held on the engine's input that one of the player's
-// enabled keyboard or mouse maps binds to the action, while the player holds that controller (read
-// by Rewired's update, once a frame), or through the test hook SetButton, on the keyboard, the
-// mouse or a connected pad. Each press and release calls the event delegates of its action as it
-// happens; the polling members answer from the state Rewired's update took this frame, so a button
-// is down in the first frame of its press only. The controller of the latest press is the last
-// active one. SetAxis moves an axis directly (the device state a test sets).
+// controller the player holds, through one of the player's enabled maps of that controller that
+// binds the element to the action (read by Rewired's update, once a frame): a key or mouse button
+// held on the engine's input, a pad's button held, or a pad's axis pushed past the dead zone (on
+// the pole its direction gives; the axis's value also drives the action's axis). The test hook
+// SetButton presses an action's button on the keyboard directly. Each press and release calls the
+// event delegates of its action as it happens; the polling members answer from the state
+// Rewired's update took this frame, so a button is down in the first frame of its press only. The
+// controller of the latest press is the last active one. SetAxis moves an action's axis directly
+// (the device state a test sets).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,7 +20,9 @@ namespace Rewired
     {
         readonly List<InputEventDelegate> inputEventDelegates = new List<InputEventDelegate>();
         readonly Dictionary<int, float> axes = new Dictionary<int, float>();
-        readonly Dictionary<int, Controller> hookPresses = new Dictionary<int, Controller>();
+        const float DeadZone = 0.2f;
+
+        readonly HashSet<int> hookPresses = new HashSet<int>();
         readonly List<Press> devicePresses = new List<Press>();
         List<Press> presses = new List<Press>();
         HashSet<(int, Pole)> current = new HashSet<(int, Pole)>();
@@ -45,12 +49,14 @@ namespace Rewired
         public bool GetNegativeButtonUp(int actionId) { return Up(actionId, Pole.Negative); }
         public bool GetAnyButtonDown() { return current.Any(b => !previous.Contains(b)); }
 
-        /// <summary>The axis as a test set it, plus 1 while its positive button is held and less 1 while its negative one is.</summary>
+        /// <summary>The axis as a test set it, plus what each element holding it gives: 1 for a button on its positive pole, less 1 on its negative one, a pad axis's value.</summary>
         public float GetAxis(int actionId)
         {
             float value = axes.TryGetValue(actionId, out float set) ? set : 0f;
-            if (current.Contains((actionId, Pole.Positive))) value += 1f;
-            if (current.Contains((actionId, Pole.Negative))) value -= 1f;
+            foreach (Press p in presses)
+            {
+                if (p.actionId == actionId) value += p.pole == Pole.Positive ? p.value : -p.value;
+            }
             return Mathf.Clamp(value, -1f, 1f);
         }
 
@@ -65,13 +71,7 @@ namespace Rewired
         /// <summary>Presses or releases the action's button on the keyboard (the device state a test sets).</summary>
         public void SetButton(int actionId, bool pressed)
         {
-            SetButton(actionId, pressed, ReInput.controllers.Keyboard);
-        }
-
-        /// <summary>Presses or releases the action's button on the controller (the keyboard, the mouse or a connected pad).</summary>
-        public void SetButton(int actionId, bool pressed, Controller controller)
-        {
-            if (pressed) hookPresses[actionId] = controller;
+            if (pressed) hookPresses.Add(actionId);
             else hookPresses.Remove(actionId);
             Refresh();
         }
@@ -84,18 +84,26 @@ namespace Rewired
 
         internal bool AnyPressed { get { return presses.Count > 0; } }
 
-        /// <summary>Rewired's update for the player: the keys and mouse buttons held through its enabled maps, then this frame's button state.</summary>
+        /// <summary>Rewired's update for the player: the keys, mouse buttons and pad elements held through its enabled maps, then this frame's button state.</summary>
         internal void Update()
         {
             devicePresses.Clear();
             foreach (ControllerMap map in controllers.maps.All)
             {
                 Controller controller = map.controllerType == ControllerType.Keyboard ? ReInput.controllers.Keyboard
-                    : map.controllerType == ControllerType.Mouse ? (Controller)ReInput.controllers.Mouse : null;
+                    : map.controllerType == ControllerType.Mouse ? (Controller)ReInput.controllers.Mouse
+                    : ReInput.controllers.GetController<Joystick>(map.controllerId);
                 if (!map.enabled || controller == null || !controller.enabled || !controllers.Has(controller)) continue;
                 foreach (ActionElementMap aem in map.AllMaps)
                 {
-                    if (aem.enabled && ControllerMap.IsHeld(aem)) devicePresses.Add(new Press(aem.actionId, aem.axisContribution, controller, aem.elementIdentifierName));
+                    if (!aem.enabled) continue;
+                    if (controller is Joystick pad)
+                    {
+                        // A button gives 1 on the binding's pole; an axis its value, on the pole its direction gives.
+                        float value = pad.GetElementValue(aem.elementIdentifierId) * (aem.axisContribution == Pole.Positive ? 1f : -1f);
+                        if (Mathf.Abs(value) > DeadZone) devicePresses.Add(new Press(aem.actionId, value > 0f ? Pole.Positive : Pole.Negative, pad, aem.elementIdentifierName, Mathf.Abs(value)));
+                    }
+                    else if (ControllerMap.IsHeld(aem)) devicePresses.Add(new Press(aem.actionId, aem.axisContribution, controller, aem.elementIdentifierName));
                 }
             }
             Refresh();
@@ -106,7 +114,7 @@ namespace Rewired
         /// <summary>Takes the presses now held; a new one makes its controller the last active, and the delegates hear each button pressed or released.</summary>
         void Refresh()
         {
-            var now = hookPresses.Select(h => new Press(h.Key, Pole.Positive, h.Value, string.Empty)).Concat(devicePresses).ToList();
+            var now = hookPresses.Select(h => new Press(h, Pole.Positive, ReInput.controllers.Keyboard, string.Empty)).Concat(devicePresses).ToList();
             foreach (Press p in now)
             {
                 if (!presses.Contains(p)) lastActiveController = ReInput.lastActiveController = p.controller;
@@ -175,13 +183,15 @@ namespace Rewired
             public readonly Pole pole;
             public readonly Controller controller;
             public readonly string element;
+            public readonly float value;
 
-            public Press(int actionId, Pole pole, Controller controller, string element)
+            public Press(int actionId, Pole pole, Controller controller, string element, float value = 1f)
             {
                 this.actionId = actionId;
                 this.pole = pole;
                 this.controller = controller;
                 this.element = element;
+                this.value = value;
             }
 
             public bool Equals(Press other)
@@ -220,7 +230,7 @@ namespace Rewired
             internal ControllerHelper(Player player)
             {
                 this.player = player;
-                maps = new MapHelper();
+                maps = new MapHelper(joysticks);
             }
 
             public bool hasKeyboard { get; set; }
@@ -252,7 +262,12 @@ namespace Rewired
                     case ControllerType.Keyboard: hasKeyboard = true; break;
                     case ControllerType.Mouse: hasMouse = true; break;
                     default:
-                        if (controller is Joystick joystick && !joysticks.Contains(joystick)) joysticks.Add(joystick);
+                        // A joystick given to the player brings the default maps of its type.
+                        if (controller is Joystick joystick && !joysticks.Contains(joystick))
+                        {
+                            joysticks.Add(joystick);
+                            maps.LoadDefaultMaps(joystick);
+                        }
                         break;
                 }
             }
@@ -282,7 +297,9 @@ namespace Rewired
                 {
                     case ControllerType.Keyboard: hasKeyboard = false; break;
                     case ControllerType.Mouse: hasMouse = false; break;
-                    default: if (controller is Joystick joystick) joysticks.Remove(joystick); break;
+                    default:
+                        if (controller is Joystick joystick && joysticks.Remove(joystick)) maps.Remove(joystick);
+                        break;
                 }
             }
 
@@ -295,14 +312,19 @@ namespace Rewired
 
             /// <summary>
             /// The player's controller maps: the input configuration's default keyboard and mouse
-            /// maps, loaded enabled as Rewired starts, and those src loads (LoadMap, LoadDefaultMaps).
+            /// maps, loaded enabled as Rewired starts, a joystick's default maps, loaded enabled as
+            /// it is given to the player, and those src loads (LoadMap, LoadDefaultMaps).
             /// Categories and layouts are named as the configuration names them.
             /// </summary>
             public sealed class MapHelper
             {
                 readonly List<ControllerMap> loaded = new List<ControllerMap>();
+                readonly List<Joystick> joysticks;
 
-                internal MapHelper() { }
+                internal MapHelper(List<Joystick> joysticks)
+                {
+                    this.joysticks = joysticks;
+                }
 
                 internal IList<ControllerMap> All { get { return loaded; } }
 
@@ -320,18 +342,35 @@ namespace Rewired
                     loaded.Add(map);
                 }
 
-                /// <summary>Loads the configuration's default maps of the controller type again in place of the player's; each keeps the enabled state of the map it replaces.</summary>
+                /// <summary>Loads the configuration's default maps of the controller type again in place of the player's (for each joystick the player holds, those of its type); each keeps the enabled state of the map it replaces.</summary>
                 public void LoadDefaultMaps(ControllerType controllerType)
                 {
-                    List<ControllerMap> old = loaded.FindAll(m => m.controllerType == controllerType);
-                    loaded.RemoveAll(m => m.controllerType == controllerType);
-                    foreach (Data.ControllerMapData data in ReInput.DefaultMaps(controllerType))
+                    if (controllerType != ControllerType.Joystick) LoadDefaultMaps(controllerType, 0, ReInput.DefaultMaps(controllerType));
+                    else foreach (Joystick j in joysticks) LoadDefaultMaps(j);
+                }
+
+                internal void LoadDefaultMaps(Joystick joystick)
+                {
+                    LoadDefaultMaps(ControllerType.Joystick, joystick.id, ReInput.DefaultMaps(joystick));
+                }
+
+                void LoadDefaultMaps(ControllerType controllerType, int controllerId, IEnumerable<Data.ControllerMapData> defaults)
+                {
+                    List<ControllerMap> old = loaded.FindAll(m => m.controllerType == controllerType && m.controllerId == controllerId);
+                    loaded.RemoveAll(old.Contains);
+                    foreach (Data.ControllerMapData data in defaults)
                     {
-                        ControllerMap map = ReInput.NewMap(controllerType, 0, data.categoryId, data.layoutId);
+                        ControllerMap map = ReInput.NewMap(controllerType, controllerId, data.categoryId, data.layoutId);
                         ControllerMap replaced = old.Find(m => m.categoryId == data.categoryId);
                         if (replaced != null) map.enabled = replaced.enabled;
                         loaded.Add(map);
                     }
+                }
+
+                /// <summary>The joystick's maps leave with it.</summary>
+                internal void Remove(Joystick joystick)
+                {
+                    loaded.RemoveAll(m => m.controllerType == ControllerType.Joystick && m.controllerId == joystick.id);
                 }
 
                 internal void Reset()

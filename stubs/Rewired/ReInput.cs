@@ -3,8 +3,9 @@
 // made in the Rewired editor (Configure, as the InputManager wakes: actions, map categories,
 // layouts, the players' default maps) and updates once a frame (Update: each player's buttons,
 // then the input mappers listening). The devices are a keyboard and a mouse, read from the
-// engine's input, and the pads a test connects (ConnectJoystick, DisconnectJoystick), each with
-// two vibration motors and pressed through Player.SetButton.
+// engine's input, and the pads a test connects (ConnectJoystick, DisconnectJoystick): each is of
+// the configuration's joystick type, has two vibration motors, and its buttons and axes are set on
+// it (Joystick.SetButton, SetAxis); each player reads them through its maps.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -44,6 +45,7 @@ namespace Rewired
             {
                 lastActiveController = null;
                 foreach (Player p in AllPlayersList()) p.ReleaseAll();
+                foreach (Joystick j in joysticks) j.ReleaseAll();
             };
         }
 
@@ -76,16 +78,25 @@ namespace Rewired
             return configuration == null ? Enumerable.Empty<ControllerMapData>() : configuration.defaultMaps.Where(m => m.controllerType == controllerType);
         }
 
-        /// <summary>A map of the controller with the bindings of the configuration's default map of that category and layout (none for a joystick).</summary>
-        internal static ControllerMap NewMap(ControllerType controllerType, int controllerId, int categoryId, int layoutId)
+        /// <summary>The configuration's default joystick maps of the joystick's type.</summary>
+        internal static IEnumerable<ControllerMapData> DefaultMaps(Joystick joystick)
         {
-            if (controllerType == ControllerType.Joystick) return new JoystickMap(controllerId, categoryId, layoutId);
-            return new ControllerMap(controllerType, controllerId, categoryId, layoutId, DefaultBindings(controllerType, categoryId, layoutId));
+            return DefaultMaps(ControllerType.Joystick).Where(m => m.joystick != null && m.joystick.Guid == joystick.hardwareTypeGuid);
         }
 
-        static IEnumerable<ElementAssignment> DefaultBindings(ControllerType controllerType, int categoryId, int layoutId)
+        /// <summary>A map of the controller with the bindings of the configuration's default map of that category and layout (for a joystick, of its type).</summary>
+        internal static ControllerMap NewMap(ControllerType controllerType, int controllerId, int categoryId, int layoutId)
         {
-            ControllerMapData data = DefaultMaps(controllerType).FirstOrDefault(m => m.categoryId == categoryId && m.layoutId == layoutId);
+            if (controllerType != ControllerType.Joystick)
+                return new ControllerMap(controllerType, controllerId, categoryId, layoutId, DefaultBindings(controllerType, categoryId, layoutId));
+            Joystick joystick = controllers.GetController<Joystick>(controllerId);
+            return mapping.GetJoystickMapInstance(joystick != null ? joystick.hardwareTypeGuid : Guid.Empty, categoryId, layoutId, controllerId);
+        }
+
+        static IEnumerable<ElementAssignment> DefaultBindings(ControllerType controllerType, int categoryId, int layoutId, Guid hardwareGuid = default)
+        {
+            ControllerMapData data = DefaultMaps(controllerType).FirstOrDefault(m => m.categoryId == categoryId && m.layoutId == layoutId
+                && (controllerType != ControllerType.Joystick || (m.joystick != null && m.joystick.Guid == hardwareGuid)));
             return data != null ? data.bindings : Enumerable.Empty<ElementAssignment>();
         }
 
@@ -101,12 +112,12 @@ namespace Rewired
             return layout != null ? layout.id : -1;
         }
 
-        /// <summary>Plugs a pad in (the device state a test sets): it joins the joysticks, assigned to no one, and the connected event is raised.</summary>
+        /// <summary>Plugs a pad of the configuration's joystick type in (the device state a test sets): it joins the joysticks, assigned to no one, and the connected event is raised.</summary>
         public static Joystick ConnectJoystick(string name)
         {
             int id = 0;
             foreach (Joystick j in joysticks) id = Math.Max(id, j.id + 1);
-            var joystick = new Joystick(id, name, Guid.Empty, Guid.NewGuid(), 2);
+            var joystick = new Joystick(id, name, configuration?.joysticks.FirstOrDefault(), Guid.NewGuid(), 2);
             joysticks.Add(joystick);
             ControllerConnectedEvent?.Invoke(new ControllerStatusChangedEventArgs(name, id, ControllerType.Joystick, joystick));
             return joystick;
@@ -163,14 +174,14 @@ namespace Rewired
             public Keyboard Keyboard { get { return keyboard; } }
             public Mouse Mouse { get { return mouse; } }
 
-            /// <summary>True while a button is held on any controller: a key or mouse button of the engine's input (while the keyboard or mouse is enabled), or a press a player holds.</summary>
+            /// <summary>True while a button is held on any controller: a key or mouse button of the engine's input (while the keyboard or mouse is enabled), a pad's button, or a press a player holds.</summary>
             public bool GetAnyButton()
             {
                 foreach (KeyCode key in Input.HeldKeys)
                 {
                     if (key >= KeyCode.Mouse0 ? mouse.enabled : keyboard.enabled) return true;
                 }
-                return AllPlayersList().Any(p => p.AnyPressed);
+                return joysticks.Any(j => j.enabled && j.AnyButtonHeld) || AllPlayersList().Any(p => p.AnyPressed);
             }
 
             /// <summary>The type of the controller last pressed; the keyboard until one is.</summary>
@@ -262,10 +273,16 @@ namespace Rewired
                 return configuration != null ? list(configuration) : Enumerable.Empty<T>();
             }
 
-            /// <summary>A new map for the joystick type, category and layout; with no hardware definitions it holds no bindings.</summary>
+            /// <summary>A new map for the joystick type, category and layout, with the bindings of the configuration's default map (none for a type it does not know).</summary>
             public JoystickMap GetJoystickMapInstance(Guid hardwareGuid, int categoryId, int layoutId)
             {
-                return new JoystickMap(0, categoryId, layoutId) { hardwareGuid = hardwareGuid };
+                return GetJoystickMapInstance(hardwareGuid, categoryId, layoutId, 0);
+            }
+
+            internal JoystickMap GetJoystickMapInstance(Guid hardwareGuid, int categoryId, int layoutId, int controllerId)
+            {
+                var hardware = Configured(c => c.joysticks).FirstOrDefault(j => j.Guid == hardwareGuid);
+                return new JoystickMap(controllerId, categoryId, layoutId, hardware, DefaultBindings(ControllerType.Joystick, categoryId, layoutId, hardwareGuid));
             }
         }
 
