@@ -212,7 +212,7 @@ public class MetaIcons : MonoBehaviour, ICurrentQuestListener
             bool canStartQuest = !isStartedQuest && isQuestUnlocked && !isQuestCompleted;
             if (canStartQuest)
             {
-                viewController.ShowIcon(questID.isSideQuest ? MetaIconType.SideQuest : MetaIconType.MainQuest);
+                viewController.ShowIcon(questID.isSideQuest ? MetaIconType.SideQuestAvailable : MetaIconType.MainQuestAvailable);
             }
             else
             {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CatQuest.Data;
+using CQ2.Scripting.PlayMakerActions;
 using HutongGames.PlayMaker;
 using UnityEngine;
 
@@ -58,6 +59,24 @@ internal sealed partial class GameFixture
         go.AddComponent<CircleCollider2D>();
         var trigger = go.AddComponent<T>();
         return trigger;
+    }
+
+    /// <summary>
+    /// A quest giver in the scene's givers container, at the position: its interactable, and its
+    /// machine that starts the quest once a hero talks to it.
+    /// </summary>
+    public QuestGiver Giver(QuestID quest, Vector3 position)
+    {
+        var interactable = Trigger<Interactable>(quest.name + "Giver", position, BootFixture.Get<GameObject>(SceneController, "questGiversContainer"));
+        var giver = interactable.gameObject.AddComponent<QuestGiver>();
+        giver.questID = quest;
+        BootFixture.Set(giver, "interactable", interactable);
+        var machine = giver.GetComponent<PlayMakerFSM>();
+        BootFixture.Set(giver, "fsm", machine);
+        Graph(machine,
+            State("Wait", new FsmStateAction[] { new ObjectInteract { interactable = new FsmObject { Value = interactable }, OnInteractEvent = FsmEvent.GetFsmEvent("TALKED") } }, "TALKED>Start"),
+            State("Start", new FsmStateAction[] { new QuestStartQuest { questID = new FsmObject { Value = quest } } }));
+        return giver;
     }
 
     /// <summary>The unit's body enters the trigger: the engine's message to it.</summary>

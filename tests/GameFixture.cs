@@ -69,7 +69,10 @@ internal sealed partial class GameFixture : IDisposable
         Pooled(ProjectileViewControllerPrefab(), true);
         Pooled(ProjectileViewPrefab(), true);
         Pooled(Prefab<WorldUIEmojiViewController>("Emoji"), true);
-        Pooled(Prefab<WorldUIMetaIconViewController>("MetaIcon"), true);
+        // The map icons, each with a blank sprite of its own.
+        var metaIcon = Pooled(Prefab<WorldUIMetaIconViewController>("MetaIcon"), true).GetComponent<WorldUIMetaIconViewController>();
+        foreach (string sprite in new[] { "mainQuestAvailable", "sideQuestAvailable", "new", "inProgress", "bookKeeper" })
+            BootFixture.Set(metaIcon, sprite, Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero));
         Pooled(Prefab<WorldUIQuestObjectiveViewController>("QuestObjective"), true);
         Config.prefabs.fullscreenImagePanelPrefab = Prefab<FullscreenImagePanel>("FullscreenImagePanel");
         // The config's effects (hit, death, heal, level-up and the like) share one blank effect

@@ -13,6 +13,15 @@ public class QuestTests
         return Object.FindObjectsOfType<TargetTrackerViewController>().Where(t => BootFixture.Get<Transform>(t, "target") == target.transform).ToArray();
     }
 
+    /// <summary>The sprite that the map icon over the giver shows ("mainQuestAvailable", ...), or null while it is hidden.</summary>
+    static string IconShown(QuestGiver giver)
+    {
+        var icon = Object.FindObjectsOfType<WorldUIMetaIconViewController>().Single(i => i.transform.position == giver.transform.position);
+        var renderer = BootFixture.Get<SpriteRenderer>(icon, "iconSpriteRenderer");
+        if (!renderer.enabled) return null;
+        return new[] { "mainQuestAvailable", "sideQuestAvailable", "new", "inProgress", "bookKeeper" }.Single(sprite => BootFixture.Get<Sprite>(icon, sprite) == renderer.sprite);
+    }
+
     [Fact]
     public void TheFirstQuestGoesOnWhenTheCatTalksToItsElderAndOnCompletionPaysItsRewardsSetsTheNextQuestAndSaves()
     {
@@ -105,6 +114,54 @@ public class QuestTests
         Assert.True(quest.isQuestStarted);
         Assert.Single(state.spellsAttainedList.value);
         Assert.Equal(("Travel", "Teach"), (quest.questState.current, Assert.Single(quest.questState.history)));
+        Assert.Empty(BootFixture.Exceptions);
+    }
+
+    [Fact]
+    public void WithNoQuestUnderWayEachGiversMapIconShowsItsKindOfQuestBothHideWhileOneGoesOnAndOnlyTheOpenOneComesBack()
+    {
+        using var game = new GameFixture();
+        var mainQuest = BootFixture.Asset<QuestID>("MainQuest_002");
+        var sideQuest = BootFixture.Asset<QuestID>("SideQuest_001");
+        (mainQuest.Guid, mainQuest.isMainQuest, mainQuest.prerequisites) = (mainQuest.name, true, new[] { game.FirstQuest });
+        (sideQuest.Guid, sideQuest.isSideQuest, sideQuest.prerequisites) = (sideQuest.name, true, new[] { game.FirstQuest });
+        game.Quests.entries.Add(mainQuest);
+        game.Quests.entries.Add(sideQuest);
+        // The save: the first quest completed, none under way.
+        var save = new SavedGame(Constants.Paths.SavedGame1) { p1position = game.CatSpawn, p2position = game.DogSpawn };
+        save.metadata.playTime = System.TimeSpan.FromHours(1);
+        save.questsCompleted.Add(game.FirstQuest);
+        BootFixture.SaveOnDisk(save);
+        QuestGiver mainGiver = null, sideGiver = null;
+        GameTrigger well = null;
+        game.SceneObjects.Add(scene =>
+        {
+            mainGiver = game.Giver(mainQuest, game.CatSpawn + new Vector3(3f, 0f, 0f));
+            sideGiver = game.Giver(sideQuest, game.CatSpawn + new Vector3(-3f, 0f, 0f));
+            game.Quest(mainQuest, ("Start", new FsmStateAction[0]));
+            // The side quest's machine: the cat finds the well, and the quest is done.
+            well = game.Trigger<GameTrigger>("Well", game.CatSpawn + new Vector3(0f, 3f, 0f));
+            GameFixture.Graph(game.Quest(sideQuest, ("Find", new FsmStateAction[0])),
+                GameFixture.State("Find", new FsmStateAction[] { new TriggerEnteredTrigger { trigger = well, triggerEntered = FsmEvent.GetFsmEvent("FOUND") } }, "FOUND>Done"),
+                GameFixture.State("Done", new FsmStateAction[] { new QuestCompleteQuest { questID = new FsmObject { Value = sideQuest }, dontShowQuestComplete = false } }));
+        });
+        game.Start();
+        var state = Contexts.sharedInstance.gameState;
+        Assert.Null(state.currentQuest.questID);
+        Assert.Equal(("mainQuestAvailable", "sideQuestAvailable"), (IconShown(mainGiver), IconShown(sideGiver)));
+
+        // The cat talks to the side quest's giver: its quest starts, and both icons hide.
+        GameFixture.Touch(sideGiver, GameFixture.Cat);
+        GameFixture.Press(PlayerAction.Submit);
+        Assert.Same(sideQuest, state.currentQuest.questID);
+        Assert.Equal(((string)null, (string)null), (IconShown(mainGiver), IconShown(sideGiver)));
+
+        // It finds the well: the quest is done, the main quest's icon shows again, the side quest's stays hidden.
+        GameFixture.Touch(well, GameFixture.Cat);
+        BootFixture.Frame();
+        Assert.True(Contexts.sharedInstance.quest.GetEntityWithQuestID(sideQuest).isQuestCompleted);
+        Assert.Null(state.currentQuest.questID);
+        Assert.Equal(("mainQuestAvailable", (string)null), (IconShown(mainGiver), IconShown(sideGiver)));
         Assert.Empty(BootFixture.Exceptions);
     }
 }
