@@ -107,13 +107,6 @@ namespace Rewired
             get { return hardware != null && hardware.elements.Any(e => e.type == ControllerElementType.Button && GetElementValue(e.id) != 0f); }
         }
 
-        /// <summary>The element's name in the joystick type's definition.</summary>
-        internal string ElementName(int elementIdentifierId)
-        {
-            HardwareElement element = hardware?.elements.Find(e => e.id == elementIdentifierId);
-            return element != null ? element.name : string.Empty;
-        }
-
         /// <summary>Nothing held or moved (as the engine's input is cleared).</summary>
         internal void ReleaseAll()
         {
