@@ -17,55 +17,61 @@ public class ControlSettingsTests
         using var game = new GameFixture().Start();
         // A pad plugged in: the controller manager gives it to player one.
         Joystick pad = ReInput.ConnectJoystick("Pad");
-        SettingsMenuViewController settings = OpenOptions();
-        var bindings = OpenBindings(settings);
-        var rows = BootFixture.Get<ButtonBindingsListItem[]>(bindings, "listItems");
-        Assert.Equal(new[] { "K", "TAB", "E" }, new[] { Shown(rows[1]), Shown(rows[2]), Shown(rows[13]) });
+        try
+        {
+            SettingsMenuViewController settings = OpenOptions();
+            var bindings = OpenBindings(settings);
+            var rows = BootFixture.Get<ButtonBindingsListItem[]>(bindings, "listItems");
+            Assert.Equal(new[] { "K", "TAB", "E" }, new[] { Shown(rows[1]), Shown(rows[2]), Shown(rows[13]) });
 
-        // SPELL1, then Minus (the UI's bottom-left corner): refused; Escape then cancels, and both keep their keys.
-        Click(BootFixture.Get<Button>(rows[3], "button"));
-        Key(KeyCode.Minus);
-        GameFixture.Frames(60);
-        Key(KeyCode.Escape);
-        ControllerMap ui = ReInput.players.GetPlayer(0).controllers.maps.GetMap(ControllerType.Keyboard, 0, "UI", "Default");
-        Assert.Equal(new[] { RewiredConsts.Action.UIBottomLeft }, ui.AllMaps.Where(m => m.keyCode == KeyCode.Minus).Select(m => m.actionId));
-        Assert.Equal("1", Shown(rows[3]));
+            // SPELL1, then Minus (the UI's bottom-left corner): refused; Escape then cancels, and both keep their keys.
+            Click(BootFixture.Get<Button>(rows[3], "button"));
+            Key(KeyCode.Minus);
+            GameFixture.Frames(60);
+            Key(KeyCode.Escape);
+            ControllerMap ui = ReInput.players.GetPlayer(0).controllers.maps.GetMap(ControllerType.Keyboard, 0, "UI", "Default");
+            Assert.Equal(new[] { RewiredConsts.Action.UIBottomLeft }, ui.AllMaps.Where(m => m.keyCode == KeyCode.Minus).Select(m => m.actionId));
+            Assert.Equal("1", Shown(rows[3]));
 
-        // ROLL, then F: the row shows F and K no longer rolls.
-        Click(BootFixture.Get<Button>(rows[1], "button"));
-        Key(KeyCode.F);
-        Assert.Equal("F", Shown(rows[1]));
-        ControllerMap keyboard = ReInput.players.GetPlayer(0).controllers.maps.GetMap(ControllerType.Keyboard, 0, "World", "Default");
-        Assert.DoesNotContain(keyboard.AllMaps, m => m.keyCode == KeyCode.K);
+            // ROLL, then F: the row shows F and K no longer rolls.
+            Click(BootFixture.Get<Button>(rows[1], "button"));
+            Key(KeyCode.F);
+            Assert.Equal("F", Shown(rows[1]));
+            ControllerMap keyboard = ReInput.players.GetPlayer(0).controllers.maps.GetMap(ControllerType.Keyboard, 0, "World", "Default");
+            Assert.DoesNotContain(keyboard.AllMaps, m => m.keyCode == KeyCode.K);
 
-        // SWAP, then E (Interact's key): the game's conflict handling replaces Interact's binding,
-        // which keeps Return.
-        Click(BootFixture.Get<Button>(rows[2], "button"));
-        Key(KeyCode.E);
-        Assert.Equal(new[] { "E", "ENT" }, new[] { Shown(rows[2]), Shown(rows[13]) });
-        Assert.Equal(new[] { RewiredConsts.Action.Swap_Character }, keyboard.AllMaps.Where(m => m.keyCode == KeyCode.E).Select(m => m.actionId));
+            // SWAP, then E (Interact's key): the game's conflict handling replaces Interact's binding,
+            // which keeps Return.
+            Click(BootFixture.Get<Button>(rows[2], "button"));
+            Key(KeyCode.E);
+            Assert.Equal(new[] { "E", "ENT" }, new[] { Shown(rows[2]), Shown(rows[13]) });
+            Assert.Equal(new[] { RewiredConsts.Action.Swap_Character }, keyboard.AllMaps.Where(m => m.keyCode == KeyCode.E).Select(m => m.actionId));
 
-        // A pad's submit on the selected row (SWAP) starts no rebinding: only keys and mouse buttons rebind.
-        ControllerAssignmentTests.Press(pad, 4);
-        GameFixture.Frames(20);
-        Assert.True(BootFixture.Get<bool>(bindings, "willHandleInput"));
-        Assert.Equal(ControllerType.Joystick, ReInput.controllers.GetLastActiveControllerType());
+            // A pad's submit on the selected row (SWAP) starts no rebinding: only keys and mouse buttons rebind.
+            ControllerAssignmentTests.Press(pad, 4);
+            GameFixture.Frames(20);
+            Assert.True(BootFixture.Get<bool>(bindings, "willHandleInput"));
+            Assert.Equal(ControllerType.Joystick, ReInput.controllers.GetLastActiveControllerType());
 
-        // Cancel returns to the settings list; the inventory closes, and F rolls in the world.
-        GameFixture.Press(PlayerAction.Back);
-        Assert.True(BootFixture.RunUntil(() => settings.willHandleInput, 60));
-        CloseInventory();
-        EngineLoop.SetKey(KeyCode.F, true);
-        GameFixture.Frames(2);
-        Assert.True(GameFixture.Cat.hasRollCommand);
-        EngineLoop.SetKey(KeyCode.F, false);
+            // Cancel returns to the settings list; the inventory closes, and F rolls in the world.
+            GameFixture.Press(PlayerAction.Back);
+            Assert.True(BootFixture.RunUntil(() => settings.willHandleInput, 60));
+            CloseInventory();
+            EngineLoop.SetKey(KeyCode.F, true);
+            GameFixture.Frames(2);
+            Assert.True(GameFixture.Cat.hasRollCommand);
+            EngineLoop.SetKey(KeyCode.F, false);
 
-        // Back in the bindings, DEFAULTS puts the keys back.
-        OpenBindings(OpenOptions());
-        Click(BootFixture.Get<Button>(rows[7], "button"));
-        Assert.Equal(new[] { "K", "TAB", "E" }, new[] { Shown(rows[1]), Shown(rows[2]), Shown(rows[13]) });
-        Assert.Empty(BootFixture.Exceptions);
-        ReInput.DisconnectJoystick(pad);
+            // Back in the bindings, DEFAULTS puts the keys back.
+            OpenBindings(OpenOptions());
+            Click(BootFixture.Get<Button>(rows[7], "button"));
+            Assert.Equal(new[] { "K", "TAB", "E" }, new[] { Shown(rows[1]), Shown(rows[2]), Shown(rows[13]) });
+            Assert.Empty(BootFixture.Exceptions);
+        }
+        finally
+        {
+            ReInput.DisconnectJoystick(pad);
+        }
     }
 
     [Fact]
