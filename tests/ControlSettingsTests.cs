@@ -26,16 +26,16 @@ public class ControlSettingsTests
 
             // SPELL1, then Minus (the UI's bottom-left corner): refused; Escape then cancels, and both keep their keys.
             Click(BootFixture.Get<Button>(rows[3], "button"));
-            Key(KeyCode.Minus);
+            GameFixture.Key(KeyCode.Minus);
             GameFixture.Frames(60);
-            Key(KeyCode.Escape);
+            GameFixture.Key(KeyCode.Escape);
             ControllerMap ui = ReInput.players.GetPlayer(0).controllers.maps.GetMap(ControllerType.Keyboard, 0, "UI", "Default");
             Assert.Equal(new[] { RewiredConsts.Action.UIBottomLeft }, ui.AllMaps.Where(m => m.keyCode == KeyCode.Minus).Select(m => m.actionId));
             Assert.Equal("1", Shown(rows[3]));
 
             // ROLL, then F: the row shows F and K no longer rolls.
             Click(BootFixture.Get<Button>(rows[1], "button"));
-            Key(KeyCode.F);
+            GameFixture.Key(KeyCode.F);
             Assert.Equal("F", Shown(rows[1]));
             ControllerMap keyboard = ReInput.players.GetPlayer(0).controllers.maps.GetMap(ControllerType.Keyboard, 0, "World", "Default");
             Assert.DoesNotContain(keyboard.AllMaps, m => m.keyCode == KeyCode.K);
@@ -43,12 +43,12 @@ public class ControlSettingsTests
             // SWAP, then E (Interact's key): the game's conflict handling replaces Interact's binding,
             // which keeps Return.
             Click(BootFixture.Get<Button>(rows[2], "button"));
-            Key(KeyCode.E);
+            GameFixture.Key(KeyCode.E);
             Assert.Equal(new[] { "E", "ENT" }, new[] { Shown(rows[2]), Shown(rows[13]) });
             Assert.Equal(new[] { RewiredConsts.Action.Swap_Character }, keyboard.AllMaps.Where(m => m.keyCode == KeyCode.E).Select(m => m.actionId));
 
             // A pad's submit on the selected row (SWAP) starts no rebinding: only keys and mouse buttons rebind.
-            ControllerAssignmentTests.Press(pad, 4);
+            GameFixture.Press(pad, 4);
             GameFixture.Frames(20);
             Assert.True(BootFixture.Get<bool>(bindings, "willHandleInput"));
             Assert.Equal(ControllerType.Joystick, ReInput.controllers.GetLastActiveControllerType());
@@ -114,7 +114,7 @@ public class ControlSettingsTests
     /// <summary>Escape in the world (Pause): the inventory opens on its Options tab.</summary>
     static SettingsMenuViewController OpenOptions()
     {
-        Key(KeyCode.Escape);
+        GameFixture.Key(KeyCode.Escape);
         var inventory = Contexts.sharedInstance.gUI.gUIBase.value.inventoryViewController;
         var settings = BootFixture.Get<SettingsMenuViewController>(inventory, "settingsMenuViewController");
         Assert.True(BootFixture.RunUntil(() => settings.willHandleInput && Contexts.sharedInstance.input.inputState.value == InputState.UI, 60));
@@ -133,15 +133,6 @@ public class ControlSettingsTests
         Click(BootFixture.Get<Button>(BootFixture.Get<TextMenuItem>(settings, "buttonBindings"), "menuItemButton"));
         GameFixture.Frames(20);
         return BootFixture.Get<ButtonBindingsViewController>(settings, "buttonBindingsController");
-    }
-
-    /// <summary>A key pressed for a frame, then let go, and a few frames.</summary>
-    static void Key(KeyCode key)
-    {
-        EngineLoop.SetKey(key, true);
-        BootFixture.Frame();
-        EngineLoop.SetKey(key, false);
-        GameFixture.Frames(3);
     }
 
     /// <summary>A left click on the button, as the engine's event system sends it, and a few frames.</summary>

@@ -1,8 +1,6 @@
 using Rewired;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
-using Actions = RewiredConsts.Action;
 
 public class ControllerAssignmentTests
 {
@@ -38,7 +36,7 @@ public class ControllerAssignmentTests
             // Co-op again; a button on pad B assigns it to player two, pad A, the keyboard and mouse to player one.
             GameFixture.Press(PlayerAction.Select);
             Assert.True(BootFixture.RunUntil(() => system.controllers.joystickCount == 2));
-            Press(padB, South);
+            GameFixture.Press(padB, South);
             Assert.Equal(GameMode.TwoPlayer, Contexts.sharedInstance.gameState.gameMode.value);
             Assert.True(p2.isPlaying);
             Assert.Equal(new[] { padB }, p2.controllers.Joysticks);
@@ -47,12 +45,12 @@ public class ControllerAssignmentTests
             Assert.Equal(ControllerType.Joystick, ReInput.controllers.GetLastActiveControllerType());
 
             // Pad A starts a new game in the first slot; the intro is clicked through.
-            Press(padA, South);
-            Press(padA, South);
+            GameFixture.Press(padA, South);
+            GameFixture.Press(padA, South);
             Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Intro")));
-            Click();
+            GameFixture.Click();
             BootFixture.RunUntil(() => false, 30);
-            Click();
+            GameFixture.Click();
             game.Wake();
 
             // Pad B's stick moves the dog only, pad A's the cat only.
@@ -66,15 +64,15 @@ public class ControllerAssignmentTests
             var hint = Contexts.sharedInstance.gUI.gUIBase.value.hUDController.inventoryButton.GetComponentInChildren<ButtonHint>(true);
             var gamepadHint = BootFixture.Get<ButtonHintGamepad>(hint, "gamepadHint");
             var pcHint = BootFixture.Get<ButtonHintPC>(hint, "pcHint");
-            Press(padA, Back);
+            GameFixture.Press(padA, Back);
             Assert.True(BootFixture.RunUntil(() => Contexts.sharedInstance.input.inputState.value == InputState.UI, 60));
-            Press(padA, Back);
+            GameFixture.Press(padA, Back);
             Assert.True(BootFixture.RunUntil(() => Contexts.sharedInstance.input.inputState.value == InputState.World, 60));
             Assert.True(gamepadHint.gameObject.activeSelf && !pcHint.gameObject.activeSelf);
             Assert.Equal(Glyph(padA, Back), gamepadHint.image.sprite);
-            Key(KeyCode.I);
+            GameFixture.Key(KeyCode.I);
             Assert.True(BootFixture.RunUntil(() => Contexts.sharedInstance.input.inputState.value == InputState.UI, 60));
-            Key(KeyCode.I);
+            GameFixture.Key(KeyCode.I);
             Assert.True(BootFixture.RunUntil(() => Contexts.sharedInstance.input.inputState.value == InputState.World, 60));
             Assert.True(pcHint.gameObject.activeSelf && !gamepadHint.gameObject.activeSelf);
             Assert.Equal("I", pcHint.textMesh.text);
@@ -87,15 +85,6 @@ public class ControllerAssignmentTests
         }
     }
 
-    /// <summary>The pad's button pressed for a frame, then let go, and a frame.</summary>
-    internal static void Press(Joystick pad, int button)
-    {
-        pad.SetButton(button, true);
-        BootFixture.Frame();
-        pad.SetButton(button, false);
-        BootFixture.Frame();
-    }
-
     /// <summary>The pad's left stick held at the direction for the frames, then let go.</summary>
     static void Stick(Joystick pad, Vector2 direction, int frames)
     {
@@ -105,21 +94,6 @@ public class ControllerAssignmentTests
         pad.SetAxis(StickX, 0f);
         pad.SetAxis(StickY, 0f);
         GameFixture.Frames(2);
-    }
-
-    static void Key(KeyCode key)
-    {
-        EngineLoop.SetKey(key, true);
-        BootFixture.Frame();
-        EngineLoop.SetKey(key, false);
-        BootFixture.Frame();
-    }
-
-    static void Click()
-    {
-        EngineLoop.SetMouseButton(0, true);
-        BootFixture.Frame();
-        EngineLoop.SetMouseButton(0, false);
     }
 
     /// <summary>The glyph the ControllerGlyphs asset holds for the pad's element.</summary>

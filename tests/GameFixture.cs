@@ -304,6 +304,32 @@ internal sealed partial class GameFixture : IDisposable
         BootFixture.Frame();
     }
 
+    /// <summary>The pad's button (an element id of its type) pressed for a frame, then let go, and a frame.</summary>
+    public static void Press(Joystick pad, int button)
+    {
+        pad.SetButton(button, true);
+        BootFixture.Frame();
+        pad.SetButton(button, false);
+        BootFixture.Frame();
+    }
+
+    /// <summary>A key pressed for a frame, then let go, and a few frames.</summary>
+    public static void Key(KeyCode key)
+    {
+        EngineLoop.SetKey(key, true);
+        BootFixture.Frame();
+        EngineLoop.SetKey(key, false);
+        Frames(3);
+    }
+
+    /// <summary>A left click of the mouse: pressed for a frame, then let go.</summary>
+    public static void Click()
+    {
+        EngineLoop.SetMouseButton(0, true);
+        BootFixture.Frame();
+        EngineLoop.SetMouseButton(0, false);
+    }
+
     /// <summary>Player 0 holds the move stick at the direction for the frames, then lets go.</summary>
     public static void Move(Vector2 direction, int frames, int playerId = 0)
     {

@@ -3,13 +3,6 @@ using Xunit;
 
 public class NewGameTests
 {
-    static void Click()
-    {
-        EngineLoop.SetMouseButton(0, true);
-        BootFixture.Frame();
-        EngineLoop.SetMouseButton(0, false);
-    }
-
     [Fact]
     public void NewGameInAnEmptySlotPlaysTheIntroThenWakesTheHeroesAtTheSpawnPointsWithTheSaveWrittenAndTheFirstQuestStarted()
     {
@@ -21,10 +14,10 @@ public class NewGameTests
         GameFixture.Press(PlayerAction.Select);
         Assert.True(BootFixture.RunUntil(() => BootFixture.Shown("Intro")));
         // Skipping takes two clicks: the first shows the hint, the second (once it is shown) skips.
-        Click();
+        GameFixture.Click();
         BootFixture.RunUntil(() => false, 30);
         Assert.Equal("Intro", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-        Click();
+        GameFixture.Click();
         game.Wake();
 
         Assert.Equal(game.CatSpawn, GameFixture.Cat.position.value);

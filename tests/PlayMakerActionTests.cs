@@ -72,7 +72,7 @@ public class PlayMakerActionTests
         try
         {
             // The pad's roll, then the sign.
-            ControllerAssignmentTests.Press(pad, 5);
+            GameFixture.Press(pad, 5);
             GameFixture.Touch(sign, GameFixture.Cat);
             GameFixture.Frames(30);
             var panel = Contexts.sharedInstance.gUI.gUIBase.value.panelCollection.message;
@@ -80,8 +80,8 @@ public class PlayMakerActionTests
             Assert.Equal(InputState.UI, Contexts.sharedInstance.input.inputState.value);
 
             // The pad's submit: the first finishes the typing, the second closes the message.
-            ControllerAssignmentTests.Press(pad, 4);
-            ControllerAssignmentTests.Press(pad, 4);
+            GameFixture.Press(pad, 4);
+            GameFixture.Press(pad, 4);
             Assert.True(BootFixture.RunUntil(() => machine.Fsm.ActiveState.Name == "Read", 60));
             Assert.True(BootFixture.RunUntil(() => Contexts.sharedInstance.input.inputState.value == InputState.World, 60));
             Assert.Empty(BootFixture.Exceptions);

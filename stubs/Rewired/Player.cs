@@ -351,7 +351,7 @@ namespace Rewired
 
                 internal void LoadDefaultMaps(Joystick joystick)
                 {
-                    LoadDefaultMaps(ControllerType.Joystick, joystick.id, ReInput.DefaultMaps(joystick));
+                    LoadDefaultMaps(ControllerType.Joystick, joystick.id, ReInput.DefaultMaps(ControllerType.Joystick, joystick.hardwareTypeGuid));
                 }
 
                 void LoadDefaultMaps(ControllerType controllerType, int controllerId, IEnumerable<Data.ControllerMapData> defaults)

@@ -73,15 +73,11 @@ namespace Rewired
             foreach (InputMapper m in listeningMappers.ToArray()) m.Update();
         }
 
-        internal static IEnumerable<ControllerMapData> DefaultMaps(ControllerType controllerType)
+        /// <summary>The configuration's default maps of the controller type (for a joystick, those of the joystick type given).</summary>
+        internal static IEnumerable<ControllerMapData> DefaultMaps(ControllerType controllerType, Guid hardwareGuid = default)
         {
-            return configuration == null ? Enumerable.Empty<ControllerMapData>() : configuration.defaultMaps.Where(m => m.controllerType == controllerType);
-        }
-
-        /// <summary>The configuration's default joystick maps of the joystick's type.</summary>
-        internal static IEnumerable<ControllerMapData> DefaultMaps(Joystick joystick)
-        {
-            return DefaultMaps(ControllerType.Joystick).Where(m => m.joystick != null && m.joystick.Guid == joystick.hardwareTypeGuid);
+            return configuration == null ? Enumerable.Empty<ControllerMapData>() : configuration.defaultMaps.Where(m => m.controllerType == controllerType
+                && (controllerType != ControllerType.Joystick || m.joystick?.Guid == hardwareGuid));
         }
 
         /// <summary>A map of the controller with the bindings of the configuration's default map of that category and layout (for a joystick, of its type).</summary>
@@ -95,8 +91,7 @@ namespace Rewired
 
         static IEnumerable<ElementAssignment> DefaultBindings(ControllerType controllerType, int categoryId, int layoutId, Guid hardwareGuid = default)
         {
-            ControllerMapData data = DefaultMaps(controllerType).FirstOrDefault(m => m.categoryId == categoryId && m.layoutId == layoutId
-                && (controllerType != ControllerType.Joystick || (m.joystick != null && m.joystick.Guid == hardwareGuid)));
+            ControllerMapData data = DefaultMaps(controllerType, hardwareGuid).FirstOrDefault(m => m.categoryId == categoryId && m.layoutId == layoutId);
             return data != null ? data.bindings : Enumerable.Empty<ElementAssignment>();
         }
 
