@@ -52,15 +52,24 @@ public class ControlSettingsTests
             GameFixture.Frames(20);
             Assert.True(BootFixture.Get<bool>(bindings, "willHandleInput"));
             Assert.Equal(ControllerType.Joystick, ReInput.controllers.GetLastActiveControllerType());
+            // Y, a key no map binds, still makes the keyboard the last active controller.
+            GameFixture.Key(KeyCode.Y);
+            Assert.Equal(ControllerType.Keyboard, ReInput.controllers.GetLastActiveControllerType());
 
-            // Cancel returns to the settings list; the inventory closes, and F rolls in the world.
+            // After the pad's submit, a click on ROLL's row is the mouse's: it starts the rebinding, and G rolls.
+            GameFixture.Press(pad, 4);
+            Click(BootFixture.Get<Button>(rows[1], "button"));
+            GameFixture.Key(KeyCode.G);
+            Assert.Equal("G", Shown(rows[1]));
+
+            // Cancel returns to the settings list; the inventory closes, and G rolls in the world.
             GameFixture.Press(PlayerAction.Back);
             Assert.True(BootFixture.RunUntil(() => settings.willHandleInput, 60));
             CloseInventory();
-            EngineLoop.SetKey(KeyCode.F, true);
+            EngineLoop.SetKey(KeyCode.G, true);
             GameFixture.Frames(2);
             Assert.True(GameFixture.Cat.hasRollCommand);
-            EngineLoop.SetKey(KeyCode.F, false);
+            EngineLoop.SetKey(KeyCode.G, false);
 
             // Back in the bindings, DEFAULTS puts the keys back.
             OpenBindings(OpenOptions());
@@ -135,9 +144,10 @@ public class ControlSettingsTests
         return BootFixture.Get<ButtonBindingsViewController>(settings, "buttonBindingsController");
     }
 
-    /// <summary>A left click on the button, as the engine's event system sends it, and a few frames.</summary>
+    /// <summary>A left click on the button: the engine's left mouse button pressed for a frame, the pointer events as the engine's event system sends them, and a few frames.</summary>
     static void Click(Component button)
     {
+        GameFixture.Click();
         var data = new PointerEventData(null) { button = PointerEventData.InputButton.Left };
         foreach (var h in button.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
         foreach (var h in button.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);

@@ -71,6 +71,7 @@ namespace Rewired
         readonly float[] motorLevels;
         readonly float[] motorStopTimes;
         readonly Dictionary<int, float> elementValues = new Dictionary<int, float>();
+        HashSet<int> usedElements = new HashSet<int>();
 
         internal Joystick(int id, string name, HardwareJoystickMap hardware, Guid deviceInstanceGuid, int vibrationMotorCount) : base(id, ControllerType.Joystick, name)
         {
@@ -107,10 +108,20 @@ namespace Rewired
             get { return hardware != null && hardware.elements.Any(e => e.type == ControllerElementType.Button && GetElementValue(e.id) != 0f); }
         }
 
+        /// <summary>True when a button was pressed or an axis pushed past the dead zone since Rewired's last update.</summary>
+        internal bool TakeNewlyUsed()
+        {
+            var used = new HashSet<int>(elementValues.Where(e => Math.Abs(e.Value) > Player.DeadZone).Select(e => e.Key));
+            bool newlyUsed = used.Any(e => !usedElements.Contains(e));
+            usedElements = used;
+            return newlyUsed;
+        }
+
         /// <summary>Nothing held or moved (as the engine's input is cleared).</summary>
         internal void ReleaseAll()
         {
             elementValues.Clear();
+            usedElements.Clear();
         }
 
         public int vibrationMotorCount { get { return motorLevels.Length; } }

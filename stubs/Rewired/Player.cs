@@ -7,7 +7,8 @@
 // SetButton presses an action's button on the keyboard directly. Each press and release calls the
 // event delegates of its action as it happens; the polling members answer from the state
 // Rewired's update took this frame, so a button is down in the first frame of its press only. The
-// controller of the latest press is the last active one. SetAxis moves an action's axis directly
+// player's last active controller is the one it holds that was used last (a press or not), or that
+// of its latest press. SetAxis moves an action's axis directly
 // (the device state a test sets).
 using System;
 using System.Collections.Generic;
@@ -20,14 +21,14 @@ namespace Rewired
     {
         readonly List<InputEventDelegate> inputEventDelegates = new List<InputEventDelegate>();
         readonly Dictionary<int, float> axes = new Dictionary<int, float>();
-        const float DeadZone = 0.2f;
+        internal const float DeadZone = 0.2f;
 
         readonly HashSet<int> hookPresses = new HashSet<int>();
         readonly List<Press> devicePresses = new List<Press>();
         List<Press> presses = new List<Press>();
         HashSet<(int, Pole)> current = new HashSet<(int, Pole)>();
         HashSet<(int, Pole)> previous = new HashSet<(int, Pole)>();
-        Controller lastActiveController;
+        internal Controller lastActiveController;
 
         public readonly ControllerHelper controllers;
 
@@ -241,7 +242,7 @@ namespace Rewired
             public IList<Joystick> Joysticks { get { return joysticks.AsReadOnly(); } }
             public int joystickCount { get { return joysticks.Count; } }
 
-            /// <summary>The controller of the player's latest press; null until the player has pressed anything.</summary>
+            /// <summary>The controller the player holds that was used last; null until one is.</summary>
             public Controller GetLastActiveController()
             {
                 return player.lastActiveController;

@@ -2,7 +2,8 @@
 // user data store and time helpers that src calls. Rewired starts with the input configuration
 // made in the Rewired editor (Configure, as the InputManager wakes: actions, map categories,
 // layouts, the players' default maps) and updates once a frame (Update: each player's buttons,
-// then the input mappers listening). The devices are a keyboard and a mouse, read from the
+// then the input mappers listening). The last active controller is the one whose element was used
+// last, bound to an action or not. The devices are a keyboard and a mouse, read from the
 // engine's input, and the pads a test connects (ConnectJoystick, DisconnectJoystick): each is of
 // the configuration's joystick type, has two vibration motors, and its buttons and axes are set on
 // it (Joystick.SetButton, SetAxis); each player reads them through its maps.
@@ -69,8 +70,24 @@ namespace Rewired
         {
             if (lastUpdateFrame == Time.frameCount) return;
             lastUpdateFrame = Time.frameCount;
+            foreach (KeyCode key in Input.DownKeys) Activate(key >= KeyCode.Mouse0 ? mouse : (Controller)keyboard);
+            foreach (Joystick j in joysticks)
+            {
+                if (j.TakeNewlyUsed()) Activate(j);
+            }
             foreach (Player p in AllPlayersList()) p.Update();
             foreach (InputMapper m in listeningMappers.ToArray()) m.Update();
+        }
+
+        /// <summary>A used controller (while enabled) becomes the last active one: ReInput's, and that of each player holding it.</summary>
+        static void Activate(Controller controller)
+        {
+            if (!controller.enabled) return;
+            lastActiveController = controller;
+            foreach (Player p in AllPlayersList())
+            {
+                if (p.controllers.Has(controller)) p.lastActiveController = controller;
+            }
         }
 
         /// <summary>The configuration's default maps of the controller type (for a joystick, those of the joystick type given).</summary>
@@ -179,7 +196,7 @@ namespace Rewired
                 return joysticks.Any(j => j.enabled && j.AnyButtonHeld) || AllPlayersList().Any(p => p.AnyPressed);
             }
 
-            /// <summary>The type of the controller last pressed; the keyboard until one is.</summary>
+            /// <summary>The type of the controller last used; the keyboard until one is.</summary>
             public ControllerType GetLastActiveControllerType()
             {
                 return lastActiveController != null ? lastActiveController.type : ControllerType.Keyboard;
