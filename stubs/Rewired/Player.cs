@@ -7,8 +7,8 @@
 // SetButton presses an action's button on the keyboard directly. Each press and release calls the
 // event delegates of its action as it happens; the polling members answer from the state
 // Rewired's update took this frame, so a button is down in the first frame of its press only. The
-// player's last active controller is the one it holds that was used last (a press or not), or that
-// of its latest press. SetAxis moves an action's axis directly
+// player's last active controller is the one it holds that was used last (set by Rewired's update),
+// or the keyboard after a SetButton press. SetAxis moves an action's axis directly
 // (the device state a test sets).
 using System;
 using System.Collections.Generic;
@@ -72,8 +72,8 @@ namespace Rewired
         /// <summary>Presses or releases the action's button on the keyboard (the device state a test sets).</summary>
         public void SetButton(int actionId, bool pressed)
         {
-            if (pressed) hookPresses.Add(actionId);
-            else hookPresses.Remove(actionId);
+            if (pressed && hookPresses.Add(actionId)) lastActiveController = ReInput.lastActiveController = ReInput.controllers.Keyboard;
+            else if (!pressed) hookPresses.Remove(actionId);
             Refresh();
         }
 
@@ -112,14 +112,10 @@ namespace Rewired
             current = new HashSet<(int, Pole)>(presses.Select(p => (p.actionId, p.pole)));
         }
 
-        /// <summary>Takes the presses now held; a new one makes its controller the last active, and the delegates hear each button pressed or released.</summary>
+        /// <summary>Takes the presses now held; the delegates hear each button pressed or released.</summary>
         void Refresh()
         {
             var now = hookPresses.Select(h => new Press(h, Pole.Positive, ReInput.controllers.Keyboard, string.Empty)).Concat(devicePresses).ToList();
-            foreach (Press p in now)
-            {
-                if (!presses.Contains(p)) lastActiveController = ReInput.lastActiveController = p.controller;
-            }
             var wasHeld = new HashSet<int>(presses.Where(p => p.pole == Pole.Positive).Select(p => p.actionId));
             var isHeld = new HashSet<int>(now.Where(p => p.pole == Pole.Positive).Select(p => p.actionId));
             presses = now;
@@ -178,7 +174,7 @@ namespace Rewired
         }
 
         /// <summary>One side of an action's button held on a controller's element.</summary>
-        sealed class Press : IEquatable<Press>
+        sealed class Press
         {
             public readonly int actionId;
             public readonly Pole pole;
@@ -194,14 +190,6 @@ namespace Rewired
                 this.element = element;
                 this.value = value;
             }
-
-            public bool Equals(Press other)
-            {
-                return other != null && actionId == other.actionId && pole == other.pole && controller == other.controller && element == other.element;
-            }
-
-            public override bool Equals(object obj) { return Equals(obj as Press); }
-            public override int GetHashCode() { return actionId; }
         }
 
         sealed class InputEventDelegate
