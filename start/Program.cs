@@ -12,7 +12,6 @@ using CatQuest.Data;
 using Com.LuisPedroFonseca.ProCamera2D;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 
 static class Program
@@ -47,7 +46,7 @@ static class Program
         var rewiredInputManager = RewiredInputManagerPrefab.Build(prefabs);
         // The controller glyphs in a Resources folder (blank art), which the button hints read.
         Resources.Register(typeof(ControllerGlyphs).Name, RewiredInputManagerPrefab.Glyphs(rewiredInputManager));
-        var guiBase = GUIBasePrefab(prefabs);
+        var guiBase = BootstrapPrefabs.GUIBasePrefab(prefabs);
         var behaviorTreeController = Component<BehaviorTreeController>(Child(prefabs, "BehaviorTreeController"));
         Set(behaviorTreeController, "bt", behaviorTreeController.GetComponent<BehaviorTree>());
         config.behaviorTreeControllerPrefab = behaviorTreeController.gameObject;
@@ -76,12 +75,12 @@ static class Program
         bootstrap.guiBasePrefab = guiBase;
         Set(bootstrap, "rewiredInputManagerPrefab", rewiredInputManager);
         bootstrap.sceneManagementService = Component<UnitySceneManagementService>(Child(root, "SceneManagementService"));
-        bootstrap.cameraService = CameraService(Child(root, "CameraService"));
+        bootstrap.cameraService = BootstrapPrefabs.CameraService(Child(root, "CameraService"));
         bootstrap.particleSystemService = Component<ParticleSystemService>(Child(root, "ParticleSystemService"));
         Component<UnityGameObjectPoolService>(Child(root, "GameObjectPoolService"));
         var touchInput = new GameObject("TouchKitBridge");
         touchInput.SetActive(false);
-        bootstrap.touchKitBridge = TouchKitBridge(touchInput);
+        bootstrap.touchKitBridge = BootstrapPrefabs.TouchKitBridge(touchInput);
         var worldUI = new GameObject("WorldUI");
         worldUI.SetActive(false);
         bootstrap.worldUIViewController = Component<WorldUIViewController>(worldUI);
@@ -119,73 +118,6 @@ static class Program
     {
         return t.isTransitionEnterEnded ? "enter ended" : t.isTransitionEnterStarted ? "enter started"
             : t.isTransitionExitEnded ? "exit ended" : t.isTransitionExitStarted ? "exit started" : "idle";
-    }
-
-    // ---- what the scene and prefabs hold ----
-
-    static PC2DCameraService CameraService(GameObject go)
-    {
-        var service = Component<PC2DCameraService>(go);
-        var canvas = Child(go, "TransitionCanvas");
-        canvas.AddComponent<Canvas>();
-        service.transitionCanvas = canvas.AddComponent<CanvasGroup>();
-        service.transitionImage = Component<Image>(Child(canvas, "TransitionImage"));
-        service.loadingIcon = Component<Image>(Child(canvas, "LoadingIcon"));
-        service.backgroundImage = Component<Image>(Child(go, "Background"));
-        service.foregroundImage = Component<Image>(Child(go, "Foreground"));
-        Set(service, "waterMask", Component<Image>(Child(go, "WaterMask")));
-        return service;
-    }
-
-    static TouchKitBridge TouchKitBridge(GameObject go)
-    {
-        var bridge = Component<TouchKitBridge>(go);
-        bridge.moveTransform = Child(go, "Move").transform;
-        bridge.moveMarkerTransform = Child(go, "MoveMarker").transform;
-        bridge.moveMarkerSprite = bridge.moveMarkerTransform.gameObject.AddComponent<SpriteRenderer>();
-        bridge.targetMarkerTransform = Child(go, "TargetMarker").transform;
-        bridge.targetMarkerSprite = bridge.targetMarkerTransform.gameObject.AddComponent<SpriteRenderer>();
-        bridge.line1 = Child(go, "Line1").AddComponent<LineRenderer>();
-        bridge.line2 = Child(go, "Line2").AddComponent<LineRenderer>();
-        return bridge;
-    }
-
-    static GameObject GUIBasePrefab(GameObject holder)
-    {
-        var go = Child(holder, "GUIBase");
-        var gui = Component<GUIBase>(go);
-        var guiCamera = Child(go, "GUICamera").AddComponent<Camera>();
-        Set(gui, "camera", guiCamera);
-        gui.mainCanvas = Child(go, "MainCanvas").AddComponent<Canvas>();
-        gui.questArrowAnchor = Child(go, "QuestArrowAnchor").transform;
-        gui.questArrowAnchor.gameObject.AddComponent<CanvasGroup>();
-        gui.worldButtonAnchor = Child(go, "WorldButtonAnchor").transform;
-        gui.worldButtonAnchor.gameObject.AddComponent<CanvasGroup>();
-
-        var hud = Component<HUDController>(Child(go, "HUD"));
-        hud.canvasGroup = hud.gameObject.AddComponent<CanvasGroup>();
-        hud.inventoryButton = Component<Button>(Child(hud.gameObject, "InventoryButton"));
-        var hint = Component<ButtonHint>(Child(hud.inventoryButton.gameObject, "ButtonHint"));
-        Set(hint, "actionId", RewiredConsts.Action.ToggleInventory);
-        // The key hint: a key cap image with its label, and its static animation.
-        var pcHint = Child(hint.gameObject, "PC");
-        pcHint.AddComponent<RectTransform>();
-        var pc = Component<ButtonHintPC>(pcHint);
-        Set(pc, "animator", pcHint.AddComponent<StaticAnimation>());
-        pc.image = pcHint.AddComponent<Image>();
-        pc.textMesh = Component<TMPro.TextMeshProUGUI>(Child(pcHint, "Label"));
-        Set(hint, "pcHint", pc);
-        var gamepad = Component<ButtonHintGamepad>(Child(hint.gameObject, "Gamepad"));
-        gamepad.image = gamepad.gameObject.AddComponent<Image>();
-        Set(hint, "gamepadHint", gamepad);
-        var skillUI = Component<SkillUI>(Child(hud.gameObject, "SkillUI"));
-        Set(skillUI, "overlayCanvas", Child(skillUI.gameObject, "Overlay").AddComponent<CanvasGroup>());
-        Set(skillUI, "backgroundCanvas", Child(skillUI.gameObject, "Background").AddComponent<CanvasGroup>());
-        Set(skillUI, "innerCircle", Component<Image>(Child(skillUI.gameObject, "InnerCircle")));
-        Set(skillUI, "timerCircle", Component<Image>(Child(skillUI.gameObject, "TimerCircle")));
-        hud.skillUI = skillUI;
-        gui.hUDController = hud;
-        return go;
     }
 
     // ---- the engine's part: objects, components, assets as its deserializer leaves them ----

@@ -89,7 +89,7 @@ internal sealed class BootFixture : IDisposable
         var prefabs = new GameObject("Prefabs");
         prefabs.SetActive(false);
         UnityEngine.Object.DontDestroyOnLoad(prefabs);
-        var guiBase = GUIBasePrefab(prefabs);
+        var guiBase = BootstrapPrefabs.GUIBasePrefab(prefabs);
         var behaviorTreeController = Child(prefabs, "BehaviorTreeController").AddComponent<BehaviorTreeController>();
         Set(behaviorTreeController, "bt", behaviorTreeController.GetComponent<BehaviorTree>());
         Config.behaviorTreeControllerPrefab = behaviorTreeController.gameObject;
@@ -125,7 +125,7 @@ internal sealed class BootFixture : IDisposable
         // The touch bridge and the world UI wake before Bootstrap, whose Awake uses them.
         var touchInput = Child(null, "TouchKitBridge");
         touchInput.SetActive(false);
-        bootstrap.touchKitBridge = TouchKitBridge(touchInput);
+        bootstrap.touchKitBridge = BootstrapPrefabs.TouchKitBridge(touchInput);
         var worldUI = Child(null, "WorldUI");
         worldUI.SetActive(false);
         bootstrap.worldUIViewController = Wired(worldUI.AddComponent<WorldUIViewController>());
@@ -269,62 +269,14 @@ internal sealed class BootFixture : IDisposable
         if (Directory.Exists(Home)) Directory.Delete(Home, true);
     }
 
+    /// <summary>The camera service (start/BootstrapPrefabs.cs), with the camera pan controller the overworld's camera uses.</summary>
     static PC2DCameraService CameraService(GameObject go)
     {
-        var service = go.AddComponent<PC2DCameraService>();
-        var canvas = Child(go, "TransitionCanvas");
-        canvas.AddComponent<Canvas>();
-        service.transitionCanvas = canvas.AddComponent<CanvasGroup>();
-        service.transitionImage = Child(canvas, "TransitionImage").AddComponent<Image>();
-        service.loadingIcon = Child(canvas, "LoadingIcon").AddComponent<Image>();
-        service.backgroundImage = Child(go, "Background").AddComponent<Image>();
-        service.foregroundImage = Child(go, "Foreground").AddComponent<Image>();
-        Set(service, "waterMask", Child(go, "WaterMask").AddComponent<Image>());
+        var service = BootstrapPrefabs.CameraService(go);
         var pan = Child(go, "CameraPan").AddComponent<CameraPanController>();
         Set(pan, "limits", new Rect(0f, 0f, 100f, 100f));
         Set(service, "cameraPanController", pan);
         return service;
-    }
-
-    static TouchKitBridge TouchKitBridge(GameObject go)
-    {
-        var bridge = go.AddComponent<TouchKitBridge>();
-        bridge.moveTransform = Child(go, "Move").transform;
-        bridge.moveMarkerTransform = Child(go, "MoveMarker").transform;
-        bridge.moveMarkerSprite = bridge.moveMarkerTransform.gameObject.AddComponent<SpriteRenderer>();
-        bridge.targetMarkerTransform = Child(go, "TargetMarker").transform;
-        bridge.targetMarkerSprite = bridge.targetMarkerTransform.gameObject.AddComponent<SpriteRenderer>();
-        bridge.line1 = Child(go, "Line1").AddComponent<LineRenderer>();
-        bridge.line2 = Child(go, "Line2").AddComponent<LineRenderer>();
-        return bridge;
-    }
-
-    /// <summary>The GUI base prefab with what its Awake reads (after start/Program.cs).</summary>
-    static GameObject GUIBasePrefab(GameObject holder)
-    {
-        var go = Child(holder, "GUIBase");
-        var gui = go.AddComponent<GUIBase>();
-        Set(gui, "camera", Child(go, "GUICamera").AddComponent<Camera>());
-        gui.mainCanvas = Child(go, "MainCanvas").AddComponent<Canvas>();
-        gui.questArrowAnchor = Child(go, "QuestArrowAnchor").transform;
-        gui.questArrowAnchor.gameObject.AddComponent<CanvasGroup>();
-        gui.worldButtonAnchor = Child(go, "WorldButtonAnchor").transform;
-        gui.worldButtonAnchor.gameObject.AddComponent<CanvasGroup>();
-        var hud = Child(go, "HUD").AddComponent<HUDController>();
-        hud.canvasGroup = hud.gameObject.AddComponent<CanvasGroup>();
-        hud.inventoryButton = Child(hud.gameObject, "InventoryButton").AddComponent<Button>();
-        var hint = Child(hud.inventoryButton.gameObject, "ButtonHint").AddComponent<ButtonHint>();
-        Set(hint, "actionId", RewiredConsts.Action.ToggleInventory);
-        Set(hint, "pcHint", Wired(Child(hint.gameObject, "PC").AddComponent<ButtonHintPC>()));
-        Set(hint, "gamepadHint", Wired(Child(hint.gameObject, "Gamepad").AddComponent<ButtonHintGamepad>()));
-        var skillUI = Child(hud.gameObject, "SkillUI").AddComponent<SkillUI>();
-        Set(skillUI, "overlayCanvas", Child(skillUI.gameObject, "Overlay").AddComponent<CanvasGroup>());
-        Set(skillUI, "backgroundCanvas", Child(skillUI.gameObject, "Background").AddComponent<CanvasGroup>());
-        Set(skillUI, "innerCircle", Child(skillUI.gameObject, "InnerCircle").AddComponent<Image>());
-        Set(skillUI, "timerCircle", Child(skillUI.gameObject, "TimerCircle").AddComponent<Image>());
-        hud.skillUI = skillUI;
-        gui.hUDController = hud;
-        return go;
     }
 
     // ---- objects as the editor leaves them ----
