@@ -45,14 +45,13 @@ public class ApplyOverTimeSpellEffectSystem : IExecuteSystem
             float spellTickTiming = 0;
             if (entity.hasSpellTicks) {
                 // spellTickTiming is the remaining timer value at which the next tick fires, e.g.
-                // duration 3 with 3 ticks and 3 remaining fires at 2 seconds left.
+                // duration 3 with 3 ticks and 3 remaining fires at 2 seconds left, or at once (3
+                // seconds left) with startWithTick.
                 float timeBetweenTicks = overTimeEffect.duration / entity.spellTicks.value;
                 if (overTimeEffect.startWithTick)
-                    spellTickTiming = (entity.spellTicks.value - entity.spellTicks.remainingTicks) * timeBetweenTicks;
+                    spellTickTiming = entity.spellTicks.remainingTicks * timeBetweenTicks;
                 else
                     spellTickTiming = (entity.spellTicks.remainingTicks - 1) * timeBetweenTicks;
-
-                spellTickTiming = (entity.spellTicks.remainingTicks - 1) * timeBetweenTicks;
             }
 
             // Stat, flag and scale effects are applied once, on the first frame, and the instant

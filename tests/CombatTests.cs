@@ -237,6 +237,14 @@ public class CombatTests
         Assert.Empty(Contexts.sharedInstance.combat.GetEntities(CombatMatcher.SpellOverTimeEffect));
         GameFixture.Frames(60);
         Assert.Equal(10, monster.health.value);
+
+        // Cast again, starting with a tick: the first lands at once.
+        data.overtimeEffects[0].startWithTick = true;
+        GameFixture.Press(PlayerAction.Spell1);
+        effect = Object.FindObjectsOfType<SpellAnimationEventHandler>().Single(h => h.gameObject.activeInHierarchy && h.gameObject != effect).gameObject;
+        EngineLoop.Send(effect, "SpellCastHit");
+        BootFixture.Frame();
+        Assert.Equal(0, monster.health.value);
     }
 
     // ---- J17: damage, death, revive, game over, reset ----
