@@ -103,9 +103,10 @@ public sealed class AudioSystem : IInitializeSystem {
                         handle.source.Stop();
                         handle.data = null;
                     });
-                // Priority drops at once, so any new request can take the channel even while this
-                // fade-out is still running.
+                // Priority and data drop at once, so any new request, the same track included, can
+                // take the channel even while this fade-out is still running.
                 handle.priority = 0;
+                handle.data = null;
             } else {
                 //  🐸  强制不播放BGM
                 if (context.isSuppressBGM) {

@@ -1,6 +1,8 @@
 using System.Linq;
 using CatQuest.Data;
+using CQ2.Scripting.PlayMakerActions;
 using Gardaro.Framework.FileSystem;
+using HutongGames.PlayMaker;
 using UnityEngine;
 using Xunit;
 
@@ -26,8 +28,13 @@ public class AudioSystemTests
         game.Config.sounds.mainOverworld = Sound("forest", 0.8f);
         game.Config.sounds.overworldAmbience = Sound("birds");
         InventoryConfig.Instance.inventoryOpenedSFX = Sound("open", 0.6f);
-        // The first quest's machine starts with its theme (FXPlayBGM, priority 10).
-        game.FirstQuestStartsWith(new CQ2.Scripting.PlayMakerActions.FXPlayBGM { bgm = Sound("theme") });
+        // The first quest's machine starts with its theme (FXPlayBGM, priority 10); a second later
+        // it stops the theme and plays it again.
+        SoundData theme = Sound("theme");
+        game.SceneObjects.Add(scene => GameFixture.Graph(game.FirstQuestMachine,
+            GameFixture.State("Start", new FsmStateAction[] { new FXPlayBGM { bgm = theme } }, "FINISHED>Wait"),
+            GameFixture.State("Wait", new FsmStateAction[] { new TimeWaitForSeconds { time = 1f, removePlayerControl = false } }, "FINISHED>Again"),
+            GameFixture.State("Again", new FsmStateAction[] { new FXStopBGM { fadeDuration = 0.5f }, new FXPlayBGM { bgm = theme } })));
         // The spawn points in the forest, south of the overworld's middle.
         game.SceneObjects.Add(root =>
         {
@@ -52,6 +59,11 @@ public class AudioSystemTests
         GameFixture.Frames(20);
         Assert.Equal("theme", music.clip.name);
         Assert.Equal(0.5f, music.volume, 3);
+
+        // Stopped and asked for again before its fade-out ends, the theme plays on.
+        GameFixture.Frames(60);
+        Assert.True(music.isPlaying);
+        Assert.Equal("theme", music.clip.name);
 
         // Opening the map sounds on a pooled source at the effects slider's quarter.
         GameFixture.Press(PlayerAction.Map);
