@@ -554,7 +554,10 @@ public class Bootstrap : MonoBehaviour
 
             var outputLogPath = Application.consoleLogPath;
             var destination = fileSystem.GetFilePath(Path.Combine(containingFolder, "output_log.txt"));
-            File.Copy(outputLogPath, destination);
+            if (!string.IsNullOrEmpty(outputLogPath))
+            {
+                File.Copy(outputLogPath, destination, true);
+            }
 
             UnityEngine.Diagnostics.Utils.ForceCrash(ForcedCrashCategory.FatalError);
             UnityEngine.Application.ForceCrash(0);
