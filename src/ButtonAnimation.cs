@@ -139,7 +139,7 @@ public class ButtonAnimation : MonoBehaviour
                 scaleSequence = DOTween.Sequence().SetUpdate(true)
                                        .Append(targetImage.transform.DOScale(tuple.scaleValue * cachedScale, 0.05f))
                                        .AppendInterval(0.05f)
-                                       .Append(targetImage.transform.DOScale(transform.localScale, 0.05f))
+                                       .Append(targetImage.transform.DOScale(targetImage.transform.localScale, 0.05f))
                                        .OnComplete(() => scaleSequence = null);
                 break;
         }
