@@ -177,7 +177,18 @@ public class ButtonBindingsPrompt : MonoBehaviour, IUIInputListener
 
     void InitializeCloseButton()
     {
-        backButton.OnMenuItemSubmit.AddListener( Hide, false );
+        backButton.OnMenuItemSubmit.AddListener( OnBackSubmit, false );
+    }
+
+    void OnBackSubmit()
+    {
+        StopAllCoroutines();
+        inputMapper_keyboard.Stop();
+        inputMapper_mouse.Stop();
+
+        warningCompleteCallback?.Invoke();
+        warningCompleteCallback = null;
+        Hide();
     }
 
     void OnInputMapped( Rewired.InputMapper.InputMappedEventData data )
@@ -362,10 +373,14 @@ public class ButtonBindingsPrompt : MonoBehaviour, IUIInputListener
 
         Contexts.sharedInstance.audio.CreateSFX( SingletonScriptableObject<InventoryConfig>.Instance.buttonNegativeSFX );
         // The list item shows the rejection first. Its callback then restarts the coroutine, which
-        // waits one frame again before listening.
+        // waits one frame again before listening. If the back button has closed the prompt
+        // meanwhile, the row shows its binding again instead.
         _listItem.UpdateViewProhibitedKey( () =>
         {
-            StartCoroutine( StartRebind() );
+            if ( warningCompleteCallback != null )
+                StartCoroutine( StartRebind() );
+            else
+                _listItem.UpdateView();
         } );
     }
 

@@ -33,6 +33,16 @@ public class ControlSettingsTests
             Assert.Equal(new[] { RewiredConsts.Action.UIBottomLeft }, ui.AllMaps.Where(m => m.keyCode == KeyCode.Minus).Select(m => m.actionId));
             Assert.Equal("1", Shown(rows[3]));
 
+            // SPELL1, then a click on the prompt's back (the left button, which SPELL1 refuses):
+            // the rebinding ends, so H binds nothing and the rows take input again.
+            Click(BootFixture.Get<Button>(rows[3], "button"));
+            var back = BootFixture.Get<BackButton>(bindings.bindingsPrompt, "backButton");
+            Click(BootFixture.Get<Button>(BootFixture.Get<TextMenuItem>(back, "menuItem"), "menuItemButton"));
+            GameFixture.Frames(60);
+            GameFixture.Key(KeyCode.H);
+            Assert.Equal("1", Shown(rows[3]));
+            Assert.True(BootFixture.Get<bool>(bindings, "willHandleInput"));
+
             // ROLL, then F: the row shows F and K no longer rolls.
             Click(BootFixture.Get<Button>(rows[1], "button"));
             GameFixture.Key(KeyCode.F);
