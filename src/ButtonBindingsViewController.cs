@@ -312,8 +312,10 @@ public class ButtonBindingsViewController : BaseViewController, IUIInputListener
 		selectionIndex = Array.IndexOf(listItems, listItem);
         AssignAction action;
         // If the key is missing, action stays null and the next line throws. Every row key comes
-        // from actionsDictionary, so the lookup is expected to succeed.
+        // from actionsDictionary, so the lookup is expected to succeed. A row with no mapped
+        // action turns input back on and ignores the submit.
         actionsDictionary.TryGetValue(listItem.GetAction(), out action);
+        if (action.action == null) { willHandleInput = true; return; }
         if(action.action.name == "Defaults") //if reset to default
         {
             // DeleteAll clears every PlayerPrefs key, not only the stored bindings.
