@@ -27,7 +27,7 @@ namespace CQ2.Code.BehaviourTree
             // CanAttack and EntityCanAttack compare Time.time against this stored time.
             lastAttackTime.Value = Time.time;
 
-            return TaskStatus.Running;
+            return TaskStatus.Success;
         }
     }
 }
