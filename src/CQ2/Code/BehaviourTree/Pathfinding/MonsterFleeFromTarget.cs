@@ -26,6 +26,11 @@ namespace CQ2.Code.BehaviourTree.Pathfinding
             GameEntity entity = this.entity.Value;
             GameEntity target = entity.aIState.target;
             Vector3 direction = target.position.value - entity.position.value;
+            if (direction.magnitude > fleeDistance.Value)
+            {
+                entity.isMoving = false;
+                return TaskStatus.Success;
+            }
 
             // Negating target-minus-self points away from the target; a target on the same spot
             // gives a zero direction.
