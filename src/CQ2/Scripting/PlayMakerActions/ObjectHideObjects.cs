@@ -17,14 +17,17 @@ namespace CQ2.Scripting.PlayMakerActions
         public float interval = 0.5f;
         public bool nowait = true;
 
+        int pending;
+
         public override void OnEnter()
         {
+            pending = questObjects.objectReferences.Length;
             foreach(var i in questObjects.objectReferences)
             {
                 var questObject = i as QuestObject;
-                // Each object calls OnComplete when it finishes, so with several objects and
-                // nowait false this fires more than once.
-                questObject.Hide(ticks, interval, OnComplete);
+                // Each object calls OnHidden when it finishes; OnComplete runs once the last one
+                // has finished.
+                questObject.Hide(ticks, interval, OnHidden);
             }
 
             if (nowait)
@@ -38,6 +41,14 @@ namespace CQ2.Scripting.PlayMakerActions
                 Contexts.sharedInstance.input.CreateInputStateCommand(InputStateCommand.Push, InputState.None);
                 var pauseFlags = PauseFlags.Half;
                 Contexts.sharedInstance.gameState.CreatePauseCommand(pauseFlags);
+            }
+        }
+
+        void OnHidden()
+        {
+            if (--pending == 0)
+            {
+                OnComplete();
             }
         }
 
