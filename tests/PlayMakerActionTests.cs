@@ -50,6 +50,41 @@ public class PlayMakerActionTests
     }
 
     [Fact]
+    public void ALeversMachineShowsThenHidesItsTwoPlanksTakingControlForEachAndGivesItBackAfterItsLastWait()
+    {
+        using var game = new GameFixture();
+        GameTrigger lever = null;
+        QuestObject[] planks = null;
+        PlayMakerFSM machine = null;
+        game.SceneObjects.Add(scene =>
+        {
+            lever = game.Trigger<GameTrigger>("Lever", game.CatSpawn + Vector3.right);
+            planks = new[] { BootFixture.Child(scene, "Plank1").AddComponent<QuestObject>(), BootFixture.Child(scene, "Plank2").AddComponent<QuestObject>() };
+            var both = new FsmArray { objectReferences = planks };
+            machine = GameFixture.Graph(lever.gameObject.AddComponent<PlayMakerFSM>(),
+                GameFixture.State("Idle", new FsmStateAction[] { new TriggerEnteredTrigger { trigger = lever, triggerEntered = FsmEvent.GetFsmEvent("PULLED") } }, "PULLED>Show"),
+                GameFixture.State("Show", new FsmStateAction[] { new ObjectShowObjects { questObjects = both, nowait = false, removePlayerControl = true } }, "FINISHED>Hide"),
+                GameFixture.State("Hide", new FsmStateAction[] { new ObjectHideObjects { questObjects = both, nowait = false, removePlayerControl = true } }, "FINISHED>Rest"),
+                GameFixture.State("Rest", new FsmStateAction[] { new TimeWaitForSeconds { time = 0.5f, removePlayerControl = true } }, "FINISHED>Done"),
+                GameFixture.State("Done", new FsmStateAction[0]));
+        });
+        game.Start();
+        var input = Contexts.sharedInstance.input;
+
+        GameFixture.Touch(lever, GameFixture.Cat);
+        GameFixture.Frames(2);
+        Assert.Equal(("Show", InputState.None), (machine.Fsm.ActiveState.Name, input.inputState.value));
+        Assert.All(planks, plank => Assert.True(plank.gameObject.activeSelf));
+
+        // Each of the three states takes control once and gives it back once, both planks at a time.
+        Assert.True(BootFixture.RunUntil(() => machine.Fsm.ActiveState.Name == "Done", 180));
+        GameFixture.Frames(2);
+        Assert.All(planks, plank => Assert.False(plank.gameObject.activeSelf));
+        Assert.Equal((InputState.World, PauseFlags.None), (input.inputState.value, Contexts.sharedInstance.gameState.pause.flags));
+        Assert.Empty(BootFixture.Exceptions);
+    }
+
+    [Fact]
     public void APlatformMessageAfterAPadPressShowsThePadsDataAndThePadsSubmitClosesIt()
     {
         using var game = new GameFixture();

@@ -11,12 +11,14 @@ namespace CQ2.Scripting.PlayMakerActions {
         public int ticks = 1;
         public float interval = 0.5f;
         public bool nowait = true;
+        int pendingShows;
 
         /// <summary>
         /// Every object calls OnComplete when its show ends. With nowait, OnComplete also runs
         /// immediately, so Finish can be reached several times.
         /// </summary>
         public override void OnEnter () {
+            pendingShows = questObjects.objectReferences.Length;
             foreach (QuestObject questObject in questObjects.objectReferences) {
                 questObject.Show (ticks, interval, OnComplete);
             }
@@ -29,6 +31,9 @@ namespace CQ2.Scripting.PlayMakerActions {
         }
 
         void OnComplete () {
+            if (!nowait && --pendingShows > 0) {
+                return;
+            }
             if (!nowait && removePlayerControl.Value) {
                 Contexts.sharedInstance.input.CreateInputStateCommand (InputStateCommand.Pop, InputState.None);
                 Contexts.sharedInstance.gameState.CreateUnpauseCommand ();
