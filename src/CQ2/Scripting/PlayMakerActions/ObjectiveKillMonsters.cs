@@ -31,7 +31,7 @@ namespace CQ2.Scripting.PlayMakerActions
             controller = Fsm.GameObject.GetComponent<QuestController>();
             // Resets the tally on each entry, so kills from an earlier visit to this state are not
             // counted.
-            counted = 0;
+            counted.Value = 0;
 
             spawner.OnMonsterKilled.AddListener(Spawner_OnMonsterKilled);
         }
