@@ -14,7 +14,7 @@ public sealed class CameraFollowSystem : ReactiveSystem<GameEntity>, IInitialize
 	}
 
 	protected override bool Filter (GameEntity entity) {
-		return	entity.hasCameraFollowTarget;
+		return	entity.hasCameraFollowTarget || entity.hasView;
 	}
 
 	protected override void Execute (List<GameEntity> entities) {
