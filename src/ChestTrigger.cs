@@ -285,8 +285,8 @@ public class ChestTrigger : GameTrigger {
 
 	EquipmentItemData SelectItemReward()
 	{
-		// Weighted pick: Range(0, total) returns 0 to total-1. With weights 3 and 1, values 0 to 3
-		// give the first item and nothing gives the second.
+		// Weighted pick: Range(0, total) returns 0 to total-1. With weights 3 and 1, values 0 to 2
+		// give the first item and 3 gives the second.
 		var list = useLootTable ? lootTable.list : items;
 
 		// Calculate total weight
@@ -299,7 +299,7 @@ public class ChestTrigger : GameTrigger {
 		total = 0;
 		foreach (var item in list) {
 			total += item.weight;
-			if (r <= total) {
+			if (r < total) {
 				return item.item;
 			}
 		}
