@@ -57,6 +57,7 @@ public class Collectible : PoolableMonoBehaviour {
 	void OnTriggerEnter2D(Collider2D collision) {
 		var layer = collision.gameObject.layer;
 		if (layer == Constants.Layer.Collector) {
+			cachedCollider.enabled = false;
 			// The collector collider is expected to be a child of the object linked to the entity.
 			var entity = collision.gameObject.transform.parent.gameObject.GetEntityLink().entity as GameEntity;
 			switch (type) {
