@@ -44,8 +44,8 @@ public class ControllerPrompt : MonoBehaviour
     }
 
     /// <summary>
-    /// CancelAssignment invokes assignmentCompleteCallback without a null check. A back submit
-    /// while no assignment prompt is active would therefore throw.
+    /// CancelAssignment invokes assignmentCompleteCallback only when one is set, so a back submit
+    /// while no assignment prompt is active does not throw.
     /// </summary>
     private void OnEnable()
     {
@@ -88,7 +88,7 @@ public class ControllerPrompt : MonoBehaviour
     private void CancelAssignment()
     {
         ControllerManager.Instance.EndAssignment();
-        assignmentCompleteCallback(false);
+        assignmentCompleteCallback?.Invoke(false);
         StopAllCoroutines();
     }
 
