@@ -137,6 +137,11 @@ public class ControllerSelectViewController : MonoBehaviour
         AssignAllJoysticksToSystemPlayer(true);
     }
 
+    void OnDestroy()
+    {
+        ReInput.ControllerConnectedEvent -= OnControllerConnected;
+    }
+
 	void OnControllerConnected (ControllerStatusChangedEventArgs args) {
         Debug.Log("ControllerSelect::OnControllerConnected");
 
@@ -175,9 +180,11 @@ public class ControllerSelectViewController : MonoBehaviour
     void AssignNextPlayer()
     {
         Debug.Log("ControllerSelect::AssignNextPlayer");
-        // When every widget is claimed this returns the widget count, so the widget lookup in the
-        // assign methods would index past the list end.
+        // When every widget is claimed this returns the widget count, so no player is assigned
+        // then.
         int nextPlayerId = GetNextGamePlayerId();
+        if (nextPlayerId >= this.controllerSelectWidgets.Count)
+            return;
 
         var nextPlayer = ReInput.players.GetPlayer(nextPlayerId);
 
