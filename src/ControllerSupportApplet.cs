@@ -134,6 +134,7 @@ public class ControllerSupportApplet : SingletonMonoBehaviour<ControllerSupportA
         yield return null;
 
         this.type = type;
+        StartCoroutine(UnblockControllerSupportApplet());
         yield return null;
     }
 
