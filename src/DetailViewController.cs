@@ -150,6 +150,8 @@ public class DetailViewController : MonoBehaviour
         // size.
         spellImage.SetNativeSize();
 
+        spellImage.enabled = true;
+        spellText.enabled = true;
         spellText.text = currentValue.ToString(Utils.plusMinusStringFormat);
     }
 
