@@ -170,6 +170,7 @@ public class DialogPanelViewController : BasePanelViewController, IPointerClickH
         //empty character
         if (speaker.character == null)
         {
+            speakerName.text = string.Empty;
             speakerImage.enabled = false;
             eyesImage.enabled = false;
             mouthImage.enabled = false;
@@ -362,7 +363,7 @@ public class DialogPanelViewController : BasePanelViewController, IPointerClickH
         var speaker = block.speakers[speakerIndex];
         Dialog.Speaker.Side side = speaker.side;
         CharacterData character = speaker.character;
-        string speakerName = LocalizationHelper.GetCharacterName(character);
+        string speakerName = character == null ? string.Empty : LocalizationHelper.GetCharacterName(character);
         // Compares localised names, so two characters with the same name on the same side keep the
         // bubble without a new pop-in.
         if (side != previousSide || speakerName != previousSpeaker)
