@@ -80,11 +80,14 @@ public class EquipItemSystem : IInitializeSystem, ITearDownSystem
                 if (equippedItem.equipment.itemData == entity.equipmentItemData.value)
                     return; //already equipped
                 else
+                {
                     UnEquip(target, equippedItem);
+                    equipmentChanged = true;
+                }
             }
 
-            // A null item data only clears the slot; equipmentChanged stays false and nothing is
-            // reskinned or republished.
+            // A null item data only clears the slot; any unequip above is still reskinned and
+            // republished.
             if (entity.equipmentItemData.value != null)
             {
                 var equipment = FindEquipmentByData(entity.equipmentItemData.value);
@@ -159,7 +162,8 @@ public class EquipItemSystem : IInitializeSystem, ITearDownSystem
                     break;
                 default:
                     // All other passives add intValue as it stands, with no percent scaling.
-                    equippedItem.passiveModifier = equippedItem.passiveIntStat.AddModifier(equipment.itemData.passiveAbility.intValue);
+                    if (equippedItem.passiveIntStat != null)
+                        equippedItem.passiveModifier = equippedItem.passiveIntStat.AddModifier(equipment.itemData.passiveAbility.intValue);
                     break;
             }
 

@@ -11,6 +11,8 @@ public class InventoryCommandTests
         using var game = new GameFixture();
         var armour = BootFixture.Asset<EquipmentItemData>("LeatherArmour");
         (armour.partType, armour.health, armour.defence) = (EquipmentPartType.Body, 20, 5);
+        // A passive that changes no stat.
+        armour.passiveAbility.type = PassiveType.CritInvulnerable;
         SpellData spell = game.Spell("Flamepurr", SpellEffectType.Damage, 10, 5);
         spell.maxManaIncrease = 4;
         game.FirstQuestStartsWith(
