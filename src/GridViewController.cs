@@ -72,16 +72,26 @@ public class GridViewController : InventorySubViewController, IEquippedItemsList
         p1CharacterViewController.OnSpellEquipMode.AddListener(p2CharacterViewController.ReactToOtherSpellEquipMode);
         p2CharacterViewController.OnSpellEquipMode.AddListener(p1CharacterViewController.ReactToOtherSpellEquipMode);
         // The clicked spell becomes a cell index through the modulo in GetSelectionIndex. Index 14
-        // gives cell 2, but on whichever page is showing. IndexOf returns -1 for a spell that is
-        // not in the list, and -1 % 12 is still -1.
+        // gives cell 2, after the grid turns to the page that holds it. IndexOf returns -1 for a
+        // spell that is not in the list, and -1 % 12 is still -1.
         p1CharacterViewController.OnEquippedSpellSlotClick.AddListener(spell =>
         {
             int spellIndex = sortedSpells.IndexOf(spell);
+            if (spellIndex >= 0 && spellIndex / cellsPerPage != pageIndex)
+            {
+                pageIndex = spellIndex / cellsPerPage;
+                UpdateGridView();
+            }
             SelectCell(GetSelectionIndex(spellIndex), ref p1SelectionIndex);
         });
         p2CharacterViewController.OnEquippedSpellSlotClick.AddListener(spell =>
         {
             int spellIndex = sortedSpells.IndexOf(spell);
+            if (spellIndex >= 0 && spellIndex / cellsPerPage != pageIndex)
+            {
+                pageIndex = spellIndex / cellsPerPage;
+                UpdateGridView();
+            }
             SelectCell(GetSelectionIndex(spellIndex), ref p2SelectionIndex);
         });
         // A selection of -1 means no cell is selected, so the handler returns before indexing the

@@ -1,6 +1,8 @@
 using CatQuest.Data;
 using CQ2.Scripting.PlayMakerActions;
 using HutongGames.PlayMaker;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 public class InventoryCommandTests
@@ -55,6 +57,44 @@ public class InventoryCommandTests
         GameFixture.Press(PlayerAction.Back);
         GameFixture.Frames(30);
         Assert.Equal((InputState.World, PauseFlags.None), (Contexts.sharedInstance.input.inputState.value, state.pause.flags));
+        Assert.Empty(BootFixture.Exceptions);
+    }
+
+    [Fact]
+    public void ClickingTheCatsSlotSelectsItsSpellOnTheGridPageThatHoldsIt()
+    {
+        using var game = new GameFixture();
+        // Thirteen spells fill the first page of twelve; the last, on the second page, goes in the
+        // cat's first slot.
+        var spells = new SpellData[13];
+        var adds = new FsmStateAction[13];
+        for (int i = 0; i < 13; i++)
+        {
+            spells[i] = game.Spell("Spell" + i, SpellEffectType.Damage, 10, 5);
+            adds[i] = new GameStateAddSpell { spellDataObject = new FsmObject { Value = spells[i] }, autoEquip = i == 12, character = Owner.Cat };
+        }
+        game.FirstQuestStartsWith(adds);
+        game.Start();
+        BootFixture.Frame();
+        var state = Contexts.sharedInstance.gameState;
+        Assert.Same(spells[12], state.equippedSpells.catSpells[0].data);
+
+        GameFixture.Press(PlayerAction.Map);
+        GameFixture.Frames(30);
+        GameFixture.Press(PlayerAction.DialogueStartAlt);
+        GameFixture.Press(PlayerAction.DialogueStartAlt);
+
+        // A click on the cat's first slot picks its spell, turning the grid to its page, and Select
+        // takes it off.
+        var inventory = Contexts.sharedInstance.gUI.gUIBase.value.inventoryViewController;
+        var slots = BootFixture.Get<SpellSlot[]>(BootFixture.Get<CharacterSpellSlotsViewController>(
+            BootFixture.Get<InventoryCharacterViewController>(inventory, "leftCharacterViewController"), "spellSlotsViewController"), "slots");
+        var data = new PointerEventData(null) { button = PointerEventData.InputButton.Left };
+        foreach (var handler in BootFixture.Get<Button>(slots[0], "button").GetComponents<IPointerClickHandler>())
+            handler.OnPointerClick(data);
+        BootFixture.Frame();
+        GameFixture.Press(PlayerAction.Select);
+        Assert.Null(state.equippedSpells.catSpells[0]);
         Assert.Empty(BootFixture.Exceptions);
     }
 }
