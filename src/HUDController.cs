@@ -55,6 +55,8 @@ public class HUDController : MonoBehaviour, IGameModeListener, IPlayerIdListener
 
     private GameMode mode;
 
+    private bool touchSetUp;
+
     public Action swapOccurred;
 
     private CanvasGroup aiHpCanvasGroup;
@@ -123,6 +125,7 @@ public class HUDController : MonoBehaviour, IGameModeListener, IPlayerIdListener
             mobileSwapButton.AddButtonPressed(OnSwapButtonPressed);
 
             skillUI.gameObject.SetActive(true);
+            touchSetUp = true;
             skillUI.updateRingPosition = true;
             skillUI.Initialize();
 
@@ -338,6 +341,7 @@ public class HUDController : MonoBehaviour, IGameModeListener, IPlayerIdListener
         if (inputSystemType == InputSystemType.Touch)
         {
             skillUI.TearDown();
+            touchSetUp = false;
             swapOccurred -= skillUI.OnSwapOccurred;
 
             skillUI.onSkillUIClose.RemoveListener(RevertPlayer1PanelOrder);
@@ -349,6 +353,23 @@ public class HUDController : MonoBehaviour, IGameModeListener, IPlayerIdListener
             .RemoveListener(OnInventoryButtonPressed);
 
         inputContext.inputSystemTypeEntity.RemoveAnyInputSystemTypeListener(this);
+
+        cat.RemovePlayerIdListener(this);
+        dog.RemovePlayerIdListener(this);
+        Contexts.sharedInstance.gameState.gameModeEntity.RemoveGameModeListener(this);
+
+        bool isPlayer1Cat = Contexts.sharedInstance.gameState.isPlayer1Cat;
+        GameEntity player1Entity = isPlayer1Cat ? cat : dog;
+        GameEntity otherEntity = isPlayer1Cat ? dog : cat;
+        player1WorldPanel.UnregisterPlayerListeners(player1Entity);
+        if (mode == GameMode.SinglePlayer)
+        {
+            otherEntity.RemoveHealthListener(aiHPBar);
+        }
+        else if (mode == GameMode.TwoPlayer)
+        {
+            player2WorldPanel.UnregisterPlayerListeners(otherEntity);
+        }
     }
 
     private void OnSwapButtonPressed()
@@ -400,9 +421,9 @@ public class HUDController : MonoBehaviour, IGameModeListener, IPlayerIdListener
     {
         if(value == InputSystemType.Touch)
         {
-            // An active skill UI means touch setup already ran; running it again would duplicate
+            // When touch setup already ran, running it again would duplicate
             // listeners.
-            if (skillUI.gameObject.activeSelf)
+            if (touchSetUp)
             {
                 return;
             }
@@ -411,6 +432,7 @@ public class HUDController : MonoBehaviour, IGameModeListener, IPlayerIdListener
 
             // The skill UI only appears once at least one spell is attained.
             skillUI.gameObject.SetActive(Contexts.sharedInstance.gameState.spellsAttainedList.value.Count > 0);
+            touchSetUp = true;
             skillUI.updateRingPosition = true;
             skillUI.Initialize();
 
@@ -421,8 +443,8 @@ public class HUDController : MonoBehaviour, IGameModeListener, IPlayerIdListener
         }
         else
         {
-            // Inactive means touch setup is not in place, so there is nothing to undo.
-            if(skillUI.gameObject.activeSelf == false)
+            // When touch setup is not in place, there is nothing to undo.
+            if(touchSetUp == false)
             {
                 return;
             }
@@ -430,6 +452,7 @@ public class HUDController : MonoBehaviour, IGameModeListener, IPlayerIdListener
             skillUI.gameObject.SetActive(false);
 
             skillUI.TearDown();
+            touchSetUp = false;
 
             swapOccurred -= skillUI.OnSwapOccurred;
 
