@@ -40,6 +40,8 @@ public class InventoryCharacterRenderer : MonoBehaviour
     {
         this.catCharacterImage.texture = catRenderTexture;
         this.dogCharacterImage.texture = dogRenderTexture;
+        this.catCamera.targetTexture = this.catRenderTexture;
+        this.dogCamera.targetTexture = this.dogRenderTexture;
         dogCamera.enabled = catCamera.enabled = true;
         dogAnimator.enabled  = catAnimator.enabled = true;
     }
