@@ -187,8 +187,8 @@ public class InventoryCharacterViewController : MonoBehaviour
         {
             // Joystick corner buttons stand for the four spell slots: TopLeft 0, TopRight 1,
             // BottomLeft 2, BottomRight 3.
-            ControllerType controllerType = GetActiveController(playerId).type;
-            if (controllerType == ControllerType.Joystick)
+            Controller activeController = GetActiveController(playerId);
+            if (activeController != null && activeController.type == ControllerType.Joystick)
             {
                 switch (action)
                 {
