@@ -20,6 +20,8 @@ public class MainOverworld : MonoBehaviour, ISpawnedListener
     public float cameraEndZ = -3.5f;
     public float cameraPanDuration = 3f;
 
+    private int spawnedPlayerCount;
+
     // * Unity Implementation
 
     void Awake()
@@ -75,7 +77,7 @@ public class MainOverworld : MonoBehaviour, ISpawnedListener
 		cat.AddSpawnCommand(gameStateContext.level.value, gameStateContext.checkpoint.p1position, Vector2.right, 0);
 		dog.AddSpawnCommand(gameStateContext.level.value, gameStateContext.checkpoint.p2position, Vector2.left, 0);
 
-		// Each player fires OnSpawned, so the pan tween is started once per player.
+		// Each player fires OnSpawned; the pan tween starts once both players have spawned.
 		cat.AddSpawnedListener(this);
 		dog.AddSpawnedListener(this);
         Contexts.sharedInstance.gameState.ReplaceEnvironment(ScriptingUtils.GetEnvironment(gameStateContext.checkpoint.p1position, gameStateContext.checkpoint.p2position, SceneType.Overworld));
@@ -85,6 +87,12 @@ public class MainOverworld : MonoBehaviour, ISpawnedListener
 	{
 		// Show game
 		entity.RemoveSpawnedListener();
+
+		spawnedPlayerCount++;
+		if (spawnedPlayerCount < 2)
+		{
+			return;
+		}
 
 		// Camera pan down
 		ProCamera2D.Instance.GameCamera.transform.DOLocalMoveZ(cameraEndZ, cameraPanDuration, false).OnStart(OnPanDownStart).OnComplete(OnPanDownComplete);
