@@ -15,6 +15,7 @@ public class MinimapFaderManager : MonoBehaviour
 {
     private List<SpriteRenderer> spriteRenderers;
     private float alpha = 1f;
+    private Tween fadeTween;
     private Color color = Color.black;
 
     private void Awake()
@@ -53,7 +54,8 @@ public class MinimapFaderManager : MonoBehaviour
     {
         // Independent update keeps the fade running while Time.timeScale is zero, so the tween
         // ignores pauses.
-        DOTween
+        fadeTween?.Kill();
+        fadeTween = DOTween
             .To(() => alpha, f => alpha = f, 1f, duration)
             .OnUpdate(DOTweenUpdate)
             .SetEase(ease)
@@ -63,7 +65,8 @@ public class MinimapFaderManager : MonoBehaviour
     [Button]
     public void FadeOut(Ease ease, float duration)
     {
-        DOTween
+        fadeTween?.Kill();
+        fadeTween = DOTween
             .To(() => alpha, f => alpha = f, 0f, duration)
             .OnUpdate(DOTweenUpdate)
             .SetEase(ease)
