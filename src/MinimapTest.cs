@@ -96,8 +96,10 @@ public class MinimapTest : MonoBehaviour
     {
         // ProCamera2D is turned off so it does not fight the tweens; zooming back in turns it on
         // again only when the move tween completes.
-        ProCamera2D.Instance.enabled = false;
         var cameraTransform = ProCamera2D.Instance.GameCamera.transform;
+        cameraTransform.DOKill( true );
+        ProCamera2D.Instance.GameCamera.DOKill( true );
+        ProCamera2D.Instance.enabled = false;
 
         var position = ProCamera2D.Instance.TargetsMidPoint;
         position.y += zoomedOutOffsetY;
