@@ -32,11 +32,11 @@ public class PageManagerViewController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Zero is allowed, but a count equal to the number of page images is rejected, so the last
-    /// image can never be shown.
+    /// Zero is allowed, and so is a count equal to the number of page images, which shows every
+    /// image.
     /// </summary>
     public void SetNumberOfPages(int number) {
-        if (number < 0 || number >= pageImages.Count) return;
+        if (number < 0 || number > pageImages.Count) return;
         activePages = number;
 
         for (int i = 0; i < pageImages.Count; i++) {
