@@ -34,6 +34,7 @@ public class PlayerWorldPanel : MonoBehaviour, ILevelListener, IRangedWeaponHPRe
     }
     public TextMeshProUGUI levelDisplay;
     public Canvas canvas;
+    GameEntity registeredPlayer;
     public void Initialize()
     {
         var gameState = Contexts.sharedInstance.gameState;
@@ -53,6 +54,7 @@ public class PlayerWorldPanel : MonoBehaviour, ILevelListener, IRangedWeaponHPRe
     public void RegisterPlayerListeners(GameEntity playerEntity)
     {
         hpFill.animateFilling = false;
+        registeredPlayer = playerEntity;
         playerEntity.AddHealthListener(hpFill);
         playerEntity.AddManaListener(manaFill);
         playerEntity.AddRangedWeaponHPReductionListener(this);
@@ -81,6 +83,8 @@ public class PlayerWorldPanel : MonoBehaviour, ILevelListener, IRangedWeaponHPRe
             playerEntity.RemoveManaListener(manaFill, true);
         playerEntity.RemoveRangedWeaponHPReductionListener(this, true);
         playerEntity.RemoveRangedWeaponHPReductionRemovedListener(this, true);
+        if (registeredPlayer == playerEntity)
+            registeredPlayer = null;
     }
     /// <summary>
     /// A new level changes the maximums, so the bar bases are reloaded after the level text.
@@ -98,8 +102,8 @@ public class PlayerWorldPanel : MonoBehaviour, ILevelListener, IRangedWeaponHPRe
 
     public void UpdateBarBases()
     {
-        // Always reads the entity with player id 0, whatever player registered the listeners.
-        var playerEntity = Contexts.sharedInstance.game.GetEntityWithPlayerId(0);
+        // Reads the player that registered the listeners, or the entity with player id 0 if none did.
+        var playerEntity = registeredPlayer ?? Contexts.sharedInstance.game.GetEntityWithPlayerId(0);
         hpFill.baseValue = playerEntity.stats.health.Value;
         manaFill.baseValue = playerEntity.stats.mana.Value;
         // The experience bar's maximum is the amount needed to reach the next level from the
