@@ -117,9 +117,9 @@ public sealed class ProcessConsoleInputSystem : IExecuteSystem
                     }
                 }
 
-                // Releasing Right or Up sends Left or Down, so each release produces the paired
-                // opposite UI input.
-                if(eventType == InputActionEventType.ButtonJustReleased) {
+                // Pressing the negative direction of Right or Up sends Left or Down, producing the
+                // paired opposite UI input.
+                if(eventType == InputActionEventType.NegativeButtonJustPressed) {
                     switch (actionId) {
                         case (int)PlayerAction.Right:
                             gUIContext.gUIBaseEntity.ReplaceUIInput(9999999, UIInputActions.Left);
@@ -252,7 +252,7 @@ public sealed class ProcessConsoleInputSystem : IExecuteSystem
                         }
                     }
 
-                    if(eventType == InputActionEventType.ButtonJustReleased) {
+                    if(eventType == InputActionEventType.NegativeButtonJustPressed) {
                         switch (actionId)
                         {
                             case (int)PlayerAction.Right:

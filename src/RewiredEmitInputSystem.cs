@@ -34,6 +34,7 @@ public sealed class RewiredEmitInputSystem : IInitializeSystem, IExecuteSystem, 
             player.AddInputEventDelegate(OnInputUpdate, UpdateLoopType.Update, InputActionEventType.ButtonJustSinglePressed, (int)PlayerAction.Action);
 
             player.AddInputEventDelegate(OnInputUpdate, UpdateLoopType.Update, InputActionEventType.ButtonJustReleased);
+            player.AddInputEventDelegate(OnInputUpdate, UpdateLoopType.Update, InputActionEventType.NegativeButtonJustPressed);
         }
     }
 
@@ -61,6 +62,7 @@ public sealed class RewiredEmitInputSystem : IInitializeSystem, IExecuteSystem, 
             player.RemoveInputEventDelegate(OnInputUpdate, UpdateLoopType.Update, InputActionEventType.ButtonJustSinglePressed, (int)PlayerAction.Action);
 
             player.RemoveInputEventDelegate(OnInputUpdate, UpdateLoopType.Update, InputActionEventType.ButtonJustReleased);
+            player.RemoveInputEventDelegate(OnInputUpdate, UpdateLoopType.Update, InputActionEventType.NegativeButtonJustPressed);
         }
     }
 

@@ -186,7 +186,7 @@ internal sealed class BootFixture : IDisposable
         Frame();
     }
 
-    /// <summary>A UI action as the console input scheme hands it to the GUI (a release of Up is Down).</summary>
+    /// <summary>A UI action as the console input scheme hands it to the GUI (Up's negative side is Down).</summary>
     public static void UIInput(UIInputActions action)
     {
         Contexts.sharedInstance.gUI.gUIBaseEntity.ReplaceUIInput(0, action);

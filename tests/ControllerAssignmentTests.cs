@@ -16,11 +16,11 @@ public class ControllerAssignmentTests
         Joystick padA = ReInput.ConnectJoystick("Pad A"), padB = ReInput.ConnectJoystick("Pad B");
         try
         {
-            // Back from the game menu to the mode menu; Up and its release (Down) reach Co-op,
+            // Back from the game menu to the mode menu; Down (the down arrow) reaches Co-op,
             // whose prompt hands every controller to the system player while it listens.
             GameFixture.Press(PlayerAction.Back);
             GameFixture.Frames(30);
-            GameFixture.Press(PlayerAction.Up);
+            GameFixture.Key(KeyCode.DownArrow);
             GameFixture.Press(PlayerAction.Select);
             Assert.True(BootFixture.RunUntil(() => system.controllers.joystickCount == 2));
 

@@ -23,7 +23,7 @@ namespace Rewired
 
     public enum UpdateLoopType { Update }
 
-    public enum InputActionEventType { ButtonJustPressed, ButtonJustReleased, ButtonJustSinglePressed }
+    public enum InputActionEventType { ButtonJustPressed, ButtonJustReleased, ButtonJustSinglePressed, NegativeButtonJustPressed }
 
     public abstract class Controller
     {

@@ -112,15 +112,22 @@ namespace Rewired
             current = new HashSet<(int, Pole)>(presses.Select(p => (p.actionId, p.pole)));
         }
 
-        /// <summary>Takes the presses now held; the delegates hear each button pressed or released.</summary>
+        /// <summary>Takes the presses now held; the delegates hear each button pressed or released, and each negative side pressed.</summary>
         void Refresh()
         {
             var now = hookPresses.Select(h => new Press(h, Pole.Positive, ReInput.controllers.Keyboard, string.Empty)).Concat(devicePresses).ToList();
-            var wasHeld = new HashSet<int>(presses.Where(p => p.pole == Pole.Positive).Select(p => p.actionId));
-            var isHeld = new HashSet<int>(now.Where(p => p.pole == Pole.Positive).Select(p => p.actionId));
+            var wasHeld = Held(presses, Pole.Positive);
+            var isHeld = Held(now, Pole.Positive);
+            var wasNegative = Held(presses, Pole.Negative);
             presses = now;
             foreach (int actionId in isHeld.Except(wasHeld)) Dispatch(actionId, InputActionEventType.ButtonJustPressed);
             foreach (int actionId in wasHeld.Except(isHeld)) Dispatch(actionId, InputActionEventType.ButtonJustReleased);
+            foreach (int actionId in Held(now, Pole.Negative).Except(wasNegative)) Dispatch(actionId, InputActionEventType.NegativeButtonJustPressed);
+        }
+
+        static HashSet<int> Held(List<Press> held, Pole pole)
+        {
+            return new HashSet<int>(held.Where(p => p.pole == pole).Select(p => p.actionId));
         }
 
         void Dispatch(int actionId, InputActionEventType eventType)
