@@ -119,9 +119,11 @@ public class ProcessProjectileAttackSystem : ReactiveSystem<GameEntity>
             {
                 for (var i = 0; i < firingPattern.numberOfProjectiles; i++)
                 {
-                    // Angles start at -coneAngle/2 and step by coneAngle/n. For example, coneAngle
-                    // 60 and n 3 give -30, -10 and 10, so the fan leans to one side of the aim.
-                    float angle = i * firingPattern.coneAngle / firingPattern.numberOfProjectiles - firingPattern.coneAngle / 2f;
+                    // Angles start at -coneAngle/2 and step by coneAngle/(n-1). For example, coneAngle
+                    // 60 and n 3 give -30, 0 and 30, so the fan is centred on the aim.
+                    float angle = firingPattern.numberOfProjectiles > 1
+                        ? i * firingPattern.coneAngle / (firingPattern.numberOfProjectiles - 1f) - firingPattern.coneAngle / 2f
+                        : 0f;
                     var direction = Quaternion.Euler(0f, 0f, angle) * launchDirection;
 
                     var targetPosition = launchPosition + direction * attackRange;
