@@ -29,6 +29,16 @@ public class QuestBookkeeper : MonoBehaviour, ICurrentQuestListener, IQuestContr
         OnCurrentQuest(Contexts.sharedInstance.gameState.currentQuestEntity, Contexts.sharedInstance.gameState.currentQuestEntity.currentQuest.questID);
     }
 
+    void OnDestroy()
+    {
+        Contexts.sharedInstance.gameState.currentQuestEntity.RemoveCurrentQuestListener(this);
+        if (questEntity != null)
+        {
+            questEntity.RemoveQuestControllerStartedListener(this);
+            questEntity.RemoveQuestControllerStartedRemovedListener(this);
+        }
+    }
+
     bool CanShow()
     {
         var showSignCondition = Contexts.sharedInstance.gameState.currentQuest.questID != null;
