@@ -55,7 +55,7 @@ public class QuestGiver : MonoBehaviour, ICurrentQuestListener,
     }
 
     /// <summary>
-    /// Hides at once with no fade; the next-quest listener added in Initialize is left registered.
+    /// Hides at once with no fade and removes the listeners added in Initialize.
     /// </summary>
     public void TearDown() {
         Disable(0);
@@ -66,6 +66,12 @@ public class QuestGiver : MonoBehaviour, ICurrentQuestListener,
         questEntity = null;
 
         Contexts.sharedInstance.gameState.currentQuestEntity.RemoveCurrentQuestListener(this);
+        Contexts.sharedInstance.gameState.nextQuestEntity.RemoveNextQuestListener(this);
+
+        if (tracker != null) {
+            tracker.Destroy();
+            tracker = null;
+        }
     }
 
     #endregion
