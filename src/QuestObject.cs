@@ -135,6 +135,11 @@ public class QuestObject : MonoBehaviour {
     }
 
     public void Show() {
+        if (seq != null) {
+            seq.Kill();
+            seq = null;
+        }
+
         gameObject.SetActive(true);
 
         foreach (var renderer in renderers) {
