@@ -243,7 +243,7 @@ public class SavedGameSlotSelectViewController : BaseViewController, IUIInputLis
 
         // The selected slot gets the input first, for example Submit, before navigation is handled
         // here.
-        bool panelHandledInput = saveFileInfoPanels[selectionIndex].HandleInput(playerID, action);
+        bool panelHandledInput = selectionIndex >= 0 && saveFileInfoPanels[selectionIndex].HandleInput(playerID, action);
         if (panelHandledInput)
             return;
 
