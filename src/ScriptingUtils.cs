@@ -18,7 +18,7 @@ public class ScriptingUtils
     /// Shared single-slot buffer for the overlap query; only the first trigger hit is ever
     /// inspected, and it is reused across calls.
     /// </summary>
-    private static CircleCollider2D[] colliders = new CircleCollider2D[1];
+    private static Collider2D[] colliders = new Collider2D[1];
 
     public static Vector2 GetFacing(bool faceRight, bool faceBack)
     {
