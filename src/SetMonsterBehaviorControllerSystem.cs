@@ -23,7 +23,7 @@ public class SetMonsterBehaviorControllerSystem : ReactiveSystem<GameEntity>
 
     protected override bool Filter(GameEntity entity)
     {
-        return true;
+        return entity.isMonster && entity.hasUnitViewController && !entity.hasAIBehavior;
     }
 
     protected override ICollector<GameEntity> GetTrigger(IContext<GameEntity> context)
