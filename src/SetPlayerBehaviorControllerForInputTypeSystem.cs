@@ -21,6 +21,10 @@ public class SetPlayerBehaviorControllerForInputTypeSystem : ReactiveSystem<Inpu
             // give the same result.
             var isTouch = contexts.input.inputSystemType.value == InputSystemType.Touch;
             var playerEntity = contexts.game.GetEntityWithPlayerId(0);
+            if (playerEntity == null)
+            {
+                continue;
+            }
 
             if (isTouch)
             {
