@@ -348,7 +348,7 @@ public class SkillUI : MonoBehaviour, IGameOverListener, IEnvironmentListener, I
     {
         // Null when released in a dead zone or inside the ring; the wheel still closes.
         SpellAttained spell = GetSpellInDirection(obj.slideDirection);
-        if (spell != null)
+        if (spell != null && Contexts.sharedInstance.gUI.gUIBase.value.skillUIShowing)
         {
             SkillOrb2 orb = GetOrbInDirection(obj.slideDirection);
             var inputPlayer = Contexts.sharedInstance.game.GetEntityWithPlayerId(0);
@@ -414,7 +414,7 @@ public class SkillUI : MonoBehaviour, IGameOverListener, IEnvironmentListener, I
         }
         else
         {
-            gameObject.SetActive(true);
+            gameObject.SetActive(Contexts.sharedInstance.input.inputSystemType.value == InputSystemType.Touch);
         }
     }
 
