@@ -207,7 +207,7 @@ public class SpellViewController : PoolableMonoBehaviour, IKilledListener, IDesp
     {
         casted = true;
 
-        if (source.isPlayerControlled)
+        if (!source.isPlayerControlled)
         {
             source.unitViewController.value.model.tinter.Flash(Contexts.sharedInstance.config.gameConfig.value.monsterSkillCastFlashColor.color, 0.15f);
         }
