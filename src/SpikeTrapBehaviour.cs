@@ -386,6 +386,9 @@ public class SpikeTrapBehaviour : PoolableMonoBehaviour, IKilledListener
 
     void UpdateActivatingEntites(GameEntity entity, bool activate)
     {
+        if (!entity.hasPlayerId)
+            return;
+
         if (entity.playerId.value == 0)
         {
             p1Activated = activate;
