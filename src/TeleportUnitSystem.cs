@@ -12,7 +12,7 @@ public class TeleportUnitSystem : ReactiveSystem<GameEntity>
     /// One-slot buffer: the overlap query is non-allocating and only the first trigger hit is
     /// checked.
     /// </summary>
-    private CircleCollider2D[] colliders = new CircleCollider2D[1];
+    private Collider2D[] colliders = new Collider2D[1];
 
     public TeleportUnitSystem(Contexts contexts) : base(contexts.game)
     {
