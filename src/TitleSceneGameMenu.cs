@@ -153,7 +153,7 @@ public class TitleSceneGameMenu : MonoBehaviour, IInputHandler
         }
         // The selected item gets first chance at the action before the menu treats it as
         // navigation.
-        bool handled = menuItems[selectionIndex].HandleInput(playerId, action);
+        bool handled = selectionIndex >= 0 && menuItems[selectionIndex].HandleInput(playerId, action);
         if (handled)
         {
             return true;
