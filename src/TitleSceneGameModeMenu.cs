@@ -109,7 +109,7 @@ public class TitleSceneGameModeMenu : MonoBehaviour, IInputHandler {
     public bool HandleInput (int playerId, UIInputActions action) {
         // The selected item gets first refusal, so Submit goes to it before the menu handles
         // navigation.
-        bool _handled = menuItems[selectionIndex].HandleInput (playerId, action);
+        bool _handled = selectionIndex >= 0 && menuItems[selectionIndex].HandleInput (playerId, action);
         if (_handled) {
             return true;
         }
