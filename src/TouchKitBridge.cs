@@ -175,6 +175,9 @@ public class TouchKitBridge : MonoBehaviour, IKilledListener, IInputStateListene
 
         if (inputContext.inputSystemTypeEntity.hasAnyInputSystemTypeListener)
             inputContext.inputSystemTypeEntity.RemoveAnyInputSystemTypeListener(this);
+
+        if (inputContext.inputStateEntity.hasInputStateListener)
+            inputContext.inputStateEntity.RemoveInputStateListener(this);
     }
 
     /// <summary>
