@@ -100,7 +100,7 @@ public class UnitAttackAnimatorStateBehaviour : StateMachineBehaviour
         
             // Starts at 0 and is removed once the hit fires, so the hit fires only once per
             // attack.
-            entity.AddAttackAnimationTime(0);
+            entity.ReplaceAttackAnimationTime(0);
 
             if (!entity.unit.data.isRanged)
             {
