@@ -89,9 +89,9 @@ public class UpdateProjectileMoverStateSystem : IExecuteSystem
                     Vector3 nextPosition;
                     ExecuteMotionPhaseDriver(nextMotionPhase, e, dt, speedMultiplier, out nextSpeed, out nextPosition);
 
-                    // The factor is not offset by blendAt. For example, blendAt 2, stopAt 6 and
-                    // distance 4 give 4/4 = 1, not 0.5.
-                    var blendFactor = distance / (motionPhase.stopAt - motionPhase.blendAt);
+                    // The factor is offset by blendAt. For example, blendAt 2, stopAt 6 and
+                    // distance 4 give 2/4 = 0.5.
+                    var blendFactor = (distance - motionPhase.blendAt) / (motionPhase.stopAt - motionPhase.blendAt);
 
                     e.moveSpeed.value = Formula.Blend(lastSpeed, nextSpeed, blendFactor);
                     newP = Formula.Blend(lastPosition, nextPosition, blendFactor);
