@@ -122,16 +122,16 @@ public class UpgradeDetailViewController : MonoBehaviour
         if (action == UIInputActions.Submit)
         {
             Contexts.sharedInstance.audio.CreateSFX(SingletonScriptableObject<InventoryConfig>.Instance.buttonSFX);
-            // Equipment is checked first here, the reverse of UpdateView. With both set, the
-            // upgrade can target a different piece than the one shown.
-            if (selectedEquipment != null)
-            {
-                UpgradeEquipment();
-                return true;
-            }
-            else if (selectedSpell != null)
+            // The spell is checked first here, matching UpdateView, so with both set the
+            // upgrade targets the piece that is shown.
+            if (selectedSpell != null)
             {
                 UpgradeSpell();
+                return true;
+            }
+            else if (selectedEquipment != null)
+            {
+                UpgradeEquipment();
                 return true;
             }
         }
