@@ -171,7 +171,7 @@ public static class Utils {
     /// Positive values get a plus sign, negative a minus sign, and zero shows as 0.
     /// </summary>
     public static readonly string plusMinusStringFormat = "+#;-#;0";
-    public static readonly string plusMinusPercentageStringFormat = "+#'%';-#'%/;0'%'";
+    public static readonly string plusMinusPercentageStringFormat = "+#'%';-#'%';0'%'";
 
     #endregion Ingame UI
 
