@@ -102,10 +102,10 @@ public class WorldGrid
 		this.rows = rows;
 		this.columns = columns;
 
-		// worldWidth uses rows and worldHeight uses columns; cells themselves are laid out with
+		// worldWidth uses columns and worldHeight uses rows; cells themselves are laid out with
 		// columns along x.
-		worldWidth = rows * cellWidth;
-		worldHeight = columns * cellHeight;
+		worldWidth = columns * cellWidth;
+		worldHeight = rows * cellHeight;
 
 		this.cellHeight = cellHeight;
 		this.cellWidth = cellWidth;
@@ -141,10 +141,12 @@ public class WorldGrid
 			cells[i].Reset();
 		}
 
-		// Only the count is cleared; lastCoord is kept, so the next update in the same cell will
-		// not rebuild the active set.
+		// The count is cleared and the next update rebuilds the active set, even in the same cell.
 		activeCellCount = 0;
+		rebuildPending = true;
 	}
+
+	bool rebuildPending = false;
 
 	public WorldGridCell GetCellAt(WorldGridCellCoord coord)
 	{
@@ -170,8 +172,9 @@ public class WorldGrid
 	{
 		var c = FromPosition(pos);
 
-		if (!WorldGridCellCoord.Equals(c, lastCoord))
+		if (rebuildPending || !WorldGridCellCoord.Equals(c, lastCoord))
 		{
+			rebuildPending = false;
 			cellChangeCount = 0;
 
 			for (int i = 0; i < activeCellCount; i++)
