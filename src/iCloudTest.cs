@@ -287,6 +287,11 @@ public class iCloudTest : MonoBehaviour
     // Expects "key value" with at least one space. Only the first space splits, so "a b c" stores
     // "b c" under key "a".
     int index = args.IndexOf(' ');
+    if (index < 0)
+    {
+      console.Log("Usage: set key value");
+      return;
+    }
     string key = args.Substring(0, index);
     string value = args.Substring(index + 1, (args.Length - 1) - index);
     NativePluginsRegistry.CloudServices.SetString(key, value);
