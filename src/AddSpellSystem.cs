@@ -72,8 +72,8 @@ public class AddSpellSystem : IInitializeSystem, ITearDownSystem
 
     void UpdateMaxMana()
     {
-        UpdatePlayerMaxMana((int)PlayerId.Player1);
-        UpdatePlayerMaxMana((int)PlayerId.Player2);
+        UpdatePlayerMaxMana(PlayerId.Player1);
+        UpdatePlayerMaxMana(PlayerId.Player2);
     }
 
     void UpdatePlayerMaxMana(int playerId)

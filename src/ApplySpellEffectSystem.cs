@@ -501,7 +501,7 @@ public sealed class ApplySpellEffectSystem : IExecuteSystem
         
         int manaMoved = (int)(((value + ((level - 1) * valuePerLevel)) / 100f) * oldManaSource);
         // This has no clamp to the target's maximum mana here.
-        target.ReplaceMana((int)(target.mana.value + manaMoved));
+        target.ReplaceMana(target.mana.value + manaMoved);
     }
 
     private void ResetHitSFXRequirements()
