@@ -89,7 +89,7 @@ public class ApplyOverTimeSpellEffectSystem : IExecuteSystem
                 if (effectType == SpellEffectType.Damage || effectType == SpellEffectType.Heal ||
                     effectType == SpellEffectType.Knockback || effectType == SpellEffectType.LifeSteal ||
                     effectType == SpellEffectType.SpellCast) {
-                    CombatEntity tickEffectEntity = combatContext.CreateSingleSpellEffect(target, source,
+                    combatContext.CreateSingleSpellEffect(target, source,
                                   overTimeEffect.effect, entity.spellData.data, entity.spellLevel.value, sourceStats, entity.spellPosition.value);
                 }
             }

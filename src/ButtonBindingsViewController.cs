@@ -129,7 +129,7 @@ public class ButtonBindingsViewController : BaseViewController, IUIInputListener
 				// The middle column gets Count/2 empty spacers first, so its single item lines up
 				// with the last row of the side columns (7 spacers, then DEFAULTS).
 				for (int j = 0; j < actionsDictionary.Count/2; ++j) {
-					GameObject item = Instantiate(listItemPrefabEmpty, scrollRect2.content.transform);
+					Instantiate(listItemPrefabEmpty, scrollRect2.content.transform);
 				}
 				listItem = Instantiate(listItemPrefab, scrollRect2.content.transform).GetComponent<ButtonBindingsListItem>();
 			}

@@ -39,8 +39,7 @@ namespace CQ2.Scripting.PlayMakerActions
             else if (removePlayerControl.Value)
             {
                 Contexts.sharedInstance.input.CreateInputStateCommand(InputStateCommand.Push, InputState.None);
-                var pauseFlags = PauseFlags.Half;
-                Contexts.sharedInstance.gameState.CreatePauseCommand(pauseFlags);
+                Contexts.sharedInstance.gameState.CreatePauseCommand(PauseFlags.Half);
             }
         }
 

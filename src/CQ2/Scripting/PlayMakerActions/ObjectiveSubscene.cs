@@ -52,8 +52,7 @@ namespace CQ2.Scripting.PlayMakerActions
             Contexts.sharedInstance.framework.sceneTransitionEntity.AddTransitionExitEndedListener(this);
             // Half pause stays on through the pop transition and is only lifted in
             // OnTransitionEnterEnded.
-            var pauseFlags = PauseFlags.Half;
-            Contexts.sharedInstance.gameState.CreatePauseCommand(pauseFlags);
+            Contexts.sharedInstance.gameState.CreatePauseCommand(PauseFlags.Half);
             var transitionData = this.transitionData;
             // exitTransitionData overrides the entry transition for the pop only when it is set.
             if (exitTransitionData != null)
