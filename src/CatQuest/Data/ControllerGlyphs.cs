@@ -150,8 +150,8 @@ namespace CatQuest.Data
 
             // Category 1 drives world actions and category 2 UI actions; both maps use layout 0
             // and are fetched once here.
-            worldJoystickMap = ReInput.mapping.GetJoystickMapInstance(joystickGuid, 1, 0);
-            uiJoystickMap = ReInput.mapping.GetJoystickMapInstance(joystickGuid, 2, 0);
+            worldJoystickMap = ReInput.mapping.GetJoystickMapInstance(joystickGuid, RewiredConsts.Category.World, 0);
+            uiJoystickMap = ReInput.mapping.GetJoystickMapInstance(joystickGuid, RewiredConsts.Category.UI, 0);
             isInitialized = true;
         }
 
@@ -165,14 +165,14 @@ namespace CatQuest.Data
             JoystickMap map = worldJoystickMap;
             // Actions in category 2 read from the UI map; every other category falls back to the
             // world map.
-            if (categoryId == 2)
+            if (categoryId == RewiredConsts.Category.UI)
             {
                 map = uiJoystickMap;
             }
 
             ActionElementMap aem = null;
-            bool axisIdAction = actionId == 0 || actionId == 0 ||
-                                actionId == 26 || actionId == 27;
+            bool axisIdAction = actionId == RewiredConsts.Action.Move_Horizontal || actionId == RewiredConsts.Action.Move_Horizontal ||
+                                actionId == RewiredConsts.Action.UIHorizontal || actionId == RewiredConsts.Action.UIVertical;
             // For these action ids an axis binding is preferred; the cast assumes the map supports
             // axes.
             if (axisIdAction)
