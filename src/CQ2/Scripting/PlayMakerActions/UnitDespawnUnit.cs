@@ -36,13 +36,13 @@ namespace CQ2.Scripting.PlayMakerActions {
             }
 
             if (unitEntity.unitViewController.value.model != null) {
-                unitEntity.unitViewController.value.model.FadeOut(0.3f, false);
+                unitEntity.unitViewController.value.model.FadeOut(Constants.Durations.UnitFadeOut, false);
             }
             
             // The 0.3 second interval matches the fade length, so the despawn command lands once
             // the model has faded out.
             sequence = DOTween.Sequence()
-                .AppendInterval(0.3f)
+                .AppendInterval(Constants.Durations.UnitFadeOut)
                 .AppendCallback(() => {
                     unitEntity.ReplaceDespawnCommand(0f);
                     Finish();
