@@ -113,24 +113,22 @@ public class CloudServiceManager : SingletonMonoBehaviour<CloudServiceManager>
             var path = saveGamePaths[i];
             var cloudSavedGame = FetchCloudSavedGame(path);
             cloudSavedGames[i] = cloudSavedGame;
-            var cloudSaveGameValue = cloudSavedGame;
 
             var localSavedGame = localSavedGames[i];
-            var localSavedGameValue = localSavedGame;
 
             // Cloud save only: copy it into the local slot, then write it back to the cloud under
             // the current key.
-            if (cloudSaveGameValue != null && localSavedGameValue == null)
+            if (cloudSavedGame != null && localSavedGame == null)
             {
                 Debug.LogFormat("[CloudServiceManager] file name={0} did not exist, write the file from cloud to local", path);
-                SaveGameLocal(cloudSaveGameValue);
+                SaveGameLocal(cloudSavedGame);
 
-                SaveGame(cloudSaveGameValue);
+                SaveGame(cloudSavedGame);
             }
 
             // Slots where both copies exist are compared; a slot missing in the cloud is never
             // queued.
-            if (cloudSaveGameValue != null && localSavedGameValue != null && HasConflict(local: localSavedGameValue, cloud: cloudSaveGameValue))
+            if (cloudSavedGame != null && localSavedGame != null && HasConflict(local: localSavedGame, cloud: cloudSavedGame))
             {
                 Debug.LogFormat("[CloudServiceManager] file name={0} has conflict, adding to pending conflicts", path);
                 pendingConflicts.Add(i);

@@ -217,8 +217,7 @@ public class DemoTitleScene : MonoBehaviour
         audioContext.StopBGM(0.5f);
         audioContext.CreateSFX(startSFX);
 
-        FrameworkContext f = Contexts.sharedInstance.framework;
-        f.CreateSceneCommand(SceneCommand.Change, sceneData, transitionData);
+        Contexts.sharedInstance.framework.CreateSceneCommand(SceneCommand.Change, sceneData, transitionData);
     }
 
     bool AnyButtonDown()

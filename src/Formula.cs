@@ -36,8 +36,7 @@ public static class Formula
         if(baseMS == 0.0f)
             return 1.0f;
 
-        var mod = ms.Value / baseMS;
-        return mod;
+        return ms.Value / baseMS;
     }
 
     public static int GetStatValue(int baseValue, float growthMultiplier, int level)

@@ -152,8 +152,7 @@ public static class GameStateContextExtensions
     /// </summary>
     public static bool IsTwoPlayerMode(this GameStateContext context)
     {
-        var gameMode = context;
-        return gameMode.hasGameMode && gameMode.gameMode.value == GameMode.TwoPlayer;
+        return context.hasGameMode && context.gameMode.value == GameMode.TwoPlayer;
     }
 
     /// <summary>
