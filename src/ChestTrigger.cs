@@ -112,8 +112,8 @@ public class ChestTrigger : GameTrigger {
 
 		// Chests already recorded as collected in the save never spawn, and their trigger stays
 		// disabled.
-		var dict = Contexts.sharedInstance.gameState.savedGame.value.chestsCollected;
-		if (dict.Contains (triggerID)) {
+		var chestsCollected = Contexts.sharedInstance.gameState.savedGame.value.chestsCollected;
+		if (chestsCollected.Contains (triggerID)) {
 			enabled = false;
 			return;
 		}
