@@ -131,8 +131,8 @@ public class DialogPanelViewController : BasePanelViewController, IPointerClickH
         message.DOKill();
         message.text = string.Empty;
 
-        bool side = speaker.side == Dialog.Speaker.Side.Left;
-        if (side)
+        bool isLeft = speaker.side == Dialog.Speaker.Side.Left;
+        if (isLeft)
         {
             // A zero-duration tween sets the scale at once; the X sign mirrors the bubble
             // background toward the speaker's side.
@@ -143,10 +143,10 @@ public class DialogPanelViewController : BasePanelViewController, IPointerClickH
             panelBG.transform.DOScaleX(-1f, 0f);
         }
 
-        dialogBoxTransform.pivot = new Vector2(side ? 0 : 1, 0f);
+        dialogBoxTransform.pivot = new Vector2(isLeft ? 0 : 1, 0f);
         // Left speakers pivot on the left edge and shift left by half the preferred width. For
         // example, a width of 600 puts the pivot at x = -300.
-        dialogBoxTransform.anchoredPosition = new Vector2(bubbleLayoutElement.preferredWidth * 0.5f * (side ? -1 : 1), bubbleYPos);
+        dialogBoxTransform.anchoredPosition = new Vector2(bubbleLayoutElement.preferredWidth * 0.5f * (isLeft ? -1 : 1), bubbleYPos);
 
         if (LocalizationHelper.IsRightToLeft)
         {
@@ -370,9 +370,9 @@ public class DialogPanelViewController : BasePanelViewController, IPointerClickH
         {
             previousSide = side;
             previousSpeaker = speakerName;
-            bool newSide = side == Dialog.Speaker.Side.Left;
-            dialogBoxTransform.pivot = new Vector2(newSide ? 0 : 1, 0f);
-            dialogBoxTransform.anchoredPosition = new Vector2(bubbleLayoutElement.preferredWidth * 0.5f * (newSide ? -1 : 1), bubbleYPos);
+            bool isLeft = side == Dialog.Speaker.Side.Left;
+            dialogBoxTransform.pivot = new Vector2(isLeft ? 0 : 1, 0f);
+            dialogBoxTransform.anchoredPosition = new Vector2(bubbleLayoutElement.preferredWidth * 0.5f * (isLeft ? -1 : 1), bubbleYPos);
             dialogBoxTransform.localScale = Vector2.zero;
             isDialogBoxAppearing = true;
             dialogBoxTransform.DOScale(desiredScale, configContext.gameConfig.value.panelSystemData.dialogPanelShowTime).SetUpdate(true).SetEase(Ease.OutBack)
