@@ -32,17 +32,17 @@ public class EquipSpellSystem : IInitializeSystem, ITearDownSystem
 
         private void Entities_OnEntityAdded(IGroup<GameStateEntity> group, GameStateEntity entity, int index, IComponent component)
         {
-            var array = entity.equipOwner.value == Owner.Cat ? stateContext.equippedSpells.catSpells : stateContext.equippedSpells.dogSpells;
+            var ownerSpells = entity.equipOwner.value == Owner.Cat ? stateContext.equippedSpells.catSpells : stateContext.equippedSpells.dogSpells;
             // If the spell has not been attained, Find returns null and the slot is cleared.
             var spellAttained = stateContext.spellsAttainedList.value.Find((spell) =>
             {
                 return spell.data == entity.spellData.data;
             });
 
-            if(array[entity.spellSlot.value] != spellAttained)
+            if(ownerSpells[entity.spellSlot.value] != spellAttained)
             {
                 // The slot index is used as given; it must be within that hero's spell array.
-                array[entity.spellSlot.value] = spellAttained;
+                ownerSpells[entity.spellSlot.value] = spellAttained;
                 stateContext.ReplaceEquippedSpells(stateContext.equippedSpells.catSpells, stateContext.equippedSpells.dogSpells);
             }
 
