@@ -11,17 +11,17 @@ public class CQ2Serializer: ISerializer {
 
     public CQ2Serializer(){
         var context = new StreamingContext(StreamingContextStates.All);
-        var surrogate = new SurrogateSelector();
-        surrogate.AddSurrogate(typeof(Vector3), context, new Vector3SerializationSurrogate());
-        surrogate.AddSurrogate(typeof(TriggerID), context, new TriggerIDSerializationSurrogate());
-        surrogate.AddSurrogate(typeof(EquipmentItemData), context, new EquipmentItemDataSerializationSurrogate());
-        surrogate.AddSurrogate(typeof(QuestID), context, new QuestIDSerializationSurrogate());
-        surrogate.AddSurrogate(typeof(SpellData), context, new SpellDataEntrySerializationSurrogate());
-        surrogate.AddSurrogate(typeof(KeyID), context, new KeyIDSerializationSurrogate());
-        surrogate.AddSurrogate(typeof(PortalID), context, new PortalIDSerializationSurrogate());
+        var surrogateSelector = new SurrogateSelector();
+        surrogateSelector.AddSurrogate(typeof(Vector3), context, new Vector3SerializationSurrogate());
+        surrogateSelector.AddSurrogate(typeof(TriggerID), context, new TriggerIDSerializationSurrogate());
+        surrogateSelector.AddSurrogate(typeof(EquipmentItemData), context, new EquipmentItemDataSerializationSurrogate());
+        surrogateSelector.AddSurrogate(typeof(QuestID), context, new QuestIDSerializationSurrogate());
+        surrogateSelector.AddSurrogate(typeof(SpellData), context, new SpellDataEntrySerializationSurrogate());
+        surrogateSelector.AddSurrogate(typeof(KeyID), context, new KeyIDSerializationSurrogate());
+        surrogateSelector.AddSurrogate(typeof(PortalID), context, new PortalIDSerializationSurrogate());
 
         this.binaryFormatter = new BinaryFormatter {
-            SurrogateSelector = surrogate
+            SurrogateSelector = surrogateSelector
         };
     }
 
