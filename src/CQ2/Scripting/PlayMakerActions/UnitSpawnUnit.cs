@@ -100,18 +100,18 @@ namespace CQ2.Scripting.PlayMakerActions {
             var data = unitData.RawValue as CatQuest.Data.UnitData;
             var position = (spawnPosition.Value as Transform).position;
 
-            Vector2 f;
+            Vector2 facing;
 
             if (facePlayerCharacter.Value) {
                 var player = ScriptingUtils.GetPlayerEntity(playerCharacter);
                 // The facing points from the spawn point toward the player, unit length.
-                f = (player.view.transform.position - position).normalized;
+                facing = (player.view.transform.position - position).normalized;
 
             } else {
-                f = ScriptingUtils.GetFacing(faceRight.Value, faceBack.Value);
+                facing = ScriptingUtils.GetFacing(faceRight.Value, faceBack.Value);
             }
 
-            entity = Contexts.sharedInstance.game.CreateNPC(data, position, f, 0.3f);
+            entity = Contexts.sharedInstance.game.CreateNPC(data, position, facing, 0.3f);
         }
 
         private void DespawnUnit() {
