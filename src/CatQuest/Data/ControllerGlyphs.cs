@@ -309,10 +309,10 @@ namespace CatQuest.Data
                     // A trailing space has no following character and is kept as a normal space.
                     if (i + 1 < str.Length)
                     {
-                        char dual = str[i + 1];
+                        char following = str[i + 1];
                         // Only the single space right before the mark changes, e.g. "Oui !"
                         // becomes "Oui" + U+00A0 + "!".
-                        if (dual == ';' || dual == '!' || dual == ':' || dual == '?') next = '\u00A0';
+                        if (following == ';' || following == '!' || following == ':' || following == '?') next = '\u00A0';
                     }
                 }
 
