@@ -15,10 +15,10 @@ public class DamageTextAnimation : CombatTextAnimation
         /* Apply random offset */
         float randomHOffset = Random.Range(-1.0f, 1.0f) * horizontalVariance;
         float randomVOffset = Random.Range(-1.0f, 1.0f) * verticalVariance;
-        Vector3 randpmOffset = new Vector3(horizontalOffset + randomHOffset, verticalOffset + randomVOffset, 0.0f);
+        Vector3 randomOffset = new Vector3(horizontalOffset + randomHOffset, verticalOffset + randomVOffset, 0.0f);
         // Centring runs before the move because it resets anchored positions, not the transform.
         instance.Center();
-        instance.transform.position += randpmOffset;
+        instance.transform.position += randomOffset;
 
         Sequence demonstrateSequence = null;
         // verticalOffset is applied twice: once in the offset above and again in the move target,
