@@ -69,7 +69,7 @@ public class EquipItemSystem : IInitializeSystem, ITearDownSystem
 
             // The part type doubles as the gear rack index; ReSkin reads slots 0, 1 and 2 as
             // helmet, armor and weapon.
-            var partType = (EquipmentPartType)entity.equipmentPartType.value;
+            var partType = entity.equipmentPartType.value;
             EquippedItem equippedItem = gearRack[(int)partType];
 
             //unequip current if exists
