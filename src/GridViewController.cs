@@ -515,9 +515,8 @@ public class GridViewController : InventorySubViewController, IEquippedItemsList
             return false;
         }
 
-        // Despite the name, this variable holds the acting player's own previous index.
-        int otherPlayerSelectionIndex = isP1 ? p1SelectionIndex : p2SelectionIndex;
-        bool indexChanged = selectionIndex != otherPlayerSelectionIndex;
+        int previousSelectionIndex = isP1 ? p1SelectionIndex : p2SelectionIndex;
+        bool indexChanged = selectionIndex != previousSelectionIndex;
         if (indexChanged)
         {
             ChangeSelection(playerID, selectionIndex);
