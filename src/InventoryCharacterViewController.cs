@@ -886,8 +886,8 @@ public class InventoryCharacterViewController : MonoBehaviour
     {
         // The emblem shows only on the active panel in the equipment or spell tab; it fades out
         // otherwise.
-        bool isInactive = (isEquipmentTab || isSpellTab) && isActive;
-        float alpha = isInactive ? 1 : 0;
+        bool isShown = (isEquipmentTab || isSpellTab) && isActive;
+        float alpha = isShown ? 1 : 0;
 
         emblemCanvasGroup.DOKill(false);
         emblemCanvasGroup.DOFade(alpha, SingletonScriptableObject<InventoryConfig>.Instance.activeTransitionTime).SetUpdate(true);
