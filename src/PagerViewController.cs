@@ -36,11 +36,11 @@ public class PagerViewController : MonoBehaviour
     public void UpdateView()
     {
         // Instantiate prefabs if needed
-        var numberOfSaveFiles = numberOfPages - pageIndicatorContainer.childCount;
+        var missingIndicatorCount = numberOfPages - pageIndicatorContainer.childCount;
 
         // Indicators are only ever added; extras from a larger earlier count are hidden below, not
         // destroyed.
-        for (int i = 0; i < numberOfSaveFiles; i++)
+        for (int i = 0; i < missingIndicatorCount; i++)
         {
             Instantiate(pageIndicatorPrefab, pageIndicatorContainer);
         }
