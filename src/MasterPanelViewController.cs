@@ -72,18 +72,18 @@ public class MasterPanelViewController : MonoBehaviour, IUIInputInterface, ILeve
 		isGameOverSequence = true;
 		ShowGameOver();
 		blackMask.gameObject.SetActive(true);
-		var color = blackMask.image;
-		var col = color.color;
+		var maskImage = blackMask.image;
+		var col = maskImage.color;
 		col.a = 0.0f;
-		color.color = col;
-		color.DOKill();
+		maskImage.color = col;
+		maskImage.DOKill();
 		// The mask fades in over the game-over panel. Under full black the panel hides, the
 		// callback runs, and the game state resets, and only then does the mask fade out.
 		// Reordering these steps would make the reset visible.
 		gameOverSequence =
 		DOTween.Sequence()
 		.AppendInterval(3)
-		.Append(color.DOFade(1, 1.5f).SetEase(Ease.InCubic))
+		.Append(maskImage.DOFade(1, 1.5f).SetEase(Ease.InCubic))
 		.AppendCallback(
 			() =>
 			{
@@ -97,7 +97,7 @@ public class MasterPanelViewController : MonoBehaviour, IUIInputInterface, ILeve
 				GameStateContext gameState = Contexts.sharedInstance.gameState;
 				gameState.ResetGameState();
 			})
-        .Append(color.DOFade(0, 1.0f))
+        .Append(maskImage.DOFade(0, 1.0f))
 		.AppendCallback(
 			() =>
 			{
@@ -393,10 +393,10 @@ public class MasterPanelViewController : MonoBehaviour, IUIInputInterface, ILeve
 			{
 				if (panelStack.Count > 0)
 				{
-					var inputStream = panelStack[panelStack.Count - 1] as IPointerClickHandler;
-					if (inputStream != null)
+					var clickHandler = panelStack[panelStack.Count - 1] as IPointerClickHandler;
+					if (clickHandler != null)
 					{
-						inputStream.OnPointerClick(clickEventData);
+						clickHandler.OnPointerClick(clickEventData);
 					}
 				}
 			}
