@@ -28,16 +28,16 @@ public sealed class ProcessTouchInputSystem : IExecuteSystem
     /// </summary>
     public void Execute()
     {
-        var plyrEntity1 = gameContext.GetEntityWithPlayerId(0);
+        var player1Entity = gameContext.GetEntityWithPlayerId(0);
 
-        if(plyrEntity1 == null ) {
+        if(player1Entity == null ) {
             return;
         }
 
         if(inputContext.hasInputMoveTarget) {
             var target = inputContext.inputMoveTarget.value;
             // The move target is cleared within 0.1 units, since 0.1 squared is 0.01.
-            if((target.position - plyrEntity1.view.transform.position).sqrMagnitude < 0.01f) {
+            if((target.position - player1Entity.view.transform.position).sqrMagnitude < 0.01f) {
                 inputContext.RemoveInputMoveTarget();
             }
         }
@@ -50,12 +50,12 @@ public sealed class ProcessTouchInputSystem : IExecuteSystem
             // player 1 must exist.
             if (inputEntity.inputAction.actionId == (int)PlayerAction.Action && inputEntity.inputPlayerId.value == 0)
             {
-                var p1 = gameContext.GetEntityWithPlayerId(1);
-                plyrEntity1.RemovePlayerId();
-                p1.RemovePlayerId();
+                var player2Entity = gameContext.GetEntityWithPlayerId(1);
+                player1Entity.RemovePlayerId();
+                player2Entity.RemovePlayerId();
 
-                p1.AddPlayerId(0);
-                plyrEntity1.AddPlayerId(1);
+                player2Entity.AddPlayerId(0);
+                player1Entity.AddPlayerId(1);
 
                 inputEntity.Destroy();
                 continue;
