@@ -66,11 +66,10 @@ public sealed class LevelUpSystem : IInitializeSystem, ITearDownSystem
             // and base stats.
             var stats = player1.stats;
             var unitData = player1.unit.data;
-            var lvl = level;
 
-            var hp = Formula.GetStatValue(unitData.health, configData.playerHealthGrowthMultiplier, lvl);
-            var atk = Formula.GetStatValue(unitData.attack, configData.playerAttackGrowthMultiplier, lvl);
-            var magic = Formula.GetStatValue(unitData.magic, configData.playerMagicGrowthMultiplier, lvl);
+            var hp = Formula.GetStatValue(unitData.health, configData.playerHealthGrowthMultiplier, level);
+            var atk = Formula.GetStatValue(unitData.attack, configData.playerAttackGrowthMultiplier, level);
+            var magic = Formula.GetStatValue(unitData.magic, configData.playerMagicGrowthMultiplier, level);
 
             player1.stats.health.baseValue = hp;
             player1.stats.attack.baseValue = atk;

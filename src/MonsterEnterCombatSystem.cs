@@ -15,8 +15,7 @@ public class MonsterEnterCombatSystem : ReactiveSystem<GameEntity>
         foreach (var e in entities)
         {
             // The aIState component is edited in place, so no replace event fires.
-            var _ = e.aIState;
-            _.rollTimer = Random.Range(4f, 8f);
+            e.aIState.rollTimer = Random.Range(4f, 8f);
         }
     }
 

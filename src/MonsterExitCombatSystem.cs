@@ -14,8 +14,7 @@ public class MonsterExitCombatSystem : ReactiveSystem<GameEntity>
     {
         foreach (var e in entities)
         {
-            var _ = e.aIState;
-            _.target = null;
+            e.aIState.target = null;
         }
     }
 
