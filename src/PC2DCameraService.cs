@@ -431,8 +431,6 @@ public class PC2DCameraService : MonoBehaviour, ICameraService
 
         loadingIcon.transform.DOKill();
 
-        PanelSystemData data = Contexts.sharedInstance.config.gameConfig.value.panelSystemData;
-
         loadingIcon.transform.localScale = Vector3.one;
     }
 
