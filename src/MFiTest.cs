@@ -88,9 +88,9 @@ public class MFiTest : MonoBehaviour
         {
             foreach ( Player p in ReInput.players.GetPlayers() )
             {
-                // The second argument is a Rewired map category id; this enables category 1 for
-                // every non-system player, and the UI button does the same for category 2.
-                p.controllers.maps.SetMapsEnabled( true, 1 );
+                // Enables the World map category for every non-system player; the UI button does
+                // the same for the UI category.
+                p.controllers.maps.SetMapsEnabled( true, RewiredConsts.Category.World );
             } 
         });
 
@@ -98,7 +98,7 @@ public class MFiTest : MonoBehaviour
         {
             foreach ( Player p in ReInput.players.GetPlayers() )
             {
-                p.controllers.maps.SetMapsEnabled( true, 2 );
+                p.controllers.maps.SetMapsEnabled( true, RewiredConsts.Category.UI );
             }
         });
 
