@@ -96,23 +96,23 @@ public sealed class ProcessConsoleInputSystem : IExecuteSystem
 
             var actionId = inputEntity.inputAction.actionId;
             
-            // With no controllable player entities, actions drive the UI only, using id 9999999
-            // instead of a player id.
+            // With no controllable player entities, actions drive the UI only, using the Rewired
+            // system player's id instead of a player id.
             if(entities.count == 0) 
             {
                 if(eventType == InputActionEventType.ButtonJustPressed) {
                     switch (actionId) {
                         case (int)PlayerAction.Right:
-                            gUIContext.gUIBaseEntity.ReplaceUIInput(9999999, UIInputActions.Right);
+                            gUIContext.gUIBaseEntity.ReplaceUIInput(RewiredConsts.Player.System, UIInputActions.Right);
                             break;
                         case (int)PlayerAction.Up:
-                            gUIContext.gUIBaseEntity.ReplaceUIInput(9999999, UIInputActions.Up);
+                            gUIContext.gUIBaseEntity.ReplaceUIInput(RewiredConsts.Player.System, UIInputActions.Up);
                             break;
                         case (int)PlayerAction.Back:
-                            gUIContext.gUIBaseEntity.ReplaceUIInput(9999999, UIInputActions.Cancel);
+                            gUIContext.gUIBaseEntity.ReplaceUIInput(RewiredConsts.Player.System, UIInputActions.Cancel);
                             break;
                         case (int)PlayerAction.Select:
-                            gUIContext.gUIBaseEntity.ReplaceUIInput(9999999, UIInputActions.Submit);
+                            gUIContext.gUIBaseEntity.ReplaceUIInput(RewiredConsts.Player.System, UIInputActions.Submit);
                             break;
                     }
                 }
@@ -122,10 +122,10 @@ public sealed class ProcessConsoleInputSystem : IExecuteSystem
                 if(eventType == InputActionEventType.NegativeButtonJustPressed) {
                     switch (actionId) {
                         case (int)PlayerAction.Right:
-                            gUIContext.gUIBaseEntity.ReplaceUIInput(9999999, UIInputActions.Left);
+                            gUIContext.gUIBaseEntity.ReplaceUIInput(RewiredConsts.Player.System, UIInputActions.Left);
                             break;
                         case (int)PlayerAction.Up:
-                            gUIContext.gUIBaseEntity.ReplaceUIInput(9999999, UIInputActions.Down);
+                            gUIContext.gUIBaseEntity.ReplaceUIInput(RewiredConsts.Player.System, UIInputActions.Down);
                             break;
                     }
                 }
