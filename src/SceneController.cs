@@ -292,7 +292,7 @@ public class SceneController : MonoBehaviour, ITransitionEnterStartedListener, I
 
     public void OnTransitionEnterStarted(FrameworkEntity entity)
     {
-        Debug.LogFormat("TransitionEnterStarted {0}", (sceneData as ScriptableObject).name);
+        Debug.LogFormat("TransitionEnterStarted {0}", sceneData.name);
 
         QuestController[] questControllers = questsContainer.GetComponentsInChildren<QuestController>();
         foreach(QuestController qc in questControllers)
@@ -316,7 +316,7 @@ public class SceneController : MonoBehaviour, ITransitionEnterStartedListener, I
 
     public void OnTransitionEnterEnded(FrameworkEntity entity)
     {
-        Debug.LogFormat("TransitionEnterEnded {0}", (sceneData as ScriptableObject).name);
+        Debug.LogFormat("TransitionEnterEnded {0}", sceneData.name);
 
         if(sceneData != null)
         {
@@ -330,7 +330,7 @@ public class SceneController : MonoBehaviour, ITransitionEnterStartedListener, I
 
     public void OnTransitionExitStarted(FrameworkEntity entity)
     {
-        Debug.LogFormat("TransitionExitStarted {0}", (sceneData as ScriptableObject).name);
+        Debug.LogFormat("TransitionExitStarted {0}", sceneData.name);
 
         // Projectiles, spell events and damage triggers are stopped before the scene changes, so
         // nothing carries over into the next scene.
@@ -344,7 +344,7 @@ public class SceneController : MonoBehaviour, ITransitionEnterStartedListener, I
 
     public void OnTransitionExitEnded(FrameworkEntity entity)
     {
-        Debug.LogFormat("TransitionExitEnded {0}", (sceneData as ScriptableObject).name);
+        Debug.LogFormat("TransitionExitEnded {0}", sceneData.name);
 
         QuestController[] questControllers = questsContainer.GetComponentsInChildren<QuestController>();
         foreach(QuestController qc in questControllers)
@@ -368,7 +368,7 @@ public class SceneController : MonoBehaviour, ITransitionEnterStartedListener, I
     /// </summary>
     public void Activate()
     {
-        Debug.LogFormat("SceneController::Activate {0}", (sceneData as ScriptableObject).name);
+        Debug.LogFormat("SceneController::Activate {0}", sceneData.name);
 
         CollectibleSpawner[] collectibleSpawners = GetComponentsInChildren<CollectibleSpawner>();
         foreach(var collectibleSpawner in collectibleSpawners)

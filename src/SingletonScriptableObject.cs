@@ -12,10 +12,10 @@ public abstract class SingletonScriptableObject<T> : ScriptableObject where T : 
     {
         get
         {
-            if ((Object)instance == null)
+            if (instance == null)
             {
                 instance = Resources.Load<T>(typeof(T).Name);
-                if ((Object)instance == null)
+                if (instance == null)
                     throw new System.Exception("SingletonScriptableObject could not load " + typeof(T).Name + ".");
             }
             return instance;

@@ -58,7 +58,7 @@ public class SortGroupViewController : MonoBehaviour {
     void OnSortButtonPressed() {
         // Steps forward through the options and wraps from the last real option back to Staff. Max
         // is only a bound and is never dispatched.
-        currentOption = (SortingOptions)(int)(currentOption + 1);
+        currentOption = currentOption + 1;
         if (currentOption >= SortingOptions.Max) {
             currentOption = SortingOptions.Staff;
         }

@@ -264,9 +264,9 @@ public class SpikeTrapBehaviour : PoolableMonoBehaviour, IKilledListener
         int health = target.stats.health.Value;
         if (Contexts.sharedInstance.gameState.gameMode.value == GameMode.TwoPlayer && target.isMonster)
         {
-            health = Mathf.CeilToInt((float)health * Contexts.sharedInstance.config.gameConfig.value.coopHealthModifier);
+            health = Mathf.CeilToInt(health * Contexts.sharedInstance.config.gameConfig.value.coopHealthModifier);
         }
-        int damage = Mathf.Max(Mathf.CeilToInt((float)health * percentageDamage), 1);
+        int damage = Mathf.Max(Mathf.CeilToInt(health * percentageDamage), 1);
         Contexts.sharedInstance.combat.CreateDamage(source, target, damage, DamageType.Neutral);
 
         var config = Contexts.sharedInstance.config.gameConfig.value;

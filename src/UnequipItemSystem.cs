@@ -68,7 +68,7 @@ public class UnequipItemSystem : IInitializeSystem, ITearDownSystem
                 return;
             }
 
-            var partType = (EquipmentPartType)entity.equipmentPartType.value;
+            var partType = entity.equipmentPartType.value;
             EquippedItem equippedItem = gearRack[(int)partType];
 
             //unequip current if exists

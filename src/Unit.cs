@@ -47,21 +47,21 @@ public class Unit : PoolableMonoBehaviour, ITintable
                     animator.runtimeAnimatorController = defaultAnims.basic;
                     // Ranged monsters switch to the shooter set only when one is assigned,
                     // otherwise they keep the basic set.
-                    if(entity.unit.data.isRanged && (UnityEngine.Object)defaultAnims.basicShooter != (UnityEngine.Object)null)
+                    if(entity.unit.data.isRanged && defaultAnims.basicShooter != null)
                     {
                         animator.runtimeAnimatorController = defaultAnims.basicShooter;
                     }
                     break;
                 case MonsterType.Flying:
                     animator.runtimeAnimatorController = defaultAnims.flying;
-                    if(entity.unit.data.isRanged && (UnityEngine.Object)defaultAnims.flyingShooter != (UnityEngine.Object)null)
+                    if(entity.unit.data.isRanged && defaultAnims.flyingShooter != null)
                     {
                         animator.runtimeAnimatorController = defaultAnims.flyingShooter;
                     }
                     break;
                 case MonsterType.Flying2:
                     animator.runtimeAnimatorController = defaultAnims.flying2;
-                    if (entity.unit.data.isRanged && (UnityEngine.Object)defaultAnims.flying2Shooter != (UnityEngine.Object)null)
+                    if (entity.unit.data.isRanged && defaultAnims.flying2Shooter != null)
                     {
                         animator.runtimeAnimatorController = defaultAnims.flying2Shooter;
                     }
@@ -72,21 +72,21 @@ public class Unit : PoolableMonoBehaviour, ITintable
                     break;
                 case MonsterType.Water:
                     animator.runtimeAnimatorController = defaultAnims.water;
-                    if(entity.unit.data.isRanged && (UnityEngine.Object)defaultAnims.waterShooter != (UnityEngine.Object)null)
+                    if(entity.unit.data.isRanged && defaultAnims.waterShooter != null)
                     {
                         animator.runtimeAnimatorController = defaultAnims.waterShooter;
                     }
                     break;
                 case MonsterType.Dragon:
                     animator.runtimeAnimatorController = defaultAnims.dragon;
-                    if (entity.unit.data.isRanged && (UnityEngine.Object)defaultAnims.dragonShooter != (UnityEngine.Object)null)
+                    if (entity.unit.data.isRanged && defaultAnims.dragonShooter != null)
                     {
                         animator.runtimeAnimatorController = defaultAnims.dragonShooter;
                     }
                     break;
                 case MonsterType.Humanoid:
                     animator.runtimeAnimatorController = defaultAnims.humanoid;
-                    if (entity.unit.data.isRanged && (UnityEngine.Object)defaultAnims.humanoidShooter != (UnityEngine.Object)null)
+                    if (entity.unit.data.isRanged && defaultAnims.humanoidShooter != null)
                     {
                         animator.runtimeAnimatorController = defaultAnims.humanoidShooter;
                     }
