@@ -118,8 +118,7 @@ public class TitleSceneGameMenu : MonoBehaviour, IInputHandler
             {
                 selectionIndex = menuItems.IndexOf(item);
                 UpdateView();
-                AudioContext audioContext = Contexts.sharedInstance.audio;
-                audioContext.CreateSFX(InventoryConfig.Instance.selectionChangedSFX);
+                Contexts.sharedInstance.audio.CreateSFX(InventoryConfig.Instance.selectionChangedSFX);
             });
         }
         canvasGroup.alpha = 0;
@@ -165,14 +164,12 @@ public class TitleSceneGameMenu : MonoBehaviour, IInputHandler
                 // Navigation clamps at both ends rather than wrapping; Up at index 0 stays at 0.
                 selectionIndex = Mathf.Max(0, selectionIndex - 1);
                 UpdateView();
-                AudioContext audioContext = Contexts.sharedInstance.audio;
-                audioContext.CreateSFX(InventoryConfig.Instance.selectionChangedSFX);
+                Contexts.sharedInstance.audio.CreateSFX(InventoryConfig.Instance.selectionChangedSFX);
                 return true;
             case UIInputActions.Down:
                 selectionIndex = Mathf.Min(menuItems.Count - 1, selectionIndex + 1);
                 UpdateView();
-                audioContext = Contexts.sharedInstance.audio;
-                audioContext.CreateSFX(InventoryConfig.Instance.selectionChangedSFX);
+                Contexts.sharedInstance.audio.CreateSFX(InventoryConfig.Instance.selectionChangedSFX);
                 return true;
             default:
                 return false;
@@ -258,8 +255,7 @@ public class TitleSceneGameMenu : MonoBehaviour, IInputHandler
         });
         savedGameSlotSelect.OnClose.AddListener(() =>
         {
-            AudioContext audioContext = Contexts.sharedInstance.audio;
-            audioContext.CreateSFX(InventoryConfig.Instance.buttonSFX);
+            Contexts.sharedInstance.audio.CreateSFX(InventoryConfig.Instance.buttonSFX);
             savedGameSlotSelect.Hide();
             Activate();
         });
@@ -267,8 +263,7 @@ public class TitleSceneGameMenu : MonoBehaviour, IInputHandler
         savedGameSlotSelect.Show();
         // Deactivate comes after Show so the menu stops handling input while the slot panel is up.
         Deactivate();
-        AudioContext audioContextInner = Contexts.sharedInstance.audio;
-        audioContextInner.CreateSFX(InventoryConfig.Instance.pageChangedSFX);
+        Contexts.sharedInstance.audio.CreateSFX(InventoryConfig.Instance.pageChangedSFX);
     }
 
     private void newGameMenuItem_OnMenuItemSubmit()
@@ -289,16 +284,14 @@ public class TitleSceneGameMenu : MonoBehaviour, IInputHandler
         });
         savedGameSlotSelect.OnClose.AddListener(() =>
         {
-            AudioContext audioContext = Contexts.sharedInstance.audio;
-            audioContext.CreateSFX(InventoryConfig.Instance.buttonSFX);
+            Contexts.sharedInstance.audio.CreateSFX(InventoryConfig.Instance.buttonSFX);
             savedGameSlotSelect.Hide();
             Activate();
         });
         savedGameSlotSelect.SetMode(SavedGameSlotSelectViewController.Mode.Load);
         savedGameSlotSelect.Show();
         Deactivate();
-        AudioContext audioContextInner = Contexts.sharedInstance.audio;
-        audioContextInner.CreateSFX(InventoryConfig.Instance.pageChangedSFX);
+        Contexts.sharedInstance.audio.CreateSFX(InventoryConfig.Instance.pageChangedSFX);
     }
 
 	private void optionsMenuItem_OnMenuItemSubmit()
@@ -307,15 +300,13 @@ public class TitleSceneGameMenu : MonoBehaviour, IInputHandler
 		gameOptions.OnClose.RemoveAll();
 		gameOptions.OnClose.AddListener(() =>
 		{
-            AudioContext audioContext = Contexts.sharedInstance.audio;
-            audioContext.CreateSFX(InventoryConfig.Instance.buttonSFX);
+            Contexts.sharedInstance.audio.CreateSFX(InventoryConfig.Instance.buttonSFX);
             gameOptions.Hide();
             Activate();
         });
 		Deactivate();
 		gameOptions.Show();
-        AudioContext audioContextInner = Contexts.sharedInstance.audio;
-        audioContextInner.CreateSFX(InventoryConfig.Instance.pageChangedSFX);
+        Contexts.sharedInstance.audio.CreateSFX(InventoryConfig.Instance.pageChangedSFX);
     }
 
 	private void quitMenuItem_OnMenuItemSubmit()
@@ -333,8 +324,7 @@ public class TitleSceneGameMenu : MonoBehaviour, IInputHandler
         credits.OnClose.RemoveAll();
         credits.OnClose.AddListener(() =>
         {
-            AudioContext audioContext = Contexts.sharedInstance.audio;
-            audioContext.CreateSFX(InventoryConfig.Instance.buttonSFX);
+            Contexts.sharedInstance.audio.CreateSFX(InventoryConfig.Instance.buttonSFX);
             Activate();
         });
         Deactivate();

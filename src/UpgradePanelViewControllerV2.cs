@@ -433,8 +433,7 @@ public class UpgradePanelViewControllerV2 : MonoBehaviour, IUIInputListener, IGa
 
 	private void buttonHints_UpdateView()
 	{
-		ButtonHint[] hints = buttonHints;
-		foreach (ButtonHint buttonHint in hints)
+		foreach (ButtonHint buttonHint in buttonHints)
 		{
 			buttonHint.UpdateView();
 		}

@@ -132,10 +132,9 @@ public class WorldUIButtonViewController : PoolableMonoBehaviour, IInputStateLis
 		// changes.
 		canvasGroup.alpha = ((value == InputState.World) ? 1 : 0);
 		Contexts.sharedInstance.input.inputStateEntity.AddInputStateListener(this);
-		CanvasGroup group = canvasGroup;
 		bool isWorld = value == InputState.World;
 		canvasGroup.interactable = isWorld;
-		group.blocksRaycasts = isWorld;
+		canvasGroup.blocksRaycasts = isWorld;
 	}
 
 	protected internal override void OnReturnInstance()
@@ -238,9 +237,8 @@ public class WorldUIButtonViewController : PoolableMonoBehaviour, IInputStateLis
 		// over alpha.
 		canvasGroup.DOKill(false);
 		canvasGroup.DOFade((value != InputState.World) ? 0 : 1, 0.35f);
-		CanvasGroup group = canvasGroup;
 		bool isWorld = value == InputState.World;
 		canvasGroup.interactable = isWorld;
-		group.blocksRaycasts = isWorld;
+		canvasGroup.blocksRaycasts = isWorld;
 	}
 }
