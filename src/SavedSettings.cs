@@ -30,7 +30,7 @@ public class SavedSettings
 		sfxVolume = 1.0f;
 		bgmVolume = 1.0f;
 		language = GetDefaultLanguage();
-		inputSystemType = 1;
+		inputSystemType = (int)InputSystemType.Console;
 		lastUsedSavedGamePath = string.Empty;
 		// A fresh GUID is generated on every construction, so it only stays stable across runs if
 		// the loaded file carries it back in.

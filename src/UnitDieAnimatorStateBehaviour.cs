@@ -33,13 +33,7 @@ public class UnitDieAnimatorStateBehaviour : StateMachineBehaviour
         
         // Locks out every action and targeting as soon as the death animation starts.
         entity.ReplaceUnitFlags(Utils.SetUnitFlag(entity.unitFlags.value,
-            UnitFlags.DieAnimStarted | UnitFlags.CannotMove
-                                     | UnitFlags.CannotAttack
-                                     | UnitFlags.CannotRoll
-                                     | UnitFlags.CannotGetHit
-                                     | UnitFlags.CannotSwap
-                                     | UnitFlags.CannotTeleport
-                                     | UnitFlags.CannotBeTargeted));
+            UnitFlags.DieAnimStarted | animStateFlags));
         
         animEnded = false;
     }

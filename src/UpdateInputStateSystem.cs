@@ -42,13 +42,13 @@ public sealed class UpdateInputStateSystem : ReactiveSystem<InputEntity>
                 {
                     // Category 1 is enabled for World and 2 for UI; the numbers must match the
                     // Rewired map categories.
-                    p.controllers.maps.SetMapsEnabled(true, 1);
+                    p.controllers.maps.SetMapsEnabled(true, RewiredConsts.Category.World);
                 }
                 break;
             case InputState.UI:
                 foreach (var p in players)
                 {
-                    p.controllers.maps.SetMapsEnabled(true, 2);
+                    p.controllers.maps.SetMapsEnabled(true, RewiredConsts.Category.UI);
                 }
                 break;
         }

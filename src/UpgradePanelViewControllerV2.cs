@@ -85,7 +85,7 @@ public class UpgradePanelViewControllerV2 : MonoBehaviour, IUIInputListener, IGa
 			// nothing.
 			if (pointerEventData.button == PointerEventData.InputButton.Left)
 			{
-				Contexts.sharedInstance.input.CreateInputAction(0, 15);
+				Contexts.sharedInstance.input.CreateInputAction(0, RewiredConsts.Action.UICancel);
 			}
 		});
 		goldCounter.Initialize();
@@ -103,12 +103,12 @@ public class UpgradePanelViewControllerV2 : MonoBehaviour, IUIInputListener, IGa
 		// 1 for the second.
 		firstDetailView.OnUpgradeButtonClick.AddListener(delegate
 		{
-			Contexts.sharedInstance.input.CreateInputAction(0, 14);
+			Contexts.sharedInstance.input.CreateInputAction(0, InputActionType.Submit);
 		});
 		secondDetailView.Initialize(this);
 		secondDetailView.OnUpgradeButtonClick.AddListener(delegate
 		{
-			Contexts.sharedInstance.input.CreateInputAction(1, 14);
+			Contexts.sharedInstance.input.CreateInputAction(1, InputActionType.Submit);
 		});
 	}
 
