@@ -37,29 +37,29 @@ public class RemoveEquipmentSystem : IInitializeSystem, ITearDownSystem
             List<Equipment> equipments = stateContext.equipmentList.value;
 
             //can just have 1 max level of same item
-            Equipment fullMaxEquipment = equipments.Find((equipment) =>
+            Equipment ownedEquipment = equipments.Find((equipment) =>
             {
                 return equipment.itemData == entity.equipmentItemData.value;
             });
 
-            if (fullMaxEquipment != null)
+            if (ownedEquipment != null)
             {
                 // prevLevel tracks the new level so the drop is not shown as a level change.
-                fullMaxEquipment.level = fullMaxEquipment.level - entity.inventoryLevel.value;
-                fullMaxEquipment.prevLevel = fullMaxEquipment.level;
+                ownedEquipment.level = ownedEquipment.level - entity.inventoryLevel.value;
+                ownedEquipment.prevLevel = ownedEquipment.level;
 
                 // Only exactly zero removes the item; removing more levels than it has leaves a
                 // negative level in the list.
-                if (fullMaxEquipment.level == 0)
+                if (ownedEquipment.level == 0)
                 {
-                    equipments.Remove(fullMaxEquipment);
+                    equipments.Remove(ownedEquipment);
 
-                    var equipmentOwner = stateContext.GetEquipmentOwner(fullMaxEquipment);
+                    var equipmentOwner = stateContext.GetEquipmentOwner(ownedEquipment);
                     if (equipmentOwner != Owner.None)
                     {
                         // The owner is looked up after the list removal; the unequip goes through
                         // a command entity and is not applied here.
-                        stateContext.CreateUnequipItemCommand(equipmentOwner, fullMaxEquipment.itemData.partType);
+                        stateContext.CreateUnequipItemCommand(equipmentOwner, ownedEquipment.itemData.partType);
                     }
                 }                
             }

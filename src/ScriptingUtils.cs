@@ -166,10 +166,10 @@ public class ScriptingUtils
         var equippedItems = gameState.equippedItems;
 
         // Any character other than CAT reads the dog's slots.
-        var spells = (character == PlayerCharacter.Cat) ? equippedItems.cat : equippedItems.dog;
+        var items = (character == PlayerCharacter.Cat) ? equippedItems.cat : equippedItems.dog;
         // The part type's integer value indexes the per-character equipment array, so the enum
         // order must match the array layout.
-        var item = spells[(int)equipmentPartType];
+        var item = items[(int)equipmentPartType];
 
         return item;
     }
@@ -453,8 +453,8 @@ public class ScriptingUtils
 
     public static bool IsKBMAssignedToPlayer(int playerID)
     {
-        var p1 = Rewired.ReInput.players.GetPlayer(playerID);
+        var player = Rewired.ReInput.players.GetPlayer(playerID);
         // True if either keyboard or mouse is assigned to that Rewired player.
-        return p1.controllers.hasKeyboard || p1.controllers.hasMouse;
+        return player.controllers.hasKeyboard || player.controllers.hasMouse;
     }
 }

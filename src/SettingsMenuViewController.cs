@@ -183,9 +183,9 @@ public class SettingsMenuViewController : InventorySubViewController, IInputHand
                 Contexts.sharedInstance.input.ReplaceInputSystemType(current);
                 inputSystemTypeToggle.SetSelectionIndex((int)current);
 
-                var presetsSettings = Contexts.sharedInstance.framework.savedSettings.value;
-                presetsSettings.inputSystemType = (int)current;
-                presetsSettings.Save();
+                var savedSettings = Contexts.sharedInstance.framework.savedSettings.value;
+                savedSettings.inputSystemType = (int)current;
+                savedSettings.Save();
                 
                 var gameMode = Contexts.sharedInstance.gameState.gameMode.value;
                 // Co-op needs controllers, so choosing touch forces single player.
@@ -507,25 +507,25 @@ public class SettingsMenuViewController : InventorySubViewController, IInputHand
         if (hasHandled)
             return true;
 
-        int lastSelectionIndex = selectionIndex;
+        int newSelectionIndex = selectionIndex;
 
         switch (action)
         {
             case UIInputActions.Up:
                 // Navigation clamps at both ends and does not wrap around.
-                lastSelectionIndex = Mathf.Clamp(lastSelectionIndex - 1, 0, menuItems.Count - 1);
+                newSelectionIndex = Mathf.Clamp(newSelectionIndex - 1, 0, menuItems.Count - 1);
                 break;
             case UIInputActions.Down:
-                lastSelectionIndex = Mathf.Clamp(lastSelectionIndex + 1, 0, menuItems.Count - 1);
+                newSelectionIndex = Mathf.Clamp(newSelectionIndex + 1, 0, menuItems.Count - 1);
                 break;
             default:
                 hasHandled = false;
                 break;
         }
 
-        if(lastSelectionIndex != selectionIndex)
+        if(newSelectionIndex != selectionIndex)
         {
-            selectionIndex = lastSelectionIndex;
+            selectionIndex = newSelectionIndex;
             UpdateView();
             Contexts.sharedInstance.audio.CreateSFX(SingletonScriptableObject<InventoryConfig>.Instance.selectionChangedSFX);
         }

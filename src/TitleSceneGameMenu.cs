@@ -99,10 +99,10 @@ public class TitleSceneGameMenu : MonoBehaviour, IInputHandler
             menuItems.Remove(syncMenuItem);
         }
         // Quit is hidden on PS4, Switch, Xbox One, iOS and tvOS.
-        bool quitGame = platform == Platform.PS4 || platform == Platform.Switch || 
+        bool hideQuit = platform == Platform.PS4 || platform == Platform.Switch || 
                         platform == Platform.XboxOne || platform == Platform.iOS || 
                         platform == Platform.tvOS;
-        if (quitGame)
+        if (hideQuit)
         {
             quitMenuItem.gameObject.SetActive(false);
             menuItems.Remove(quitMenuItem);

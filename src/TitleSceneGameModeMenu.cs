@@ -62,8 +62,8 @@ public class TitleSceneGameModeMenu : MonoBehaviour, IInputHandler {
         SingletonMonoBehaviour<ControllerManager>.Instance.OnControllerCountChanged.AddListener (UpdateGameMenuView);
 
         var _platform = Contexts.sharedInstance.config.platform.value;
-        bool _check = (_platform == Platform.PS4 || _platform == Platform.Switch || _platform == Platform.XboxOne || _platform == Platform.iOS || _platform == Platform.tvOS);
-        if ( _check ) {
+        bool _hideQuit = (_platform == Platform.PS4 || _platform == Platform.Switch || _platform == Platform.XboxOne || _platform == Platform.iOS || _platform == Platform.tvOS);
+        if ( _hideQuit ) {
             // Quitボタンはゲーム終了の命令を行うが、コンシューマ機ではゲーム終了の命令が不要なので、ボタンを削除する
             quitMenuItem.gameObject.SetActive (false);
             // Removed from the list as well as hidden, so index-based navigation and clamping
@@ -190,16 +190,16 @@ public class TitleSceneGameModeMenu : MonoBehaviour, IInputHandler {
     }
 
     void coopMenuItem_OnMenuItemSubmit () {
-        var _switchFlag = true;
+        var _checkControllers = true;
         var _platform = Contexts.sharedInstance.config.platform.value;
         // On Switch the system applet handles pairing and reports back through
         // CheckTwoControllers, so the controller-count check below is skipped.
         if( _platform == Platform.Switch ) {
             SingletonMonoBehaviour<ControllerSupportApplet>.Instance.ShowApplet( ControllerSupportApplet.ControllerSupportType.TWO_PLAYERS, CheckTwoControllers );
-            _switchFlag = false;
+            _checkControllers = false;
         }
 
-        if ( _switchFlag ) {
+        if ( _checkControllers ) {
             if (!IsCoopEnabled ()) {
                 // Input is pushed to None while the warning is open and popped in its close
                 // callback. Each push needs its matching pop, or menu input stays blocked.
