@@ -35,12 +35,12 @@ public class UnequipSpellSystem : IInitializeSystem, ITearDownSystem
             if (entity.inventoryCommand.value != InventoryCommand.UnequipSpell)
                 return;
 
-            var array = entity.equipOwner.value == Owner.Cat ? stateContext.equippedSpells.catSpells : stateContext.equippedSpells.dogSpells;
+            var spells = entity.equipOwner.value == Owner.Cat ? stateContext.equippedSpells.catSpells : stateContext.equippedSpells.dogSpells;
 
             // Republishes only when the slot actually held a spell.
-            if(array[entity.spellSlot.value] != null)
+            if(spells[entity.spellSlot.value] != null)
             {
-                array[entity.spellSlot.value] = null;
+                spells[entity.spellSlot.value] = null;
                 stateContext.ReplaceEquippedSpells(stateContext.equippedSpells.catSpells, stateContext.equippedSpells.dogSpells);
             }
 

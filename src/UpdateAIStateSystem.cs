@@ -58,7 +58,7 @@ public class UpdateAIStateSystem : IExecuteSystem
         // check threat table
         foreach (var e in group)
         {
-            var _ = e.aIState;
+            var aiState = e.aIState;
 
             // Every monster here must have a sensor entity, or this lookup returns nothing to
             // read.
@@ -66,36 +66,36 @@ public class UpdateAIStateSystem : IExecuteSystem
 
             if (decayThreat)
             {
-                _.p1threat = Mathf.Max(_.p1threat - threatDecay, 0);
-                _.p2threat = Mathf.Max(_.p2threat - threatDecay, 0);
+                aiState.p1threat = Mathf.Max(aiState.p1threat - threatDecay, 0);
+                aiState.p2threat = Mathf.Max(aiState.p2threat - threatDecay, 0);
             }
 
             // A killed player's threat is reset to zero so it cannot keep a monster's attention.
-            _.p1threat = player1.isKilled ? 0 : _.p1threat;
-            _.p2threat = player2.isKilled ? 0 : _.p2threat;
+            aiState.p1threat = player1.isKilled ? 0 : aiState.p1threat;
+            aiState.p2threat = player2.isKilled ? 0 : aiState.p2threat;
 
             // The higher-threat player is chosen only if sensed and not a companion this monster
             // may not target; on equal threat the target is left as is.
-            if (_.p1threat > _.p2threat)
+            if (aiState.p1threat > aiState.p2threat)
             {
                 var isTargetable = sensor.targets.IndexOf(player1) >= 0;
                 var isNotTargetable = player1.isAIPlayer &&
                                       Utils.HasUnitConstraint(e.unit.data.unitConstraints,
                                           UnitConstraints.CannotTargetCompanion);
-                _.target = isTargetable && !isNotTargetable ? player1 : null;
+                aiState.target = isTargetable && !isNotTargetable ? player1 : null;
             }
 
-            if (_.p2threat > _.p1threat)
+            if (aiState.p2threat > aiState.p1threat)
             {
                 var isTargetable = sensor.targets.IndexOf(player2) >= 0;
                 var isNotTargetable = player2.isAIPlayer &&
                                       Utils.HasUnitConstraint(e.unit.data.unitConstraints,
                                           UnitConstraints.CannotTargetCompanion);
-                _.target = isTargetable && !isNotTargetable ? player2 : null;
+                aiState.target = isTargetable && !isNotTargetable ? player2 : null;
             }
 
             // With no threat target, one sensed player that may be targeted is picked at random.
-            if (_.target == null && sensor.targets.Count > 0)
+            if (aiState.target == null && sensor.targets.Count > 0)
             {
                 targetablePlayers.Clear();
 
@@ -110,19 +110,19 @@ public class UpdateAIStateSystem : IExecuteSystem
 
                 if (targetablePlayers.Count > 0)
                 {
-                    _.target = targetablePlayers[Random.Range(0, targetablePlayers.Count)];
+                    aiState.target = targetablePlayers[Random.Range(0, targetablePlayers.Count)];
                 }
             }
 
             // Drops a target that is dead, gone, out of sensing or flagged as untargetable, even
             // if just chosen.
-            if (_.target != null)
+            if (aiState.target != null)
             {
-                if (_.target.isKilled || _.target.isDespawned || 
-                    !sensor.targets.Contains(_.target) ||
-                    Utils.HasUnitFlag(_.target.unitFlags.value, UnitFlags.CannotBeTargeted))
+                if (aiState.target.isKilled || aiState.target.isDespawned || 
+                    !sensor.targets.Contains(aiState.target) ||
+                    Utils.HasUnitFlag(aiState.target.unitFlags.value, UnitFlags.CannotBeTargeted))
                 {
-                    _.target = null;
+                    aiState.target = null;
                 }
             }
 
@@ -130,21 +130,21 @@ public class UpdateAIStateSystem : IExecuteSystem
             // many entries as castSpells.
             for (int i = 0; i < e.unit.data.castSpells.Count; i++)
             {
-                _.castTimers[i] = Mathf.Max(_.castTimers[i] - deltaTime, 0f);
-                if (_.castTimers[i] <= 0f && _.target != null)
+                aiState.castTimers[i] = Mathf.Max(aiState.castTimers[i] - deltaTime, 0f);
+                if (aiState.castTimers[i] <= 0f && aiState.target != null)
                 {
                     var data = e.unit.data.castSpells[i];
                     Contexts.sharedInstance.combat.CreateSpellCommand(e, data.spell, data.level);
                     // After casting, the timer restarts at the spell's interval, so a 3 second
                     // interval casts about every 3 seconds.
-                    _.castTimers[i] = data.interval;
+                    aiState.castTimers[i] = data.interval;
                 }
             }
 
             // Always true for this group; the roll timer only counts down during combat.
             if (e.isInCombatMode)
             {
-                _.rollTimer = Mathf.Max(_.rollTimer - deltaTime, 0f);
+                aiState.rollTimer = Mathf.Max(aiState.rollTimer - deltaTime, 0f);
             }
         }
     }

@@ -148,8 +148,8 @@ public class WorldUIButtonViewController : PoolableMonoBehaviour, IInputStateLis
 	{
 		PlayPressAnimation();
 		// Clicks always act for player 0.
-		GameEntity entityWithPlayerId = Contexts.sharedInstance.game.GetEntityWithPlayerId(0);
-		entityWithPlayerId.AddInteractCommand(Time.time);
+		GameEntity player = Contexts.sharedInstance.game.GetEntityWithPlayerId(0);
+		player.AddInteractCommand(Time.time);
 	}
 
 	[Button]

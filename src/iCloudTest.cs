@@ -469,16 +469,16 @@ public class iCloudTest : MonoBehaviour
     };
     
     CQ2Serializer serializer = new CQ2Serializer();
-    using (MemoryStream dataStream2 = new MemoryStream())
+    using (MemoryStream dataStream = new MemoryStream())
     {
-        serializer.Serialize(dataStream2, saveGame);
-        data = dataStream2.ToArray();
+        serializer.Serialize(dataStream, saveGame);
+        data = dataStream.ToArray();
     }
     data = SerializationUtils.GZipCompress(data);
     data = SerializationUtils.GZipDecompress(data);
-    using (MemoryStream dataStream2 = new MemoryStream(data))
+    using (MemoryStream dataStream = new MemoryStream(data))
     {
-      saveGame = serializer.Deserialize<CloudSavedGame>(dataStream2);
+      saveGame = serializer.Deserialize<CloudSavedGame>(dataStream);
     }
     
     var savedGame = saveGame.GetSavedGame();
