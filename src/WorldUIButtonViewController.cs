@@ -132,10 +132,9 @@ public class WorldUIButtonViewController : PoolableMonoBehaviour, IInputStateLis
 		// changes.
 		canvasGroup.alpha = ((value == InputState.World) ? 1 : 0);
 		Contexts.sharedInstance.input.inputStateEntity.AddInputStateListener(this);
-		CanvasGroup group = canvasGroup;
 		bool isWorld = value == InputState.World;
 		canvasGroup.interactable = isWorld;
-		group.blocksRaycasts = isWorld;
+		canvasGroup.blocksRaycasts = isWorld;
 	}
 
 	protected internal override void OnReturnInstance()
@@ -149,8 +148,8 @@ public class WorldUIButtonViewController : PoolableMonoBehaviour, IInputStateLis
 	{
 		PlayPressAnimation();
 		// Clicks always act for player 0.
-		GameEntity entityWithPlayerId = Contexts.sharedInstance.game.GetEntityWithPlayerId(0);
-		entityWithPlayerId.AddInteractCommand(Time.time);
+		GameEntity player = Contexts.sharedInstance.game.GetEntityWithPlayerId(0);
+		player.AddInteractCommand(Time.time);
 	}
 
 	[Button]
@@ -238,9 +237,8 @@ public class WorldUIButtonViewController : PoolableMonoBehaviour, IInputStateLis
 		// over alpha.
 		canvasGroup.DOKill(false);
 		canvasGroup.DOFade((value != InputState.World) ? 0 : 1, 0.35f);
-		CanvasGroup group = canvasGroup;
 		bool isWorld = value == InputState.World;
 		canvasGroup.interactable = isWorld;
-		group.blocksRaycasts = isWorld;
+		canvasGroup.blocksRaycasts = isWorld;
 	}
 }
