@@ -589,6 +589,6 @@ public sealed class ApplySpellEffectSystem : IExecuteSystem
         combatContext.CreateManaRegenEntity(target, finalValue);
 
         // Also spawns a floating VFX at the target, showing the regenerated amount.
-        GameContextExtensions.CreateManaRegenVFX(Contexts.sharedInstance.game, target.position.value, finalValue);
+        Contexts.sharedInstance.game.CreateManaRegenVFX(target.position.value, finalValue);
     }
 }

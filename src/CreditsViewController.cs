@@ -64,7 +64,7 @@ public class CreditsViewController : BaseViewController, IUIInputListener
 
     protected override void OnShow()
     {
-        AudioContextExtensions.CreateSFX(Contexts.sharedInstance.audio, SingletonScriptableObject<InventoryConfig>.Instance.pageChangedSFX);
+        Contexts.sharedInstance.audio.CreateSFX(SingletonScriptableObject<InventoryConfig>.Instance.pageChangedSFX);
 
         Contexts.sharedInstance.gUI.gUIBaseEntity.AddUIInputListener(this);
 

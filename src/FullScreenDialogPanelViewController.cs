@@ -41,7 +41,7 @@ public class FullScreenDialogPanelViewController : BasePanelViewController, IPoi
     {
         if(hidden) return;
 
-        AudioContextExtensions.CreateSFX(Contexts.sharedInstance.audio, SingletonScriptableObject<InventoryConfig>.Instance.buttonSFX);
+        Contexts.sharedInstance.audio.CreateSFX(SingletonScriptableObject<InventoryConfig>.Instance.buttonSFX);
         // A press during a fade finishes the current message at once instead of moving on.
         if(isAnimating)
         {
@@ -101,7 +101,7 @@ public class FullScreenDialogPanelViewController : BasePanelViewController, IPoi
 
     public override void Show()
     {
-        AudioContextExtensions.CreateSFX(Contexts.sharedInstance.audio, Contexts.sharedInstance.config.gameConfig.value.fullscreenMessagePanelAppearSFX);
+        Contexts.sharedInstance.audio.CreateSFX(Contexts.sharedInstance.config.gameConfig.value.fullscreenMessagePanelAppearSFX);
 
         baseCanvas.enabled = true;
 

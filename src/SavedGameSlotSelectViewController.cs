@@ -79,7 +79,7 @@ public class SavedGameSlotSelectViewController : BaseViewController, IUIInputLis
                 // continues from the hovered slot.
                 selectionIndex = saveFileInfoPanels.IndexOf(slot);
                 UpdateView();
-                AudioContextExtensions.CreateSFX(Contexts.sharedInstance.audio, SingletonScriptableObject<InventoryConfig>.Instance.selectionChangedSFX);
+                Contexts.sharedInstance.audio.CreateSFX(SingletonScriptableObject<InventoryConfig>.Instance.selectionChangedSFX);
             });
         }
 
@@ -153,7 +153,7 @@ public class SavedGameSlotSelectViewController : BaseViewController, IUIInputLis
             // Whatever the answer, the panel fades out and the cursor is hidden first.
             confirmationPanel.AddConfirmationCallback((yes) => {
                 HideConfirmationPanel();
-                InputContextExtensions.HideCursor(Contexts.sharedInstance.input);
+                Contexts.sharedInstance.input.HideCursor();
                 if (yes)
                 {
                     string gameSlotPath = gameSlotPaths[index];
@@ -165,14 +165,14 @@ public class SavedGameSlotSelectViewController : BaseViewController, IUIInputLis
                 }
                 else
                 {
-                    AudioContextExtensions.CreateSFX(Contexts.sharedInstance.audio, SingletonScriptableObject<InventoryConfig>.Instance.buttonSFX);
+                    Contexts.sharedInstance.audio.CreateSFX(SingletonScriptableObject<InventoryConfig>.Instance.buttonSFX);
                     // On "no" the player stays on this screen, so the cursor comes back.
-                    InputContextExtensions.ShowCursor(Contexts.sharedInstance.input);
+                    Contexts.sharedInstance.input.ShowCursor();
                 }
             }, true);
             ShowConfirmationPanel();
-            InputContextExtensions.ShowCursor(Contexts.sharedInstance.input);
-            AudioContextExtensions.CreateSFX(Contexts.sharedInstance.audio, SingletonScriptableObject<InventoryConfig>.Instance.buttonSFX);
+            Contexts.sharedInstance.input.ShowCursor();
+            Contexts.sharedInstance.audio.CreateSFX(SingletonScriptableObject<InventoryConfig>.Instance.buttonSFX);
         }
         else
         {
@@ -253,12 +253,12 @@ public class SavedGameSlotSelectViewController : BaseViewController, IUIInputLis
                 // Navigation stops at the edges without wrapping. Left at slot 0 stays at 0.
                 selectionIndex = Mathf.Max(0, selectionIndex - 1);
                 UpdateView();
-                AudioContextExtensions.CreateSFX(Contexts.sharedInstance.audio, SingletonScriptableObject<InventoryConfig>.Instance.selectionChangedSFX);
+                Contexts.sharedInstance.audio.CreateSFX(SingletonScriptableObject<InventoryConfig>.Instance.selectionChangedSFX);
                 break;
             case UIInputActions.Right:
                 selectionIndex = Mathf.Min(saveFileInfoPanels.Count - 1, selectionIndex + 1);
                 UpdateView();
-                AudioContextExtensions.CreateSFX(Contexts.sharedInstance.audio, SingletonScriptableObject<InventoryConfig>.Instance.selectionChangedSFX);
+                Contexts.sharedInstance.audio.CreateSFX(SingletonScriptableObject<InventoryConfig>.Instance.selectionChangedSFX);
                 break;
             case UIInputActions.Cancel:
                 Close();

@@ -181,16 +181,16 @@ public class SceneController : MonoBehaviour, ITransitionEnterStartedListener, I
 
         // The previous scene's music and ambience are always stopped, even when this scene has
         // none to play.
-        AudioContextExtensions.StopBGM(Contexts.sharedInstance.audio);
+        Contexts.sharedInstance.audio.StopBGM();
         if(sceneData != null && sceneData.backgroundMusic != null)
         {
-            AudioContextExtensions.CreateBGM(Contexts.sharedInstance.audio, sceneData.backgroundMusic);
+            Contexts.sharedInstance.audio.CreateBGM(sceneData.backgroundMusic);
         }
 
-        AudioContextExtensions.StopAmbient(Contexts.sharedInstance.audio);
+        Contexts.sharedInstance.audio.StopAmbient();
         if(sceneData != null && sceneData.ambientSound != null)
         {
-            AudioContextExtensions.CreateAmbient(Contexts.sharedInstance.audio, sceneData.ambientSound);
+            Contexts.sharedInstance.audio.CreateAmbient(sceneData.ambientSound);
         }
 
         if(sceneData != null)

@@ -238,7 +238,7 @@ public class SettingsMenuViewController : InventorySubViewController, IInputHand
             // current mode before any change is made.
             if (platform == Platform.Switch)
             {
-                var type = GameStateContextExtensions.IsTwoPlayerMode(Contexts.sharedInstance.gameState)
+                var type = Contexts.sharedInstance.gameState.IsTwoPlayerMode()
                     ? ControllerSupportApplet.ControllerSupportType.TWO_PLAYERS
                     : ControllerSupportApplet.ControllerSupportType.SINGLE_PLAYER;
                 ControllerSupportApplet.Instance.ShowApplet(type);

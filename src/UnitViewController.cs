@@ -445,19 +445,19 @@ public class UnitViewController : PoolableMonoBehaviour, IInCombatModeListener, 
                 // Drops are held back here and spawned inside the camera transition, after the
                 // boss model has faded out.
                 entity.unitFlags.value = Utils.SetUnitFlag(entity.unitFlags.value, UnitFlags.CannotSpawnDrops);
-                GameStateContextExtensions.CreatePauseCommand(Contexts.sharedInstance.gameState, PauseFlags.Half);
+                Contexts.sharedInstance.gameState.CreatePauseCommand(PauseFlags.Half);
                 // Input is pushed to None here and popped in the final callback, so the two must
                 // stay paired.
-                InputContextExtensions.CreateInputStateCommand(Contexts.sharedInstance.input, InputStateCommand.Push, InputState.None);
-                AudioContextExtensions.StopBGM(Contexts.sharedInstance.audio, 3f);
-                AudioContextExtensions.CreateSFX(Contexts.sharedInstance.audio, gameConfig.sounds.bossGrowl);
+                Contexts.sharedInstance.input.CreateInputStateCommand(InputStateCommand.Push, InputState.None);
+                Contexts.sharedInstance.audio.StopBGM(3f);
+                Contexts.sharedInstance.audio.CreateSFX(gameConfig.sounds.bossGrowl);
                 Contexts.sharedInstance.framework.cameraService.value.TransitionExit(Contexts.sharedInstance.config.gameConfig.value.cameraTransitions.deathOfBossFadeIn, () => {
                     entity.unitViewController.value.model.FadeOut(0, false);
                     ScriptingUtils.SpawnDrops(entity.unit.data, entity.unitLevel.value, entity.position.value);
 
                     Contexts.sharedInstance.framework.cameraService.value.TransitionEnter(Contexts.sharedInstance.config.gameConfig.value.cameraTransitions.deathOfBossFadeOut, () => {
-                        InputContextExtensions.CreateInputStateCommand(Contexts.sharedInstance.input, InputStateCommand.Pop, InputState.None);
-                        GameStateContextExtensions.CreateUnpauseCommand(Contexts.sharedInstance.gameState);
+                        Contexts.sharedInstance.input.CreateInputStateCommand(InputStateCommand.Pop, InputState.None);
+                        Contexts.sharedInstance.gameState.CreateUnpauseCommand();
                         // DieAnimEnded is set only after the camera has come back and the game is
                         // unpaused.
                         entity.unitFlags.value = Utils.SetUnitFlag(entity.unitFlags.value, UnitFlags.DieAnimEnded);
@@ -472,20 +472,20 @@ public class UnitViewController : PoolableMonoBehaviour, IInCombatModeListener, 
             model.animator.ResetTrigger(Constants.AnimatorHash.HitTrigger);
             model.animator.SetBool(Constants.AnimatorHash.IsRollingParam, false);
             model.animator.SetTrigger(Constants.AnimatorHash.DieTrigger);
-            AudioContextExtensions.CreateSFX(Contexts.sharedInstance.audio, Contexts.sharedInstance.config.gameConfig.value.monsterDeath);
+            Contexts.sharedInstance.audio.CreateSFX(Contexts.sharedInstance.config.gameConfig.value.monsterDeath);
         } else {
             model.animator.enabled = false;
             // Units without a death animation are marked started and ended at the same moment.
             entity.unitFlags.value = Utils.SetUnitFlag(entity.unitFlags.value, UnitFlags.DieAnimStarted);
             entity.unitFlags.value = Utils.SetUnitFlag(entity.unitFlags.value, UnitFlags.DieAnimEnded);
-            AudioContextExtensions.CreateSFX(Contexts.sharedInstance.audio, Contexts.sharedInstance.config.gameConfig.value.monsterDeath);
+            Contexts.sharedInstance.audio.CreateSFX(Contexts.sharedInstance.config.gameConfig.value.monsterDeath);
         }
     }
 
     private IEnumerator PlayDeathVFX(Vector3 position, float delay) {
         yield return new WaitForSeconds(delay);
         Contexts.sharedInstance.game.CreateVFX(Contexts.sharedInstance.config.gameConfig.value.deathVFXData, position);
-        AudioContextExtensions.CreateSFX(Contexts.sharedInstance.audio, Contexts.sharedInstance.config.gameConfig.value.monsterDeath);
+        Contexts.sharedInstance.audio.CreateSFX(Contexts.sharedInstance.config.gameConfig.value.monsterDeath);
     }
 
 

@@ -11,7 +11,7 @@ namespace CatQuest.Data {
                 /// through to it.
                 /// </summary>
                 public override void OnWeaponSwing(GameEntity source, int swingNumber) {
-                        CombatContextExtensions.CreateAttack(Contexts.sharedInstance.combat, source, swingNumber);
+                        Contexts.sharedInstance.combat.CreateAttack(source, swingNumber);
                 }
         }
 }

@@ -15,9 +15,9 @@ namespace CatQuest.Data {
                                 // Depends on the player always having a weapon equipped when this
                                 // runs.
                                 EquipmentItemData weaponItemData = ScriptingUtils.GetEquippedItemOnCharacter( source.playerCharacter.value, EquipmentPartType.Weapon ).equipment.itemData;
-                                GameContextExtensions.CreateProjectileAttack( Contexts.sharedInstance.game, source, weaponItemData.projectileLaunchParams );
+                                Contexts.sharedInstance.game.CreateProjectileAttack( source, weaponItemData.projectileLaunchParams );
                         }else {
-                                GameContextExtensions.CreateProjectileAttack( Contexts.sharedInstance.game, source, source.unit.data.projectileLaunchParams );
+                                Contexts.sharedInstance.game.CreateProjectileAttack( source, source.unit.data.projectileLaunchParams );
                         }
                 }
         }
