@@ -75,19 +75,19 @@ static class BootstrapPrefabs
         return go;
     }
 
-    static GameObject Child(GameObject parent, string name)
+    internal static GameObject Child(GameObject parent, string name)
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);
         return go;
     }
 
-    static T Component<T>(GameObject go) where T : Component
+    internal static T Component<T>(GameObject go) where T : Component
     {
         return go.AddComponent<T>();
     }
 
-    static void Set(object target, string field, object value)
+    internal static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }

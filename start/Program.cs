@@ -6,13 +6,13 @@
 // and quits as the engine does. The engine log (Debug.Log) goes to the console.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using BehaviorDesigner.Runtime;
 using CatQuest.Data;
 using Com.LuisPedroFonseca.ProCamera2D;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityStandardAssets.ImageEffects;
+using static BootstrapPrefabs;
 
 static class Program
 {
@@ -122,27 +122,10 @@ static class Program
 
     // ---- the engine's part: objects, components, assets as its deserializer leaves them ----
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
-    static T Component<T>(GameObject go) where T : Component
-    {
-        return go.AddComponent<T>();
-    }
-
     static T Asset<T>(string name) where T : ScriptableObject
     {
         var asset = ScriptableObject.CreateInstance<T>();
         asset.name = name;
         return asset;
-    }
-
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }
 }
