@@ -1,7 +1,6 @@
 using System.Linq;
 using Rewired;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -25,7 +24,7 @@ public class ControlSettingsTests
             Assert.Equal(new[] { "K", "TAB", "E" }, new[] { Shown(rows[1]), Shown(rows[2]), Shown(rows[13]) });
 
             // SPELL1, then Minus (the UI's bottom-left corner): refused; Escape then cancels, and both keep their keys.
-            Click(BootFixture.Get<Button>(rows[3], "button"));
+            GameFixture.Click(BootFixture.Get<Button>(rows[3], "button"));
             GameFixture.Key(KeyCode.Minus);
             GameFixture.Frames(60);
             GameFixture.Key(KeyCode.Escape);
@@ -35,16 +34,16 @@ public class ControlSettingsTests
 
             // SPELL1, then a click on the prompt's back (the left button, which SPELL1 refuses):
             // the rebinding ends, so H binds nothing and the rows take input again.
-            Click(BootFixture.Get<Button>(rows[3], "button"));
+            GameFixture.Click(BootFixture.Get<Button>(rows[3], "button"));
             var back = BootFixture.Get<BackButton>(bindings.bindingsPrompt, "backButton");
-            Click(BootFixture.Get<Button>(BootFixture.Get<TextMenuItem>(back, "menuItem"), "menuItemButton"));
+            GameFixture.Click(BootFixture.Get<Button>(BootFixture.Get<TextMenuItem>(back, "menuItem"), "menuItemButton"));
             GameFixture.Frames(60);
             GameFixture.Key(KeyCode.H);
             Assert.Equal("1", Shown(rows[3]));
             Assert.True(BootFixture.Get<bool>(bindings, "willHandleInput"));
 
             // ROLL, then F: the row shows F and K no longer rolls.
-            Click(BootFixture.Get<Button>(rows[1], "button"));
+            GameFixture.Click(BootFixture.Get<Button>(rows[1], "button"));
             GameFixture.Key(KeyCode.F);
             Assert.Equal("F", Shown(rows[1]));
             ControllerMap keyboard = ReInput.players.GetPlayer(0).controllers.maps.GetMap(ControllerType.Keyboard, 0, "World", "Default");
@@ -52,7 +51,7 @@ public class ControlSettingsTests
 
             // SWAP, then E (Interact's key): the game's conflict handling replaces Interact's binding,
             // which keeps Return.
-            Click(BootFixture.Get<Button>(rows[2], "button"));
+            GameFixture.Click(BootFixture.Get<Button>(rows[2], "button"));
             GameFixture.Key(KeyCode.E);
             Assert.Equal(new[] { "E", "ENT" }, new[] { Shown(rows[2]), Shown(rows[13]) });
             Assert.Equal(new[] { RewiredConsts.Action.Swap_Character }, keyboard.AllMaps.Where(m => m.keyCode == KeyCode.E).Select(m => m.actionId));
@@ -68,7 +67,7 @@ public class ControlSettingsTests
 
             // After the pad's submit, a click on ROLL's row is the mouse's: it starts the rebinding, and G rolls.
             GameFixture.Press(pad, 4);
-            Click(BootFixture.Get<Button>(rows[1], "button"));
+            GameFixture.Click(BootFixture.Get<Button>(rows[1], "button"));
             GameFixture.Key(KeyCode.G);
             Assert.Equal("G", Shown(rows[1]));
 
@@ -83,7 +82,7 @@ public class ControlSettingsTests
 
             // Back in the bindings, DEFAULTS puts the keys back.
             OpenBindings(OpenOptions());
-            Click(BootFixture.Get<Button>(rows[7], "button"));
+            GameFixture.Click(BootFixture.Get<Button>(rows[7], "button"));
             Assert.Equal(new[] { "K", "TAB", "E" }, new[] { Shown(rows[1]), Shown(rows[2]), Shown(rows[13]) });
             Assert.Empty(BootFixture.Exceptions);
         }
@@ -108,7 +107,7 @@ public class ControlSettingsTests
             Assert.Equal(0f, pad.GetVibration(0));
 
             // Rumble off (a click on the toggle's right arrow), then the same hit: it lands, without rumble.
-            Click(BootFixture.Get<Button>(BootFixture.Get<ToggleMenuItem>(OpenOptions(), "rumbleToggle"), "positiveButton"));
+            GameFixture.Click(BootFixture.Get<Button>(BootFixture.Get<ToggleMenuItem>(OpenOptions(), "rumbleToggle"), "positiveButton"));
             CloseInventory();
             int health = slime.health.value;
             Swing();
@@ -149,20 +148,9 @@ public class ControlSettingsTests
     /// <summary>A click on "button bindings": the bindings screen, once it has faded in.</summary>
     static ButtonBindingsViewController OpenBindings(SettingsMenuViewController settings)
     {
-        Click(BootFixture.Get<Button>(BootFixture.Get<TextMenuItem>(settings, "buttonBindings"), "menuItemButton"));
+        GameFixture.Click(BootFixture.Get<Button>(BootFixture.Get<TextMenuItem>(settings, "buttonBindings"), "menuItemButton"));
         GameFixture.Frames(20);
         return BootFixture.Get<ButtonBindingsViewController>(settings, "buttonBindingsController");
-    }
-
-    /// <summary>A left click on the button: the engine's left mouse button pressed for a frame, the pointer events as the engine's event system sends them, and a few frames.</summary>
-    static void Click(Component button)
-    {
-        GameFixture.Click();
-        var data = new PointerEventData(null) { button = PointerEventData.InputButton.Left };
-        foreach (var h in button.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
-        foreach (var h in button.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
-        foreach (var h in button.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
-        GameFixture.Frames(3);
     }
 
     /// <summary>The key the row's hint shows.</summary>

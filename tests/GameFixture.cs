@@ -6,6 +6,7 @@ using Gardaro.NativePlugins;
 using HutongGames.PlayMaker;
 using Rewired;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 /// <summary>
 /// The overworld as the game reaches it: the Bootstrap object of BootFixture in bootstrap mode,
@@ -328,6 +329,17 @@ internal sealed partial class GameFixture : IDisposable
         EngineLoop.SetMouseButton(0, true);
         BootFixture.Frame();
         EngineLoop.SetMouseButton(0, false);
+    }
+
+    /// <summary>A left click on the button: the engine's left mouse button pressed for a frame, the pointer events as the engine's event system sends them, and a few frames.</summary>
+    public static void Click(Component button)
+    {
+        Click();
+        var data = new PointerEventData(null) { button = PointerEventData.InputButton.Left };
+        foreach (var h in button.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
+        foreach (var h in button.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
+        foreach (var h in button.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
+        Frames(3);
     }
 
     /// <summary>Player 0 holds the move stick at the direction for the frames, then lets go.</summary>

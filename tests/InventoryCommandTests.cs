@@ -1,7 +1,6 @@
 using CatQuest.Data;
 using CQ2.Scripting.PlayMakerActions;
 using HutongGames.PlayMaker;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -89,10 +88,7 @@ public class InventoryCommandTests
         var inventory = Contexts.sharedInstance.gUI.gUIBase.value.inventoryViewController;
         var slots = BootFixture.Get<SpellSlot[]>(BootFixture.Get<CharacterSpellSlotsViewController>(
             BootFixture.Get<InventoryCharacterViewController>(inventory, "leftCharacterViewController"), "spellSlotsViewController"), "slots");
-        var data = new PointerEventData(null) { button = PointerEventData.InputButton.Left };
-        foreach (var handler in BootFixture.Get<Button>(slots[0], "button").GetComponents<IPointerClickHandler>())
-            handler.OnPointerClick(data);
-        BootFixture.Frame();
+        GameFixture.Click(BootFixture.Get<Button>(slots[0], "button"));
         GameFixture.Press(PlayerAction.Select);
         Assert.Null(state.equippedSpells.catSpells[0]);
         Assert.Empty(BootFixture.Exceptions);
