@@ -85,6 +85,34 @@ public class PlayMakerActionTests
     }
 
     [Fact]
+    public void AMachineReadsTheCatsMagicalBuffNotTheResistanceHisArmourGives()
+    {
+        using var game = new GameFixture();
+        Equipment armour = GameFixture.Item("IronArmour", EquipmentPartType.Body, PassiveType.PhysicalResist, 20);
+        game.SavedProgress(save =>
+        {
+            save.equipmentObtained.Add(armour);
+            save.catEquipment[1] = armour;
+        });
+        GameTrigger shrine = null;
+        var buff = new FsmInt { Value = -1 };
+        game.SceneObjects.Add(scene =>
+        {
+            shrine = game.Trigger<GameTrigger>("Shrine", game.CatSpawn + Vector3.right);
+            GameFixture.Graph(shrine.gameObject.AddComponent<PlayMakerFSM>(),
+                GameFixture.State("Idle", new FsmStateAction[] { new TriggerEnteredTrigger { trigger = shrine, triggerEntered = FsmEvent.GetFsmEvent("READ") } }, "READ>Read"),
+                GameFixture.State("Read", new FsmStateAction[] { new PlayerGetIntStat { playerCharacter = PlayerCharacter.Cat, stat = PlayerIntStatEnum.MagicalBuff, storeResult = buff } }));
+        });
+        game.Start();
+
+        GameFixture.Touch(shrine, GameFixture.Cat);
+        GameFixture.Frames(2);
+        Assert.Equal(20, GameFixture.Cat.stats.physicalResistance.Value);
+        Assert.Equal(0, buff.Value);
+        Assert.Empty(BootFixture.Exceptions);
+    }
+
+    [Fact]
     public void APlatformMessageAfterAPadPressShowsThePadsDataAndThePadsSubmitClosesIt()
     {
         using var game = new GameFixture();

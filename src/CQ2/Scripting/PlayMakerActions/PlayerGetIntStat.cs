@@ -44,8 +44,7 @@ namespace CQ2.Scripting.PlayMakerActions
                 case PlayerIntStatEnum.Magic: return player.stats.magic.Value;
                 case PlayerIntStatEnum.PhysicalResistance: return player.stats.physicalResistance.Value;
                 case PlayerIntStatEnum.PhysicalBuff: return player.stats.physicalBuff.Value;
-                // Returns physicalResistance, the same value as PhysicalResistance.
-                case PlayerIntStatEnum.MagicalBuff: return player.stats.physicalResistance.Value;
+                case PlayerIntStatEnum.MagicalBuff: return player.stats.magicBuff.Value;
             }
 
             throw new UnityException("PlayerGetIntStat stat not found, could not get stat value");
