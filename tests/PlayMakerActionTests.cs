@@ -113,20 +113,22 @@ public class PlayMakerActionTests
     }
 
     [Fact]
-    public void APlatformMessageAfterAPadPressShowsThePadsDataAndThePadsSubmitClosesIt()
+    public void APlatformMessageAfterAPadPressAndAWaitThatTakesControlShowsThePadsDataAndThePadsSubmitClosesIt()
     {
         using var game = new GameFixture();
         GameTrigger sign = null;
         PlayMakerFSM machine = null;
-        // A sign whose machine shows its platform's message when the cat arrives: the keys' on PC,
-        // a pad's (of a type it does not name, the Xbox one's) once a pad was pressed last.
+        // A sign whose machine takes control for a moment when the cat arrives, then shows its
+        // platform's message: the keys' on PC, a pad's (of a type it does not name, the Xbox one's)
+        // once a pad was pressed last.
         game.SceneObjects.Add(scene =>
         {
             sign = game.Trigger<GameTrigger>("Sign", game.CatSpawn + Vector3.right);
             var show = new GUIPlatformSpecificShowMessagePanel { message = new FsmString(), term = new FsmString(), usesButtonHint = false,
                 PC = Message("Press E"), XboxOne = Message("Press the west button"), PS4 = Message("Press the square button") };
             machine = GameFixture.Graph(sign.gameObject.AddComponent<PlayMakerFSM>(),
-                GameFixture.State("Wait", new FsmStateAction[] { new TriggerEnteredTrigger { trigger = sign, triggerEntered = FsmEvent.GetFsmEvent("READ") } }, "READ>Show"),
+                GameFixture.State("Wait", new FsmStateAction[] { new TriggerEnteredTrigger { trigger = sign, triggerEntered = FsmEvent.GetFsmEvent("READ") } }, "READ>Pause"),
+                GameFixture.State("Pause", new FsmStateAction[] { new TimeWaitForSeconds { time = 0.25f, removePlayerControl = true, finishEvent = FsmEvent.GetFsmEvent("SHOW") } }, "SHOW>Show"),
                 GameFixture.State("Show", new FsmStateAction[] { show }, "FINISHED>Read"),
                 GameFixture.State("Read", new FsmStateAction[0]));
         });
@@ -137,7 +139,7 @@ public class PlayMakerActionTests
             // The pad's roll, then the sign.
             GameFixture.Press(pad, 5);
             GameFixture.Touch(sign, GameFixture.Cat);
-            GameFixture.Frames(30);
+            GameFixture.Frames(45);
             var panel = Contexts.sharedInstance.gUI.gUIBase.value.panelCollection.message;
             Assert.Equal("Press the west button", panel.message.text);
             Assert.Equal(InputState.UI, Contexts.sharedInstance.input.inputState.value);

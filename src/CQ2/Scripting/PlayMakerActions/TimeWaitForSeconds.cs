@@ -48,17 +48,18 @@ namespace CQ2.Scripting.PlayMakerActions {
         }
 
         /// <summary>
-        /// Finish comes before the pop, so input returns after the state has finished.
+        /// The pop comes before the finish event, so a next state that pushes its own input state
+        /// on entry keeps it.
         /// </summary>
         void Complete () {
-            if (finishEvent != null) {
-                Fsm.Event (finishEvent);
-            }
-            Finish ();
             if (removePlayerControl.Value) {
                 Contexts.sharedInstance.input.CreateInputStateCommand (InputStateCommand.Pop, InputState.None);
                 Contexts.sharedInstance.gameState.CreateUnpauseCommand ();
             }
+            if (finishEvent != null) {
+                Fsm.Event (finishEvent);
+            }
+            Finish ();
         }
 
         /// <summary>
