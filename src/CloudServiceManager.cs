@@ -197,7 +197,7 @@ public class CloudServiceManager : SingletonMonoBehaviour<CloudServiceManager>
     public string CreateKVSKey(string filename)
     {
         // Signed-in players get their own key prefix; everyone else shares the prefix from the
-        // translated "unknown" text.
+        // "unknown" text in English, so it stays the same when the game's language changes.
         if (Social.localUser.authenticated)
         {
             return string.Format("{0}/{1}",
@@ -207,7 +207,7 @@ public class CloudServiceManager : SingletonMonoBehaviour<CloudServiceManager>
         else
         {
             return string.Format("{0}/{1}",
-                LocalizationHelper.Translate("Script/UNKNOWN"),
+                I2.Loc.LocalizationManager.GetTranslation("Script/UNKNOWN", overrideLanguage: Constants.Languages.English),
                 filename);
         }
     }

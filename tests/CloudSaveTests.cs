@@ -6,14 +6,19 @@ using Xunit;
 public class CloudSaveTests
 {
     [Fact]
-    public void AtStartASlotSavedOnlyInTheCloudIsWrittenToDiskAndTheTitleOffersToContinueIt()
+    public void AtStartASlotSavedOnlyInTheCloudInAnotherLanguageIsWrittenToDiskAndTheTitleOffersToContinueIt()
     {
         using var boot = new BootFixture();
-        // Saved to the cloud on another device by a player who was not signed in either.
+        // Saved to the cloud on another device, in English, by a player who was not signed in
+        // either; here the game is in Japanese.
+        boot.Languages.mTerms.Add(new I2.Loc.TermData { Term = "Script/UNKNOWN", Languages = new[] { "Unknown", "不明", "مجهول" } });
+        var fileSystem = new StandaloneFileSystem(new CQ2Serializer());
+        fileSystem.Initialize(Constants.Paths.BasePath);
+        fileSystem.Serialize(Constants.Paths.SavedSettings, new SavedSettings { language = "Japanese" });
         var cloudCopy = new SavedGame(Constants.Paths.SavedGame2) { level = 12, gold = 345 };
         var cloud = new iCloudFileSystem(new CQ2Serializer());
         cloud.Initialize(string.Empty);
-        string key = LocalizationHelper.Translate("Script/UNKNOWN") + "/" + cloudCopy.path;
+        string key = "Unknown/" + cloudCopy.path;
         cloud.Serialize(key, new CloudSavedGame { name = cloudCopy.path, data = Convert.ToBase64String(SerializationUtils.Serialize(cloudCopy)) });
         try
         {
