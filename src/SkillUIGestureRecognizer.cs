@@ -73,11 +73,11 @@ public abstract class SkillUIGestureRecognizer
         // Right.
         if (angle >= 50f && angle <= 130f)
         {
-            quadrant = SlideDirections.Left;
+            quadrant = SlideDirections.Down;
         }
         else if (angle >= 140f && angle <= 220f)
         {
-            quadrant = SlideDirections.Down;
+            quadrant = SlideDirections.Left;
         }
         else if (angle >= 230f && angle <= 310f)
         {
