@@ -318,8 +318,6 @@ public class ButtonBindingsViewController : BaseViewController, IUIInputListener
         if (action.action == null) { willHandleInput = true; return; }
         if(action.action.name == "Defaults") //if reset to default
         {
-            // DeleteAll clears every PlayerPrefs key, not only the stored bindings.
-            PlayerPrefs.DeleteAll();
             // The true argument includes the system player, so its maps are reset too.
             foreach (Player player in ReInput.players.GetPlayers(true))
             {
@@ -327,6 +325,8 @@ public class ButtonBindingsViewController : BaseViewController, IUIInputListener
                 player.controllers.maps.LoadDefaultMaps(ControllerType.Mouse);
                 player.controllers.maps.LoadDefaultMaps(ControllerType.Joystick);
             }
+            // The defaults replace the stored bindings; other stored preferences stay.
+            ReInput.userDataStore.Save();
 			// Input is turned back on before UpdateView, because UpdateView does nothing while it
 			// is false.
 			willHandleInput = true;

@@ -11,7 +11,7 @@ using Xunit;
 public class ControlSettingsTests
 {
     [Fact]
-    public void ARebindingFromTheOptionsTakesTheNewKeyRefusesAReservedOneReplacesAConflictWorksInTheWorldAndDefaultsPutsTheOldKeysBack()
+    public void ARebindingFromTheOptionsTakesTheNewKeyRefusesAReservedOneReplacesAConflictWorksInTheWorldAndDefaultsPutsTheOldKeysBackAlone()
     {
         using var game = new GameFixture().Start();
         // A pad plugged in: the controller manager gives it to player one.
@@ -80,10 +80,13 @@ public class ControlSettingsTests
             Assert.True(GameFixture.Cat.hasRollCommand);
             EngineLoop.SetKey(KeyCode.G, false);
 
-            // Back in the bindings, DEFAULTS puts the keys back.
+            // Back in the bindings, DEFAULTS puts the keys back, and keeps the window size that the
+            // settings stored.
+            PlayerPrefs.SetInt("Screenmanager Resolution Width", 1280);
             OpenBindings(OpenOptions());
             GameFixture.Click(BootFixture.Get<Button>(rows[7], "button"));
             Assert.Equal(new[] { "K", "TAB", "E" }, new[] { Shown(rows[1]), Shown(rows[2]), Shown(rows[13]) });
+            Assert.True(PlayerPrefs.HasKey("Screenmanager Resolution Width"));
             Assert.Empty(BootFixture.Exceptions);
         }
         finally
