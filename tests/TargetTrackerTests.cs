@@ -43,4 +43,29 @@ public class TargetTrackerTests
         Assert.False(tracker.gameObject.activeSelf);
         Assert.Empty(BootFixture.Exceptions);
     }
+
+    [Fact]
+    public void AQuestObjectiveToKillASpawnersMonstersTracksTheSpawner()
+    {
+        using var game = new GameFixture();
+        var quest = BootFixture.Asset<QuestID>("HuntQuest");
+        quest.Guid = quest.name;
+        game.Quests.entries.Add(quest);
+        UnitData slime = game.Data("Slime", 30);
+        UnitSpawner spawner = null;
+        game.SceneObjects.Add(scene =>
+        {
+            GameObject spawnerObject = BootFixture.Child(scene, "SlimeSpawner");
+            spawnerObject.transform.position = game.CatSpawn + new Vector3(20f, 0f, 0f);
+            spawner = spawnerObject.AddComponent<UnitSpawner>();
+            (spawner.unit, spawner.count, spawner.respawn) = (slime, 2, false);
+            game.Quest(quest, ("Start", new FsmStateAction[] { new ObjectiveKillMonsters { unitSpawner = new FsmObject { Value = spawner }, count = 2, counted = 0 } }));
+        });
+        game.SavedProgress(save => save.currentQuest = quest);
+        game.Start();
+        GameFixture.Frames(2);
+
+        Assert.Single(Object.FindObjectsOfType<TargetTrackerViewController>(), t => BootFixture.Get<Transform>(t, "target") == spawner.transform);
+        Assert.Empty(BootFixture.Exceptions);
+    }
 }

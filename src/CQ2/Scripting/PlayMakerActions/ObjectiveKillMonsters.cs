@@ -34,6 +34,8 @@ namespace CQ2.Scripting.PlayMakerActions
             counted.Value = 0;
 
             spawner.OnMonsterKilled.AddListener(Spawner_OnMonsterKilled);
+            // Spawner markers are hidden while the spawner is on screen.
+            controller.TrackObjective(spawner.transform, true);
         }
             
         public override void OnExit()
