@@ -42,6 +42,7 @@ public class CombatSensor : MonoBehaviour
     public void TearDown()
     {
         Deactivate();
+        sources.Clear();
         sensorEntity.Destroy();
         sensedByEntity.Destroy();
         entity = null;
@@ -73,9 +74,8 @@ public class CombatSensor : MonoBehaviour
         trigger.OnTriggerEnter.RemoveListener(Trigger_OnTriggerEnter);
         trigger.OnTriggerExit.RemoveListener(Trigger_OnTriggerExit);
 
-        // Clearing both lists drops all sensing state, so a deactivated unit is treated as sensing
-        // nothing.
-        sources.Clear();
+        // A deactivated unit is treated as sensing nothing. The units that sense it keep doing so,
+        // so its sensed-by list stays until TearDown.
         targets.Clear();
     }
 
