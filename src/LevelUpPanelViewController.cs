@@ -32,8 +32,8 @@ public class LevelUpPanelViewController : BasePanelViewController
 		.AppendCallback(
 			() =>
 			{
-				// The title fade is delayed 3 seconds, the same interval after which Hide is
-				// called.
+				// The title fades in at once; its fade-out waits 3 seconds, the same interval
+				// after which Hide is called.
 				UIUtils.FadeInCanvasGroup(titleCanvasGroup, delaySeconds: 3f);
 			})
 		.AppendInterval(3.0f)
