@@ -85,7 +85,7 @@ public class PlayMakerActionTests
     }
 
     [Fact]
-    public void AMachineReadsTheCatsMagicalBuffNotTheResistanceHisArmourGives()
+    public void AMachineReadsTheCatsMagicalBuffNotTheResistanceHisArmourGivesAndTheGold()
     {
         using var game = new GameFixture();
         Equipment armour = GameFixture.Item("IronArmour", EquipmentPartType.Body, PassiveType.PhysicalResist, 20);
@@ -93,22 +93,24 @@ public class PlayMakerActionTests
         {
             save.equipmentObtained.Add(armour);
             save.catEquipment[1] = armour;
+            save.gold = 45;
         });
         GameTrigger shrine = null;
-        var buff = new FsmInt { Value = -1 };
+        FsmInt buff = -1, gold = -1;
         game.SceneObjects.Add(scene =>
         {
             shrine = game.Trigger<GameTrigger>("Shrine", game.CatSpawn + Vector3.right);
             GameFixture.Graph(shrine.gameObject.AddComponent<PlayMakerFSM>(),
                 GameFixture.State("Idle", new FsmStateAction[] { new TriggerEnteredTrigger { trigger = shrine, triggerEntered = FsmEvent.GetFsmEvent("READ") } }, "READ>Read"),
-                GameFixture.State("Read", new FsmStateAction[] { new PlayerGetIntStat { playerCharacter = PlayerCharacter.Cat, stat = PlayerIntStatEnum.MagicalBuff, storeResult = buff } }));
+                GameFixture.State("Read", new FsmStateAction[] { new PlayerGetIntStat { playerCharacter = PlayerCharacter.Cat, stat = PlayerIntStatEnum.MagicalBuff, storeResult = buff },
+                    new PlayerGetIntStat { playerCharacter = PlayerCharacter.Cat, stat = PlayerIntStatEnum.Gold, storeResult = gold } }));
         });
         game.Start();
 
         GameFixture.Touch(shrine, GameFixture.Cat);
         GameFixture.Frames(2);
         Assert.Equal(20, GameFixture.Cat.stats.physicalResistance.Value);
-        Assert.Equal(0, buff.Value);
+        Assert.Equal((0, 45), (buff.Value, gold.Value));
         Assert.Empty(BootFixture.Exceptions);
     }
 

@@ -5,8 +5,8 @@ using UnityEngine;
 namespace CQ2.Scripting.PlayMakerActions
 {
     /// <summary>
-    /// Reads one int stat into storeResult. Level comes from the shared game state, not from the
-    /// player.
+    /// Reads one int stat into storeResult. Experience, level and gold come from the shared game
+    /// state, not from the player.
     /// </summary>
     [ActionCategory("CatQuest")]
     public class PlayerGetIntStat : FsmStateAction
@@ -33,10 +33,9 @@ namespace CQ2.Scripting.PlayMakerActions
             var player = ScriptingUtils.GetPlayerEntity(playerCharacter);
             switch(stat)
             {
-                // Experience and Gold fall through to the throw below.
-                case PlayerIntStatEnum.Experience: break;
+                case PlayerIntStatEnum.Experience: return Contexts.sharedInstance.gameState.experience.value;
                 case PlayerIntStatEnum.Level: return Contexts.sharedInstance.gameState.level.value;
-                case PlayerIntStatEnum.Gold: break;
+                case PlayerIntStatEnum.Gold: return Contexts.sharedInstance.gameState.gold.value;
                 case PlayerIntStatEnum.Health: return player.stats.health.Value;
                 case PlayerIntStatEnum.Mana: return player.stats.mana.Value;
                 case PlayerIntStatEnum.Attack: return player.stats.attack.Value;
