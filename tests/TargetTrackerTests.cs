@@ -48,10 +48,8 @@ public class TargetTrackerTests
     public void AQuestObjectiveToKillASpawnersMonstersTracksTheSpawner()
     {
         using var game = new GameFixture();
-        var quest = BootFixture.Asset<QuestID>("HuntQuest");
-        quest.Guid = quest.name;
-        game.Quests.entries.Add(quest);
         UnitData slime = game.Data("Slime", 30);
+        var kill = new ObjectiveKillMonsters { unitSpawner = new FsmObject(), count = 2, counted = 0 };
         UnitSpawner spawner = null;
         game.SceneObjects.Add(scene =>
         {
@@ -59,9 +57,9 @@ public class TargetTrackerTests
             spawnerObject.transform.position = game.CatSpawn + new Vector3(20f, 0f, 0f);
             spawner = spawnerObject.AddComponent<UnitSpawner>();
             (spawner.unit, spawner.count, spawner.respawn) = (slime, 2, false);
-            game.Quest(quest, ("Start", new FsmStateAction[] { new ObjectiveKillMonsters { unitSpawner = new FsmObject { Value = spawner }, count = 2, counted = 0 } }));
+            kill.unitSpawner.Value = spawner;
         });
-        game.SavedProgress(save => save.currentQuest = quest);
+        game.FirstQuestStartsWith(kill);
         game.Start();
         GameFixture.Frames(2);
 
