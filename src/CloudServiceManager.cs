@@ -207,7 +207,7 @@ public class CloudServiceManager : SingletonMonoBehaviour<CloudServiceManager>
         else
         {
             return string.Format("{0}/{1}",
-                I2.Loc.LocalizationManager.GetTranslation("Script/UNKNOWN", overrideLanguage: Constants.Languages.English),
+                LocalizationHelper.GetTermTranslation("Script/UNKNOWN", Constants.Languages.English),
                 filename);
         }
     }
